@@ -1,0 +1,10 @@
+namespace BelriRo.Utils.CommonLib.Printer
+{
+    public interface IPrinterStatusGetter
+    {
+        /// <summary>
+        /// Tells whether the named printer is online.
+        /// </summary>
+        bool IsOnline(string prinerName);
+    }
+}
