@@ -96,11 +96,11 @@ namespace BelriRo.Service
         private int SetScheduleDataAndMore()
         {
             var serviceFolderPath = Environment.CurrentDirectory + AppInfo.UserFolderName;
-            ApplicationLogger.Init("Service", serviceFolderPath);
+            ApplicationLogger.Init("Service", serviceFolderPath, null);
 
             // Normal mode runs the collection, notification and discovery timers. Every other mode
             // uses the proxy settings and only pjl_usb_timer.
-            if (_mode == CommonUtil.Mode.Normal)
+            if (_mode == CommonUtil.Mode.BelriRo)
             {
                 _config = new ConfigurationControl();
                 // タイマー無効化
@@ -115,11 +115,11 @@ namespace BelriRo.Service
                 }
 
                 var readData = _config.GetFileWithErrorCode();
-                if (readData.Item1 != ConfigurationControl.ParseIniFileError.Success)
+                if (readData.Item1 != ConfigurationControl.ParseIniFileError.Normal)
                 {
                     var message = IniErrorMessageUtil.MakeMessage(readData.Item1, readData.Item2,
                         CommonUtil.GetMode());
-                    ApplicationLogger.Error(LogCategory.IniFile, message);
+                    ApplicationLogger.Error(LogCategory.Config, message);
                     log_timer.Enabled = false;
                     discover_timer.Enabled = false;
                     notification_network_timer.Enabled = false;
@@ -211,7 +211,7 @@ namespace BelriRo.Service
                 // Messages logged before this point go to the user folder under the application
                 // folder. From here on they go to the configured folder.
                 ApplicationLogger.ChangeFolder(_config.SectionEtc.LogFolder, serviceFolderPath);
-                ApplicationLogger.Inform(LogCategory.EventGeneral, "Service start.");
+                ApplicationLogger.Inform(LogCategory.Service, "Service start.");
                 ApplicationLogger.LogBasicInfo();
                 ApplicationLogger.LogIni(_config);
             }
@@ -221,11 +221,11 @@ namespace BelriRo.Service
                 pjl_usb_timer.Enabled = false;
 
                 var readData = _configProxy.GetFileWithErrorCode();
-                if (readData.Item1 != ConfigurationControlProxy.ParseIniFileError.Success)
+                if (readData.Item1 != ConfigurationControlProxy.ParseIniFileError.Normal)
                 {
                     var message = IniErrorMessageUtil.MakeMessage(readData.Item1, readData.Item2,
                         CommonUtil.GetMode());
-                    ApplicationLogger.Error(LogCategory.IniFile, message);
+                    ApplicationLogger.Error(LogCategory.Config, message);
 
                     return -1;
                 }
@@ -236,7 +236,7 @@ namespace BelriRo.Service
                 pjl_usb_timer.Enabled = true;
 
                 ApplicationLogger.ChangeFolder(_configProxy.SectionEtc.LogFolder, serviceFolderPath);
-                ApplicationLogger.Inform(LogCategory.EventGeneral, "BelriRo Proxy Service start.");
+                ApplicationLogger.Inform(LogCategory.Service, "BelriRo Proxy Service start.");
                 ApplicationLogger.LogBasicInfo();
                 ApplicationLogger.LogProxyIni(_configProxy);
             }
@@ -339,7 +339,7 @@ namespace BelriRo.Service
             // updates do nothing.
             if (!snmpConfig.Snmpv1Enable && !snmpConfig.Snmpv3Enable)
             {
-                ApplicationLogger.Error(LogCategory.ProxyStartStop, "BelriRo Proxy Service start Error (" +
+                ApplicationLogger.Error(LogCategory.Proxy, "BelriRo Proxy Service start Error (" +
                                                                     "All snmp protocols are disabled).");
                 return;
             }
@@ -351,7 +351,7 @@ namespace BelriRo.Service
 
             if (!ipaddresses.Any())
             {
-                ApplicationLogger.Error(LogCategory.ProxyStartStop, "BelriRo Proxy Service start Error (No IF).");
+                ApplicationLogger.Error(LogCategory.Proxy, "BelriRo Proxy Service start Error (No IF).");
                 return;
             }
 
@@ -380,7 +380,7 @@ namespace BelriRo.Service
             }
             catch (Exception e)
             {
-                ApplicationLogger.Error(LogCategory.ProxyStartStop, e.ToString());
+                ApplicationLogger.Error(LogCategory.Proxy, e.ToString());
                 return;
             }
 
@@ -403,15 +403,15 @@ namespace BelriRo.Service
                 var error = snmpAgent.AsyncStart();
                 // A failed agent is disposed and left out of _agentList, so stop and status
                 // updates only touch agents that started.
-                if (error != SnmpAgent.SnmpAgentStartError.Success)
+                if (error != SnmpAgent.SnmpAgentStartError.NoError)
                 {
-                    ApplicationLogger.Error(LogCategory.ProxyStartStop, "BelriRo Proxy Service start Error {0} {1}.",
+                    ApplicationLogger.Error(LogCategory.Proxy, "BelriRo Proxy Service start Error {0} {1}.",
                         error, ipaddress);
                     snmpAgent.Dispose();
                 }
                 else
                 {
-                    ApplicationLogger.Inform(LogCategory.ProxyStartStop, "BelriRo Proxy Service started {0}.", ipaddress);
+                    ApplicationLogger.Inform(LogCategory.Proxy, "BelriRo Proxy Service started {0}.", ipaddress);
                     _agentList.Add(snmpAgent);
                 }
             }
@@ -436,17 +436,17 @@ namespace BelriRo.Service
                 if (sData.Connected)
                 {
                     _agentList.ForEach(x => { x.SetStatus(SnmpAgent.SnmpAgentStatus.Online); });
-                    ApplicationLogger.Inform(LogCategory.EventGeneral, "Proxy Online: " + _nowDeviceId);
+                    ApplicationLogger.Inform(LogCategory.Service, "Proxy Online: " + _nowDeviceId);
                 }
                 else
                 {
                     _agentList.ForEach(x => { x.SetStatus(SnmpAgent.SnmpAgentStatus.Offline); });
-                    ApplicationLogger.Inform(LogCategory.EventGeneral, "Proxy Offline: " + _nowDeviceId);
+                    ApplicationLogger.Inform(LogCategory.Service, "Proxy Offline: " + _nowDeviceId);
                 }
             }
             else if (selCnt > 1)
             {
-                ApplicationLogger.Error(LogCategory.ProxyStartStop,
+                ApplicationLogger.Error(LogCategory.Proxy,
                     "Internal Error. There is two or more Monitored Devices.");
                 StartSnmpAgent(null);
             }
@@ -472,7 +472,7 @@ namespace BelriRo.Service
             if (args.Any(x => x == "-suspend")) return;
 
             if (SetScheduleDataAndMore() != 0) return;
-            if (_mode == CommonUtil.Mode.ProxyAgent)
+            if (_mode == CommonUtil.Mode.Proxy)
             {
                 ProxyStart();
             }
@@ -495,7 +495,7 @@ namespace BelriRo.Service
         /// </summary>
         protected override void OnStop()
         {
-            if (_mode == CommonUtil.Mode.Normal)
+            if (_mode == CommonUtil.Mode.BelriRo)
             {
                 // タイマー無効化
                 log_timer.Enabled = false;
@@ -507,12 +507,12 @@ namespace BelriRo.Service
                 LogSchedules.Clear();
                 DiscoverSchedules.Clear();
             }
-            else if (_mode == CommonUtil.Mode.ProxyAgent)
+            else if (_mode == CommonUtil.Mode.Proxy)
             {
                 pjl_usb_timer.Enabled = false;
                 ProxyStop();
             }
-            ApplicationLogger.Inform(LogCategory.EventGeneral, "Service stop.");
+            ApplicationLogger.Inform(LogCategory.Service, "Service stop.");
         }
 
         [Conditional("DEBUG")]
@@ -530,7 +530,7 @@ namespace BelriRo.Service
             // Because it is cleared in finally, early returns reset it as well.
             if (_nowDoNotificationNetwork)
             {
-                ApplicationLogger.Inform(LogCategory.ScheduleCtrlNtfUsb,
+                ApplicationLogger.Inform(LogCategory.DeviceStatus,
                     "notification_timer_Elapsed: Canceled the execution because the previous operation is running.");
                 return;
             }
@@ -544,7 +544,7 @@ namespace BelriRo.Service
                 MachineBasicInfoManager.Instance.Load("MachineBasicInfoManager.data");
                 if(_config == null)
                 {
-                    ApplicationLogger.Error(LogCategory.EventGeneral,
+                    ApplicationLogger.Error(LogCategory.Service,
                     "notification_timer_Elapsed: Can not get config data.");
                     return;
                 }
@@ -559,14 +559,14 @@ namespace BelriRo.Service
                 }
                 else if (IsBelriRoGuiActive())
                 {
-                    ApplicationLogger.Inform(LogCategory.ScheduleCtrlNtfUsb,
+                    ApplicationLogger.Inform(LogCategory.DeviceStatus,
                         "notification_timer_Elapsed: Canceled the connection error operation because the BelriRo.Gui.exe is running.");
                 }
 
             }
             catch (Exception ex)
             {
-                ApplicationLogger.Error(LogCategory.EventGeneral, ex.ToString());
+                ApplicationLogger.Error(LogCategory.Service, ex.ToString());
             }
             finally
             {
@@ -579,14 +579,14 @@ namespace BelriRo.Service
         {
             if (_nowDoDeviceLog)
             {
-                ApplicationLogger.Inform(LogCategory.ScheduleCtrlDevLog,
+                ApplicationLogger.Inform(LogCategory.DeviceLog,
                     "log_timer_Elapsed: Canceled the execution because the previous operation is running.");
                 return;
             }
 
             if (_config == null)
             {
-                ApplicationLogger.Error(LogCategory.EventGeneral,
+                ApplicationLogger.Error(LogCategory.Service,
                     "log_timer_Elapsed: Can not get config data.");
                 return;
             }
@@ -656,7 +656,7 @@ namespace BelriRo.Service
             }
             catch (Exception ex)
             {
-                ApplicationLogger.Error(LogCategory.ScheduleCtrlDevLog, ex.ToString());
+                ApplicationLogger.Error(LogCategory.DeviceLog, ex.ToString());
             }
             finally
             {
@@ -669,14 +669,14 @@ namespace BelriRo.Service
         {
             if (_nowDoDiscover)
             {
-                ApplicationLogger.Inform(LogCategory.ScheduleCtrlDis,
+                ApplicationLogger.Inform(LogCategory.Discover,
                     "discover_timer_Elapsed: Canceled the execution because the previous operation is running.");
                 return;
             }
 
             if (_config == null)
             {
-                ApplicationLogger.Error(LogCategory.EventGeneral,
+                ApplicationLogger.Error(LogCategory.Service,
                     "discover_timer_Elapsed: Can not get config data.");
                 return;
             }
@@ -709,7 +709,7 @@ namespace BelriRo.Service
 
                 if (IsBelriRoGuiActive())
                 {
-                    ApplicationLogger.Inform(LogCategory.EventGeneral,
+                    ApplicationLogger.Inform(LogCategory.Service,
                             "discover_timer_Elapsed: Canceled the auto discover operation because the BelriRo.Gui.exe is running.");
                     return;
                 }
@@ -725,7 +725,7 @@ namespace BelriRo.Service
             }
             catch (Exception ex)
             {
-                ApplicationLogger.Error(LogCategory.ScheduleCtrlDis, ex.ToString());
+                ApplicationLogger.Error(LogCategory.Discover, ex.ToString());
             }
             finally
             {
@@ -758,10 +758,10 @@ namespace BelriRo.Service
             switch (commandid)
             {
                 // PROXYモードの時にやりたい処理
-                case SendMessage2Service.ServiceCustomCommands.GuiConfrimAlive:
-                case SendMessage2Service.ServiceCustomCommands.GuiChangeProxy:
-                case SendMessage2Service.ServiceCustomCommands.NotRespondMatchingMachine:
-                case SendMessage2Service.ServiceCustomCommands.RespondMatchingMachine:
+                case SendMessage2Service.ServiceCustomCommands.ChangeNotificationSettings:
+                case SendMessage2Service.ServiceCustomCommands.ChangeProxyDeviceSettings:
+                case SendMessage2Service.ServiceCustomCommands.ChangeLogSettings:
+                case SendMessage2Service.ServiceCustomCommands.ChangeOtherSettings:
                 {
                     // All four commands reload the ini settings in either mode. Only ProxyAgent
                     // mode also restarts the SNMP agents.
@@ -770,7 +770,7 @@ namespace BelriRo.Service
                         break;
                     }
 
-                    if (_mode == CommonUtil.Mode.ProxyAgent)
+                    if (_mode == CommonUtil.Mode.Proxy)
                     {
                         ProxyRestart();
                     }
@@ -787,7 +787,7 @@ namespace BelriRo.Service
 
             if (_nowDoNotificationUsb)
             {
-                ApplicationLogger.Inform(LogCategory.ScheduleCtrlNtfUsb,
+                ApplicationLogger.Inform(LogCategory.DeviceStatus,
                     "notification_usb_timer_Elapsed: Canceled the execution because the previous operation is running.");
                 return;
             }
@@ -802,27 +802,27 @@ namespace BelriRo.Service
 
                 if (_config == null)
                 {
-                    ApplicationLogger.Error(LogCategory.EventGeneral,
+                    ApplicationLogger.Error(LogCategory.Service,
                     "notification_usb_timer_Elapsed: Can not get config data.");
                     return;
                 }
 
-				await Controller.DoDeviceStatusScenario(true, _config, false, GetDeviceStatusTarget.sendUsb);
+				await Controller.DoDeviceStatusScenario(true, _config, false, GetDeviceStatusTarget.Usb);
 
 
 				if (!IsBelriRoGuiActive() && _config.SectionConnectionErrorDevice.Enable)
                 {
-                    await Controller.DoConnectionErrorScenario(_config,true,RefreshTarget.sendUsb);
+                    await Controller.DoConnectionErrorScenario(_config,true,RefreshTarget.Usb);
                 }
                 else if (IsBelriRoGuiActive())
                 {
-                    ApplicationLogger.Inform(LogCategory.EventGeneral, "Canceled the connection error operation because the BelriRo.Gui.exe is running.");
+                    ApplicationLogger.Inform(LogCategory.Service, "Canceled the connection error operation because the BelriRo.Gui.exe is running.");
                 }
 
             }
             catch (Exception ex)
             {
-                ApplicationLogger.Error(LogCategory.ScheduleCtrlNtfUsb, ex.ToString());
+                ApplicationLogger.Error(LogCategory.DeviceStatus, ex.ToString());
             }
             finally
             {
@@ -851,11 +851,11 @@ namespace BelriRo.Service
                     if (machData.Any(x => x.MonitorSelected && x.MachineId == _nowDeviceId && x.Connected))
                     {
                         _agentList.ForEach(x => { x.SetStatus(SnmpAgent.SnmpAgentStatus.Online); });
-                        ApplicationLogger.Inform(LogCategory.EventGeneral, "Online: " + _nowDeviceId);
+                        ApplicationLogger.Inform(LogCategory.Service, "Online: " + _nowDeviceId);
                     }
                     else
                     {
-                        ApplicationLogger.Inform(LogCategory.EventGeneral, "Offline: " + _nowDeviceId);
+                        ApplicationLogger.Inform(LogCategory.Service, "Offline: " + _nowDeviceId);
                         _agentList.ForEach(x => { x.SetStatus(SnmpAgent.SnmpAgentStatus.Offline); });
                     }
                 }
@@ -867,7 +867,7 @@ namespace BelriRo.Service
             }
             catch (Exception ex)
             {
-                ApplicationLogger.Error(LogCategory.EventGeneral,ex.ToString());
+                ApplicationLogger.Error(LogCategory.Service,ex.ToString());
             }
         }
 

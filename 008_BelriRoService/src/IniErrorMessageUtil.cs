@@ -23,7 +23,7 @@ namespace BelriRo.Service
             switch (errcode)
             {
                 #region [CONF_ERR_INVALID_SECTION]
-                case ConfigurationError.CONF_ERR_INVALID_SECTION:
+                case ConfigurationError.SyntaxErrorInvalidSectionDefinition:
                     messages.Add(Strings.StringTable_Service.Error_InvalidSection);
                     // Two line breaks separate the headline from the hints that follow it.
                     messages.Add(Environment.NewLine + Environment.NewLine);
@@ -38,7 +38,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region[CONF_ERR_DUPLICATE_SECTION]
-                case ConfigurationError.CONF_ERR_DUPLICATE_SECTION:
+                case ConfigurationError.SyntaxErrorDuplicatedSection:
                     messages.Add(Strings.StringTable_Service.Error_DuplicateSection);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     messages.Add(Strings.StringTable_Service.TipInfo_DuplicateSection + " ");
@@ -50,7 +50,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_INVALID_KEY]
-                case ConfigurationError.CONF_ERR_INVALID_KEY:
+                case ConfigurationError.SyntaxErrorInvalidKeyDefinition:
                     messages.Add(Strings.StringTable_Service.Error_InvalidKey);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     messages.Add(Strings.StringTable_Service.TipInfo_InvalidKey + " ");
@@ -62,7 +62,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region[CONF_ERR_DUPLICATE_KEY1]
-                case ConfigurationError.CONF_ERR_DUPLICATE_KEY1:
+                case ConfigurationError.SyntaxErrorDuplicatedKeyDefinition:
                     messages.Add(Strings.StringTable_Service.Error_DuplicateKey);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     messages.Add(Strings.StringTable_Service.TipInfo_DuplicateKey + " ");
@@ -74,7 +74,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_FILE_NOT_FOUND]
-                case ConfigurationError.CONF_ERR_FILE_NOT_FOUND:
+                case ConfigurationError.FileNotFound:
                     // Proxy mode reports the proxy settings file as missing instead of the main
                     // one; both cases add the default-setup hint and no details.
                     messages.Add(mode == BelriRo.Utils.APPLib.Ini.CommonUtil.Mode.Proxy ? Strings.StringTable_Service.Error_ProxyFileNotFound : Strings.StringTable_Service.Error_FileNotFound);
@@ -84,7 +84,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_DUPLICATE_KEY2]
-                case ConfigurationError.CONF_ERR_DUPLICATE_KEY2:
+                case ConfigurationError.SameContentOfSection:
                     messages.Add(Strings.StringTable_Service.Error_DuplicateKey);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     // Reuses the section hint text, so the detail printed here reads as a section
@@ -98,7 +98,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_KEY_NOT_VALID]
-                case ConfigurationError.CONF_ERR_KEY_NOT_VALID:
+                case ConfigurationError.MissingIndispensableKeyDefinition:
                     messages.Add(Strings.StringTable_Service.Error_InvalidKey);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     // Expects errorDetails[0] to be the section and errorDetails[1] the key; the
@@ -124,7 +124,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_IPADDR_NOT_VALID]
-                case ConfigurationError.CONF_ERR_IPADDR_NOT_VALID:
+                case ConfigurationError.RangeStartLargerValueThanRangeEnd:
                     messages.Add(Strings.StringTable_Service.Error_InvalidIPAddress);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     // The section and both key names are fixed here, so errorDetails is never read
@@ -139,7 +139,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_AES_KEY_ERROR]
-                case ConfigurationError.CONF_ERR_AES_KEY_ERROR:
+                case ConfigurationError.SnmpV3WellKnownSimpleDesKeyError:
                     messages.Add(Strings.StringTable_Service.Error_InvalidKey);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     messages.Add(Strings.StringTable_Service.TipInfo_DuplicateSection + " ");
@@ -154,7 +154,7 @@ namespace BelriRo.Service
                 #endregion
 
                 #region [CONF_ERR_INTERNAL]
-                case ConfigurationError.CONF_ERR_INTERNAL:
+                case ConfigurationError.FileIoError:
                     messages.Add(Strings.StringTable_Service.Error_Internal);
                     messages.Add(Environment.NewLine + Environment.NewLine);
                     // Formats the enum name of errcode, not its number, after the error-code

@@ -107,31 +107,31 @@ namespace BelriRo.Service
 
             switch (wd)
             {
-                case Weekday.Sunday:
+                case Weekday.Sun:
                     Week = DayOfWeek.Sunday;
                     break;
 
-                case Weekday.Monday:
+                case Weekday.Mon:
                     Week = DayOfWeek.Monday;
                     break;
 
-                case Weekday.Tuesday:
+                case Weekday.Tue:
                     Week = DayOfWeek.Tuesday;
                     break;
 
-                case Weekday.Wednesday:
+                case Weekday.Wed:
                     Week = DayOfWeek.Wednesday;
                     break;
 
-                case Weekday.Thursday:
+                case Weekday.Thu:
                     Week = DayOfWeek.Thursday;
                     break;
 
-                case Weekday.Friday:
+                case Weekday.Fri:
                     Week = DayOfWeek.Friday;
                     break;
 
-                case Weekday.Saturday:
+                case Weekday.Sat:
                     Week = DayOfWeek.Saturday;
                     break;
 
