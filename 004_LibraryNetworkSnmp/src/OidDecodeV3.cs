@@ -149,7 +149,7 @@ namespace Library.Network.Snmp
 
                 if (OidDecode.BerDecString(ptarray, ref octStr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
-                Buffer.BlockCopy(octStr.ToArray(), 0, snmp.RcvV3AuthEngineId, 0, len);
+                snmp.RcvV3AuthEngineId = octStr.ToArray();
 
                 //EngineBoots
                 if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
@@ -267,6 +267,8 @@ namespace Library.Network.Snmp
 
                 if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
+                // DES leaves up to 7 padding bytes after the scoped PDU; the bindings end with it.
+                ptarray.SetLength(ptarray.Position + len);
 
                 // Context EngineId
                 if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)

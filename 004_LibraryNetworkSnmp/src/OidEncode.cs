@@ -335,6 +335,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OCTSTR:
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
+                    case SnmpConstant.SMI_IPADDR:
                         oidMessLen += BerEncString(tmp, ss.Str, msgType);
                         if (oidMessLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
@@ -351,10 +352,8 @@ namespace Library.Network.Snmp
                         if (oidMessLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
-                    // Sequence and IP address values add nothing, so such a binding holds only its
-                    // identifier.
+                    // Sequence values add nothing, so such a binding holds only its identifier.
                     case SnmpConstant.SMI_SEQUENCE:
-                    case SnmpConstant.SMI_IPADDR:
                         break;
                     case SnmpConstant.SMI_EXCEPTION_NOSUCHOBJ:
                     case SnmpConstant.SMI_EXCEPTION_NOSUCHINS:
@@ -505,7 +504,6 @@ namespace Library.Network.Snmp
                 switch (msgType)
                 {
                     case SnmpConstant.SMI_SEQUENCE:
-                    case SnmpConstant.SMI_IPADDR:
                         break;
                     case SnmpConstant.SMI_INT32:
                     case SnmpConstant.SMI_INT:
@@ -520,6 +518,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OCTSTR:
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
+                    case SnmpConstant.SMI_IPADDR:
                         j += BerEncString(encpt, ss.Str, msgType);
                         if (j == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;

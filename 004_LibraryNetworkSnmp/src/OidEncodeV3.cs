@@ -62,6 +62,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OCTSTR:
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
+                    case SnmpConstant.SMI_IPADDR:
                         encOidLen += BerEncString(encOidPt, ss.Str, messType);
                         if (encOidLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
@@ -79,7 +80,6 @@ namespace Library.Network.Snmp
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
                     case SnmpConstant.SMI_SEQUENCE:
-                    case SnmpConstant.SMI_IPADDR:
                         break;
                     case SnmpConstant.SMI_EXCEPTION_NOSUCHOBJ:
                     case SnmpConstant.SMI_EXCEPTION_NOSUCHINS:
@@ -111,7 +111,6 @@ namespace Library.Network.Snmp
                 switch (messType)
                 {
                     case SnmpConstant.SMI_SEQUENCE:
-                    case SnmpConstant.SMI_IPADDR:
                         break;
                     case SnmpConstant.SMI_INT32:
                     case SnmpConstant.SMI_INT:
@@ -126,6 +125,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OCTSTR:
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
+                    case SnmpConstant.SMI_IPADDR:
                         mess4_len += BerEncString(tmpPt, ss.Str, messType);
                         if (mess4_len == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;

@@ -103,6 +103,7 @@ namespace Library.Network.Snmp
                     }
                 case ((int)DataTypes.GAUGE):
                     {
+                        Integer = data.Integer;
                         break;
                     }
                 case ((int)DataTypes.TIMETICKS):
@@ -193,6 +194,8 @@ namespace Library.Network.Snmp
                     }
                 case ((int)DataTypes.GAUGE):
                     {
+                        data.Integer = RetInteger;
+                        data.Ostring = string.Empty;
                         break;
                     }
                 case ((int)DataTypes.TIMETICKS):

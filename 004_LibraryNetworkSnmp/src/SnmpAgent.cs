@@ -904,8 +904,7 @@ namespace Library.Network.Snmp
         {
             if (_snmp.Ver == SnmpBase.Ver3)
             {
-                Buffer.BlockCopy(_snmp.V3AuthInitEngineId, 0, _snmp.RcvV3AuthEngineId, 0,
-                    _snmp.V3AuthInitEngineId.Length);
+                _snmp.RcvV3AuthEngineId = (byte[])_snmp.V3AuthInitEngineId.Clone();
                 Buffer.BlockCopy(_snmp.V3AuthInitEngineId, 0, _snmp.RcvV3ContextEngineId, 0,
                     _snmp.V3AuthInitEngineId.Length);
                 _snmp.RcvV3AuthEngineBoots = 0;

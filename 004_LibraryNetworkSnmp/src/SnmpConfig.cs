@@ -9,7 +9,17 @@ namespace Library.Network.Snmp
             Default = 0,
             Password = 1,
             BinaryKey = 2,
+            /// <summary>Passwords given as plain text: the same as Password.</summary>
+            PlainText = Password,
+            /// <summary>Not yet chosen; the agent treats it as Password.</summary>
+            Undefine = -1,
         }
+
+        // Protocol numbers of V3AuthProto and V3PrivacyProto.
+        public const int ProtoAuthmd5 = 1;
+        public const int ProtoAuthsha1 = 2;
+        public const int ProtoDES = 3;
+        public const int ProtoAes = 4;
 
         public bool Snmpv1Enable = false;
         public bool Snmpv3Enable = false;

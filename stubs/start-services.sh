@@ -1,0 +1,34 @@
+#!/usr/bin/env bash
+# Starts the services the tests and a local run talk to, in the background; a service already
+# running is left as it is, so the script can be run again.
+#   snmpd: stand-in for a network printer's SNMP agent (net-snmp), configured by
+#          stubs/snmpd/snmpd.conf, on $SNMPD_ADDRESS (default udp:127.0.0.1:1161).
+set -euo pipefail
+here="$(cd "$(dirname "$0")" && pwd)"
+run="${STUBS_RUN_DIR:-/tmp/belriro-stubs}"
+mkdir -p "$run"
+
+start_snmpd() {
+  local name="$1" address="$2" conf="$3"
+  local pidfile="$run/$name.pid" state="$run/$name"
+  if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then
+    return 0
+  fi
+  # createUser lines are turned into keys at start; a fresh state folder keeps them from
+  # clashing with the users saved by an earlier run.
+  rm -rf "$state"
+  mkdir -p "$state"
+  printf '[snmp] persistentDir %s\n' "$state" > "$run/$name.conf"
+  cat "$conf" >> "$run/$name.conf"
+  MIBS= MIBDIRS="$state" /usr/sbin/snmpd -f -Lf "$run/$name.log" -C -c "$run/$name.conf" \
+    -p "$pidfile" "$address" </dev/null >/dev/null 2>&1 &
+  for _ in $(seq 50); do
+    if grep -q "NET-SNMP version" "$run/$name.log" 2>/dev/null; then return 0; fi
+    if grep -q "Server Exiting" "$run/$name.log" 2>/dev/null; then break; fi
+    sleep 0.1
+  done
+  echo "snmpd $name did not start on $address; see $run/$name.log" >&2
+  return 1
+}
+
+start_snmpd snmpd "${SNMPD_ADDRESS:-udp:127.0.0.1:1161}" "$here/snmpd/snmpd.conf"
