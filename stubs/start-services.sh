@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Starts the services the tests and a local run talk to, in the background; a service already
-# running is left as it is, so the script can be run again.
+# Starts the services the tests and a local run talk to, in the background. It can be run again:
+# a service already running with the same settings is left as it is, one whose settings changed
+# is restarted. State, logs and pid files go to $STUBS_RUN_DIR (default /tmp/belriro-stubs).
 #   snmpd: stand-in for a network printer's SNMP agent (net-snmp), configured by
 #          stubs/snmpd/snmpd.conf, on $SNMPD_ADDRESS (default udp:127.0.0.1:1161).
 set -euo pipefail
@@ -11,15 +12,21 @@ mkdir -p "$run"
 start_snmpd() {
   local name="$1" address="$2" conf="$3"
   local pidfile="$run/$name.pid" state="$run/$name"
-  if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then
-    return 0
+  local wanted
+  wanted="$(printf '[snmp] persistentDir %s\n# listening on %s\n' "$state" "$address"; cat "$conf")"
+  local pid
+  pid="$(cat "$pidfile" 2>/dev/null || true)"
+  if [ -n "$pid" ] && kill -0 "$pid" 2>/dev/null; then
+    # Running with the same settings: nothing to do. Otherwise it is restarted with the new ones.
+    if [ "$wanted" == "$(cat "$run/$name.conf" 2>/dev/null)" ]; then return 0; fi
+    kill "$pid"
+    for _ in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.1; done
   fi
   # createUser lines are turned into keys at start; a fresh state folder keeps them from
   # clashing with the users saved by an earlier run.
-  rm -rf "$state"
+  rm -rf "$state" "$run/$name.log"
   mkdir -p "$state"
-  printf '[snmp] persistentDir %s\n' "$state" > "$run/$name.conf"
-  cat "$conf" >> "$run/$name.conf"
+  printf '%s\n' "$wanted" > "$run/$name.conf"
   MIBS= MIBDIRS="$state" /usr/sbin/snmpd -f -Lf "$run/$name.log" -C -c "$run/$name.conf" \
     -p "$pidfile" "$address" </dev/null >/dev/null 2>&1 &
   for _ in $(seq 50); do

@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Library.Network.Snmp;
+using Xunit;
+
+namespace BelriRo.Tests
+{
+    public class SnmpTests
+    {
+        private const string SysName = "1.3.6.1.2.1.1.5.0";
+        private const string MarkerLifeCount = "1.3.6.1.2.1.43.10.2.1.4.1.1";
+
+        /// <summary>The project's own agent on a free port of 127.0.0.1, answering two objects.</summary>
+        private static SnmpAgent StartAgent(int authProto, int privProto, out int port)
+        {
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            var mib = new List<OidData>
+            {
+                new OidData { Oid = SysName, MessType = SnmpBase.OctetString, Ostring = "printer-1" },
+                new OidData { Oid = MarkerLifeCount, MessType = SnmpBase.Counter32, Integer = 12345 },
+            };
+            var config = new SnmpConfig
+            {
+                Snmpv1Enable = true, Snmpv3Enable = true, SnmpPort = port, ReadCommunity = "public",
+                UserName = "printer", AuthenticationPassword = "printer-auth", PrivacyPassword = "printer-priv",
+                V3AuthProto = authProto, V3PrivacyProto = privProto,
+                EngineId = new byte[] { 0x80, 0, 0x1f, 0x88, 0x80, 1, 2, 3, 4, 5, 6, 7 },
+            };
+            var agent = new SnmpAgent("127.0.0.1", config)
+            {
+                GetFunc = (id, oid, ip, mac) => mib.FirstOrDefault(d => d.Oid == oid),
+                GetNextFunc = (id, oid, ip, mac) => mib.SkipWhile(d => d.Oid != oid).Skip(1).FirstOrDefault(),
+                SetFunc = (id, data, write) => SnmpBase.SnmpErrNoError,
+            };
+            Assert.Equal(SnmpAgent.SnmpAgentStartError.NoError, agent.AsyncStart());
+            return agent;
+        }
+
+        private static SnmpManager V3Manager(int port, int authProto, int privProto, string authPassword)
+        {
+            var manager = new SnmpManager { IpAddress = "127.0.0.1", Port = port, Timeout = 2000, Retry = 0 };
+            manager.SetVer(SnmpBase.Ver3);
+            manager.SetV3UserName("printer");
+            manager.SetV3AuthProto(authProto);
+            manager.SetV3PrivacyProto(privProto);
+            manager.SetV3AuthPassword(authPassword);
+            manager.SetV3PrivacyPassword("printer-priv");
+            manager.SetV3GlobalDataMsgFlag(0x07);
+            return manager;
+        }
+
+        /// <summary>Get of sysName, then GetNext from it; returns both values.</summary>
+        private static string[] GetAndGetNext(SnmpManager manager)
+        {
+            manager.OidMessClear();
+            manager.set_want2get_oidmess(SysName);
+            Assert.Equal(SnmpManager.ErrNone, manager.Load());
+            Assert.Equal(0, manager.GetErrorStatus());
+            var get = manager.get_oidmess(0);
+            Assert.Equal(SnmpBase.OctetString, get.MessType);
+
+            manager.SetOperation(SnmpBase.GetNextRequest);
+            Assert.Equal(SnmpManager.ErrNone, manager.Load());
+            var next = manager.get_oidmess(0);
+            Assert.Equal(MarkerLifeCount, next.Oid);
+            return new[] { get.Ostring, next.Integer.ToString() };
+        }
+
+        [Fact]
+        public void V1GetAndGetNextFromOwnAgent_WrongCommunityGetsNoValue()
+        {
+            using (StartAgent(SnmpConfig.ProtoAuthsha1, SnmpConfig.ProtoAes, out var port))
+            using (var manager = new SnmpManager { IpAddress = "127.0.0.1", Port = port, Timeout = 1000, Retry = 0 })
+            {
+                manager.SetVer(SnmpBase.Ver1);
+                manager.SetReadCommunity("public");
+                Assert.Equal(new[] { "printer-1", "12345" }, GetAndGetNext(manager));
+
+                manager.SetReadCommunity("private");
+                manager.SetOperation(SnmpBase.GetRequest);
+                Assert.Equal(SnmpManager.ErrTimeout, manager.Load());
+            }
+        }
+
+        [Theory]
+        [InlineData(SnmpConfig.ProtoAuthsha1, SnmpConfig.ProtoAes)]
+        [InlineData(SnmpConfig.ProtoAuthmd5, SnmpConfig.ProtoDES)]
+        public void V3AuthPrivGetAndGetNextFromOwnAgent_WrongPasswordIsReported(int authProto, int privProto)
+        {
+            using (StartAgent(authProto, privProto, out var port))
+            {
+                using (var manager = V3Manager(port, authProto, privProto, "printer-auth"))
+                    Assert.Equal(new[] { "printer-1", "12345" }, GetAndGetNext(manager));
+                using (var manager = V3Manager(port, authProto, privProto, "printer-wrong"))
+                {
+                    manager.set_want2get_oidmess(SysName);
+                    Assert.Equal(SnmpManager.ErrReport, manager.Loadv3());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Debian's snmpd as started by stubs/start-services.sh (udp:127.0.0.1:1161,
+        /// stubs/snmpd/snmpd.conf): an independent implementation of the wire format.
+        /// </summary>
+        [Fact]
+        public void V3GetAndWalkOfSnmpd_WrongPasswordIsReported()
+        {
+            using (var manager = V3Manager(1161, SnmpConfig.ProtoAuthsha1, SnmpConfig.ProtoAes, "printer-auth"))
+            {
+                manager.set_want2get_oidmess(SysName);
+                Assert.Equal(SnmpManager.ErrNone, manager.Loadv3());
+                Assert.Equal("printer-1", manager.get_oidmess(0).Ostring);
+
+                manager.SetV3AuthPassword("printer-wrong");
+                Assert.Equal(SnmpManager.ErrReport, manager.Loadv3());
+            }
+
+            // DES pads what it encrypts: the walk reads answers of many lengths.
+            using (var manager = V3Manager(1161, SnmpConfig.ProtoAuthmd5, SnmpConfig.ProtoDES, "printer-auth"))
+            {
+                manager.SetV3UserName("printer-md5");
+                var system = new List<OidData>();
+                Assert.Equal(SnmpManager.ErrNone, manager.Walk("1.3.6.1.2.1.1", system));
+                Assert.Equal("Test lab", system.Single(d => d.Oid == "1.3.6.1.2.1.1.6.0").Ostring);
+            }
+        }
+    }
+}
