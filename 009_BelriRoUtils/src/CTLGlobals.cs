@@ -1,7 +1,6 @@
 using Library.Network.P9100;
 using Library.Network.Snmp;
 using BelriRo.Utils.APPLib.Ini;
-using BelriRo.Utils.CommonLib.Utility.SystemProcess;
 
 namespace BelriRo.Utils
 {

@@ -8,7 +8,6 @@ using BelriRo.Data.OtherDeviceDefinitionData;
 using BelriRo.Utils.APPLib.ApplicationLog;
 using BelriRo.Utils.APPLib.Message;
 using BelriRo.Utils.CommonLib.Utility;
-using BelriRo.Utils.Function.Event;
 using BelriRo.Utils.Function.Refresh;
 using Microsoft.Win32;
 

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Management;
-using LSNPR;
 using BelriRo.Data;
-using BelriRo.Data.Model;
-using BelriRo.SnmpManager;
 using BelriRo.Utils;
 using BelriRo.Utils.CommonLib;
 

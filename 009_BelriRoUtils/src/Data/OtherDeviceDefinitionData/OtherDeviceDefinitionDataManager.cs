@@ -61,10 +61,10 @@ namespace BelriRo.Utils.Data.OtherDeviceDefinitionData
         }
 
         /// <summary>
-        /// Never returns null. Lookup order is: model prefix with PrinterMIB, then model prefix
-        /// with ManufactureUnique, then a maker-wide PrinterMIB entry with no model list, then a
-        /// default holding only the standard page count OID. Within each step the first loaded
-        /// match wins, so file order matters.
+        /// Never returns null. Lookup order is: model prefix with Tool (printer MIB) data, then
+        /// model prefix with PreInstall (maker-unique) data, then a maker-wide Tool entry with no
+        /// model list, then a default holding only the standard page count OID. Within each step the
+        /// first loaded match wins, so file order matters.
         /// </summary>
         public static BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData GetData(string modelName, DeviceMaker makerName)
         {
@@ -72,7 +72,7 @@ namespace BelriRo.Utils.Data.OtherDeviceDefinitionData
             {
                 var returnDate = new BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData
                 {
-                    DataMake = BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.PrinterMIB
+                    DataMake = BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.Tool
                 };
                 // This default is only returned when nothing matches. The stored definitions are
                 // returned as they are, not copied.
@@ -87,7 +87,7 @@ namespace BelriRo.Utils.Data.OtherDeviceDefinitionData
                              y => modelName.IndexOf(y, System.StringComparison.Ordinal) == 0)
                          && x.MakerName == ConvertDeviceMakerToMakerNameEnum(makerName)
                          && (x.DataMake ==
-                             BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.PrinterMIB)));
+                             BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.Tool)));
                 if (System.Linq.Enumerable.Any(tempDate))
                 {
                     return tempDate[0];
@@ -102,7 +102,7 @@ namespace BelriRo.Utils.Data.OtherDeviceDefinitionData
                         y => modelName.IndexOf(y, System.StringComparison.Ordinal) == 0)
                     && x.MakerName == ConvertDeviceMakerToMakerNameEnum(makerName)
                     && (x.DataMake ==
-                        BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.ManufactureUnique)));
+                        BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.PreInstall)));
                 if (System.Linq.Enumerable.Any(tempDate))
                 {
                     return tempDate[0];
@@ -115,7 +115,7 @@ namespace BelriRo.Utils.Data.OtherDeviceDefinitionData
                             !System.Linq.Enumerable.Any(x.ModelNameList)
                             && x.MakerName == ConvertDeviceMakerToMakerNameEnum(makerName)
                             && (x.DataMake ==
-                                BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.PrinterMIB)));
+                                BelriRo.Data.OtherDeviceDefinitionData.OtherDeviceDefinitionData.DataMakeBy.Tool)));
                 if (System.Linq.Enumerable.Any(tempDate))
                 {
                     return tempDate[0];

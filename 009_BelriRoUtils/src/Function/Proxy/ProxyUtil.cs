@@ -1,6 +1,5 @@
 using Library.Network.P9100;
 using BelriRo.Utils.APPLib.ApplicationLog;
-using BelriRo.Utils.APPLib.DAL;
 using BelriRo.Utils.CommonLib.PJL;
 using System.Collections.Generic;
 using System.Linq;
