@@ -302,7 +302,7 @@ namespace BelriRo.Utils.APPLib.Ini
         /// 指定しなかったら、ユーザフォルダ配下の BelriRo.iniを対象とする
         /// </param>
         /// <returns></returns>
-        public Tuple<ParseIniFileError, List<string>> GetFileWithErrorCode(string iniPath)
+        public Tuple<ParseIniFileError, List<string>> GetFileWithErrorCode(string iniPath = null)
         {
             // This calls the virtual GetFile, so on a ConfigurationControl the duplicate-content
             // checks also run.
