@@ -260,7 +260,7 @@ namespace BelriRo.Utils.Function.DeviceLog
                     case MibConnectResult.NoSuchName:
                     case MibConnectResult.NoSuchObject:
                     case MibConnectResult.NoSuchInstance:
-                    case MibConnectResult.EndOfMibView:
+                    case MibConnectResult.EndofMibView:
                         continue;
 
                     default:

@@ -145,7 +145,7 @@ namespace BelriRo.Utils.Function.DeviceLog
                     // lacking one of these objects still produces a log.
                     case MibConnectResult.NoSuchObject:
                     case MibConnectResult.NoSuchInstance:
-                    case MibConnectResult.EndOfMibView:
+                    case MibConnectResult.EndofMibView:
                     case MibConnectResult.NoSuchName:
                         mibvals.Add(snmpresult.Item2);
                         break;

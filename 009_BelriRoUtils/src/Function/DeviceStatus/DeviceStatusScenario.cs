@@ -156,7 +156,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     case MibConnectResult.NoSuchName:
                     case MibConnectResult.NoSuchObject:
                     case MibConnectResult.NoSuchInstance:
-                    case MibConnectResult.EndOfMibView:
+                    case MibConnectResult.EndofMibView:
                         break;
                 }
             }

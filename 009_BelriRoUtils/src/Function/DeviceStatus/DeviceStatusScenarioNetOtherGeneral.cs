@@ -379,7 +379,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     case MibConnectResult.NoSuchName:
                     case MibConnectResult.NoSuchObject:
                     case MibConnectResult.NoSuchInstance:
-                    case MibConnectResult.EndOfMibView:
+                    case MibConnectResult.EndofMibView:
                         break;
                     case MibConnectResult.Initialize:
                     case MibConnectResult.TooBig:
