@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using BelriRo.Utils;
+using BelriRo.Utils.APPLib.Ini;
+using BelriRo.Utils.CommonLib.SNMP;
+using BelriRo.Utils.CommonLib.Smtp;
+using BelriRo.Utils.Function.Discovery;
+using Library.Network.Snmp;
+using Xunit;
+
+namespace BelriRo.Tests
+{
+    /// <summary>
+    /// Device access of BelriRo.Utils against the stand-ins that stubs/start-services.sh starts:
+    /// the printer's SNMP agent on 127.0.0.1:1161 (stubs/snmpd, with printer-objects.conf), and an
+    /// in-process mail server. Nothing answers SNMP on 127.0.0.2.
+    /// </summary>
+    public class DeviceAccessTests
+    {
+        private const string Printer = "127.0.0.1";
+        private const string Silent = "127.0.0.2";
+
+        private static SnmpConfig Config() => new SnmpConfig { Snmpv1Enable = true, SnmpPort = 1161 };
+
+        [Fact]
+        public async Task SnmpWrapper_GetData_ReadsOneValue()
+        {
+            var ret = await new SnmpWrapper(Config(), 2000, 1).GetData(Printer, "1.3.6.1.2.1.1.5.0", 3);
+
+            Assert.Equal(0, ret.Item1);
+            Assert.Equal(MibConnectResult.Success, ret.Item2.Error);
+            Assert.Equal("printer-1", ret.Item2.Value);
+        }
+
+        [Fact]
+        public async Task SnmpWrapper_GetData_SilentAddressIsAConnectionError()
+        {
+            var ret = await new SnmpWrapper(Config(), 300, 0).GetData(Silent, "1.3.6.1.2.1.1.5.0", 3);
+
+            Assert.Equal(MibConnectResult.ConnectionError, ret.Item2.Error);
+            Assert.Equal((int)MibConnectResult.ConnectionError, ret.Item1);
+            Assert.Equal(string.Empty, ret.Item2.Value);
+        }
+
+        [Fact]
+        public async Task SnmpWrapper_GetData_MissingObjectIsNotAValue()
+        {
+            var ret = await new SnmpWrapper(Config(), 2000, 1).GetData(Printer, "1.3.6.1.2.1.1.99.0", 3);
+
+            Assert.NotEqual(0, ret.Item1);
+            Assert.Equal(MibConnectResult.NoSuchName, ret.Item2.Error);
+        }
+
+        [Fact]
+        public async Task SnmpWrapper_GetTreeData_WalksOnlyTheSubtree()
+        {
+            var ret = await new SnmpWrapper(Config(), 2000, 1).GetTreeData(Printer, "1.3.6.1.2.1.43.5", 3);
+
+            Assert.Equal(0, ret.Item1);
+            Assert.All(ret.Item2, x => Assert.StartsWith("1.3.6.1.2.1.43.5.", x.Oid));
+            Assert.Equal("E00000A0000001", ret.Item2.Single(x => x.Oid == "1.3.6.1.2.1.43.5.1.1.17.1").Value);
+            Assert.Equal(-1, (await new SnmpWrapper(Config(), 300, 0).GetTreeData(Silent, "1.3.6.1.2.1.43.5", 3)).Item1);
+        }
+
+        [Fact]
+        public async Task DiscoverNetwork_Unicast_FindsThePrinterAndSkipsTheSilentAddress()
+        {
+            var ret = await new DiscoverNetwork(1, DiscoverMakerType.All).SearchNetworkMachine_Unicast(
+                new List<string> { Printer, Silent }, CancellationToken.None, Config(), null, 10);
+
+            var dev = Assert.Single(ret.Item2);
+            Assert.Equal(Printer, dev.Ip);
+            Assert.Equal("Stand-in HL-1000 series", dev.ModelName);
+            Assert.Equal("E00000A0000001", dev.Serial);
+            Assert.Equal("00-1B-A9-12-34-56", dev.MacAddress);
+            Assert.Equal(DeviceMaker.Brother, dev.DeviceMaker);
+            Assert.Equal(CommunicationType.Network, dev.CommunicationType);
+        }
+
+        [Fact]
+        public async Task DiscoverNetwork_Range_AsksEveryAddressOfABackwardRange()
+        {
+            var range = new ConfigurationTargetIpRange();
+            range.CheckAndSet(x => x.Start, Silent);
+            range.CheckAndSet(x => x.End, Printer);
+            var ret = await new DiscoverNetwork(1, DiscoverMakerType.Other).SearchNetworkMachine_IpRange(
+                new List<ConfigurationTargetIpRange> { range }, CancellationToken.None, Config(), null, 10);
+            var brother = await new DiscoverNetwork(1, DiscoverMakerType.Brother).SearchNetworkMachine_IpRange(
+                new List<ConfigurationTargetIpRange> { range }, CancellationToken.None, Config(), null, 10);
+
+            Assert.Empty(ret.Item2);
+            Assert.Equal("E00000A0000001", Assert.Single(brother.Item2).Serial);
+        }
+
+        [Fact]
+        public void SmtpWrapper_SendsTheAttachedFileToTheServer()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "ConnectionErrorDevices.csv");
+            File.WriteAllText(file, "\"Ip\"\r\n\"127.0.0.9\"\r\n");
+            using (var sink = new SmtpSink())
+            {
+                var ret = new SmtpWrapper("127.0.0.1", sink.Port, SmtpWrapper.AuthMethodType.None,
+                    SmtpWrapper.EncryptionType.None, false, string.Empty, string.Empty).SendMail_TextAndAttached(
+                    "Errors", "admin@example.com", "tool@example.com", SmtpWrapper.BrSmtpEncoding.Iso8859_1, 5000, string.Empty, file);
+
+                Assert.Equal(SmtpWrapperResult.Success, ret.Item1);
+                var mail = Assert.Single(sink.WaitFor(1));
+                Assert.Contains("<admin@example.com>", mail.To);
+                Assert.Contains("filename=\"ConnectionErrorDevices.csv\"", mail.Data);
+                Assert.Contains("IklwIg0KIjEyNy4wLjAuOSINCg==", mail.Data); // the file, in base64
+            }
+        }
+
+        [Fact]
+        public void SmtpWrapper_NoServerIsAConnectError()
+        {
+            var ret = new SmtpWrapper("127.0.0.1", 1, SmtpWrapper.AuthMethodType.None, SmtpWrapper.EncryptionType.None,
+                false, string.Empty, string.Empty).SendMail("b", "s", "a@example.com", "b@example.com", SmtpWrapper.BrSmtpEncoding.Utf8, 2000);
+
+            Assert.Equal(SmtpWrapperResult.ErrorSmtpConnect, ret);
+        }
+    }
+}
