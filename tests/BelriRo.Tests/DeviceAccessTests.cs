@@ -16,12 +16,12 @@ namespace BelriRo.Tests
     /// <summary>
     /// Device access of BelriRo.Utils against the stand-ins that stubs/start-services.sh starts:
     /// the printer's SNMP agent on 127.0.0.1:1161 (stubs/snmpd, with printer-objects.conf), and an
-    /// in-process mail server. Nothing answers SNMP on 127.0.0.2.
+    /// in-process mail server. Nothing answers SNMP on 127.0.0.99.
     /// </summary>
     public class DeviceAccessTests
     {
         private const string Printer = "127.0.0.1";
-        private const string Silent = "127.0.0.2";
+        private const string Silent = "127.0.0.99";
 
         private static SnmpConfig Config() => new SnmpConfig { Snmpv1Enable = true, SnmpPort = 1161 };
 
