@@ -18,6 +18,7 @@ namespace BelriRo.Utils.CommonLib.SNMP
         private readonly int _retry;
 
         /// <summary>
+        /// Reads with the given settings and patience.
         /// </summary>
         /// <param name="config">SNMP settings; SnmpPort is the device's port.</param>
         /// <param name="timeout">Milliseconds to wait for each answer.</param>

@@ -56,6 +56,7 @@ namespace BelriRo.Utils.Function.Discovery
         }
 
         /// <summary>
+        /// Searches with the given patience, keeping the devices of the given makers.
         /// </summary>
         /// <param name="timeout">Seconds to wait for each answer.</param>
         /// <param name="makerType">Makers kept in the results.</param>
