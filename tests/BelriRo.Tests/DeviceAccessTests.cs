@@ -14,16 +14,17 @@ using Xunit;
 namespace BelriRo.Tests
 {
     /// <summary>
-    /// Device access of BelriRo.Utils against the stand-ins that stubs/start-services.sh starts:
-    /// the printer's SNMP agent on 127.0.0.1:1161 (stubs/snmpd, with printer-objects.conf), and an
-    /// in-process mail server. Nothing answers SNMP on 127.0.0.99.
+    /// Device access of BelriRo.Utils against the network printer stand-ins that
+    /// stubs/start-services.sh starts (stubs/printers: printer1 on 127.0.0.1, printer2 on
+    /// 127.0.0.2, port 161) and an in-process mail server. Nothing answers SNMP on 127.0.0.99.
     /// </summary>
     public class DeviceAccessTests
     {
         private const string Printer = "127.0.0.1";
+        private const string Printer2 = "127.0.0.2";
         private const string Silent = "127.0.0.99";
 
-        private static SnmpConfig Config() => new SnmpConfig { Snmpv1Enable = true, SnmpPort = 1161 };
+        private static SnmpConfig Config() => new SnmpConfig { Snmpv1Enable = true, SnmpPort = 161 };
 
         [Fact]
         public async Task SnmpWrapper_GetData_ReadsOneValue()
@@ -61,7 +62,7 @@ namespace BelriRo.Tests
 
             Assert.Equal(0, ret.Item1);
             Assert.All(ret.Item2, x => Assert.StartsWith("1.3.6.1.2.1.43.5.", x.Oid));
-            Assert.Equal("E00000A0000001", ret.Item2.Single(x => x.Oid == "1.3.6.1.2.1.43.5.1.1.17.1").Value);
+            Assert.Equal("E00000001A", ret.Item2.Single(x => x.Oid == "1.3.6.1.2.1.43.5.1.1.17.1").Value);
             Assert.Equal(-1, (await new SnmpWrapper(Config(), 300, 0).GetTreeData(Silent, "1.3.6.1.2.1.43.5", 3)).Item1);
         }
 
@@ -73,26 +74,26 @@ namespace BelriRo.Tests
 
             var dev = Assert.Single(ret.Item2);
             Assert.Equal(Printer, dev.Ip);
-            Assert.Equal("Stand-in HL-1000 series", dev.ModelName);
-            Assert.Equal("E00000A0000001", dev.Serial);
-            Assert.Equal("00-1B-A9-12-34-56", dev.MacAddress);
+            Assert.Equal("Mono Laser 2100", dev.ModelName);
+            Assert.Equal("E00000001A", dev.Serial);
+            Assert.Equal("02-A0-00-00-00-01", dev.MacAddress);
             Assert.Equal(DeviceMaker.Brother, dev.DeviceMaker);
             Assert.Equal(CommunicationType.Network, dev.CommunicationType);
         }
 
         [Fact]
-        public async Task DiscoverNetwork_Range_AsksEveryAddressOfABackwardRange()
+        public async Task DiscoverNetwork_Range_AsksEveryAddressOfABackwardRangeAndKeepsTheMaker()
         {
             var range = new ConfigurationTargetIpRange();
-            range.CheckAndSet(x => x.Start, Silent);
+            range.CheckAndSet(x => x.Start, Printer2);
             range.CheckAndSet(x => x.End, Printer);
-            var ret = await new DiscoverNetwork(1, DiscoverMakerType.Other).SearchNetworkMachine_IpRange(
+            var others = await new DiscoverNetwork(1, DiscoverMakerType.Other).SearchNetworkMachine_IpRange(
                 new List<ConfigurationTargetIpRange> { range }, CancellationToken.None, Config(), null, 10);
             var brother = await new DiscoverNetwork(1, DiscoverMakerType.Brother).SearchNetworkMachine_IpRange(
                 new List<ConfigurationTargetIpRange> { range }, CancellationToken.None, Config(), null, 10);
 
-            Assert.Empty(ret.Item2);
-            Assert.Equal("E00000A0000001", Assert.Single(brother.Item2).Serial);
+            Assert.Empty(others.Item2);
+            Assert.Equal(new[] { "E00000001A", "E00000002B" }, brother.Item2.Select(x => x.Serial).OrderBy(x => x));
         }
 
         [Fact]
