@@ -90,8 +90,8 @@ namespace BelriRo.Tests
         {
             AppInfo.UserFolder = _folder;
             var manager = MachineBasicInfoManager.Instance;
-            manager.AddOrUpdate(new MachineData { Serial = "E00001", ModelName = "HL-1", Ip = "127.0.0.5", Connected = true });
-            manager.AddOrUpdate(new MachineData { Serial = "E00002", ModelName = "HL-2", Ip = "127.0.0.6" });
+            manager.AddOrUpdate(new MachineData { Serial = "E00001", ModelName = "Laser-1", Ip = "127.0.0.5", Connected = true });
+            manager.AddOrUpdate(new MachineData { Serial = "E00002", ModelName = "Laser-2", Ip = "127.0.0.6" });
             manager.Save("MachineBasicInfoManager.data");
             manager.Load("NoSuchFile.data");
             Assert.Empty(manager.GetAll());
