@@ -27,7 +27,7 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
             GetSupportedOidList();
         }
 
-        public OidData Get(string id, string oid, string ip, string mac)
+        public OidData Get(string id, string oid, string ip = null, string mac = null)
         {
             if (string.IsNullOrEmpty(id)) return null;
             // Uses the same match rule as CheckSetdata, so unsupported OIDs are never looked up.
