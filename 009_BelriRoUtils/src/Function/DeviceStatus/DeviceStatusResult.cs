@@ -45,7 +45,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
         public bool IsCollectionResultAllError()
         {
             // True for an empty dictionary, since All over no items is true.
-            return CollectionResult.All(kv => kv.Value != DeviceStatusScenarioStatus.AllSuccess);
+            return CollectionResult.All(kv => kv.Value != DeviceStatusScenarioStatus.Success);
         }
 
         public bool ContainCollectionError()
@@ -56,18 +56,18 @@ namespace BelriRo.Utils.Function.DeviceStatus
             {
                 return true;
             }
-            return CollectionResult.Any(kv => kv.Value != DeviceStatusScenarioStatus.AllSuccess);
+            return CollectionResult.Any(kv => kv.Value != DeviceStatusScenarioStatus.Success);
         }
 
         public int CountCollectionError()
         {
-            return CollectionResult.Count(kv => kv.Value != DeviceStatusScenarioStatus.AllSuccess);
+            return CollectionResult.Count(kv => kv.Value != DeviceStatusScenarioStatus.Success);
         }
 
 
         public bool ContainSmtpError()
         {
-            return SmtpResult.Any(kv => kv.Value != Smtp.SmtpWrapperResult.SendOK);
+            return SmtpResult.Any(kv => kv.Value != Smtp.SmtpWrapperResult.Success);
         }
 
         public bool ContainOtherError()

@@ -56,7 +56,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                                         OtherDeviceDefinitionData data = null)
         {
             // A network scenario runs only when the target allows network (Both or Net).
-            if (scenarioId == ScenarioId.NetBroGeneral && (target == GetDeviceStatusTarget.Both || target == GetDeviceStatusTarget.Net))
+            if (scenarioId == ScenarioId.NetBroGeneral && (target == GetDeviceStatusTarget.Both || target == GetDeviceStatusTarget.Network))
             {
                 return ScenarioNetBroGeneral(ip, modelname, serial, rfc, timeout, cfg);
             }
@@ -67,7 +67,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                 // first here.
                 return ScenarioUsbBroGeneral(modelname + serial, modelname, serial, true);
             }
-            else if (scenarioId == ScenarioId.NetOtherGeneral && (target == GetDeviceStatusTarget.Both || target == GetDeviceStatusTarget.Net))
+            else if (scenarioId == ScenarioId.NetOtherGeneral && (target == GetDeviceStatusTarget.Both || target == GetDeviceStatusTarget.Network))
             {
                 // Other devices are read from their definition data. A null data is passed on as
                 // it is.
@@ -93,7 +93,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                                                     GetDeviceStatusTarget target = GetDeviceStatusTarget.Both,
                                                     bool useBelriRoPjl = true)
         {
-            if (scenarioId == ScenarioId.NetBroGeneral && (target == GetDeviceStatusTarget.Both || target == GetDeviceStatusTarget.Net))
+            if (scenarioId == ScenarioId.NetBroGeneral && (target == GetDeviceStatusTarget.Both || target == GetDeviceStatusTarget.Network))
             {
                 return ScenarioNetBroGeneral(ip, modelname, serial, rfc, timeout, cfg);
             }

@@ -28,9 +28,9 @@ namespace BelriRo.Utils.Function.Refresh
             // Each task yields a count and its found devices; only the device list is used.
             List<System.Threading.Tasks.Task<System.Tuple<int, List<MachineData>>>> taskDiscover = new List<System.Threading.Tasks.Task<System.Tuple<int, List<MachineData>>>>();
 
-            if (target != RefreshTarget.Broadcast)
+            if (target != RefreshTarget.Network)
             {
-                if (listDevice.Where(x => x.CommunicationType == Comm.Emun.CommunicationType.Usb).ToList().Count > 0)
+                if (listDevice.Where(x => x.CommunicationType == CommunicationType.Usb).ToList().Count > 0)
                 {
                     taskDiscover.Add(System.Threading.Tasks.Task.Run(async () =>
                 {
@@ -41,7 +41,7 @@ namespace BelriRo.Utils.Function.Refresh
 
             if (target != RefreshTarget.Usb)
             {
-                List<string> iplist = listDevice.Where(x => x.CommunicationType == Comm.Emun.CommunicationType.Network).Select(x => x.Ip).Distinct().ToList();
+                List<string> iplist = listDevice.Where(x => x.CommunicationType == CommunicationType.Network).Select(x => x.Ip).Distinct().ToList();
 
                 if (iplist.Count > 0)
                 {
