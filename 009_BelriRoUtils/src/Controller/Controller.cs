@@ -93,8 +93,7 @@ namespace BelriRo.Utils.Controller
                 var devList = LoadDeviceList();
                 var found = await Discover(param, config, true);
                 UpdateDevList(devList, found, config.SectionInstallation.UsbLocation, config.SectionInstallation.UsbContact);
-                ReplaceDeviceList(devList.Values);
-                SaveDeviceList();
+                SaveDeviceList(devList.Values);
                 return found;
             });
         }
@@ -113,8 +112,8 @@ namespace BelriRo.Utils.Controller
                 if (devList.TryGetValue(dev.MachineId, out known))
                 {
                     dev.MonitorSelected = known.MonitorSelected;
-                    dev.AddDeviceDate = known.AddDeviceDate;
-                    dev.InitialDiscoveryDate = known.InitialDiscoveryDate;
+                    if (known.AddDeviceDate != default(DateTimeOffset)) dev.AddDeviceDate = known.AddDeviceDate;
+                    if (known.InitialDiscoveryDate != default(DateTimeOffset)) dev.InitialDiscoveryDate = known.InitialDiscoveryDate;
                     if (dev.CommunicationType == CommunicationType.Usb)
                     {
                         dev.Location = known.Location;
@@ -154,8 +153,7 @@ namespace BelriRo.Utils.Controller
         /// </summary>
         public static void UpdateSaveDeviceInfosScenario(List<MachineData> infos)
         {
-            ReplaceDeviceList(infos);
-            SaveDeviceList();
+            SaveDeviceList(infos);
         }
 
         /// <summary>
@@ -689,7 +687,7 @@ namespace BelriRo.Utils.Controller
                     var param = new DiscoverParam<int> { Timeout = config.SectionDeviceTarget.Timeout, MaxTask = config.SectionEtc.MaxTask };
                     var found = await DeviceRefresh.RefreshDevices(devList.Values.ToList(), param, config, target);
                     CommonUtil.ChangeMainListStatus(found, devList, target);
-                    ReplaceDeviceList(devList.Values);
+                    SaveDeviceList(devList.Values);
                 }
 
                 var result = ConnectionErrorDevice.ConnectionErrorDeviceMain(config);
@@ -863,22 +861,41 @@ namespace BelriRo.Utils.Controller
         }
 
         /// <summary>
-        /// Loads the device list of the current mode and returns it by machine id.
+        /// Loads the device list of the current mode (user folder) and returns it by machine id.
         /// </summary>
         private static Dictionary<string, MachineData> LoadDeviceList()
         {
-            MachineBasicInfoManager.Instance.Load(GetDeviceListFile());
+            try
+            {
+                MachineBasicInfoManager.Instance.Load(GetDeviceListFile());
+            }
+            catch (Exception e)
+            {
+                // As in the GUI, an unreadable list leaves the one already loaded.
+                ApplicationLogger.Warning(LogCategory.Run, "Can't load the device list: {0}", e.Message);
+            }
+
             var devList = new Dictionary<string, MachineData>();
             MachineBasicInfoManager.Instance.GetAll().ForEach(x => devList[x.MachineId] = x);
             return devList;
         }
 
-        private static void ReplaceDeviceList(IEnumerable<MachineData> devices)
+        /// <summary>
+        /// Makes the saved device list of the current mode exactly these devices and loads it
+        /// back, so devices left out are gone from it.
+        /// </summary>
+        private static void SaveDeviceList(IEnumerable<MachineData> devices)
         {
-            var list = devices.ToList();
-            var manager = MachineBasicInfoManager.Instance;
-            manager.GetAll().Where(x => list.All(d => d.MachineId != x.MachineId)).ToList().ForEach(x => manager.Remove(x.MachineId));
-            list.ForEach(x => manager.AddOrUpdate(x));
+            var file = GetDeviceListFile();
+            var list = new Dictionary<string, MachineData>();
+            foreach (var dev in devices)
+            {
+                list[dev.MachineId] = dev;
+            }
+
+            ManagerUtils.Save(file, list);
+            MachineBasicInfoManager.Instance.Load(file);
+            MachineBasicInfoManager.Instance.SaveCsv(file + ".csv");
         }
 
         private static void SaveDeviceList()
