@@ -22,11 +22,11 @@ namespace BelriRo.Tests
     [Collection("Controller")]
     public class ControllerTests
     {
-        // Stand-in printers: one ready, one in an error state (cover open).
-        private const string ReadyPrinter = "127.0.0.2";
-        private const string ErrorPrinter = "127.0.0.3";
-        private const string ReadySerial = "E00000001";
-        private const string ErrorSerial = "E00000002";
+        // Stand-in printers (stubs/printers): one ready, one stopped by a paper jam.
+        private const string ReadyPrinter = "127.0.0.1";
+        private const string ErrorPrinter = "127.0.0.2";
+        private const string ReadySerial = "E00000001A";
+        private const string ErrorSerial = "E00000002B";
 
         public ControllerTests()
         {
@@ -150,7 +150,7 @@ namespace BelriRo.Tests
                 var mail = Assert.Single(sink.WaitFor(2, 3000));
                 Assert.Equal(new[] { "<ops@example.com>" }, mail.To);
                 Assert.Contains(ErrorSerial, Text(mail));
-                Assert.Contains("Cover open", Text(mail));
+                Assert.Contains("Paper jam", Text(mail));
                 Assert.DoesNotContain(ReadySerial, Text(mail));
             }
         }
