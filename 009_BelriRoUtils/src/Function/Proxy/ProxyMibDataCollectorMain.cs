@@ -101,12 +101,12 @@ namespace BelriRo.Utils.Function.Proxy
         private static List<OidData> StoreLocationContact(string deviceId)
         {
             var resultList = new List<OidData>();
-            var locationOid = DeviceProxyMibDataManager.Instance.Get(deviceId, MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysLocation), null, null);
+            var locationOid = DeviceProxyMibDataManager.Instance.Get(deviceId, MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysLocation));
             if (locationOid != null)
             {
                 resultList.Add(locationOid);
             }
-            var contactOid = DeviceProxyMibDataManager.Instance.Get(deviceId, MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysContact), null, null);
+            var contactOid = DeviceProxyMibDataManager.Instance.Get(deviceId, MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysContact));
             if (contactOid != null)
             {
                 resultList.Add(contactOid);
