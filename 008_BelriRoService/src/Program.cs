@@ -1,4 +1,7 @@
+using System.Runtime.CompilerServices;
 using System.ServiceProcess;
+
+[assembly: InternalsVisibleTo("BelriRo.Tests")]
 
 namespace BelriRo.Service
 {

@@ -41,7 +41,7 @@ namespace BelriRo.Service
             switch (Type)
             {
                 case ScheduleType.Cycle:
-                    if (time.Hour == StartTime.Hour && time.Minute == StartTime.Minute)
+                    if (time.Date == StartTime.Date && time.Hour == StartTime.Hour && time.Minute == StartTime.Minute)
                     {
                         // Cycle moves StartTime forward by Hour on each match, so the next match
                         // comes Hour hours later; this method changes state for this type.
@@ -160,7 +160,9 @@ namespace BelriRo.Service
             switch (Type)
             {
                 case ScheduleType.Everyday:
-                    if (nowTime > StartTime && StartTime > lastUpdateTime)
+                    // Before today's time the last due run was yesterday's.
+                    var due = StartTime > nowTime ? StartTime.AddDays(-1) : StartTime;
+                    if (nowTime > due && due > lastUpdateTime)
                     {
                         return true;
                     }
@@ -173,8 +175,9 @@ namespace BelriRo.Service
                     else limit = Week - lastUpdateTime.DayOfWeek;
                     DateTime tmpTime = new DateTime(lastUpdateTime.Year, lastUpdateTime.Month, lastUpdateTime.Day, StartTime.Hour, StartTime.Minute, 0);
                     tmpTime = tmpTime.AddDays(limit);
-                    // Same-day case: when limit is 0 and the start time was before the last
-                    // update, tmpTime is not after it and nothing counts as missed.
+                    // Same-day case: when limit is 0 and the start time was not after the last
+                    // update, that run was done and the next one is a week later.
+                    if (tmpTime <= lastUpdateTime) tmpTime = tmpTime.AddDays(7);
                     if (nowTime > tmpTime && tmpTime > lastUpdateTime)
                     {
                         return true;
@@ -184,9 +187,9 @@ namespace BelriRo.Service
                 case ScheduleType.Monthly:
                     string ss = String.Format("{0}/{1}/{2} {3}:{4}:00", lastUpdateTime.Year, lastUpdateTime.Month, Day, StartTime.Hour, StartTime.Minute);
                     DateTime tt = new DateTime();
-                    // The last update came after this month's Day, so the next due run is Day of
-                    // the following month.
-                    if (lastUpdateTime.Day > Day)
+                    // The last update came at or after this month's run, so the next due run is Day
+                    // of the following month.
+                    if (lastUpdateTime.Day > Day || (lastUpdateTime.Day == Day && lastUpdateTime.TimeOfDay >= StartTime.TimeOfDay))
                     {
                         tt = lastUpdateTime.AddMonths(1);
                         ss = String.Format("{0}/{1}/{2} {3}:{4}:00", tt.Year, tt.Month, Day, StartTime.Hour, StartTime.Minute);
