@@ -231,7 +231,7 @@ namespace BelriRo.Gui
             // is wired.
             switch (ToolMode)
             {
-                case CommonUtil.Mode.Stand:
+                case CommonUtil.Mode.BelriRo:
                 {
                     panel_Summary.Parent = panel_SubForm;
                     panel_TargetDevices.Parent = panel_SubForm;
@@ -518,7 +518,7 @@ namespace BelriRo.Gui
                 var configFolderAccessResult = ApplicationLogger.ChangeFolder(Config.SectionEtc.LogFolder, AppInfo.UserFolder);
                 // NG shows a warning and Error shows an error, but in both cases saving continues
                 // with the rest of the settings.
-                if (configFolderAccessResult == ApplicationLogger.IsFolderAccessResult.NG)
+                if (configFolderAccessResult == ApplicationLogger.IsFolderAccessResult.FolderAccessWarning)
                 {
                     using (var msg = new Form_Message_Warning(StringTable_Main.Error_NotAccessLogFolder + "\r\n" +
                         StringTable_Main.TipInfo_MakeSureStorage + "\r\n" +
@@ -537,7 +537,7 @@ namespace BelriRo.Gui
                     }
                 }
 
-                ApplicationLogger.Inform(LogCategory.SetInifile, @"configuration changed on GUI.");
+                ApplicationLogger.Inform(LogCategory.Config, @"configuration changed on GUI.");
                 int ret;
                 // Held across writing the ini, reading it back and notifying the service. Release
                 // sits in finally, so an exception while saving cannot leave the semaphore taken.
@@ -552,7 +552,7 @@ namespace BelriRo.Gui
                     config.GetFile();
                     ApplicationLogger.LogIni(config);
 
-                    ret = SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.SnmpSettingsChanged);
+                    ret = SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeNotificationSettings);
                 }
                 finally
                 {
@@ -586,7 +586,7 @@ namespace BelriRo.Gui
                 #endregion SaveDataFile
 
                 var configFolderAccessResult = ApplicationLogger.ChangeFolder(ConfigProxy.SectionEtc.LogFolder, AppInfo.UserFolder);
-                if (configFolderAccessResult == ApplicationLogger.IsFolderAccessResult.NG)
+                if (configFolderAccessResult == ApplicationLogger.IsFolderAccessResult.FolderAccessWarning)
                 {
                     using (var msg = new Form_Message_Warning(StringTable_Main.Error_NotAccessLogFolder + "\r\n" +
                         StringTable_Main.TipInfo_MakeSureStorage + "\r\n" +
@@ -605,14 +605,14 @@ namespace BelriRo.Gui
                     }
                 }
 
-                ApplicationLogger.Inform(LogCategory.SetInifile, @"configuration changed on GUI.");
+                ApplicationLogger.Inform(LogCategory.Config, @"configuration changed on GUI.");
 
                 SaveConfigFile();
 
                 ConfigurationControl config = new ConfigurationControl();
                 config.GetFile();
                 ApplicationLogger.LogIni(config);
-                SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.SnmpSettingsKeyAndOpitionChanged);
+                SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeOtherSettings);
             }
         }
 
@@ -626,7 +626,7 @@ namespace BelriRo.Gui
 
             // With authentication off, this check always passes. With it on, the password must be
             // non-empty and equal the confirmation, case-sensitively.
-            if (Config.SectionSmtpSettings.Auth == SmtpSettingAuth.On)
+            if (Config.SectionSmtpSettings.Auth == SmtpSettingAuth.SmtpAuth)
             {
                 //password check
                 if (string.IsNullOrEmpty(smtppassword) || !smtppassword.Equals(userControlSMTPServerSetting1.StrSmtpAuthPasswordConfirm))
@@ -661,7 +661,7 @@ namespace BelriRo.Gui
 
                 var ctrl = new ConfigurationControl();
                 var ret = ctrl.GetFileWithErrorCode(fileName);
-                if (ret.Item1 != ConfigurationControl.ParseIniFileError.OK)
+                if (ret.Item1 != ConfigurationControl.ParseIniFileError.Normal)
                 {
                     using (var se = new Form_Message_Error(IniErrorMessageUtil.MakeMessage(ret.Item1, ret.Item2, CommonUtil.GetMode()), @"Sample BelriRo Tool"))
                     {
@@ -706,7 +706,7 @@ namespace BelriRo.Gui
                 var ret = ctrl.GetFileWithErrorCode(fileName);
                 // The proxy import reports parse errors with the same error enum as the standard
                 // configuration.
-                if (ret.Item1 != ConfigurationControl.ParseIniFileError.OK)
+                if (ret.Item1 != ConfigurationControl.ParseIniFileError.Normal)
                 {
                     using (var se = new Form_Message_Error(IniErrorMessageUtil.MakeMessage(ret.Item1, ret.Item2, CommonUtil.GetMode()), @"Sample BelriRo Tool"))
                     {
@@ -824,7 +824,7 @@ namespace BelriRo.Gui
                     msg.ShowDialog();
                 }
 
-                ApplicationLogger.Error(LogCategory.SetInifile, @"Failed to save ini file.");
+                ApplicationLogger.Error(LogCategory.Config, @"Failed to save ini file.");
             }
         }
 
@@ -1094,7 +1094,7 @@ namespace BelriRo.Gui
                 }
             }
             // Called even when nothing changed, with an empty list.
-            ApplicationLogger.Inform(LogCategory.DeviceLIst, strlist);
+            ApplicationLogger.Inform(LogCategory.AddDevice, strlist);
         }
 
         /// <summary>

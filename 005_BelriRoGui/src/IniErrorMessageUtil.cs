@@ -1,6 +1,6 @@
 using BelriRo.Gui.Strings;
 using BelriRo.Utils.APPLib.Ini;
-using BelriRo.Utils.APPLib.Ini.ConfigurationControlBase;
+using static BelriRo.Utils.APPLib.Ini.ConfigurationControlBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,7 @@ namespace BelriRo.Gui
             switch (errcode)
             {
 
-                case ParseIniFileError.SectionInvalid:
+                case ParseIniFileError.SyntaxErrorInvalidSectionDefinition:
                     errText.Add(StringTable_Main.Error_InvalidSection);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_InvalidSection + " ");
@@ -41,7 +41,7 @@ namespace BelriRo.Gui
                     }
                     break;
 
-                case ParseIniFileError.SectionDuplicate:
+                case ParseIniFileError.SyntaxErrorDuplicatedSection:
                     errText.Add(StringTable_Main.Error_DuplicateSection);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_DuplicateSection + " ");
@@ -51,7 +51,7 @@ namespace BelriRo.Gui
                     }
                     break;
 
-                case ParseIniFileError.KeyInvalid:
+                case ParseIniFileError.SyntaxErrorInvalidKeyDefinition:
                     errText.Add(StringTable_Main.Error_InvalidKey);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_InvalidKey + " ");
@@ -61,7 +61,7 @@ namespace BelriRo.Gui
                     }
                     break;
 
-                case ParseIniFileError.KeyDuplicate:
+                case ParseIniFileError.SyntaxErrorDuplicatedKeyDefinition:
                     errText.Add(StringTable_Main.Error_DuplicateKey);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_DuplicateKey + " ");
@@ -81,7 +81,7 @@ namespace BelriRo.Gui
 
                 // Reuses the duplicate key heading and the section tip. The first detail is shown
                 // as the section.
-                case ParseIniFileError.ValueDuplicate:
+                case ParseIniFileError.SameContentOfSection:
                     errText.Add(StringTable_Main.Error_DuplicateKey);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_DuplicateSection + " ");
@@ -93,7 +93,7 @@ namespace BelriRo.Gui
 
                 // Detail 0 is the section, shown in brackets, and detail 1 is the key. If either
                 // is missing, that line is left blank.
-                case ParseIniFileError.ValueInvalid:
+                case ParseIniFileError.MissingIndispensableKeyDefinition:
                     errText.Add(StringTable_Main.Error_InvalidKey);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_DuplicateSection + " ");
@@ -114,7 +114,7 @@ namespace BelriRo.Gui
 
                 // The section and key names are fixed, not taken from errorDetails, because this
                 // error always points at the range start and end keys.
-                case ParseIniFileError.IPRangeInvalid:
+                case ParseIniFileError.RangeStartLargerValueThanRangeEnd:
                     errText.Add(StringTable_Main.Error_InvalidIPAddress);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_DuplicateSection + " ");
@@ -126,7 +126,7 @@ namespace BelriRo.Gui
                     break;
                 // The fixed text points at snmpv3.pri_key in [Etc] and adds a note about the DES
                 // key.
-                case ParseIniFileError.KeySpecified:
+                case ParseIniFileError.SnmpV3WellKnownSimpleDesKeyError:
                     errText.Add(StringTable_Main.Error_InvalidKey);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     errText.Add(StringTable_Main.TipInfo_DuplicateSection + " ");
@@ -137,7 +137,7 @@ namespace BelriRo.Gui
                     errText.Add(StringTable_Main.Error_SpecKeyDES);
                     break;
 
-                case ParseIniFileError.InternalError:
+                case ParseIniFileError.FileIoError:
                     errText.Add(StringTable_Main.Error_Internal);
                     errText.Add(Environment.NewLine + Environment.NewLine);
                     // The enum name of the error code is written after the label.

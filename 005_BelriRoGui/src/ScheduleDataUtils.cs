@@ -37,43 +37,43 @@ namespace BelriRo.Gui
                     // EveryWeek text into the time with no separator.
                     switch (schedule.WeeklyWeekday)
                     {
-                        case Weekday.Sunday:       // Sunday
+                        case Weekday.Sun:       // Sunday
 
                             strText += ConstDeviceLog.WeekdaySun + ", ";
 
                             break;
 
-                        case Weekday.Monday:       // Monday
+                        case Weekday.Mon:       // Monday
 
                             strText += ConstDeviceLog.WeekdayMon + ", ";
 
                             break;
 
-                        case Weekday.Tuesday:       // Tuesday
+                        case Weekday.Tue:       // Tuesday
 
                             strText += ConstDeviceLog.WeekdayTue + ", ";
 
                             break;
 
-                        case Weekday.Wednesday:       // Wednesday
+                        case Weekday.Wed:       // Wednesday
 
                             strText += ConstDeviceLog.WeekdayWed + ", ";
 
                             break;
 
-                        case Weekday.Thursday:       // Thursday
+                        case Weekday.Thu:       // Thursday
 
                             strText += ConstDeviceLog.WeekdayThu + ", ";
 
                             break;
 
-                        case Weekday.Friday:       // Friday
+                        case Weekday.Fri:       // Friday
 
                             strText += ConstDeviceLog.WeekdayFri + ", ";
 
                             break;
 
-                        case Weekday.Saturday:       // Saturday
+                        case Weekday.Sat:       // Saturday
 
                             strText += ConstDeviceLog.WeekdaySat + ", ";
 

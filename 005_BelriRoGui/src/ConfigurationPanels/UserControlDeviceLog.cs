@@ -62,9 +62,9 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// </summary>
         public UserControlDeviceLog()
         {
-            // In FtpUpload mode the constructor returns before InitializeComponent, so every child
+            // In Proxy mode the constructor returns before InitializeComponent, so every child
             // control field stays null and nothing on this panel is built.
-            if(CommonUtil.GetMode() == CommonUtil.Mode.FtpUpload)
+            if(CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
             {
                 return;
             }
@@ -401,7 +401,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         {
             // Index 0 means PDF and anything else means CSV. This must match the mapping at load
             // and the order of the combo items, PDF first.
-            Form_Configuration.Config.SectionDeviceLog.LogFormat = comboBox_LogFormat.SelectedIndex == 0 ? DeviceLogFormat.PDF : DeviceLogFormat.CSV;
+            Form_Configuration.Config.SectionDeviceLog.LogFormat = comboBox_LogFormat.SelectedIndex == 0 ? DeviceLogFormat.Pdf : DeviceLogFormat.Csv;
         }
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 
             // Setting SelectedIndex raises SelectedIndexChanged, which writes the same format
             // back.
-            comboBox_LogFormat.SelectedIndex = Form_Configuration.Config.SectionDeviceLog.LogFormat == DeviceLogFormat.PDF ? 0 : 1;
+            comboBox_LogFormat.SelectedIndex = Form_Configuration.Config.SectionDeviceLog.LogFormat == DeviceLogFormat.Pdf ? 0 : 1;
 
             listBox_Schedule.Items.Clear();
             // Each stored schedule is wrapped for display; UpdateConfigSchedule unwraps them

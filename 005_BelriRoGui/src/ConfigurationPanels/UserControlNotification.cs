@@ -53,10 +53,10 @@ namespace BelriRo.Gui.ConfigurationPanels
         #region Initialize
         public UserControlNotification()
         {
-            // In UserGeneral mode this returns before InitializeComponent, so the control stays
+            // In Proxy mode this returns before InitializeComponent, so the control stays
             // empty and every control field stays null. No other member may be called in that
             // mode.
-            if (CommonUtil.GetMode() == CommonUtil.Mode.UserGeneral) return;
+            if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy) return;
 
             InitializeComponent();
 
@@ -382,7 +382,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             {
                 // Errors are logged and not rethrown, so callers get no signal and files may be
                 // left part-way through a step.
-                ApplicationLog.ApplicationLogger.Error(ApplicationLog.LogCategory.IO, @"File IO Error. (ex.Message)");
+                Utils.APPLib.ApplicationLog.ApplicationLogger.Error(Utils.APPLib.ApplicationLog.LogCategory.Config, @"File IO Error. (ex.Message)");
             }
         }
         #endregion

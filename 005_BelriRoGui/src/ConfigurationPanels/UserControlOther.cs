@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace BelriRo.Gui.ConfigurationPanels
 {
     /// <summary>
-    /// Lock password panel. In UserGeneral mode every read and write goes to ConfigProxy; otherwise
+    /// Lock password panel. In Proxy mode every read and write goes to ConfigProxy; otherwise
     /// it goes to Config.
     /// </summary>
     public class UserControlOther : UserControl
@@ -44,7 +44,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         {
             // The lock is shown as on exactly when the stored value is non-empty.
             Boolean blankPass =
-                 String.IsNullOrEmpty(CommonUtil.GetMode() == CommonUtil.Mode.UserGeneral ? Form_Configuration.ConfigProxy.SectionEtc.LockPasswordHash : Form_Configuration.Config.SectionEtc.LockPasswordHash);
+                 String.IsNullOrEmpty(CommonUtil.GetMode() == CommonUtil.Mode.Proxy ? Form_Configuration.ConfigProxy.SectionEtc.LockPasswordHash : Form_Configuration.Config.SectionEtc.LockPasswordHash);
 
             checkBox_PasswordLock.Checked = !blankPass;
 
@@ -70,7 +70,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             checkBox_NewPassword.Enabled = checkBox_PasswordLock.Checked;
 
             Boolean currentBlank =
-                String.IsNullOrEmpty(CommonUtil.GetMode() == CommonUtil.Mode.UserGeneral ? Form_Configuration.ConfigProxy.SectionEtc.LockPasswordHash  : Form_Configuration.Config.SectionEtc.LockPasswordHash);
+                String.IsNullOrEmpty(CommonUtil.GetMode() == CommonUtil.Mode.Proxy ? Form_Configuration.ConfigProxy.SectionEtc.LockPasswordHash  : Form_Configuration.Config.SectionEtc.LockPasswordHash);
 
             // Turning the lock on with nothing stored forces new-password entry. Every other case
             // unchecks it, which clears the text.
@@ -112,7 +112,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             // always true.
             if (!checkBox_PasswordLock.Checked) //Blank
             {
-                if (CommonUtil.GetMode() == CommonUtil.Mode.UserGeneral)
+                if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
                 {
                     ConfigurationPropertySetHelper.CheckAndSet(Form_Configuration.ConfigProxy.SectionEtc, _ => _.LockPasswordHash, String.Empty);
                 }
@@ -138,7 +138,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                     textBox_NewPassword.Focus();
                     return false;
                 }
-                if (CommonUtil.GetMode() == CommonUtil.Mode.UserGeneral)
+                if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
                 {
                     ConfigurationPropertySetHelper.CheckAndSet(Form_Configuration.ConfigProxy.SectionEtc, _ => _.LockPasswordHash, textBox_NewPassword.Text);
                 }

@@ -18,9 +18,9 @@ namespace BelriRo.Gui.ConfigurationPanels
 
         public UserControlProxySetting()
         {
-            // In Client mode the panel stays empty: no child controls are created and the
+            // In BelriRo (normal) mode the panel stays empty: no child controls are created and the
             // configuration is not read.
-            if(CommonUtil.GetMode() == CommonUtil.Mode.Client){
+            if(CommonUtil.GetMode() == CommonUtil.Mode.BelriRo){
                 return;
             }
             this.InitializeComponent();

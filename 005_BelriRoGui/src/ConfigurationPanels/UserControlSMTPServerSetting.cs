@@ -40,9 +40,9 @@ namespace BelriRo.Gui.ConfigurationPanels
 
         public UserControlSMTPServerSetting()
         {
-            // In Server mode the panel stays empty: no child controls are created and the
+            // In Proxy mode the panel stays empty: no child controls are created and the
             // configuration is not read.
-            if(CommonUtil.GetMode() == CommonUtil.Mode.Server){
+            if(CommonUtil.GetMode() == CommonUtil.Mode.Proxy){
                 return;
             }
             this.InitializeComponent();
@@ -99,7 +99,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             }
             else
             {
-                Form_Configuration.Config.SectionSmtpSettings.Auth = SmtpSettingAuth.SMTPAuthentication;
+                Form_Configuration.Config.SectionSmtpSettings.Auth = SmtpSettingAuth.SmtpAuth;
                 SetSmtpAuthStatus(true);
             }
         }
@@ -134,13 +134,13 @@ namespace BelriRo.Gui.ConfigurationPanels
             }
             else if (radioButton_SmtpSslSsl.Checked)
             {
-                ssl = SmtpSettingSsl.SSL;
+                ssl = SmtpSettingSsl.Ssl;
                 checkBox_VerifyServerCertification.Enabled = true;
                 textBox_SMTPPort.Text = DefineSmtpPortSsl; // Default(SSL)
             }
             else if (radioButton_SmtpSslTls.Checked)
             {
-                ssl = SmtpSettingSsl.TLS;
+                ssl = SmtpSettingSsl.Tls;
                 checkBox_VerifyServerCertification.Enabled = true;
                 textBox_SMTPPort.Text = DefineSmtpPortTls; //Default(TLS)
             }
@@ -195,7 +195,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                     label_ESS_SmtpPassword.Enabled = false;
                     label_ESS_SmtpPasswordConfirm.Enabled = false;
                     break;
-                case SmtpSettingAuth.SMTPAuthentication:
+                case SmtpSettingAuth.SmtpAuth:
                     radioButton_SmtpAuthNone.Checked = false;
                     radioButton_SmtpAuthSmtpAuth.Checked = true;
                     break;
@@ -217,13 +217,13 @@ namespace BelriRo.Gui.ConfigurationPanels
                     radioButton_SmtpSslTls.Checked = false;
                     checkBox_VerifyServerCertification.Enabled = false;
                     break;
-                case SmtpSettingSsl.SSL:
+                case SmtpSettingSsl.Ssl:
                     radioButton_SmtpSslNone.Checked = false;
                     radioButton_SmtpSslSsl.Checked = true;
                     radioButton_SmtpSslTls.Checked = false;
                     checkBox_VerifyServerCertification.Enabled = true;
                     break;
-                case SmtpSettingSsl.TLS:
+                case SmtpSettingSsl.Tls:
                     radioButton_SmtpSslNone.Checked = false;
                     radioButton_SmtpSslSsl.Checked = false;
                     radioButton_SmtpSslTls.Checked = true;

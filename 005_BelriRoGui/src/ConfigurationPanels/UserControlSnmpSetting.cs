@@ -40,25 +40,25 @@ namespace BelriRo.Gui.ConfigurationPanels
         {
             //// Control inits
             // SNMP settings
-            radioButton_V1Only.Checked = _mode == CommonUtil.Mode.Read
+            radioButton_V1Only.Checked = _mode == CommonUtil.Mode.BelriRo
                 ? Form_Configuration.Config.SectionEtc.Snmpv1Enable && !Form_Configuration.Config.SectionEtc.Snmpv3Enable
                 : Form_Configuration.ConfigProxy.SectionEtc.Snmpv1Enable && !Form_Configuration.ConfigProxy.SectionEtc.Snmpv3Enable;
 
             // If both enable flags are false, all three buttons end up unchecked and SetGuiEnable
             // disables both groups.
-            radioButton_V3Only.Checked = _mode == CommonUtil.Mode.Read
+            radioButton_V3Only.Checked = _mode == CommonUtil.Mode.BelriRo
                 ? !Form_Configuration.Config.SectionEtc.Snmpv1Enable && Form_Configuration.Config.SectionEtc.Snmpv3Enable
                 : !Form_Configuration.ConfigProxy.SectionEtc.Snmpv1Enable && Form_Configuration.ConfigProxy.SectionEtc.Snmpv3Enable;
 
-            radioButton_V1V3.Checked = _mode == CommonUtil.Mode.Read
+            radioButton_V1V3.Checked = _mode == CommonUtil.Mode.BelriRo
                 ? Form_Configuration.Config.SectionEtc.Snmpv1Enable && Form_Configuration.Config.SectionEtc.Snmpv3Enable
                 : Form_Configuration.ConfigProxy.SectionEtc.Snmpv1Enable && Form_Configuration.ConfigProxy.SectionEtc.Snmpv3Enable;
 
-            // The timeout is loaded only in Read mode; otherwise its controls are hidden and keep
+            // The timeout is loaded only in BelriRo (normal) mode; otherwise its controls are hidden and keep
             // the designer value of 3.
-            if (_mode == CommonUtil.Mode.Read) numericUpDown_SnmpTimeOut.Value = Form_Configuration.Config.SectionDeviceTarget.Timeout;
-            textBox_CommNameSet.Text = _mode == CommonUtil.Mode.Read ? Form_Configuration.Config.SectionEtc.Snmpv1WriteCommunityName : Form_Configuration.ConfigProxy.SectionEtc.Snmpv1WriteCommunityName;
-            textBox_CommNameGet.Text = _mode == CommonUtil.Mode.Read ? Form_Configuration.Config.SectionEtc.Snmpv1ReadCommunityName : Form_Configuration.ConfigProxy.SectionEtc.Snmpv1ReadCommunityName;
+            if (_mode == CommonUtil.Mode.BelriRo) numericUpDown_SnmpTimeOut.Value = Form_Configuration.Config.SectionDeviceTarget.Timeout;
+            textBox_CommNameSet.Text = _mode == CommonUtil.Mode.BelriRo ? Form_Configuration.Config.SectionEtc.Snmpv1WriteCommunityName : Form_Configuration.ConfigProxy.SectionEtc.Snmpv1WriteCommunityName;
+            textBox_CommNameGet.Text = _mode == CommonUtil.Mode.BelriRo ? Form_Configuration.Config.SectionEtc.Snmpv1ReadCommunityName : Form_Configuration.ConfigProxy.SectionEtc.Snmpv1ReadCommunityName;
 
             SetGuiEnable();
         }
@@ -84,7 +84,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         {
             label_SnmpTimeOut.Visible =
             numericUpDown_SnmpTimeOut.Visible =
-            label_SnmpTimeOutSeconds.Visible = _mode == CommonUtil.Mode.Read;
+            label_SnmpTimeOutSeconds.Visible = _mode == CommonUtil.Mode.BelriRo;
             // Each control's Top is computed from the Bottom of the one above, so these
             // assignments must stay in this order.
             label_V1_Setting.Top = label_SnmpTimeOut.Visible ? label_SnmpTimeOut.Bottom + SpaceLinkTop : radioButton_V1V3.Bottom + SpaceLinkTop;
@@ -105,7 +105,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             // Checked has already changed when Click is raised, so the enable state and stored
             // flags follow the new choice.
             SetGuiEnable();
-            if(_mode == CommonUtil.Mode.Read)
+            if(_mode == CommonUtil.Mode.BelriRo)
                 {
                     // Stored flags follow the same rule as SetGuiEnable, so V1V3 sets both to
                     // true.
@@ -124,7 +124,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// </summary>
         private void numericUpDown_SnmpTimeOut_Leave(object sender, EventArgs e)
         {
-            // Always writes to Config, because the timeout controls are visible only in Read mode.
+            // Always writes to Config, because the timeout controls are visible only in BelriRo (normal) mode.
             ConfigurationPropertySetHelper.CheckAndSet<ConfigurationSectionDeviceTarget, int>(Form_Configuration.Config.SectionDeviceTarget, x => x.Timeout, (int)numericUpDown_SnmpTimeOut.Value);
         }
 
@@ -152,7 +152,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             // Any sender that is not the read box is treated as the write box.
             if (txt.Name == textBox_CommNameGet.Name)
             {
-                if (_mode == CommonUtil.Mode.Read)
+                if (_mode == CommonUtil.Mode.BelriRo)
                 {
                     ConfigurationPropertySetHelper.CheckAndSet<ConfigurationSectionEtc, string>(Form_Configuration.Config.SectionEtc, x => x.Snmpv1ReadCommunityName, textBox_CommNameGet.Text);
                 }
@@ -163,7 +163,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             }
             else
             {
-                if (_mode == CommonUtil.Mode.Read)
+                if (_mode == CommonUtil.Mode.BelriRo)
                 {
                     ConfigurationPropertySetHelper.CheckAndSet<ConfigurationSectionEtc, string>(Form_Configuration.Config.SectionEtc, x => x.Snmpv1WriteCommunityName, textBox_CommNameSet.Text);
                 }

@@ -61,10 +61,10 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 		public UserControlSummary()
 		{
-			// In Pops mode this returns before InitializeComponent, so every child control field
+			// In Proxy mode this returns before InitializeComponent, so every child control field
 			// stays null and the two lists below are never created. SetSummaryItems must not be
 			// called on such an instance.
-			if (CommonUtil.GetMode() == CommonUtil.Mode.Pops)
+			if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
 			{
 				return;
 			}
@@ -77,7 +77,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 				return;
 			}
 
-			// The lists are created only in normal, non-designer use. In Pops mode or in the
+			// The lists are created only in normal, non-designer use. In Proxy mode or in the
 			// designer they stay null.
 			ProfilesGui = new List<DeviceStatusEmailProfileGui>();
 			DeviceLogToAddresses = new List<string>();
@@ -358,7 +358,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.French:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_French;
 							break;
-						case DeviceStatusEmailLanguage.German:
+						case DeviceStatusEmailLanguage.Germany:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_German;
 							break;
 						case DeviceStatusEmailLanguage.Italian:
@@ -373,13 +373,13 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.Portuguese:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_Portuguese;
 							break;
-						case DeviceStatusEmailLanguage.Brazil:
+						case DeviceStatusEmailLanguage.Brazilian:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_Brazil;
 							break;
 						case DeviceStatusEmailLanguage.Russian:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_Russian;
 							break;
-						case DeviceStatusEmailLanguage.SimpleChinese:
+						case DeviceStatusEmailLanguage.ChineseSimple:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_SimpleChinese;
 							break;
 						case DeviceStatusEmailLanguage.Spanish:
@@ -424,7 +424,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.French:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_French;
 							break;
-						case DeviceStatusEmailLanguage.German:
+						case DeviceStatusEmailLanguage.Germany:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_German;
 							break;
 						case DeviceStatusEmailLanguage.Italian:
@@ -439,13 +439,13 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.Portuguese:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_Portuguese;
 							break;
-						case DeviceStatusEmailLanguage.Brazil:
+						case DeviceStatusEmailLanguage.Brazilian:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_Brazil;
 							break;
 						case DeviceStatusEmailLanguage.Russian:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_Russian;
 							break;
-						case DeviceStatusEmailLanguage.SimpleChinese:
+						case DeviceStatusEmailLanguage.ChineseSimple:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_SimpleChinese;
 							break;
 						case DeviceStatusEmailLanguage.Spanish:

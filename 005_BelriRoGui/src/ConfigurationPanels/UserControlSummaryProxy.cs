@@ -55,7 +55,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             label_EnableV3_Proxy.Text = Form_Configuration.ConfigProxy.SectionEtc.Snmpv3Enable ? StringTable_Main.Status_On : StringTable_Main.Status_Off;
             label_SnmpUserName_Proxy.Text = Form_Configuration.ConfigProxy.SectionEtc.Snmpv3UserName;
             // Every hash value other than MD5 is shown as SHA1.
-            label_SnmpAuthMethod_Proxy.Text = Form_Configuration.ConfigProxy.SectionEtc.Snmpv3Hash == ConfigurationSectionEtcProxy.Snmpv3HashType.MD5 ? StringTable_Main.AuthenticationMethod_MD5 : StringTable_Main.AuthenticationMethod_SHA1;
+            label_SnmpAuthMethod_Proxy.Text = Form_Configuration.ConfigProxy.SectionEtc.Snmpv3Hash == ConfigurationSectionEtcProxy.Snmpv3HashType.Md5 ? StringTable_Main.AuthenticationMethod_MD5 : StringTable_Main.AuthenticationMethod_SHA1;
             label_SnmpContextName_Proxy.Text = Form_Configuration.ConfigProxy.SectionEtc.Snmpv3ContextName;
 
             SetSnmpGui();

@@ -25,7 +25,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 		private const int SelectedIndexChanged_DelayTime = 100;
 		private bool bRefresh;
 		private TextSearchStatus _searching;
-		private AddDeviceType _addDeviceType = AddDeviceType.Serial;
+		private AddDeviceType _addDeviceType = AddDeviceType.SerialNumber;
 
 		public UserControlTargetDevices()
 		{
@@ -295,7 +295,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 			// Entries added by hand rather than discovered show the discover-target status
 			// whatever their connection flags say.
-			if (device.AddDeviceType != AddDeviceType.NoInput)
+			if (device.AddDeviceType != AddDeviceType.None)
 			{
 				statusStr = StringTable_Main.DeviceStatus_DiscoverTarget;
 				item.ForeColor = _foreColorNotDiscovered;
@@ -344,15 +344,15 @@ namespace BelriRo.Gui.ConfigurationPanels
 					item.SubItems[1].BackColor = _backColorNoColor;
 					break;
 
-				case DeviceStatusColor.ErrorStatus:
+				case DeviceStatusColor.ErrorColor:
 					item.SubItems[1].BackColor = _backColorErrorStatus;
 					break;
 
-				case DeviceStatusColor.WarningStatus:
+				case DeviceStatusColor.WarningColor:
 					item.SubItems[1].BackColor = _backColorWarningStatus;
 					break;
 
-				case DeviceStatusColor.ReadyStatus:
+				case DeviceStatusColor.ReadyColor:
 					item.SubItems[1].BackColor = _backColorReadyStatus;
 					break;
 
@@ -378,7 +378,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 				default:
 					// Only a discovered entry with an unknown type shows the unknown label;
 					// hand-added ones leave the cell blank.
-					if (device.AddDeviceType == AddDeviceType.NoInput)
+					if (device.AddDeviceType == AddDeviceType.None)
 						typeStr = StringTable_Main.DeviceType_Unknown;
 					break;
 			}
@@ -847,7 +847,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 				List<MachineData> sameSomething = new List<MachineData>();
 				switch (_addDeviceType)
 				{
-					case AddDeviceType.Serial:
+					case AddDeviceType.SerialNumber:
 						// Serial, IP and MAC mark only the first matching device as monitored.
 						// Model name marks every match.
 						var deviceSerialNumber = Form_Configuration.MachineList.Values.FirstOrDefault(m => m.Serial == data);
@@ -856,14 +856,14 @@ namespace BelriRo.Gui.ConfigurationPanels
 							sameSomething.Add(deviceSerialNumber);
 						break;
 
-					case AddDeviceType.Ip:
+					case AddDeviceType.IpAddress:
 						var deviceIpAddress = Form_Configuration.MachineList.Values.FirstOrDefault(m => m.Ip == data);
 
 						if (deviceIpAddress != null)
 							sameSomething.Add(deviceIpAddress);
 						break;
 
-					case AddDeviceType.Mac:
+					case AddDeviceType.MacAddress:
 						// The input is upper-cased and stored dashes become colons, matching the
 						// form shown in the MAC column.
 						var deviceMacAddress = Form_Configuration.MachineList.Values.FirstOrDefault(m => m.MacAddress.Replace("-", ":") == data.ToUpper());
@@ -883,12 +883,12 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 				if (sameSomething.Count > 0)
 				{
-					ApplicationLogger.Inform(LogCategory.Configuration, _addDeviceType + @"=" + data + @" exist in MainList. Add monitored device.");
+					ApplicationLogger.Inform(LogCategory.AddDevice, _addDeviceType + @"=" + data + @" exist in MainList. Add monitored device.");
 
 					foreach (MachineData device in sameSomething)
 					{
 						device.MonitorSelected = true;
-						ApplicationLogger.Inform(LogCategory.Configuration, device.MachineId + @", " + device.ModelName + @", " + device.Serial + @", " + device.Ip + @", " + device.MacAddress);
+						ApplicationLogger.Inform(LogCategory.AddDevice, device.MachineId + @", " + device.ModelName + @", " + device.Serial + @", " + device.Ip + @", " + device.MacAddress);
 					}
 
 					// For model names, a new entry is made even when existing devices matched.
@@ -899,29 +899,29 @@ namespace BelriRo.Gui.ConfigurationPanels
 				{
 					monitoredDevice = CommonUtil.MakeNewDevice(data, _addDeviceType);
 
-					ApplicationLogger.Inform(LogCategory.Configuration, _addDeviceType + @"=" + data + @" does not exist in MainList. Add monitored device.");
+					ApplicationLogger.Inform(LogCategory.AddDevice, _addDeviceType + @"=" + data + @" does not exist in MainList. Add monitored device.");
 				}
 
 				// Stored under its MachineId, replacing any entry with that key.
-				if (monitoredDevice.AddDeviceType != AddDeviceType.NoInput)
+				if (monitoredDevice.AddDeviceType != AddDeviceType.None)
 					Form_Configuration.MachineList[monitoredDevice.MachineId] = monitoredDevice;
 			}
 		}
 		private void serialNumberToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_addDeviceType = AddDeviceType.Serial;
+			_addDeviceType = AddDeviceType.SerialNumber;
 			ShowAddDeviceDialog();
 		}
 
 		private void iPAddressToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_addDeviceType = AddDeviceType.Ip;
+			_addDeviceType = AddDeviceType.IpAddress;
 			ShowAddDeviceDialog();
 		}
 
 		private void mACAddressToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_addDeviceType = AddDeviceType.Mac;
+			_addDeviceType = AddDeviceType.MacAddress;
 			ShowAddDeviceDialog();
 		}
 
@@ -955,7 +955,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			if (Form_Configuration.MachineList.Count == 0)
 				return;
 
-			ApplicationLogger.Inform(LogCategory.Discovery, @"Refresh started.");
+			ApplicationLogger.Inform(LogCategory.Refresh, @"Refresh started.");
 
 			try
 			{
@@ -974,7 +974,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			{
 
 			}
-			ApplicationLogger.Inform(LogCategory.Discovery, @"Refresh finished.");
+			ApplicationLogger.Inform(LogCategory.Refresh, @"Refresh finished.");
 		}
 		private void timer_SelectedIndexChanged_Tick(object sender, EventArgs e)
 		{

@@ -73,9 +73,9 @@ namespace BelriRo.Gui.ConfigurationPanels
 
         public UserControlTargetDevicesProxy()
         {
-            // In stui mode InitializeComponent is skipped, so every control field stays null and
+            // In BelriRo (normal) mode InitializeComponent is skipped, so every control field stays null and
             // no handler here may run.
-            if (CommonUtil.GetMode() == CommonUtil.Mode.stui)
+            if (CommonUtil.GetMode() == CommonUtil.Mode.BelriRo)
             {
                 return;
             }
@@ -222,7 +222,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             });
             // Save before notifying, so the service reads the new monitoring choice.
             Controller.UpdateSaveDeviceInfosScenario(Form_Configuration.MachineList.Values.ToList());
-            SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.SetActivationType);
+            SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeProxyDeviceSettings);
         }
 
         private void listView_Device_SelectedIndexChanged(object sender, EventArgs e)
@@ -394,17 +394,17 @@ namespace BelriRo.Gui.ConfigurationPanels
                 item.UseItemStyleForSubItems = false;
                 switch (device.DeviceStatusColor)
                 {
-                    case DeviceStatusColor.Green:
+                    case DeviceStatusColor.NoColor:
                         item.SubItems[1].BackColor = _backColorNoColor;
                         break;
-                    case DeviceStatusColor.Red:
+                    case DeviceStatusColor.ErrorColor:
                         item.SubItems[1].BackColor = _backColorErrorStatus;
                         break;
-                    case DeviceStatusColor.Yellow:
+                    case DeviceStatusColor.WarningColor:
                         item.SubItems[1].BackColor = _backColorWarningStatus;
                         break;
                     // Orange and any unlisted value both use the ready color.
-                    case DeviceStatusColor.Orange:
+                    case DeviceStatusColor.ReadyColor:
                         item.SubItems[1].BackColor = _backColorReadyStatus;
                         break;
                     default:
@@ -774,7 +774,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                 }
                 this.listView_Device.Focus();
                 Controller.SaveLocationContactToProxyMibDb(Form_Configuration.MachineList.Values.ToList());
-                SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.SetActivationType);
+                SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeProxyDeviceSettings);
             }
             catch (Exception)
             {
@@ -787,7 +787,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// </summary>
         private void toolStripButton_Refresh_Click(object sender, EventArgs e)
         {
-            ApplicationLogger.Inform(LogCategory.Ui, "Refresh started.");
+            ApplicationLogger.Inform(LogCategory.Refresh, "Refresh started.");
             try
             {
                 // USB discovery is enabled here. The Timeout of 3 is passed to Form_SearchDevice
@@ -812,7 +812,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                                 UpdateListItem();
                                 this.textBox_Search.Clear();
                                 this.listView_Device.Focus();
-                                SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.SetActivationType);
+                                SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeProxyDeviceSettings);
                             }
                         }
                     }
@@ -821,7 +821,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             catch (Exception)
             {
             }
-            ApplicationLogger.Inform(LogCategory.Ui, "Refresh finished.");
+            ApplicationLogger.Inform(LogCategory.Refresh, "Refresh finished.");
         }
 
         /// <summary>
@@ -830,7 +830,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// </summary>
         public void RefreshAndDiscovery()
         {
-            ApplicationLogger.Inform(LogCategory.Ui, "Refresh started.");
+            ApplicationLogger.Inform(LogCategory.Refresh, "Refresh started.");
             try
             {
                 var searchDeviceParam = new DiscoverParam<int>();
@@ -862,7 +862,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             catch (Exception)
             {
             }
-            ApplicationLogger.Inform(LogCategory.Ui, "Refresh finished.");
+            ApplicationLogger.Inform(LogCategory.Refresh, "Refresh finished.");
         }
 
         #region Timer

@@ -33,7 +33,7 @@ namespace BelriRo.Gui.Forms
         private Button button_Cancel;
 
 
-        public Form_AddDevice(bool editmode = false, AddDeviceType addType = AddDeviceType.Serial)
+        public Form_AddDevice(bool editmode = false, AddDeviceType addType = AddDeviceType.SerialNumber)
         {
             this.InitializeComponent();
 
@@ -50,11 +50,11 @@ namespace BelriRo.Gui.Forms
         {
             get
             {
-                if (_inputType == AddDeviceType.IP)
+                if (_inputType == AddDeviceType.IpAddress)
                 {
                     return IpUtil.IPAddress_InvalidDataDelete(this.textBox_InputData.Text.Trim());
                 }
-                else if (_inputType == AddDeviceType.Mac || _inputType == AddDeviceType.Serial)
+                else if (_inputType == AddDeviceType.MacAddress || _inputType == AddDeviceType.SerialNumber)
                 {
                     return this.textBox_InputData.Text.Trim().ToUpper();
                 }
@@ -71,12 +71,12 @@ namespace BelriRo.Gui.Forms
         {
             switch (_inputType)
             {
-                case AddDeviceType.Serial:
+                case AddDeviceType.SerialNumber:
                     this.Text = this._isEditMode ? StringTable_Main.FormTitle_EditSerial : StringTable_Main.FormTitle_AddSerial;
                     this.label1.Text = StringTable_Main.LabelText_label1_InputSerial;
                     break;
 
-                case AddDeviceType.IP:
+                case AddDeviceType.IpAddress:
                     this.Text = this._isEditMode ? StringTable_Main.FormTitle_EditIP : StringTable_Main.FormTitle_AddIP;
                     this.label1.Text = StringTable_Main.LabelText_label1_InputIP;
                     // Placeholder for new IP entries; a caller setting InputData after
@@ -84,12 +84,12 @@ namespace BelriRo.Gui.Forms
                     this.textBox_InputData.Text = "0.0.0.0";
                     break;
 
-                case AddDeviceType.Mac:
+                case AddDeviceType.MacAddress:
                     this.Text = this._isEditMode ? StringTable_Main.FormTitle_EditMac : StringTable_Main.FormTitle_AddMac;
                     this.label1.Text = StringTable_Main.LabelText_label1_InputMac;
                     break;
 
-                case AddDeviceType.Model:
+                case AddDeviceType.ModelName:
                     this.Text = this._isEditMode ? StringTable_Main.FormTitle_EditModel : StringTable_Main.FormTitle_AddModel;
                     this.label1.Text = StringTable_Main.LabelText_label1_InputModel;
                     break;
@@ -114,9 +114,9 @@ namespace BelriRo.Gui.Forms
 
             // && binds tighter than ||, so each type is checked only against its own rule; Serial
             // and Model share one check.
-            if ((this._inputType == AddDeviceType.Mac && !IpUtil.MacAddress_ValidCheck(InputData)) ||
-                 this._inputType == AddDeviceType.IP && !IpUtil.IPv4Address_ValidCheck(this.InputData) ||
-                 (this._inputType == AddDeviceType.Serial || this._inputType == AddDeviceType.Model) && !IpUtil.SerialAndModel_ValidCheck(this.InputData))
+            if ((this._inputType == AddDeviceType.MacAddress && !IpUtil.MacAddress_ValidCheck(InputData)) ||
+                 this._inputType == AddDeviceType.IpAddress && !IpUtil.IPv4Address_ValidCheck(this.InputData) ||
+                 (this._inputType == AddDeviceType.SerialNumber || this._inputType == AddDeviceType.ModelName) && !IpUtil.SerialAndModel_ValidCheck(this.InputData))
             {
                 errorType = ErrorMessageType.DataInvalid;
             }
@@ -162,7 +162,7 @@ namespace BelriRo.Gui.Forms
 
             switch (this._inputType)
             {
-                case AddDeviceType.Serial:
+                case AddDeviceType.SerialNumber:
 
                     if (errorType == ErrorMessageType.DataInvalid)
                     {
@@ -175,7 +175,7 @@ namespace BelriRo.Gui.Forms
 
                     break;
 
-                case AddDeviceType.IP:
+                case AddDeviceType.IpAddress:
                     if (errorType == ErrorMessageType.DataInvalid)
                     {
                         result = StringTable_Main.Error_InvalidIP;
@@ -187,7 +187,7 @@ namespace BelriRo.Gui.Forms
 
                     break;
 
-                case AddDeviceType.Mac:
+                case AddDeviceType.MacAddress:
                     if (errorType == ErrorMessageType.DataInvalid)
                     {
                         result = StringTable_Main.Error_IncorrectMac + "\n"
@@ -201,7 +201,7 @@ namespace BelriRo.Gui.Forms
 
                     break;
 
-                case AddDeviceType.Model:
+                case AddDeviceType.ModelName:
 
                     if (errorType == ErrorMessageType.DataInvalid)
                     {

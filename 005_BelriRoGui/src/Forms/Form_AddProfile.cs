@@ -45,14 +45,14 @@ namespace BelriRo.Gui.Forms
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.English, StringTable_Main.Language_English));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Finnish, StringTable_Main.Language_Finnish));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.French, StringTable_Main.Language_French));
-            _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.German, StringTable_Main.Language_German));
+            _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Germany, StringTable_Main.Language_German));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Italian, StringTable_Main.Language_Italian));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Japanese, StringTable_Main.Language_Japanese));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Norwegian, StringTable_Main.Language_Norwegian));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Portuguese, StringTable_Main.Language_Portuguese));
-            _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.BrazilianPortuguese, StringTable_Main.Language_Brazil));
+            _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Brazilian, StringTable_Main.Language_Brazil));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Russian, StringTable_Main.Language_Russian));
-            _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.SimpleChinese, StringTable_Main.Language_SimpleChinese));
+            _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.ChineseSimple, StringTable_Main.Language_SimpleChinese));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Spanish, StringTable_Main.Language_Spanish));
             _langs.Add(new Tuple<DeviceStatusEmailLanguage, string>(DeviceStatusEmailLanguage.Swedish, StringTable_Main.Language_Swedish));
 

@@ -44,7 +44,7 @@ namespace BelriRo.Gui.Forms
                 label1.Visible = false;
                 // In refresh mode the total is the count of known unicast devices, and the counter
                 // stays hidden when there are none.
-                _searchCount = Form_Configuration.MachineList.Values.Count(x => x.CommunicationType == CommunicationType.Unicast);
+                _searchCount = Form_Configuration.MachineList.Values.Count(x => x.CommunicationType == CommunicationType.Network);
                 label_SearchNumber.Visible = _searchCount > 0;
             }
         }
@@ -127,7 +127,7 @@ namespace BelriRo.Gui.Forms
                     await Controller.UpdateProxyMibDb(false, false, Form_Configuration.ConfigProxy.SectionProxy.ProxyModelName);
                     // The message is sent only after the database update has been awaited, so the
                     // service reloads data that is already written.
-                    SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.UpdateDb);
+                    SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeProxyDeviceSettings);
                 }
             }
             catch (Exception)
@@ -149,18 +149,18 @@ namespace BelriRo.Gui.Forms
                 if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
                 {
                     res = await Controller.DoRefreshScenario(Form_Configuration.MachineList, _param,
-                        new ConfigurationControl(), Utils.Function.Refresh.RefreshTarget.All, updatePrinterNickname: false, updateCachedRd: true);
+                        new ConfigurationControl(), Utils.Function.Refresh.RefreshTarget.Both, updatePrinterNickname: false, updateCachedRd: true);
                 }
                 else
                 {
                     res = await Controller.DoRefreshScenario(Form_Configuration.MachineList, _param,
-                      Form_Configuration.Config, Utils.Function.Refresh.RefreshTarget.All, updatePrinterNickname: false, updateCachedRd: true);
+                      Form_Configuration.Config, Utils.Function.Refresh.RefreshTarget.Both, updatePrinterNickname: false, updateCachedRd: true);
                 }
 
              
-                // The "task running" box appears only in user mode; in other modes the refresh
+                // The "task running" box appears only in BelriRo (normal) mode; in other modes the refresh
                 // ends silently when the lock is taken.
-                if (res.ErrorType == ControllerError.Type.AnotherTaskIsRunning && CommonUtil.GetMode() == CommonUtil.Mode.User)
+                if (res.ErrorType == ControllerError.Type.AnotherTaskIsRunning && CommonUtil.GetMode() == CommonUtil.Mode.BelriRo)
                 {
                     using (var form = new Form_Message_Error(
                         StringTable_Main.Error_TaskRunning,
@@ -168,7 +168,7 @@ namespace BelriRo.Gui.Forms
                     {
                         form.ShowDialog();
                     }
-                    Utils.APPLib.ApplicationLog.ApplicationLogger.Error(Utils.APPLib.ApplicationLog.LogCategory.USER, "Can not lock.");
+                    Utils.APPLib.ApplicationLog.ApplicationLogger.Error(Utils.APPLib.ApplicationLog.LogCategory.Refresh, "Can not lock.");
                 }
             }
             catch (Exception)

@@ -649,7 +649,7 @@ namespace BelriRo.Gui.Forms
             tabControl_SearchSetting.Enabled = true;
             if (e.Error != null)
             {
-                ApplicationLogger.Error(LogCategory.BROTHER_READ_TOOL, string.Format("Failed to check agent connection:{0}", e.Error));
+                ApplicationLogger.Error(LogCategory.Discover, string.Format("Failed to check agent connection:{0}", e.Error));
             }
 
         }

@@ -120,8 +120,9 @@ namespace BelriRo.Utils.APPLib.Ini
         {
             // Windows Vista = NT 6.0 is not support AppUserModelId.
             Version osVer = Environment.OSVersion.Version;
-            // AppUserModelId needs NT 6.1 or later.
-            return (osVer.Major > 6 || (osVer.Major == 6 && osVer.Minor >= 1));
+            // AppUserModelId needs NT 6.1 or later. Elsewhere (Mono on Linux) the version is the
+            // kernel's and shell32 is absent.
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && (osVer.Major > 6 || (osVer.Major == 6 && osVer.Minor >= 1));
         }
 
     }

@@ -9,6 +9,12 @@ namespace BelriRo.Utils.APPLib.Ini
         Csv,
 
         [EnumKeyValInfo("XML")]
-        Xml
+        Xml,
+
+        /// <summary>
+        /// Offered first by the settings window's format list.
+        /// </summary>
+        [EnumKeyValInfo("PDF")]
+        Pdf
     }
 }
