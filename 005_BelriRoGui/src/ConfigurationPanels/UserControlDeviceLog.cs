@@ -486,7 +486,7 @@ namespace BelriRo.Gui.ConfigurationPanels
              List<ConfigurationSchedule> schedules = (listBox_Schedule.Items.Cast<ConfigurationScheduleWrapper>().Select(x => x.ConfigSchedule)).ToList();
 
             string errorItem = string.Empty;
-            if (schedules.FindIndex(item => item.CheckSectionSetting(out errorItem) != 0) >= 0)
+            if (schedules.FindIndex(item => item.CheckSectionSetting(ref errorItem) != 0) >= 0)
             {
                 return;
             }

@@ -137,7 +137,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         {
             string errorItem = String.Empty;
             // If any profile fails its section check, the list is not assigned back.
-            if (profiles.FindIndex(p => p.CheckSectionSetting(out errorItem) != CheckResult.OK) >= 0)
+            if (profiles.FindIndex(p => p.CheckSectionSetting(ref errorItem) != ConfigurationControlBase.ParseIniFileError.Normal) >= 0)
             {
                 return;
             }

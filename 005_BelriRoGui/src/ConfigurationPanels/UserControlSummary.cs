@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using BelriRo.Gui.General;
 using BelriRo.Utils.APPLib.Ini;
 
 namespace BelriRo.Gui.ConfigurationPanels

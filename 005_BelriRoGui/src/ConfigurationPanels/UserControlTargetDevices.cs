@@ -58,7 +58,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 				// check whether all schedule is OK.
 				if (searchForm.SchedulesGuiCopy.FindIndex(item => item.CheckSectionSetting(ref errorItem) !=
-					ConfigurationSchedule.SettingResult.NoProblem) >= 0)
+					ConfigurationControlBase.ParseIniFileError.Normal) >= 0)
 					return;
 
 				Form_Configuration.Config.SectionDeviceTargetSchedule = searchForm.SchedulesGuiCopy;
@@ -634,7 +634,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			// In-place editing is offered only for a single selected row whose address column
 			// shows the USB label.
 			if (listView_Device.SelectedItems.Count != 1 ||
-                listView_Device.SelectedItems[0].SubItems[(int)DeviceListIndex.CommunicationType].Text != StringTable_Main.DeviceType_USB)
+                listView_Device.SelectedItems[0].SubItems[(int)DeviceListIndex.Ipaddress].Text != StringTable_Main.DeviceType_USB)
 				return;
 
 			ListViewHitTestInfo info = listView_Device.HitTest(e.X, e.Y);

@@ -29,8 +29,8 @@ namespace BelriRo.Gui.Forms
 
             // Deep copies, so the duplicate check works on a snapshot and nothing done here
             // touches the caller's list.
-            _schedules = DeepCopyUtils.DeepCopy(orgSchedules);
-            ScheduleGuiCopy = DeepCopyUtils.DeepCopy(inputSchedule);
+            _schedules = (List<ConfigurationSchedule>)DeepCopyUtils.DeepCopy(orgSchedules);
+            ScheduleGuiCopy = (ConfigurationScheduleWrapper)DeepCopyUtils.DeepCopy(inputSchedule);
 
             SetScheduleComboBoxData();
 
@@ -41,8 +41,8 @@ namespace BelriRo.Gui.Forms
         {
             InitializeComponent();
 
-            _schedules = DeepCopyUtils.DeepCopy(orgSchedules);
-            ScheduleGuiCopy = DeepCopyUtils.DeepCopy(inputSchedule);
+            _schedules = (List<ConfigurationSchedule>)DeepCopyUtils.DeepCopy(orgSchedules);
+            ScheduleGuiCopy = (ConfigurationScheduleWrapper)DeepCopyUtils.DeepCopy(inputSchedule);
             // Keeps the caller's own instance, not the copy, as the baseline for spotting an
             // unchanged edit; inputSchedule must not be null here.
             _oldSchedule = inputSchedule.ConfigSchedule;

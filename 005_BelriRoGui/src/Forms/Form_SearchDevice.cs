@@ -2,7 +2,6 @@ using BelriRo.Gui.Strings;
 using BelriRo.Utils;
 using BelriRo.Utils.APPLib.Ini;
 using BelriRo.Utils.Controller;
-using BelriRo.Utils.ExceptionManager;
 using BelriRo.Utils.Function.Proxy;
 using System;
 using System.Collections.Generic;
@@ -108,7 +107,7 @@ namespace BelriRo.Gui.Forms
 
                     Utils.APPLib.MachineInfoManager.MachineBasicInfoManager.Instance.Save(Form_Configuration.MachineInfoFile);
                 }
-                else if (res.Item1.ErrorType == ControllerError.Type.AnotherTaskIsRunning)
+                else if (res.Item1.ErrorType == ControllerError.Type.CannotLock)
                 {
                     using (var form = new Form_Message_Error(
                         StringTable_Main.Error_TaskRunning,
@@ -160,7 +159,7 @@ namespace BelriRo.Gui.Forms
              
                 // The "task running" box appears only in BelriRo (normal) mode; in other modes the refresh
                 // ends silently when the lock is taken.
-                if (res.ErrorType == ControllerError.Type.AnotherTaskIsRunning && CommonUtil.GetMode() == CommonUtil.Mode.BelriRo)
+                if (res.ErrorType == ControllerError.Type.CannotLock && CommonUtil.GetMode() == CommonUtil.Mode.BelriRo)
                 {
                     using (var form = new Form_Message_Error(
                         StringTable_Main.Error_TaskRunning,

@@ -192,7 +192,7 @@ namespace BelriRo.Gui.Forms
                 // replace the configured ones only if all of them pass; one failing range leaves
                 // the earlier ranges in place. An empty list also gives -1, so it clears the
                 // ranges.
-                if (tmpIpRange.FindIndex(item => item.CheckSectionSetting(ref errorItem) != ConfigurationStatus.NoError) < 0)
+                if (tmpIpRange.FindIndex(item => item.CheckSectionSetting(ref errorItem) != ConfigurationControlBase.ParseIniFileError.Normal) < 0)
                 {
                     _config.SectionDeviceTargetIpRanges = tmpIpRange;
                 }
