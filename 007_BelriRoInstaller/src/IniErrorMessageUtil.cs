@@ -23,7 +23,7 @@ namespace BelriRo.Installer
 
             switch (errcode)
             {
-                case ConfigurationControlBase.ParseIniFileError.INVALID_SECTION:
+                case ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidSectionDefinition:
                     msgs.Add(StringTable_Installer.Error_InvalidSection);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_InvalidSection + " ");
@@ -33,9 +33,7 @@ namespace BelriRo.Installer
                         msgs.Add(errorDetails[0]);
                     break;
 
-                // The enum member names are spelled as they are declared, so the case labels must
-                // keep those spellings.
-                case ConfigurationControlBase.ParseIniFileError.DUPLCATE_SECTION:
+                case ConfigurationControlBase.ParseIniFileError.SyntaxErrorDuplicatedSection:
                     msgs.Add(StringTable_Installer.Error_DuplicateSection);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DuplicateSection + " ");
@@ -43,7 +41,7 @@ namespace BelriRo.Installer
                         msgs.Add(errorDetails[0]);
                     break;
 
-                case ConfigurationControlBase.ParseIniFileError.INVALID_KEY:
+                case ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition:
                     msgs.Add(StringTable_Installer.Error_InvalidKey);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_InvalidKey + " ");
@@ -51,7 +49,7 @@ namespace BelriRo.Installer
                         msgs.Add(errorDetails[0]);
                     break;
 
-                case ConfigurationControlBase.ParseIniFileError.DUPLCATE_KEY:
+                case ConfigurationControlBase.ParseIniFileError.SyntaxErrorDuplicatedKeyDefinition:
                     msgs.Add(StringTable_Installer.Error_DuplicateKey);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DuplicateKey + " ");
@@ -61,7 +59,7 @@ namespace BelriRo.Installer
 
                 // This case is the only one that depends on mode: proxy mode names the proxy's
                 // configuration file instead of the normal one.
-                case ConfigurationControlBase.ParseIniFileError.NOT_CONTAIN:
+                case ConfigurationControlBase.ParseIniFileError.FileNotFound:
                     msgs.Add((mode == CommonUtil.Mode.Proxy) ? StringTable_Installer.Error_ProxyFileNotFound : StringTable_Installer.Error_FileNotFound);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DefaultSetup);
@@ -69,7 +67,7 @@ namespace BelriRo.Installer
 
                 // The duplicate-key error is paired here with the section tip, because
                 // errorDetails[0] holds the section name, not a key.
-                case ConfigurationControlBase.ParseIniFileError.DUPLCATE_KEY_IN_DEVICETARGET_SECTION:
+                case ConfigurationControlBase.ParseIniFileError.SameContentOfSection:
                     msgs.Add(StringTable_Installer.Error_DuplicateKey);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DuplicateSection + " ");
@@ -79,7 +77,7 @@ namespace BelriRo.Installer
 
                 // errorDetails[0] is the section and errorDetails[1] is the key. When either is
                 // missing, the line break still goes in so the key line stays on its own line.
-                case ConfigurationControlBase.ParseIniFileError.INVALID_KEY_IN_ONE_OF_DEVICETARGET_SECTIONS:
+                case ConfigurationControlBase.ParseIniFileError.MissingIndispensableKeyDefinition:
                     msgs.Add(StringTable_Installer.Error_InvalidKey);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DuplicateSection + " ");
@@ -97,7 +95,7 @@ namespace BelriRo.Installer
 
                 // The section and key names are fixed because this error always refers to the IP
                 // range entries. Nothing from errorDetails is used.
-                case ConfigurationControlBase.ParseIniFileError.NOT_MATHCH_IPADDRESS:
+                case ConfigurationControlBase.ParseIniFileError.RangeStartLargerValueThanRangeEnd:
                     msgs.Add(StringTable_Installer.Error_InvalidIPAddress);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DuplicateSection + " ");
@@ -110,7 +108,7 @@ namespace BelriRo.Installer
 
                 // This case also uses fixed names. It shows the location of the private key and
                 // then the DES-specific hint after a blank line.
-                case ConfigurationControlBase.ParseIniFileError.NOT_DEFINED_SPECIFIC_VALUE:
+                case ConfigurationControlBase.ParseIniFileError.SnmpV3WellKnownSimpleDesKeyError:
                     msgs.Add(StringTable_Installer.Error_InvalidKey);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
                     msgs.Add(StringTable_Installer.TipInfo_DuplicateSection + " ");
@@ -121,10 +119,10 @@ namespace BelriRo.Installer
                     msgs.Add(StringTable_Installer.Error_SpecKeyDES);
                     break;
 
-                case ConfigurationControlBase.ParseIniFileError.INTERNAL:
+                case ConfigurationControlBase.ParseIniFileError.FileIoError:
                     msgs.Add(StringTable_Installer.Error_Internal);
                     msgs.Add(Environment.NewLine + Environment.NewLine);
-                    // errcode is formatted by its enum name, which here is always INTERNAL.
+                    // errcode is formatted by its enum name, which here is always FileIoError.
                     msgs.Add(string.Format("{0}: {1}", StringTable_Installer.TipInfo_ErrorCode, errcode));
                     break;
             }

@@ -38,8 +38,8 @@ namespace BelriRo.Installer
             // ログフォルダのアクセスチェック。(WinXP, Win7)
             ApplicationLogger.IsFolderAccessResult FolderAccessResult = ApplicationLogger.Init("Installer", Environment.GetFolderPath(Environment.SpecialFolder.Personal), null);
             // Error means no log folder is usable, so the installer shows the message and stops.
-            // Alternate means logging fell back to another folder, so only a warning is shown and
-            // the install continues.
+            // FolderAccessWarning means logging fell back to another folder, so only a warning is
+            // shown and the install continues.
             if (FolderAccessResult == ApplicationLogger.IsFolderAccessResult.Error)
             {
                 using (Form_Message_Error form = new Form_Message_Error(
@@ -52,7 +52,7 @@ namespace BelriRo.Installer
                     return;
                 }
             }
-            if (FolderAccessResult == ApplicationLogger.IsFolderAccessResult.Alternate)
+            if (FolderAccessResult == ApplicationLogger.IsFolderAccessResult.FolderAccessWarning)
             {
                 using (Form_Message_Warning form = new Form_Message_Warning(
                     StringTable_Installer.Installer_LogFileNotAccess + "\r\n" +
@@ -84,7 +84,7 @@ namespace BelriRo.Installer
                 var t_ccc1 = argParser.ProxyMode ? ccp.GetFileWithErrorCode(iniArg) : cc.GetFileWithErrorCode(iniArg);
 
 
-                if (t_ccc1.Item1 != ConfigurationControlBase.ParseIniFileError.NoError)
+                if (t_ccc1.Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
                 {
                     // The result file goes in a fixed folder under the temp path. File.OpenWrite
                     // does not create that folder, so it must already exist, and it opens the file
@@ -105,7 +105,7 @@ namespace BelriRo.Installer
                     {
                         form.ShowDialog();
                     }
-                    ApplicationLogger.Error(LogCategory.Error, msg);
+                    ApplicationLogger.Error(LogCategory.Config, msg);
                     return;
                 }
 
@@ -141,14 +141,14 @@ namespace BelriRo.Installer
                 var ret = argParser.ProxyMode ? ccp.GetFileWithErrorCode(iniArg) : cc.GetFileWithErrorCode(iniArg);
 
 
-                if (ret.Item1 != ConfigurationControlBase.ParseIniFileError.NoError)
+                if (ret.Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
                 {
                     String msg = IniErrorMessageUtil.MakeMessage(ret.Item1, ret.Item2, CommonUtil.GetMode());
                     using (Form_Message_Error form = new Form_Message_Error(msg, "Fabrikam BelriRo Tool Installer"))
                     {
                         form.ShowDialog();
                     }
-                    ApplicationLogger.Error(LogCategory.Error, msg);
+                    ApplicationLogger.Error(LogCategory.Config, msg);
                     return;
                 }
 
@@ -242,7 +242,7 @@ namespace BelriRo.Installer
                 }
                 catch (Exception e)
                 {
-                    ApplicationLogger.Error(LogCategory.Operation, "File Copy Error: " + e);
+                    ApplicationLogger.Error(LogCategory.Installation, "File Copy Error: " + e);
                     return;
                 }
                 // The default files are removed after the copy so the given settings file is the
@@ -281,7 +281,7 @@ namespace BelriRo.Installer
                 // Only the default settings file for the active mode is parsed; on any parse error
                 // the instance is replaced with a fresh ConfigurationControl, so later steps work
                 // from built-in defaults rather than a half-read file.
-                if ((argParser.ProxyMode ? ccp.GetFileWithErrorCode(current_ini + @"\BelriRoProxyDefault.ini") : cc.GetFileWithErrorCode(current_ini + @"\BelriRoDefault.ini")).Item1 != ConfigurationControlBase.ParseIniFileError.NoError)
+                if ((argParser.ProxyMode ? ccp.GetFileWithErrorCode(current_ini + @"\BelriRoProxyDefault.ini") : cc.GetFileWithErrorCode(current_ini + @"\BelriRoDefault.ini")).Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
                 {
                     cc = new ConfigurationControl();
                 }
@@ -324,7 +324,7 @@ namespace BelriRo.Installer
                 }
                 catch (Exception e)
                 {
-                    ApplicationLogger.Error(LogCategory.Operation, "Inifile delete|rename Error: " + e);
+                    ApplicationLogger.Error(LogCategory.Installation, "Inifile delete|rename Error: " + e);
                     return;
                 }
             }
@@ -566,9 +566,9 @@ namespace BelriRo.Installer
 
 
             // インストール処理（停止指示）
-            SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.StopInstallation);
+            SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeOtherSettings);
 
-            ApplicationLogger.Inform(LogCategory.Operation, "finished.");
+            ApplicationLogger.Inform(LogCategory.Installation, "finished.");
         }
 
         /// <summary>
@@ -643,9 +643,9 @@ namespace BelriRo.Installer
 
 
             // インストール処理（停止指示）
-            SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.StopInstallation);
+            SendMessage2Service.SendMessage(SendMessage2Service.ServiceCustomCommands.ChangeOtherSettings);
 
-            ApplicationLogger.Inform(LogCategory.Operation, "finished.");
+            ApplicationLogger.Inform(LogCategory.Installation, "finished.");
         }
 
     }

@@ -64,6 +64,17 @@ namespace BelriRo.Installer
                 case InstallerResult.WarningNotEnoughDevicesModelName:
                     return StringTable_Installer.Installer_WarningNotEnoughDevices_ModelName + "\n"
                         + StringTable_Installer.TipInfo_CheckModelName;
+                // Installed, with the step left undone on the next line.
+                case InstallerResult.InSuccess_Readme:
+                    return StringTable_Installer.Installer_InstallationComplete + "\n"
+                        + StringTable_Installer.Report_CopyError;
+                case InstallerResult.InSuccess_DotNet:
+                case InstallerResult.InSuccess_AllInstaller:
+                    return StringTable_Installer.Installer_InstallationComplete + "\n"
+                        + StringTable_Installer.Report_FinishWithWarning;
+                case InstallerResult.InSuccess_Service:
+                    return StringTable_Installer.Installer_InstallationComplete + "\n"
+                        + StringTable_Installer.Report_RegisterService + " : " + StringTable_Installer.Report_TestError;
                 default:
                     return string.Format("(TBD)Undefined Msg: {0:G}", installerResult);
             }
@@ -106,6 +117,14 @@ namespace BelriRo.Installer
                     return "SNMP Connection Test : Faild.";
                 case InstallerResult.ErrorNoDevicesSnmpAgent:
                     return "No devices were found..";
+                case InstallerResult.InSuccess_Readme:
+                    return "Installation is complete, but the readme file could not be copied.";
+                case InstallerResult.InSuccess_DotNet:
+                    return "Installation is complete, but the .NET Framework check did not finish.";
+                case InstallerResult.InSuccess_AllInstaller:
+                    return "Installation is complete, but a bundled installer did not finish.";
+                case InstallerResult.InSuccess_Service:
+                    return "Installation is complete, but the service could not be registered.";
                 default:
                     return string.Format("(TBD)Undefined Msg: {0:G}", installerResult);
             }

@@ -24,5 +24,13 @@ namespace BelriRo.Installer {
 		ErrorNoDevicesSnmpAgent,
 		ErrorUnknown,
 		Success,
+		/// <summary>
+		/// Installed, but one part of the Windows host's setup was left undone: the readme, the
+		/// .NET Framework check, a bundled installer or the service registration.
+		/// </summary>
+		InSuccess_Readme,
+		InSuccess_DotNet,
+		InSuccess_AllInstaller,
+		InSuccess_Service,
 	}
 }

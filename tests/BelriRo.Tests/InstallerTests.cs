@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using BelriRo.Installer;
+using BelriRo.Utils;
+using BelriRo.Utils.APPLib.Ini;
+using Xunit;
+
+namespace BelriRo.Tests
+{
+    /// <summary>
+    /// The installer's settings check (run as its own process, as the setup runs it) and the
+    /// target filter it holds discovered devices against.
+    /// </summary>
+    public class InstallerTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "belriro-installer-" + Guid.NewGuid().ToString("N"));
+
+        // Where --checkini writes its answer; the setup creates the folder beforehand.
+        private static readonly string ResultFile = Path.Combine(Path.GetTempPath(), "folder_temp", "checkresult.txt");
+
+        public InstallerTests()
+        {
+            Directory.CreateDirectory(_folder);
+            Directory.CreateDirectory(Path.GetDirectoryName(ResultFile));
+            File.Delete(ResultFile);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        private string WriteSettings(string extraLine = null)
+        {
+            var config = new ConfigurationControl();
+            config.SectionInstallation.CheckAndSet(x => x.Folder, "/opt/belriro-test");
+            config.SectionInstallation.NoGui = true;
+            config.SectionInstallation.Test = false;
+            config.SectionEtc.Lang = UiLanguage.French;
+            var file = Path.Combine(_folder, "BelriRo.ini");
+            Assert.Equal(0, config.SetFile(file));
+            if (extraLine != null)
+            {
+                File.AppendAllText(file, extraLine + "\r\n");
+            }
+
+            return file;
+        }
+
+        /// <summary>
+        /// Runs the installer with --checkini and returns the result file once written. A file
+        /// with an error also opens the error dialog, which nobody closes here: the process is
+        /// ended once the answer is there.
+        /// </summary>
+        private static string CheckIni(string iniFile)
+        {
+            var exe = typeof(InstallPathUtil).Assembly.Location;
+            var info = new ProcessStartInfo("mono", "\"" + exe + "\" --checkini \"" + iniFile + "\"") { UseShellExecute = false };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var process = Process.Start(info))
+            {
+                for (var i = 0; i < 300 && !process.HasExited && !File.Exists(ResultFile); i++)
+                {
+                    Thread.Sleep(100);
+                }
+
+                process.WaitForExit(2000);
+                if (!process.HasExited)
+                {
+                    process.Kill();
+                }
+            }
+
+            Assert.True(File.Exists(ResultFile), "no checkresult.txt");
+            return File.ReadAllText(ResultFile, Encoding.UTF8);
+        }
+
+        [Fact]
+        public void CheckIni_GoodFile_WritesFolderNoGuiAndLanguage()
+        {
+            var text = CheckIni(WriteSettings());
+
+            Assert.Equal("folder=/opt/belriro-test\nshow_eula=True\nnogui=True\nlang=French\n", text);
+        }
+
+        [Fact]
+        public void CheckIni_FileWithAnError_WritesNo()
+        {
+            var text = CheckIni(WriteSettings("[Installation]"));
+
+            Assert.Equal("check_result=no\n", text);
+        }
+
+        [Fact]
+        public void TargetFilter_NoneFoundIsAnError_SomeFoundAWarning()
+        {
+            var a = new MachineData { Serial = "E0001", ModelName = "HL-L2350DW", Ip = "127.0.0.1", CommunicationType = CommunicationType.Network };
+            var b = new MachineData { Serial = "E0002", ModelName = "MFC-J6945DW", Ip = "127.0.0.2", CommunicationType = CommunicationType.Network };
+            var found = new List<MachineData> { a, b };
+
+            var some = DialogInstallationProgress.ApplyTargetFilter(TargetFilter.SerialNumber, new List<string> { "e0001", "E0009" }, found);
+            Assert.Equal(InstallerResult.WarningNotEnoughDevicesSerial, some.Item1);
+            Assert.Equal(new[] { "E0009" }, some.Item2);
+            Assert.True(a.MonitorSelected);
+            Assert.False(b.MonitorSelected);
+
+            var none = DialogInstallationProgress.ApplyTargetFilter(TargetFilter.IpAddress, new List<string> { "127.0.0.9" }, found);
+            Assert.Equal(InstallerResult.ErrorNoDevicesIp, none.Item1);
+            Assert.False(a.MonitorSelected);
+
+            var all = DialogInstallationProgress.ApplyTargetFilter(TargetFilter.ModelName, new List<string> { "HL-L2*", "MFC-J6945DW" }, found);
+            Assert.Equal(InstallerResult.Success, all.Item1);
+            Assert.True(a.MonitorSelected && b.MonitorSelected);
+        }
+    }
+}
