@@ -52,26 +52,27 @@ namespace BelriRo.Tests
         }
 
         /// <summary>
-        /// Runs the installer with --checkini and returns the result file once written. A file
-        /// with an error also opens the error dialog, which nobody closes here: the process is
-        /// ended once the answer is there.
+        /// Runs the installer with --checkini on a display of its own (xvfb-run) and returns the
+        /// result file once written. A file with an error also opens the error dialog, which
+        /// nobody closes here: timeout passes the TERM on to the installer and the display.
         /// </summary>
         private static string CheckIni(string iniFile)
         {
-            var exe = typeof(InstallPathUtil).Assembly.Location;
-            var info = new ProcessStartInfo("mono", "\"" + exe + "\" --checkini \"" + iniFile + "\"") { UseShellExecute = false };
+            // Beside the tests' own output, not in the shadow copy the runner loads from.
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BelriRo.Installer.exe");
+            var info = new ProcessStartInfo("timeout", "60 xvfb-run -a mono \"" + exe + "\" --checkini \"" + iniFile + "\"") { UseShellExecute = false };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var process = Process.Start(info))
             {
-                for (var i = 0; i < 300 && !process.HasExited && !File.Exists(ResultFile); i++)
+                for (var i = 0; i < 300 && !process.HasExited && !(File.Exists(ResultFile) && new FileInfo(ResultFile).Length > 0); i++)
                 {
                     Thread.Sleep(100);
                 }
 
-                process.WaitForExit(2000);
-                if (!process.HasExited)
+                if (!process.WaitForExit(1000))
                 {
-                    process.Kill();
+                    Process.Start("kill", "-TERM " + process.Id).WaitForExit();
+                    process.WaitForExit(10000);
                 }
             }
 
