@@ -23,8 +23,9 @@ namespace BelriRo.Installer
     /// Result then holds the outcome. The steps: create the user folder; in test mode discover the
     /// devices the settings target, hold them against the filter list copied beside the settings,
     /// save the device list and send the test mails (proxy mode: the USB devices, the USB and the
-    /// SNMP agent test). Each step is written to the report box and to the log. With noGui the
-    /// dialog stays invisible.
+    /// SNMP agent test); without the test a filter list only adds its devices to the device list.
+    /// Each step is written to the report box and to the log. With noGui the dialog stays
+    /// invisible.
     /// </summary>
     public class DialogInstallationProgress : Form
     {
@@ -158,9 +159,9 @@ namespace BelriRo.Installer
             MachineBasicInfoManager.Instance.GetAll().ForEach(x => devList[x.MachineId] = x);
             Controller.UpdateDevList(devList, found, _cc.SectionInstallation.UsbLocation, _cc.SectionInstallation.UsbContact);
 
-            var held = ApplyTargetFilter(filter, listed, found);
             if (_test)
             {
+                var held = ApplyTargetFilter(filter, listed, found);
                 if (held.Item1 != InstallerResult.Success)
                 {
                     Report(held.Item1.ToDialogString());
@@ -173,14 +174,24 @@ namespace BelriRo.Installer
 
                 warning = held.Item1;
                 Report(StringTable_Installer.Report_DiscoverOK);
+                AddPending(devList, addType == AddDeviceType.ModelName ? listed : held.Item2, addType);
             }
-
-            // A listed value no device answered to yet stays in the list as an added device, so
-            // the device that later answers to it is monitored (model names: every later match).
-            var pending = addType == AddDeviceType.ModelName ? listed : held.Item2;
-            foreach (var device in pending.Select(v => CommonUtil.MakeNewDevice(v, addType)).Where(d => !devList.ContainsKey(d.MachineId)))
+            else if (listed.Count > 0)
             {
-                devList.Add(device.MachineId, device);
+                // Without the test the list's known devices are held against the filter list: the
+                // ones it names are monitored as well, none is left out that was monitored before.
+                var known = devList.Values.Where(x => x.Discovered).ToList();
+                var monitored = known.Where(x => x.MonitorSelected).ToList();
+                var held = ApplyTargetFilter(filter, listed, known);
+                monitored.ForEach(x => x.MonitorSelected = true);
+                AddPending(devList, addType == AddDeviceType.ModelName ? listed : held.Item2, addType);
+            }
+            else
+            {
+                // No test and no filter list: the device list is left as it is.
+                progressBar_Install.PerformStep();
+                Report(StringTable_Installer.Report_TestStart + " " + StringTable_Installer.Report_TestSkip);
+                return InstallerResult.Success;
             }
 
             Controller.UpdateSaveDeviceInfosScenario(devList.Values.ToList());
@@ -193,6 +204,9 @@ namespace BelriRo.Installer
             }
 
             Report(StringTable_Installer.Report_TestStart);
+            // The device log reads its column table (logitem_mr.csv) from the current folder, as
+            // in the service: the tool's own folder, whatever folder the setup started us in.
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             var mail = await TestDeviceLogMail();
             progressBar_Install.PerformStep();
             var statusMail = await TestDeviceStatusMail();
@@ -254,6 +268,18 @@ namespace BelriRo.Installer
             return snmpOk ? InstallerResult.Success : InstallerResult.ErrorSnmpAgent;
         }
 
+        /// <summary>
+        /// A listed value no device answered to yet stays in the list as an added device, so the
+        /// device that later answers to it is monitored (a model name: every later match).
+        /// </summary>
+        private static void AddPending(Dictionary<string, MachineData> devList, List<string> values, AddDeviceType addType)
+        {
+            foreach (var device in values.Select(v => CommonUtil.MakeNewDevice(v, addType)).Where(d => !devList.ContainsKey(d.MachineId)))
+            {
+                devList.Add(device.MachineId, device);
+            }
+        }
+
         private bool CreateUserFolder()
         {
             try
@@ -276,7 +302,7 @@ namespace BelriRo.Installer
         /// </summary>
         private async Task<Tuple<InstallerResult, List<MachineData>>> Discover(DiscoverParam<int> param, ConfigurationControl config, bool allMakers)
         {
-            Report(StringTable_Installer.Report_Discover + " : " + StringTable_Installer.Report_DiscoverStart);
+            Report(StringTable_Installer.Report_DiscoverStart);
             var res = await Controller.DoDiscoverScenario(param, config, true, allMakers);
             progressBar_Install.PerformStep();
             if (res.Item1.ErrorType != ControllerError.Type.Success)
