@@ -4,10 +4,11 @@
 # is restarted. State, logs and pid files go to $STUBS_RUN_DIR (default /tmp/belriro-stubs).
 #   snmpd: SNMP agent (net-snmp) the SNMP tests talk to, configured by the files
 #          stubs/snmpd/*.conf, on $SNMPD_ADDRESS (default udp:127.0.0.1:1161).
-#   printer1, printer2: stand-ins for two network printers (net-snmp), configured by
-#          stubs/printers/common.conf with printer1.conf or printer2.conf, on
-#          $PRINTER1_ADDRESS (default udp:127.0.0.1:161) and $PRINTER2_ADDRESS (default
-#          udp:127.0.0.2:161). Port 161 needs root.
+#   printer1, printer2, printer3: stand-ins for three network printers (net-snmp), configured
+#          by stubs/printers/common.conf with printer1.conf, printer2.conf or printer3.conf
+#          (another maker), on $PRINTER1_ADDRESS (default udp:127.0.0.1:161),
+#          $PRINTER2_ADDRESS (default udp:127.0.0.2:161) and $PRINTER3_ADDRESS (default
+#          udp:127.0.0.3:161). Port 161 needs root.
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 run="${STUBS_RUN_DIR:-/tmp/belriro-stubs}"
@@ -54,3 +55,5 @@ start_snmpd printer1 "${PRINTER1_ADDRESS:-udp:127.0.0.1:161}" "$printer_modules"
   "$here/printers/common.conf" "$here/printers/printer1.conf"
 start_snmpd printer2 "${PRINTER2_ADDRESS:-udp:127.0.0.2:161}" "$printer_modules" \
   "$here/printers/common.conf" "$here/printers/printer2.conf"
+start_snmpd printer3 "${PRINTER3_ADDRESS:-udp:127.0.0.3:161}" "$printer_modules" \
+  "$here/printers/common.conf" "$here/printers/printer3.conf"

@@ -22,16 +22,22 @@ namespace BelriRo.Tests
     [Collection("Controller")]
     public class ControllerTests
     {
-        // Stand-in printers (stubs/printers): one ready, one stopped by a paper jam.
+        // Stand-in printers (stubs/printers): one ready, one stopped by a paper jam, and a ready one
+        // of another maker, read through its definition (data/dev/example-printing.json).
         private const string ReadyPrinter = "127.0.0.1";
         private const string ErrorPrinter = "127.0.0.2";
+        private const string OtherPrinter = "127.0.0.3";
         private const string ReadySerial = "E00000001A";
         private const string ErrorSerial = "E00000002B";
+        private const string OtherSerial = "OC710-000003";
 
         public ControllerTests()
         {
             // The scenarios read their data files from the working folder, as the service sets it.
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            // The other makers' definitions lie in dev/ beside the programs, which the test runner's
+            // shadow copy of BelriRo.Utils.dll lacks.
+            AppInfo.OtherDeviceDefinitionDataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dev");
         }
 
         private static ConfigurationControl Settings(int smtpPort)
@@ -50,7 +56,7 @@ namespace BelriRo.Tests
         }
 
         /// <summary>
-        /// Discovers both printers (one by address, one by range) and saves them as monitored.
+        /// Discovers the printers (one by address, two by range) and saves them as monitored.
         /// </summary>
         private static async Task<List<MachineData>> DiscoverAndMonitor(ConfigurationControl config)
         {
@@ -58,7 +64,7 @@ namespace BelriRo.Tests
             {
                 EnableBroadcast = false, EnableUsb = false, EnableUnicast = true,
                 Unicast = new List<string> { ReadyPrinter },
-                Iprange = new List<ConfigurationTargetIpRange> { Range(ErrorPrinter, ErrorPrinter) },
+                Iprange = new List<ConfigurationTargetIpRange> { Range(ErrorPrinter, OtherPrinter) },
             };
             var found = await Controller.DoDiscoverScenario(param, config, true);
             Assert.Equal(ControllerError.Type.Success, found.Item1.ErrorType);
@@ -106,8 +112,9 @@ namespace BelriRo.Tests
         {
             var found = await DiscoverAndMonitor(new ConfigurationControl());
 
-            Assert.Equal(new[] { ReadySerial, ErrorSerial }, found.OrderBy(x => x.Ip).Select(x => x.Serial));
+            Assert.Equal(new[] { ReadySerial, ErrorSerial, OtherSerial }, found.OrderBy(x => x.Ip).Select(x => x.Serial));
             Assert.All(found, x => Assert.Equal(CommunicationType.Network, x.CommunicationType));
+            Assert.Equal(DeviceMaker.Other, found.Single(x => x.Ip == OtherPrinter).DeviceMaker);
         }
 
         [Fact]
@@ -125,9 +132,13 @@ namespace BelriRo.Tests
                 var csv = File.ReadAllText(Path.Combine(AppInfo.UserFolder, "machinelog.csv"));
                 Assert.Contains(ReadySerial, csv);
                 Assert.Contains(ErrorSerial, csv);
+                // The other maker's page, colour and monochrome counts, read through its definition.
+                var other = csv.Split('\n').Single(x => x.Contains(OtherSerial)).Trim();
+                Assert.Contains("\"30500\",\"18200\",\"12300\"", other);
                 var mail = Assert.Single(sink.WaitFor(1));
                 Assert.Equal(new[] { "<meter@example.com>" }, mail.To);
                 Assert.Contains(ErrorSerial, Text(mail));
+                Assert.Contains(other, Text(mail));
             }
         }
 
