@@ -148,7 +148,7 @@ namespace BelriRo.Tests
             using (var sink = new SmtpSink())
             {
                 var config = Settings(sink.Port);
-                await DiscoverAndMonitor(config);
+                var other = (await DiscoverAndMonitor(config)).Single(x => x.Ip == OtherPrinter);
                 DeviceStatusManager.Instance.Clear();
                 DeviceStatusManager.Instance.Save(Controller.DeviceStatusFile);
 
@@ -163,6 +163,9 @@ namespace BelriRo.Tests
                 Assert.Contains(ErrorSerial, Text(mail));
                 Assert.Contains("Paper jam", Text(mail));
                 Assert.DoesNotContain(ReadySerial, Text(mail));
+                // The other maker's toners, each found by its colorant index, not by its row.
+                var read = DeviceStatusManager.Instance.GetSome(new List<string> { other.MachineId }).Single();
+                Assert.Equal(new[] { "64", "81" }, new[] { read["inktoner_bk_remain"], read["inktoner_y_remain"] });
             }
         }
 

@@ -157,7 +157,10 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     data.Type == PrtMarkerSuppliesTypeTc.Ink ||
                     data.Type == PrtMarkerSuppliesTypeTc.InkCartridge)
                 {
-                    data.Color = SetPrtMarkerColorantValue(mibvals, index);
+                    // The colorant row is the supply's prtMarkerSuppliesColorantIndex (column 3) under
+                    // the same device index, not the supply's own row.
+                    var colorantIndex = mibvals.FirstOrDefault(x => x.Oid == MibUtil.ConvertMibId2Oid(MibUtil.MibId.PrtMarkerSuppliesEntry) + ".3" + index);
+                    data.Color = SetPrtMarkerColorantValue(mibvals, colorantIndex == null ? index : index.Substring(0, index.LastIndexOf('.') + 1) + colorantIndex.Value);
                 }
                 else
                 {
