@@ -118,6 +118,22 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public async Task Refresh_ReadsTheStatusOfTheListedPrinters()
+        {
+            var config = new ConfigurationControl();
+            var list = (await DiscoverAndMonitor(config)).ToDictionary(x => x.MachineId);
+            list.Values.ToList().ForEach(x => { x.Connected = false; x.DeviceStatusColor = DeviceStatusColor.NoColor; });
+            var param = new DiscoverParam<int> { EnableBroadcast = false, EnableUsb = false, EnableUnicast = true };
+
+            Assert.Equal(ControllerError.Type.Success, (await Controller.DoRefreshScenario(list, param, config, RefreshTarget.Network)).ErrorType);
+
+            Assert.Equal(3, list.Count);
+            Assert.All(list.Values, x => Assert.True(x.Connected));
+            Assert.Equal(DeviceStatusColor.ReadyColor, list.Values.Single(x => x.Ip == ReadyPrinter).DeviceStatusColor);
+            Assert.Equal(DeviceStatusColor.ErrorColor, list.Values.Single(x => x.Ip == ErrorPrinter).DeviceStatusColor);
+        }
+
+        [Fact]
         public async Task DeviceLog_WritesTheCsvAndMailsIt()
         {
             using (var sink = new SmtpSink())
