@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BelriRo.Gui;
+using BelriRo.Utils.APPLib.Ini;
+using Xunit;
+
+namespace BelriRo.Tests
+{
+    /// <summary>
+    /// The settings window driven through its own buttons and pages. Needs a display (Xvfb).
+    /// </summary>
+    [Collection("UserFolder")]
+    public class GuiTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "belriro-gui-" + Guid.NewGuid().ToString("N"));
+        private readonly string _savedUserFolder = AppInfo.UserFolder;
+
+        public GuiTests()
+        {
+            Directory.CreateDirectory(_folder);
+            AppInfo.UserFolder = _folder;
+        }
+
+        public void Dispose()
+        {
+            AppInfo.UserFolder = _savedUserFolder;
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void Apply_WritesTheSettingsFileThatIsReadBack()
+        {
+            OnUiThread(() =>
+            {
+                var form = OpenSettings();
+                Find<TextBox>(form, "textBox_SMTPPort").Text = "2525";
+
+                // The service cannot be told here (no service control manager), so Apply reports
+                // that in an error box after saving.
+                AnswerDialogs(() => Find<Button>(form, "button_Apply").PerformClick());
+
+                var read = new ConfigurationControl();
+                Assert.Equal(ConfigurationControlBase.ParseIniFileError.Normal, read.GetFileWithErrorCode().Item1);
+                Assert.Equal(2525, read.SectionSmtpSettings.ServerPort);
+                Assert.Equal("127.0.0.1", read.SectionSmtpSettings.ServerName);
+                Close(form);
+            });
+        }
+
+        [Fact]
+        public void InvalidPort_KeepsTheMailServerPageOpen()
+        {
+            OnUiThread(() =>
+            {
+                var form = OpenSettings();
+                var mailPage = Field<ToolStripButton>(form, "toolStripButton_SMTPServerSetting");
+                mailPage.PerformClick();
+                Find<TextBox>(form, "textBox_SMTPPort").Text = "70000";
+
+                var shown = AnswerDialogs(() => Field<ToolStripButton>(form, "toolStripButton_Other").PerformClick());
+
+                Assert.Single(shown);
+                Assert.True(mailPage.Checked);
+                Assert.False(Field<ToolStripButton>(form, "toolStripButton_Other").Checked);
+                Close(form);
+            });
+        }
+
+        /// <summary>
+        /// Writes a settings file that searches nothing on its own (no broadcast, no USB), reads
+        /// it as the main window does and shows the settings window with it.
+        /// </summary>
+        private static Form_Configuration OpenSettings()
+        {
+            var config = new ConfigurationControl();
+            config.SectionSmtpSettings.CheckAndSet(x => x.ServerName, "127.0.0.1");
+            config.SectionDeviceTarget.EnableBroadcast = false;
+            config.SectionDeviceTarget.EnableUsb = false;
+            Assert.Equal(0, config.SetFile());
+
+            var loaded = Form_Main.LoadSettings(CommonUtil.Mode.BelriRo, out var message);
+            Assert.Null(message);
+            var form = new Form_Configuration(loaded);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static void Close(Form form)
+        {
+            // Hidden first: closing a shown settings window ends the whole application.
+            form.Hide();
+            form.Dispose();
+        }
+
+        /// <summary>
+        /// Runs action and answers every message box it opens (Yes or OK); returns their texts.
+        /// </summary>
+        private static List<string> AnswerDialogs(Action action)
+        {
+            var shown = new List<string>();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f is Form_Message_Error || f is Form_Message_Warning).ToList())
+                    {
+                        shown.Add(box.Controls["label_StopMoniter"].Text);
+                        box.DialogResult = box is Form_Message_Warning ? DialogResult.Yes : DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
+        }
+
+        private static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void OnUiThread(Action body)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) throw new Exception(error.Message, error);
+        }
+    }
+}
