@@ -297,6 +297,12 @@ namespace BelriRo.Gui.Strings {
             }
         }
         
+        internal static string Error_InvalidIPRange {
+            get {
+                return ResourceManager.GetString("Error_InvalidIPRange", resourceCulture);
+            }
+        }
+        
         internal static string Error_InvalidKey {
             get {
                 return ResourceManager.GetString("Error_InvalidKey", resourceCulture);
@@ -324,6 +330,12 @@ namespace BelriRo.Gui.Strings {
         internal static string Error_InvalidSerial {
             get {
                 return ResourceManager.GetString("Error_InvalidSerial", resourceCulture);
+            }
+        }
+        
+        internal static string Error_ListFileNotRead {
+            get {
+                return ResourceManager.GetString("Error_ListFileNotRead", resourceCulture);
             }
         }
         
@@ -360,6 +372,12 @@ namespace BelriRo.Gui.Strings {
         internal static string Error_NoMonitorDevice {
             get {
                 return ResourceManager.GetString("Error_NoMonitorDevice", resourceCulture);
+            }
+        }
+        
+        internal static string Error_NoValidDataInFile {
+            get {
+                return ResourceManager.GetString("Error_NoValidDataInFile", resourceCulture);
             }
         }
         
@@ -420,6 +438,30 @@ namespace BelriRo.Gui.Strings {
         internal static string Error_ServiceError {
             get {
                 return ResourceManager.GetString("Error_ServiceError", resourceCulture);
+            }
+        }
+        
+        internal static string Error_SnmpV3ContextName {
+            get {
+                return ResourceManager.GetString("Error_SnmpV3ContextName", resourceCulture);
+            }
+        }
+        
+        internal static string Error_SnmpV3Key {
+            get {
+                return ResourceManager.GetString("Error_SnmpV3Key", resourceCulture);
+            }
+        }
+        
+        internal static string Error_SnmpV3Password {
+            get {
+                return ResourceManager.GetString("Error_SnmpV3Password", resourceCulture);
+            }
+        }
+        
+        internal static string Error_SnmpV3UserName {
+            get {
+                return ResourceManager.GetString("Error_SnmpV3UserName", resourceCulture);
             }
         }
         
@@ -807,6 +849,66 @@ namespace BelriRo.Gui.Strings {
             }
         }
         
+        internal static string TestResult_Devices {
+            get {
+                return ResourceManager.GetString("TestResult_Devices", resourceCulture);
+            }
+        }
+        
+        internal static string TestResult_LogFileNotWritten {
+            get {
+                return ResourceManager.GetString("TestResult_LogFileNotWritten", resourceCulture);
+            }
+        }
+        
+        internal static string TestResult_Mail {
+            get {
+                return ResourceManager.GetString("TestResult_Mail", resourceCulture);
+            }
+        }
+        
+        internal static string TestResult_NoMail {
+            get {
+                return ResourceManager.GetString("TestResult_NoMail", resourceCulture);
+            }
+        }
+        
+        internal static string TestResult_NoProfile {
+            get {
+                return ResourceManager.GetString("TestResult_NoProfile", resourceCulture);
+            }
+        }
+        
+        internal static string TestResult_Running {
+            get {
+                return ResourceManager.GetString("TestResult_Running", resourceCulture);
+            }
+        }
+        
+        internal static string TestTitle_DeviceLog {
+            get {
+                return ResourceManager.GetString("TestTitle_DeviceLog", resourceCulture);
+            }
+        }
+        
+        internal static string TestTitle_DeviceStatus {
+            get {
+                return ResourceManager.GetString("TestTitle_DeviceStatus", resourceCulture);
+            }
+        }
+        
+        internal static string TestTitle_ProxyAgent {
+            get {
+                return ResourceManager.GetString("TestTitle_ProxyAgent", resourceCulture);
+            }
+        }
+        
+        internal static string TestTitle_ProxyDevices {
+            get {
+                return ResourceManager.GetString("TestTitle_ProxyDevices", resourceCulture);
+            }
+        }
+        
         internal static string TipInfo_CheckService {
             get {
                 return ResourceManager.GetString("TipInfo_CheckService", resourceCulture);
@@ -924,6 +1026,12 @@ namespace BelriRo.Gui.Strings {
         internal static string Warning_DevStatusEmailFromNotSet {
             get {
                 return ResourceManager.GetString("Warning_DevStatusEmailFromNotSet", resourceCulture);
+            }
+        }
+        
+        internal static string Warning_InvalidLinesSkipped {
+            get {
+                return ResourceManager.GetString("Warning_InvalidLinesSkipped", resourceCulture);
             }
         }
         
