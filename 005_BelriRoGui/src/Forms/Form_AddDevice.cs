@@ -142,8 +142,8 @@ namespace BelriRo.Gui.Forms
             }
 
             this.textBox_InputData.Focus();
-            // Retry replaces the OK result set by the button, and FormClosing then cancels the
-            // close.
+            // The button sets no result of its own (Mono closes a dialog as soon as a button's
+            // result is set), so only this Retry asks to close, and FormClosing cancels it.
             this.DialogResult = DialogResult.Retry;
         }
 
@@ -248,7 +248,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;

@@ -207,15 +207,13 @@ namespace BelriRo.Gui.Forms
         }
 
         /// <summary>
-        /// The OK button's DialogResult is OK when this runs; a refused value turns it into Retry,
-        /// which FormClosing turns into a cancelled close.
+        /// Writes the keys and closes with OK; a refused value leaves the dialog open.
         /// </summary>
         private void button_OK_Click(object sender, EventArgs e)
         {
             var error = CheckInput();
             if (error != null)
             {
-                DialogResult = DialogResult.Retry;
                 using (var message = new Form_Message_Error(error, MessageTitle))
                 {
                     message.ShowDialog();
@@ -227,14 +225,7 @@ namespace BelriRo.Gui.Forms
             {
                 SetKey(_etc, entry.Item1, entry.Item2);
             }
-        }
-
-        private void Form_EditSNMPv3_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (DialogResult == DialogResult.Retry)
-            {
-                e.Cancel = true;
-            }
+            DialogResult = DialogResult.OK;
         }
 
         protected override void Dispose(bool disposing)
@@ -384,7 +375,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;
@@ -428,7 +418,6 @@ namespace BelriRo.Gui.Forms
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "Form_EditSNMPv3";
-            this.FormClosing += new FormClosingEventHandler(this.Form_EditSNMPv3_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -155,8 +155,8 @@ namespace BelriRo.Gui.Forms
         }
 
         /// <summary>
-        /// The OK button's DialogResult is OK when this runs. A rejected input turns it into Retry,
-        /// which FormClosing turns into a cancelled close; an unchanged edit turns it into Cancel.
+        /// Closes with OK on an accepted input and with Cancel on an unchanged edit; a rejected
+        /// input leaves the dialog open.
         /// </summary>
         private void button_OK_Click(object sender, EventArgs e)
         {
@@ -198,6 +198,10 @@ namespace BelriRo.Gui.Forms
                 Reject(InputType == AddrInputType.AddrInputOne ? StringTable_Main.Error_DuplicateHost_IP : StringTable_Main.Error_DuplicateIPAddress,
                     InputType == AddrInputType.AddrInputOne ? textBox_AddrOne : textBox_RangeStart);
             }
+            else
+            {
+                DialogResult = DialogResult.OK;
+            }
         }
 
         /// <summary>
@@ -226,32 +230,23 @@ namespace BelriRo.Gui.Forms
                 {
                     if (warning.ShowDialog() != DialogResult.Yes)
                     {
-                        DialogResult = DialogResult.Retry;
                         return;
                     }
                 }
             }
 
             ListFileReadData = read.Item2;
+            DialogResult = DialogResult.OK;
         }
 
         private void Reject(string message, Control focus)
         {
-            DialogResult = DialogResult.Retry;
             using (var error = new Form_Message_Error(message, MessageTitle))
             {
                 error.ShowDialog();
             }
 
             focus.Focus();
-        }
-
-        private void Form_IPUnicast_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (DialogResult == DialogResult.Retry)
-            {
-                e.Cancel = true;
-            }
         }
 
         protected override void Dispose(bool disposing)
@@ -336,7 +331,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;
@@ -370,7 +364,6 @@ namespace BelriRo.Gui.Forms
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "Form_IPUnicast";
-            this.FormClosing += new FormClosingEventHandler(this.Form_IPUnicast_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

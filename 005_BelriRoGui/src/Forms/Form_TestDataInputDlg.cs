@@ -33,8 +33,7 @@ namespace BelriRo.Gui.Forms
         }
 
         /// <summary>
-        /// The OK button's DialogResult is OK when this runs; a refused address turns it into
-        /// Retry, which FormClosing turns into a cancelled close.
+        /// Stores both addresses and closes with OK; a refused address leaves the dialog open.
         /// </summary>
         private void button_OK_Click(object sender, EventArgs e)
         {
@@ -53,7 +52,6 @@ namespace BelriRo.Gui.Forms
 
             if (error != null)
             {
-                DialogResult = DialogResult.Retry;
                 using (var message = new Form_Message_Error(error, MessageTitle))
                 {
                     message.ShowDialog();
@@ -63,14 +61,7 @@ namespace BelriRo.Gui.Forms
 
             Form_Configuration.Config.SectionEtc.CheckAndSet(x => x.TestDeviceLogTo, logTo);
             Form_Configuration.Config.SectionEtc.CheckAndSet(x => x.TestDeviceStatusTo, statusTo);
-        }
-
-        private void Form_TestDataInputDlg_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            if (DialogResult == DialogResult.Retry)
-            {
-                e.Cancel = true;
-            }
+            DialogResult = DialogResult.OK;
         }
 
         protected override void Dispose(bool disposing)
@@ -121,7 +112,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;
@@ -151,7 +141,6 @@ namespace BelriRo.Gui.Forms
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "Form_TestDataInputDlg";
-            this.FormClosing += new FormClosingEventHandler(this.Form_TestDataInputDlg_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
