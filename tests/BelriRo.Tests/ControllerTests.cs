@@ -19,7 +19,7 @@ namespace BelriRo.Tests
     /// in-process mail server. The jobs share the user folder and the controller semaphore, so the
     /// tests of this class run one after another.
     /// </summary>
-    [Collection("Controller")]
+    [Collection("UserFolder")]
     public class ControllerTests
     {
         // Stand-in printers (stubs/printers): one ready, one stopped by a paper jam, and a ready one
