@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using BelriRo.Gui.General;
 using BelriRo.Utils.APPLib.Ini;
 
 namespace BelriRo.Gui.ConfigurationPanels
@@ -61,10 +60,10 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 		public UserControlSummary()
 		{
-			// In Pops mode this returns before InitializeComponent, so every child control field
+			// In Proxy mode this returns before InitializeComponent, so every child control field
 			// stays null and the two lists below are never created. SetSummaryItems must not be
 			// called on such an instance.
-			if (CommonUtil.GetMode() == CommonUtil.Mode.Pops)
+			if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
 			{
 				return;
 			}
@@ -77,7 +76,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 				return;
 			}
 
-			// The lists are created only in normal, non-designer use. In Pops mode or in the
+			// The lists are created only in normal, non-designer use. In Proxy mode or in the
 			// designer they stay null.
 			ProfilesGui = new List<DeviceStatusEmailProfileGui>();
 			DeviceLogToAddresses = new List<string>();
@@ -358,7 +357,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.French:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_French;
 							break;
-						case DeviceStatusEmailLanguage.German:
+						case DeviceStatusEmailLanguage.Germany:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_German;
 							break;
 						case DeviceStatusEmailLanguage.Italian:
@@ -373,13 +372,13 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.Portuguese:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_Portuguese;
 							break;
-						case DeviceStatusEmailLanguage.Brazil:
+						case DeviceStatusEmailLanguage.Brazilian:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_Brazil;
 							break;
 						case DeviceStatusEmailLanguage.Russian:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_Russian;
 							break;
-						case DeviceStatusEmailLanguage.SimpleChinese:
+						case DeviceStatusEmailLanguage.ChineseSimple:
 							this.label_Profile_Language1.Text = Strings.StringTable_Main.Language_SimpleChinese;
 							break;
 						case DeviceStatusEmailLanguage.Spanish:
@@ -424,7 +423,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.French:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_French;
 							break;
-						case DeviceStatusEmailLanguage.German:
+						case DeviceStatusEmailLanguage.Germany:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_German;
 							break;
 						case DeviceStatusEmailLanguage.Italian:
@@ -439,13 +438,13 @@ namespace BelriRo.Gui.ConfigurationPanels
 						case DeviceStatusEmailLanguage.Portuguese:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_Portuguese;
 							break;
-						case DeviceStatusEmailLanguage.Brazil:
+						case DeviceStatusEmailLanguage.Brazilian:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_Brazil;
 							break;
 						case DeviceStatusEmailLanguage.Russian:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_Russian;
 							break;
-						case DeviceStatusEmailLanguage.SimpleChinese:
+						case DeviceStatusEmailLanguage.ChineseSimple:
 							this.label_Profile_Language2.Text = Strings.StringTable_Main.Language_SimpleChinese;
 							break;
 						case DeviceStatusEmailLanguage.Spanish:
@@ -565,8 +564,8 @@ namespace BelriRo.Gui.ConfigurationPanels
 				this.label_Summary_LogInf.Text += Strings.StringTable_Main.LogInfo_ErrorHist;
 			}
 
-			// Shows the enum member name as it is, not a localized string.
-			this.label_Summary_Format.Text = Form_Configuration.Config.SectionDeviceLog.LogFormat.ToString();
+			// Shows the enum member name in capitals (CSV, PDF), not a localized string.
+			this.label_Summary_Format.Text = Form_Configuration.Config.SectionDeviceLog.LogFormat.ToString().ToUpperInvariant();
 		}
 
 		private void SetSummaryItems_SMTPServerSettings()

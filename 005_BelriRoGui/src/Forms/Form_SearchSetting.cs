@@ -192,7 +192,7 @@ namespace BelriRo.Gui.Forms
                 // replace the configured ones only if all of them pass; one failing range leaves
                 // the earlier ranges in place. An empty list also gives -1, so it clears the
                 // ranges.
-                if (tmpIpRange.FindIndex(item => item.CheckSectionSetting(ref errorItem) != ConfigurationStatus.NoError) < 0)
+                if (tmpIpRange.FindIndex(item => item.CheckSectionSetting(ref errorItem) != ConfigurationControlBase.ParseIniFileError.Normal) < 0)
                 {
                     _config.SectionDeviceTargetIpRanges = tmpIpRange;
                 }
@@ -649,7 +649,7 @@ namespace BelriRo.Gui.Forms
             tabControl_SearchSetting.Enabled = true;
             if (e.Error != null)
             {
-                ApplicationLogger.Error(LogCategory.BROTHER_READ_TOOL, string.Format("Failed to check agent connection:{0}", e.Error));
+                ApplicationLogger.Error(LogCategory.Discover, string.Format("Failed to check agent connection:{0}", e.Error));
             }
 
         }
