@@ -11,9 +11,9 @@ if ! command -v cupsd >/dev/null || ! command -v lpadmin >/dev/null; then
   echo "cupsd/lpadmin not installed (cups-daemon, cups-client)" >&2
   exit 1
 fi
-if ! lpstat -r >/dev/null 2>&1; then
+if ! lpstat -r 2>/dev/null | grep -qx "scheduler is running"; then
   cupsd
-  for _ in $(seq 50); do lpstat -r >/dev/null 2>&1 && break; sleep 0.1; done
+  for _ in $(seq 50); do lpstat -r 2>/dev/null | grep -qx "scheduler is running" && break; sleep 0.1; done
 fi
 if ! lpstat -p "$name" >/dev/null 2>&1; then
   lpadmin -p "$name" -E -v ipp://127.0.0.1:6310/ipp/print

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using BelriRo.Utils.APPLib.Ini;
+using BelriRo.Utils.Data.DeviceProxyMibData;
+using BelriRo.Utils.Function.Proxy;
+using Library.Network.Snmp;
+using Xunit;
+
+namespace BelriRo.Tests
+{
+    /// <summary>
+    /// The proxy MIB store (ProxyMib.data, checked against ProxyOidData.csv) as the proxy's SNMP
+    /// agent calls it. The store is saved in the user folder, so the tests share its collection.
+    /// </summary>
+    [Collection("UserFolder")]
+    public class ProxyTests : IDisposable
+    {
+        private const string SysContact = "1.3.6.1.2.1.1.4.0";
+        private const string SysLocation = "1.3.6.1.2.1.1.6.0";
+        private const string HrDeviceStatus = "1.3.6.1.2.1.25.3.2.1.5.1";
+        private const string PageCount = "1.3.6.1.2.1.43.10.2.1.4.1.1";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "belriro-proxy-" + Guid.NewGuid().ToString("N"));
+        private readonly string _savedUserFolder = AppInfo.UserFolder;
+        private readonly string _device = Guid.NewGuid().ToString();
+        private readonly DeviceProxyMibDataManager _store = DeviceProxyMibDataManager.Instance;
+
+        public ProxyTests()
+        {
+            Directory.CreateDirectory(_folder);
+            AppInfo.UserFolder = _folder;
+            // The store reads ProxyOidData.csv from the application base, which ends with a
+            // separator for a program but not in the test host.
+            typeof(DeviceProxyMibDataManager).GetField("_supportedMibList", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(_store, ProxyOidDataUtil.ReadProxyCollectOidList(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar));
+            // What the collector stores for a device (values as read over PJL/PML).
+            Assert.True(_store.SetFromProxyMibDataCollecter(new List<OidData>
+            {
+                new OidData { Oid = PageCount, MessType = 0x41, Integer = 1234 },
+                new OidData { Oid = SysLocation, MessType = 0x04, Ostring = "Room 1", HexVal = string.Empty },
+                new OidData { Oid = HrDeviceStatus, MessType = 0x02, Integer = 2 },
+            }, _device));
+        }
+
+        public void Dispose()
+        {
+            AppInfo.UserFolder = _savedUserFolder;
+            Directory.Delete(_folder, true);
+        }
+
+        private static OidData Text(string oid, string value)
+        {
+            return new OidData { Oid = oid, MessType = 0x04, Ostring = value, HexVal = string.Empty };
+        }
+
+        [Fact]
+        public void Set_WritesOnlyWritableOidsOfTheirOwnType_AndGetNextEndsAfterTheLastOid()
+        {
+            // The agent checks first (write false) and writes after every binding passed.
+            Assert.Equal((int)ErrorCode.Success, _store.Set(_device, Text(SysLocation, "Room 2"), false));
+            Assert.Equal("Room 1", _store.Get(_device, SysLocation).Ostring);
+            Assert.Equal((int)ErrorCode.Success, _store.Set(_device, Text(SysLocation, "Room 2"), true));
+            Assert.Equal("Room 2", _store.Get(_device, SysLocation, "127.0.0.1", "020000000001").Ostring);
+
+            Assert.Equal((int)ErrorCode.GeneralError, _store.Set(_device, new OidData { Oid = HrDeviceStatus, MessType = 0x02, Integer = 3 }, true));
+            Assert.Equal(2, _store.Get(_device, HrDeviceStatus).Integer);
+            Assert.Equal((int)ErrorCode.InconsistentSyntaxType, _store.Set(_device, new OidData { Oid = SysContact, MessType = 0x02, Integer = 1 }, true));
+            Assert.Equal((int)ErrorCode.InconsistentVALUE, _store.Set(_device, Text(SysContact, new string('x', 256)), true));
+            Assert.Equal((int)ErrorCode.OutOfRangeOID, _store.Set(_device, Text("1.3.6.1.2.1.1.9.0", "x"), true));
+            Assert.Null(_store.Get(_device, "1.3.6.1.2.1.1.9.0"));
+
+            // GetNext walks in OID order, not in the order stored, and gives null past the end.
+            Assert.Equal(SysLocation, _store.GetNext(_device, "1.3.6.1", null, null).Oid);
+            Assert.Equal(HrDeviceStatus, _store.GetNext(_device, SysLocation, null, null).Oid);
+            Assert.Equal(PageCount, _store.GetNext(_device, "1.3.6.1.2.1.25.3.2.1.5.1.0", null, null).Oid);
+            Assert.Null(_store.GetNext(_device, PageCount, null, null));
+            Assert.Null(_store.GetNext("unknown device", "1.3.6.1", null, null));
+        }
+
+        [Fact]
+        public void Agent_ServesTheStoreOverSnmpV1_AndTheWalkEndsWithIt()
+        {
+            int port;
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            }
+
+            var config = new SnmpConfig { SnmpPort = port, Snmpv1Enable = true, ReadCommunity = "public", WriteCommunity = "internal" };
+            using (var agent = new SnmpAgent("127.0.0.1", config) { GetFunc = _store.Get, GetNextFunc = _store.GetNext, SetFunc = _store.Set })
+            using (var manager = new SnmpManager { IpAddress = "127.0.0.1", Port = port })
+            {
+                agent.SetMibDbId(_device);
+                agent.SetStatus(SnmpAgent.SnmpAgentStatus.Online);
+                Assert.Equal(SnmpAgent.SnmpAgentStartError.NoError, agent.AsyncStart());
+                manager.SetVer(SnmpBase.Ver1);
+                manager.SetReadCommunity("public");
+
+                var walked = new List<OidData>();
+                Assert.Equal(SnmpManager.ErrNone, manager.Walk("1.3.6.1.2.1", walked));
+                Assert.Equal(new[] { SysLocation, HrDeviceStatus, PageCount }, walked.Select(x => x.Oid));
+                Assert.Equal("Room 1", walked[0].Ostring);
+                Assert.Equal(1234, walked[2].Integer);
+
+                // Offline (the USB printer did not answer) the agent is silent.
+                agent.SetStatus(SnmpAgent.SnmpAgentStatus.Offline);
+                manager.Retry = 0;
+                manager.Timeout = 500;
+                manager.OidMessClear();
+                manager.set_want2get_oidmess(SysLocation);
+                Assert.Equal(SnmpManager.ErrTimeout, manager.Load());
+            }
+        }
+    }
+}
