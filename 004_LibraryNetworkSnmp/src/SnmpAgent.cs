@@ -494,8 +494,6 @@ namespace Library.Network.Snmp
             }
 
             _snmp.Operation = SnmpBase.GetResponse;
-            if (_snmp.Ver == SnmpBase.Ver1)
-                _snmp.Operation = -1;
         }
 
 

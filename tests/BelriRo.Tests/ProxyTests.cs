@@ -4,10 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using BelriRo.Utils.APPLib.Ini;
 using BelriRo.Utils.Data.DeviceProxyMibData;
-using BelriRo.Utils.Function.Proxy;
 using Library.Network.Snmp;
 using Xunit;
 
@@ -34,10 +32,6 @@ namespace BelriRo.Tests
         {
             Directory.CreateDirectory(_folder);
             AppInfo.UserFolder = _folder;
-            // The store reads ProxyOidData.csv from the application base, which ends with a
-            // separator for a program but not in the test host.
-            typeof(DeviceProxyMibDataManager).GetField("_supportedMibList", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(_store, ProxyOidDataUtil.ReadProxyCollectOidList(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar));
             // What the collector stores for a device (values as read over PJL/PML).
             Assert.True(_store.SetFromProxyMibDataCollecter(new List<OidData>
             {

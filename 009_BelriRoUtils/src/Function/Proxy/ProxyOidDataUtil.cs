@@ -13,7 +13,7 @@ namespace BelriRo.Utils.Function.Proxy
         private static string csvFileName = "ProxyOidData.csv";
 
         /// <summary>
-        /// Reads path + "ProxyOidData.csv", so path needs its own trailing separator. Returns null
+        /// Reads "ProxyOidData.csv" in the folder path (the working folder when empty). Returns null
         /// if the file cannot be read or holds no rows.
         /// </summary>
         public static List<ProxyOidData> ReadProxyCollectOidList(string path = "")
@@ -21,7 +21,7 @@ namespace BelriRo.Utils.Function.Proxy
             ArrayList arrayList = new ArrayList();
             try
             {
-                using (TextFieldParser csvReader = new TextFieldParser(path + csvFileName, Encoding.UTF8))
+                using (TextFieldParser csvReader = new TextFieldParser(System.IO.Path.Combine(path, csvFileName), Encoding.UTF8))
                 {
                     csvReader.TextFieldType = FieldType.Delimited;
                     csvReader.Delimiters = new string[] { "," };

@@ -50,6 +50,7 @@ namespace BelriRo.Utils.Function.Proxy
                     snmpManager.OidMessClear();
                     snmpManager.AsyncCallback = false;
                     snmpManager.IpAddress = ip;
+                    snmpManager.Port = snmpConfig.SnmpPort;
                     // A single OID is requested, which is enough to prove the agent responds.
                     snmpManager.set_want2get_oidmess("1.3.6.1.2.1.2.2.1.6.1");
 
