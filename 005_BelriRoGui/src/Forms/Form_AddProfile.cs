@@ -272,9 +272,9 @@ namespace BelriRo.Gui.Forms
 
         private void button_OK_Click(object sender, EventArgs e)
         {
-            // Retry is set before validating because button_OK's designer DialogResult of OK would
-            // otherwise close the form on any failed check. FormClosing cancels the close while
-            // the result is Retry, so only the paths that set OK close the dialog.
+            // Retry is set before validating, so FormClosing cancels the close on any failed check
+            // and only the paths that set OK close the dialog. button_OK sets no result itself:
+            // Mono closes a dialog as soon as a button's result is set.
             this.DialogResult = DialogResult.Retry;
             if (this.listBox_ToAddress.Items.Count == 0)
             {

@@ -52,7 +52,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = System.Windows.Forms.DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;

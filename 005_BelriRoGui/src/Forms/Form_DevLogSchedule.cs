@@ -163,8 +163,8 @@ namespace BelriRo.Gui.Forms
                 x => x.CyclicHour, (int)numericUpDown_CyclicHour.Value);
             }
 
-            // The button's OK result is already set before this handler runs, and each branch
-            // below replaces it. The unchanged check comes first, so an edit that keeps the old
+            // Each branch below sets the result; the button sets none (Mono closes a dialog as soon
+            // as a button's result is set). The unchanged check comes first, so an edit that keeps the old
             // values closes as Cancel before the duplicate check runs.
             if (_editMode && ScheduleGuiCopy.ConfigSchedule.Equals(_oldSchedule))
             {

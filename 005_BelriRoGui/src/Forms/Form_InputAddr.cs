@@ -354,8 +354,8 @@ namespace BelriRo.Gui.Forms
         }
 
         /// <summary>
-        /// The OK button's DialogResult closes the form; a Retry set by the click handler turns
-        /// that close into a cancel.
+        /// The click handler sets the result, the OK button none (Mono closes a dialog as soon as
+        /// a button's result is set); a Retry from the handler is turned into a cancelled close.
         /// </summary>
         private void Form_InputAddr_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -399,7 +399,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;
