@@ -45,11 +45,13 @@ namespace BelriRo.Gui.Forms
         InputMode Mode { get; }
 
         /// <summary>
-        /// The OK button's DialogResult is already OK when this handler runs. Every failure path
-        /// replaces it with Retry so that FormClosing keeps the dialog open.
+        /// The OK button sets no result (Mono closes a dialog as soon as a button's result is set).
+        /// The checks work on a local result, OK unless one fails; a failure that returns sets
+        /// Retry on the form, and the rest set the form's result at the end.
         /// </summary>
         void button_OK_Click(object sender, EventArgs e)
         {
+            var result = DialogResult.OK;
             // The list is cleared so that it reflects only the input of this click.
             AddListEmail.Clear();
             if (string.IsNullOrEmpty(this.textBox_Address.Text))
@@ -91,7 +93,7 @@ namespace BelriRo.Gui.Forms
                                 {
                                     m.ShowDialog();
                                 }
-                                DialogResult = DialogResult.Retry;
+                                result = DialogResult.Retry;
                                 textBox_Address.Focus();
                                 break;
                             }
@@ -103,7 +105,7 @@ namespace BelriRo.Gui.Forms
                                 {
                                     m.ShowDialog();
                                 }
-                                DialogResult = DialogResult.Retry;
+                                result = DialogResult.Retry;
                                 textBox_Address.Focus();
                                 break;
                             }
@@ -114,8 +116,8 @@ namespace BelriRo.Gui.Forms
                             }
                             // Each address is checked against the existing list. Duplicates are
                             // collected so they can be reported together in one message.
-                            DialogResult = IsDuplicationData(uid);
-                            if (DialogResult == DialogResult.Retry)
+                            result = IsDuplicationData(uid);
+                            if (result == DialogResult.Retry)
                             {
                                 invalididlist.Add(uid);
                             }
@@ -152,8 +154,8 @@ namespace BelriRo.Gui.Forms
                             return;
                         }
 
-                        DialogResult = IsDuplicationData(inputuid);
-                        if (DialogResult == DialogResult.Retry)
+                        result = IsDuplicationData(inputuid);
+                        if (result == DialogResult.Retry)
                         {
                             using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_DuplicateEmail, "Contoso BelriRo Tool"))
                             {
@@ -164,7 +166,7 @@ namespace BelriRo.Gui.Forms
                         }
                         // AddListEmail is filled only on OK, so the caller reads it only for a
                         // new, non-duplicate address.
-                        if (DialogResult == DialogResult.OK)
+                        if (result == DialogResult.OK)
                         {
                             AddListEmail.Add(inputuid);
                         }
@@ -179,7 +181,7 @@ namespace BelriRo.Gui.Forms
                         {
                             m.ShowDialog();
                         }
-                        DialogResult = DialogResult.Retry;
+                        result = DialogResult.Retry;
                     }
                     else if (!EmailAddress_Check(targettext))
                     {//format error
@@ -187,21 +189,21 @@ namespace BelriRo.Gui.Forms
                         {
                             m.ShowDialog();
                         }
-                        DialogResult = DialogResult.Retry;
+                        result = DialogResult.Retry;
                     }
                     else
                     {
                         // An unchanged address yields Cancel, so the dialog closes as cancelled
                         // and InputAddress keeps its old value.
-                        DialogResult = IsDuplicationData(targettext);
-                        if (DialogResult == DialogResult.Retry)
+                        result = IsDuplicationData(targettext);
+                        if (result == DialogResult.Retry)
                         {
                             using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_DuplicateEmail, "Contoso BelriRo Tool"))
                             {
                                 m.ShowDialog();
                             }
                         }
-                        else if (DialogResult == DialogResult.OK)
+                        else if (result == DialogResult.OK)
                         {
                             InputAddress = targettext;
                         }
@@ -210,6 +212,7 @@ namespace BelriRo.Gui.Forms
                 }
                     break;
             }
+            DialogResult = result;
         }
 
         bool EmailAddress_Check(string emailaddress)
@@ -399,7 +402,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            this.button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(this.button_OK, "button_OK");
             this.button_OK.Name = "button_OK";
             this.button_OK.UseVisualStyleBackColor = true;

@@ -593,10 +593,9 @@ namespace BelriRo.Gui.Forms
                 {
                     if (tmpFrmMessageWarning.ShowDialog() == DialogResult.No)
                     {
-                        // Setting DialogResult back to None keeps the dialog open. Without it, the
-                        // OK value preset on button_OK would close the form once this handler
-                        // returns. Only an explicit No cancels; any other answer goes on to save.
-                        DialogResult = DialogResult.None;
+                        // Returning before the result is set keeps the dialog open: button_OK sets
+                        // none (Mono closes a dialog as soon as a button's result is set). Only an
+                        // explicit No cancels; any other answer goes on to save.
                         return;
                     }
                 }
@@ -607,6 +606,7 @@ namespace BelriRo.Gui.Forms
             // The shared configuration is changed only here, after the device count warning has
             // been passed.
             UpdateConfigData();
+            DialogResult = DialogResult.OK;
         }
 
         private string ConvertIpRangeToString(ConfigurationTargetIpRange iprange)
@@ -1087,7 +1087,6 @@ namespace BelriRo.Gui.Forms
             // 
             // button_OK
             // 
-            button_OK.DialogResult = DialogResult.OK;
             resources.ApplyResources(button_OK, "button_OK");
             button_OK.Name = "button_OK";
             button_OK.UseVisualStyleBackColor = true;
