@@ -134,7 +134,7 @@ namespace BelriRo.Tests
         }
 
         [Fact]
-        public async Task DeviceLog_WritesTheCsvAndMailsIt()
+        public async Task DeviceLog_WritesTheChosenFormatAndMailsIt()
         {
             using (var sink = new SmtpSink())
             {
@@ -155,6 +155,13 @@ namespace BelriRo.Tests
                 Assert.Equal(new[] { "<meter@example.com>" }, mail.To);
                 Assert.Contains(ErrorSerial, Text(mail));
                 Assert.Contains(other, Text(mail));
+
+                config.SectionDeviceLog.LogFormat = DeviceLogFormat.Xml;
+                Assert.Equal(ControllerError.Type.Success, (await Controller.DoDeviceLogScenario(true, config)).Item1.ErrorType);
+                Assert.Contains(ErrorSerial, File.ReadAllText(Path.Combine(AppInfo.UserFolder, "machinelog.xml")));
+                var xmlMail = sink.WaitFor(2)[1];
+                Assert.Contains("filename=\"machinelog.xml\"", xmlMail.Data);
+                Assert.Contains("<bpsdm:SerialNumber>" + ErrorSerial + "</bpsdm:SerialNumber>", Text(xmlMail));
             }
         }
 

@@ -53,6 +53,26 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public void DeviceLogFormat_FirstChoiceIsSavedAsXmlAndShownAgain()
+        {
+            OnUiThread(() =>
+            {
+                var form = OpenSettings();
+                Field<ToolStripButton>(form, "toolStripButton_DeviceLog").PerformClick();
+                Find<ComboBox>(form, "comboBox_LogFormat").SelectedIndex = 0;
+                AnswerDialogs(() => Find<Button>(form, "button_Apply").PerformClick());
+                Close(form);
+
+                Assert.Contains("logformat=XML", File.ReadAllLines(Path.Combine(_folder, "BelriRo.ini")));
+                var reopened = new Form_Configuration(Form_Main.LoadSettings(CommonUtil.Mode.BelriRo, out _));
+                reopened.Show();
+                Application.DoEvents();
+                Assert.Equal(0, Find<ComboBox>(reopened, "comboBox_LogFormat").SelectedIndex);
+                Close(reopened);
+            });
+        }
+
+        [Fact]
         public void InvalidPort_KeepsTheMailServerPageOpen()
         {
             OnUiThread(() =>

@@ -399,9 +399,9 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// <param name="e">EventArgs</param>
         void comboBox_LogFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Index 0 means PDF and anything else means CSV. This must match the mapping at load
-            // and the order of the combo items, PDF first.
-            Form_Configuration.Config.SectionDeviceLog.LogFormat = comboBox_LogFormat.SelectedIndex == 0 ? DeviceLogFormat.Pdf : DeviceLogFormat.Csv;
+            // Index 0 means XML and anything else means CSV. This must match the mapping at load
+            // and the order of the combo items, XML first.
+            Form_Configuration.Config.SectionDeviceLog.LogFormat = comboBox_LogFormat.SelectedIndex == 0 ? DeviceLogFormat.Xml : DeviceLogFormat.Csv;
         }
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 
             // Setting SelectedIndex raises SelectedIndexChanged, which writes the same format
             // back.
-            comboBox_LogFormat.SelectedIndex = Form_Configuration.Config.SectionDeviceLog.LogFormat == DeviceLogFormat.Pdf ? 0 : 1;
+            comboBox_LogFormat.SelectedIndex = Form_Configuration.Config.SectionDeviceLog.LogFormat == DeviceLogFormat.Xml ? 0 : 1;
 
             listBox_Schedule.Items.Clear();
             // Each stored schedule is wrapped for display; UpdateConfigSchedule unwraps them

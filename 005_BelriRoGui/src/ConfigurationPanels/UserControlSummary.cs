@@ -564,7 +564,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 				this.label_Summary_LogInf.Text += Strings.StringTable_Main.LogInfo_ErrorHist;
 			}
 
-			// Shows the enum member name in capitals (CSV, PDF), not a localized string.
+			// Shows the enum member name in capitals (CSV, XML), not a localized string.
 			this.label_Summary_Format.Text = Form_Configuration.Config.SectionDeviceLog.LogFormat.ToString().ToUpperInvariant();
 		}
 

@@ -9,12 +9,6 @@ namespace BelriRo.Utils.APPLib.Ini
         Csv,
 
         [EnumKeyValInfo("XML")]
-        Xml,
-
-        /// <summary>
-        /// Offered first by the settings window's format list.
-        /// </summary>
-        [EnumKeyValInfo("PDF")]
-        Pdf
+        Xml
     }
 }
