@@ -1,3 +1,4 @@
+using BelriRo.Gui.Forms;
 using BelriRo.Utils.APPLib.ApplicationLog;
 using BelriRo.Utils.APPLib.Ini;
 using System;
@@ -98,12 +99,25 @@ namespace BelriRo.Gui
         /// <summary>
         /// The settings window is made once and only hidden afterwards, so its pages keep what
         /// the user entered until Close or Apply writes it, or Cancel leaves the file as it was.
+        /// With a lock password set, a hidden settings window opens only after the password is
+        /// given; Cancel there leaves it closed.
         /// </summary>
         private void ShowConfiguration()
         {
             if (_formConfiguration == null || _formConfiguration.IsDisposed)
             {
                 return;
+            }
+            var lockPasswordHash = ToolMode == CommonUtil.Mode.Proxy ? Form_Configuration.ConfigProxy.SectionEtc.LockPasswordHash : Form_Configuration.Config.SectionEtc.LockPasswordHash;
+            if (!_formConfiguration.Visible && !string.IsNullOrEmpty(lockPasswordHash))
+            {
+                using (var form = new Form_LockPassword(lockPasswordHash))
+                {
+                    if (form.ShowDialog(this) != DialogResult.OK)
+                    {
+                        return;
+                    }
+                }
             }
             _formConfiguration.Show();
             _formConfiguration.Activate();

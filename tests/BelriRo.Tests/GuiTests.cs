@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BelriRo.Gui;
+using BelriRo.Gui.Forms;
 using BelriRo.Utils.APPLib.Ini;
 using Xunit;
 
@@ -71,17 +72,80 @@ namespace BelriRo.Tests
             });
         }
 
+        [Fact]
+        public void LockedSettings_RefuseAWrongPassword_OpenWithTheRightOne()
+        {
+            var config = SettingsFile();
+            config.SectionEtc.CheckAndSet(x => x.LockPasswordHash, "open sesame");
+            Assert.Equal(0, config.SetFile());
+            var passwords = new Queue<string>(new[] { "open sesamE", "open sesame" });
+            var refused = new List<string>();
+            Form_Configuration opened = null;
+
+            // The main window as Program starts it; a timer types the passwords into the dialog
+            // it opens, answers the message boxes and closes all once the settings window shows.
+            OnUiThread(() =>
+            {
+                using (var main = new Form_Main())
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+                        var box = forms.OfType<Form_Message_Error>().FirstOrDefault();
+                        var dialog = forms.OfType<Form_LockPassword>().FirstOrDefault();
+                        opened = forms.OfType<Form_Configuration>().FirstOrDefault();
+                        if (box != null)
+                        {
+                            refused.Add(box.Controls["label_StopMoniter"].Text);
+                            box.DialogResult = DialogResult.OK;
+                        }
+                        else if (dialog != null && passwords.Count > 0)
+                        {
+                            var password = passwords.Dequeue();
+                            dialog.BeginInvoke((Action)(() =>
+                            {
+                                Find<TextBox>(dialog, "textBox_Password").Text = password;
+                                Find<Button>(dialog, "button_OK").PerformClick();
+                            }));
+                        }
+                        else if (opened != null || (dialog == null && passwords.Count < 2))
+                        {
+                            timer.Stop();
+                            opened?.Hide();
+                            opened?.Dispose();
+                            main.Close();
+                        }
+                    };
+                    timer.Start();
+                    Application.Run(main);
+                }
+            });
+
+            Assert.Single(refused);
+            Assert.Empty(passwords);
+            Assert.NotNull(opened);
+        }
+
+        /// <summary>
+        /// A settings file that searches nothing on its own (no broadcast, no USB).
+        /// </summary>
+        private static ConfigurationControl SettingsFile()
+        {
+            var config = new ConfigurationControl();
+            config.SectionSmtpSettings.CheckAndSet(x => x.ServerName, "127.0.0.1");
+            config.SectionDeviceTarget.EnableBroadcast = false;
+            config.SectionDeviceTarget.EnableUsb = false;
+            return config;
+        }
+
         /// <summary>
         /// Writes a settings file that searches nothing on its own (no broadcast, no USB), reads
         /// it as the main window does and shows the settings window with it.
         /// </summary>
         private static Form_Configuration OpenSettings()
         {
-            var config = new ConfigurationControl();
-            config.SectionSmtpSettings.CheckAndSet(x => x.ServerName, "127.0.0.1");
-            config.SectionDeviceTarget.EnableBroadcast = false;
-            config.SectionDeviceTarget.EnableUsb = false;
-            Assert.Equal(0, config.SetFile());
+            Assert.Equal(0, SettingsFile().SetFile());
 
             var loaded = Form_Main.LoadSettings(CommonUtil.Mode.BelriRo, out var message);
             Assert.Null(message);

@@ -387,6 +387,12 @@ namespace BelriRo.Gui.Strings {
             }
         }
         
+        internal static string Error_PasswordIncorrect {
+            get {
+                return ResourceManager.GetString("Error_PasswordIncorrect", resourceCulture);
+            }
+        }
+        
         internal static string Error_PasswordIsBlank {
             get {
                 return ResourceManager.GetString("Error_PasswordIsBlank", resourceCulture);
