@@ -412,7 +412,7 @@ namespace Library.Network.Snmp
                     iv[j] = (byte)(snmp.RcvV3PrivacyParameters[j] ^ keys[8 + j]);
                 }
 
-                var des = new DESCryptoServiceProvider() { Key = desKey, IV = iv };
+                var des = new DESCryptoServiceProvider() { Key = desKey, IV = iv, Padding = PaddingMode.None };
                 var arDeEncData = new byte[encPdu.Length - encPdu.Position];
                 Buffer.BlockCopy(encPdu.ToArray(), (int)encPdu.Position, arDeEncData, 0, (int)(encPdu.Length - encPdu.Position));
                 var cs = des.CreateDecryptor();

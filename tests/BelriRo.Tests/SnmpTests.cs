@@ -128,5 +128,26 @@ namespace BelriRo.Tests
                 Assert.Equal("Test lab", system.Single(d => d.Oid == "1.3.6.1.2.1.1.6.0").Ostring);
             }
         }
+
+        /// <summary>The printer stand-in on 127.0.0.1:161: its interface table read over v3 MD5/DES equals v2c's.</summary>
+        [Fact]
+        public void V3DesWalkOfPrinterEqualsV2c()
+        {
+            var v2c = new List<OidData>();
+            var v3 = new List<OidData>();
+            using (var manager = new SnmpManager { IpAddress = "127.0.0.1", Port = 161, Timeout = 2000, Retry = 0 })
+            {
+                manager.SetVer(SnmpBase.Ver2);
+                manager.SetReadCommunity("public");
+                Assert.Equal(SnmpManager.ErrNone, manager.Walk("1.3.6.1.2.1.2", v2c));
+            }
+            using (var manager = V3Manager(161, SnmpConfig.ProtoAuthmd5, SnmpConfig.ProtoDES, "printer-auth"))
+            {
+                manager.SetV3UserName("printer-md5");
+                Assert.Equal(SnmpManager.ErrNone, manager.Walk("1.3.6.1.2.1.2", v3));
+            }
+            Assert.Equal(1, v3.Single(d => d.Oid == "1.3.6.1.2.1.2.2.1.1.1").Integer);
+            Assert.Equal(v2c.Select(d => d.Oid + "=" + d.Integer), v3.Select(d => d.Oid + "=" + d.Integer));
+        }
     }
 }
