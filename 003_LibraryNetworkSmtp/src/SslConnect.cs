@@ -82,7 +82,7 @@ namespace Library.Network.Smtp
             }
             try
             {
-                while (true)
+                do
                 {
                     var nRecv = _sslStream.Read(recebuff, 0, bufflen);
 
@@ -102,6 +102,7 @@ namespace Library.Network.Smtp
                     Array.Copy(recebuff, 0, buff, index, nRecv);
                     index += nRecv;
                 }
+                while (_client.GetStream().DataAvailable);
             }
             catch (System.IO.IOException)
             {
