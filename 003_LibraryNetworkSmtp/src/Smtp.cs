@@ -345,7 +345,7 @@ namespace Library.Network.Smtp
 
             Array.Clear(byteCmd, 0, byteCmd.Length);
             Array.Clear(buff, 0, buff.Length);
-            var msgcode = Convert.ToBase64String(encoding.GetBytes(message));
+            var msgcode = Convert.ToBase64String(encoding.GetBytes(message), Base64FormattingOptions.InsertLineBreaks);
             byteCmd = Encoding.ASCII.GetBytes(msgcode);
             var byteFinish = Encoding.ASCII.GetBytes(MsgFinishMark);
             byteCmd = byteCmd.Concat(byteFinish).ToArray();

@@ -71,5 +71,22 @@ namespace BelriRo.Tests
                 Assert.Contains("Device status", mails[0].Data);
             }
         }
+
+        [Fact]
+        public void Smtp_AttachmentGoesInShortLines()
+        {
+            var attachment = string.Concat(Enumerable.Repeat("2024-01-01,E00000001A,00001\r\n", 140));
+            using (var sink = new SmtpSink())
+            using (var smtp = new Smtp("127.0.0.1", sink.Port, 5000, "printer@example.com"))
+            {
+                Assert.Equal(Err.SmtpErrorSuccess, smtp.OpenConnection());
+                Assert.Equal(Err.SmtpErrorSuccess, smtp.SendMail(attachment, "Device log", "admin@example.com", Util.Charset.UsAscii, "machinelog.csv"));
+                smtp.CloseConnection();
+                var lines = sink.WaitFor(1).Single().Data.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                Assert.All(lines, l => Assert.True(l.Length <= 998));
+                var body = lines.SkipWhile(l => !l.StartsWith("Content-Disposition")).Skip(2).TakeWhile(l => l != "");
+                Assert.Equal(Encoding.ASCII.GetBytes(attachment), System.Convert.FromBase64String(string.Concat(body)));
+            }
+        }
     }
 }
