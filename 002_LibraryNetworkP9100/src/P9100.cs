@@ -34,6 +34,7 @@ namespace Library.Network.P9100
                     //建立网络流对象
                     var stream = c.GetStream();
                     stream.WriteTimeout = WriteTimeout;
+                    stream.ReadTimeout = ReadTimeout;
 
                     FileStream fsSend;
                     try

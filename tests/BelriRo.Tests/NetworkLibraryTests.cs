@@ -45,6 +45,28 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public async Task P9100_FileToAPrinterThatNeverAnswersTimesOut()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "@PJL INFO STATUS\r\n");
+            var listener = new TcpListener(IPAddress.Loopback, 9100);
+            listener.Start();
+            var accepted = listener.AcceptTcpClientAsync();
+            try
+            {
+                var received = new byte[16];
+                var send = Task.Run(() => new Library.Network.P9100.P9100().Send(file, ref received, "127.0.0.1"));
+                Assert.Same(send, await Task.WhenAny(send, Task.Delay(10000)));
+                Assert.Equal(-1, await send);
+            }
+            finally
+            {
+                (await accepted).Close();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void P9100_NoListenerIsAnError()
         {
             var file = Path.GetTempFileName();
