@@ -45,6 +45,28 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public async Task P9100_FileToAPrinterThatNeverAnswersTimesOut()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "@PJL INFO STATUS\r\n");
+            var listener = new TcpListener(IPAddress.Loopback, 9100);
+            listener.Start();
+            var accepted = listener.AcceptTcpClientAsync();
+            try
+            {
+                var received = new byte[16];
+                var send = Task.Run(() => new Library.Network.P9100.P9100().Send(file, ref received, "127.0.0.1"));
+                Assert.Same(send, await Task.WhenAny(send, Task.Delay(10000)));
+                Assert.Equal(-1, await send);
+            }
+            finally
+            {
+                (await accepted).Close();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void P9100_NoListenerIsAnError()
         {
             var file = Path.GetTempFileName();
@@ -69,6 +91,23 @@ namespace BelriRo.Tests
                 var body = mails[0].Data.Trim().Split('\n').Last();
                 Assert.Equal("Toner low", Encoding.ASCII.GetString(System.Convert.FromBase64String(body)));
                 Assert.Contains("Device status", mails[0].Data);
+            }
+        }
+
+        [Fact]
+        public void Smtp_AttachmentGoesInShortLines()
+        {
+            var attachment = string.Concat(Enumerable.Repeat("2024-01-01,E00000001A,00001\r\n", 140));
+            using (var sink = new SmtpSink())
+            using (var smtp = new Smtp("127.0.0.1", sink.Port, 5000, "printer@example.com"))
+            {
+                Assert.Equal(Err.SmtpErrorSuccess, smtp.OpenConnection());
+                Assert.Equal(Err.SmtpErrorSuccess, smtp.SendMail(attachment, "Device log", "admin@example.com", Util.Charset.UsAscii, "machinelog.csv"));
+                smtp.CloseConnection();
+                var lines = sink.WaitFor(1).Single().Data.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+                Assert.All(lines, l => Assert.True(l.Length <= 998));
+                var body = lines.SkipWhile(l => !l.StartsWith("Content-Disposition")).Skip(2).TakeWhile(l => l != "");
+                Assert.Equal(Encoding.ASCII.GetBytes(attachment), System.Convert.FromBase64String(string.Concat(body)));
             }
         }
     }
