@@ -41,7 +41,9 @@ namespace BelriRo.Utils.CommonLib.USB
                 {
                     if (_loaded == null)
                     {
-                        var path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? ".", DataFileName);
+                        // CodeBase, not Location: a shadow copy (as the test runner makes) lies
+                        // elsewhere, without the data file.
+                        var path = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath) ?? ".", DataFileName);
                         _loaded = File.Exists(path) ? Load(path) : new StandInUsbPrinter();
                     }
 
