@@ -4,8 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
+using BelriRo.Utils.APPLib.ApplicationLog;
 using BelriRo.Utils.APPLib.Ini;
+using BelriRo.Utils.APPLib.MachineInfoManager;
+using BelriRo.Utils.Controller;
 using BelriRo.Utils.Data.DeviceProxyMibData;
+using BelriRo.Utils.Function.Discovery;
 using Library.Network.Snmp;
 using Xunit;
 
@@ -22,9 +27,11 @@ namespace BelriRo.Tests
         private const string SysLocation = "1.3.6.1.2.1.1.6.0";
         private const string HrDeviceStatus = "1.3.6.1.2.1.25.3.2.1.5.1";
         private const string PageCount = "1.3.6.1.2.1.43.10.2.1.4.1.1";
+        private const string BrInfoMaintenance = "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "belriro-proxy-" + Guid.NewGuid().ToString("N"));
         private readonly string _savedUserFolder = AppInfo.UserFolder;
+        private readonly string _savedLogFolder = ApplicationLogger.LogFolderPath1St;
         private readonly string _device = Guid.NewGuid().ToString();
         private readonly DeviceProxyMibDataManager _store = DeviceProxyMibDataManager.Instance;
 
@@ -44,6 +51,7 @@ namespace BelriRo.Tests
         public void Dispose()
         {
             AppInfo.UserFolder = _savedUserFolder;
+            ApplicationLogger.LogFolderPath1St = _savedLogFolder;
             Directory.Delete(_folder, true);
         }
 
@@ -74,6 +82,26 @@ namespace BelriRo.Tests
             Assert.Equal(PageCount, _store.GetNext(_device, "1.3.6.1.2.1.25.3.2.1.5.1.0", null, null).Oid);
             Assert.Null(_store.GetNext(_device, PageCount, null, null));
             Assert.Null(_store.GetNext("unknown device", "1.3.6.1", null, null));
+        }
+
+        [Fact]
+        public async Task Collection_FromTheUsbPrinter_StoresItsBelriRoPjlValues()
+        {
+            // The stand-in USB printer (listed by stubs/usb-printer-queue.sh), monitored as the
+            // GUI's proxy Refresh leaves it.
+            var usb = Assert.Single((await DiscoverUsb.Discover()).Item2);
+            usb.MonitorSelected = true;
+            MachineBasicInfoManager.Instance.Load(Controller.ProxyMachineInfoFile);
+            MachineBasicInfoManager.Instance.AddOrUpdate(usb);
+            MachineBasicInfoManager.Instance.Save(Controller.ProxyMachineInfoFile);
+            ApplicationLogger.LogFolderPath1St = _folder;
+
+            var result = await Controller.UpdateProxyMibDb(true, true, "%MODELNAME%");
+
+            Assert.Equal(ControllerError.Type.Success, result.Item1.ErrorType);
+            // The maintenance log of INFO BELRIRO, black toner (6F) at 8.00 %.
+            Assert.Contains("6F010400000320", _store.Get(usb.MachineId, BrInfoMaintenance)?.HexVal);
+            Assert.Contains(usb.Serial + ", MRPjl:Success", File.ReadAllText(ApplicationLogger.GetFilePath()));
         }
 
         [Fact]
