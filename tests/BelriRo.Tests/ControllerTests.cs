@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BelriRo.Utils;
 using BelriRo.Utils.APPLib.Ini;
+using BelriRo.Utils.APPLib.Message;
 using BelriRo.Utils.APPLib.MachineInfoManager;
 using BelriRo.Utils.Controller;
 using BelriRo.Utils.Function.Refresh;
@@ -130,7 +131,11 @@ namespace BelriRo.Tests
             Assert.Equal(3, list.Count);
             Assert.All(list.Values, x => Assert.True(x.Connected));
             Assert.Equal(DeviceStatusColor.ReadyColor, list.Values.Single(x => x.Ip == ReadyPrinter).DeviceStatusColor);
-            Assert.Equal(DeviceStatusColor.ErrorColor, list.Values.Single(x => x.Ip == ErrorPrinter).DeviceStatusColor);
+            var jammed = list.Values.Single(x => x.Ip == ErrorPrinter);
+            Assert.Equal(DeviceStatusColor.ErrorColor, jammed.DeviceStatusColor);
+            // The device list shows this maker's status text from the status code.
+            Assert.Equal("Paper Jam", Err2Str.GetStatusString(jammed.UstatusCode, Err2Str.LanguageId.English, jammed.ModelType,
+                jammed.BrInfoMaintenanceHexString).Item2);
         }
 
         [Fact]

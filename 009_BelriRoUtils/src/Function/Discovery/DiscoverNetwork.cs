@@ -10,6 +10,7 @@ using Library.Network.Snmp;
 using BelriRo.Utils.APPLib.ApplicationLog;
 using BelriRo.Utils.APPLib.Ini;
 using BelriRo.Utils.CommonLib.Mib;
+using BelriRo.Utils.CommonLib.PJL;
 using BelriRo.Utils.CommonLib.SNMP;
 
 namespace BelriRo.Utils.Function.Discovery
@@ -286,6 +287,7 @@ namespace BelriRo.Utils.Function.Discovery
             if (brother)
             {
                 dev.BrInfoMaintenanceHexString = (await GetId(MibUtil.MibId.MaintenanceInfo))?.HexString ?? string.Empty;
+                dev.UstatusCode = (await Get(BelriRoPjlExtensions.Id2Oid[BelriRoPjlExtensions.MrMibId.BrInfoPrinterUStatus]))?.Value ?? string.Empty;
             }
 
             dev.CommunicationType = CommunicationType.Network;
