@@ -6,7 +6,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BelriRo.Gui;
+using BelriRo.Gui.ConfigurationPanels;
+using BelriRo.Utils;
 using BelriRo.Utils.APPLib.Ini;
+using BelriRo.Utils.Controller;
 using Xunit;
 
 namespace BelriRo.Tests
@@ -67,6 +70,34 @@ namespace BelriRo.Tests
                 Assert.Single(shown);
                 Assert.True(mailPage.Checked);
                 Assert.False(Field<ToolStripButton>(form, "toolStripButton_Other").Checked);
+                Close(form);
+            });
+        }
+
+        [Fact]
+        public void Search_ForANodeName_LeavesOnlyThatPrinter()
+        {
+            Controller.UpdateSaveDeviceInfosScenario(new[] { "1", "2", "3" }.Select(n => new MachineData
+            {
+                Serial = "E0000000" + n, NodeName = "printer-" + n, Ip = "127.0.0." + n,
+                CommunicationType = CommunicationType.Network, Discovered = true, Connected = true,
+            }).ToList());
+            OnUiThread(() =>
+            {
+                var form = OpenSettings();
+                var page = Field<UserControlTargetDevices>(form, "userControlTargetDevices1");
+                var search = Find<TextBox>(page, "textBox_Search");
+                search.Text = "printer-3";
+                Find<Button>(page, "button_Search").PerformClick();
+                // The search runs on a worker and enables the box again when it is done.
+                for (var i = 0; i < 500 && !search.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+
+                var rows = Find<ListView>(page, "listView_Device").Items.Cast<ListViewItem>().ToList();
+                Assert.Equal("printer-3", Assert.Single(rows).SubItems[(int)DeviceListIndex.Nodename].Text);
                 Close(form);
             });
         }

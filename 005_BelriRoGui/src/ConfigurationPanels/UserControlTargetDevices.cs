@@ -496,11 +496,11 @@ namespace BelriRo.Gui.ConfigurationPanels
 			foreach (ListViewItem item in listItem)
 			{
 				bool checkSearch = true;
-				// A row is kept if any subitem's string contains the search text, comparing both
+				// A row is kept if any subitem's text contains the search text, comparing both
 				// upper-cased; rows with no hit are queued for removal.
-				foreach (object subItem in item.SubItems)
+				foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
 				{
-					if (subItem.ToString().ToUpper().Contains(strCompare.ToUpper()))
+					if (subItem.Text.ToUpper().Contains(strCompare.ToUpper()))
 					{
 						checkSearch = false;
 						break;
