@@ -265,6 +265,10 @@ namespace BelriRo.Gui
                     ((LinkLabel)ctrlist[3]).Click += toolStripButton_SMTPServerSetting_Click;
                     ((LinkLabel)ctrlist[4]).Click += toolStripButton_SnmpSetting_Click;
                     ((LinkLabel)ctrlist[5]).Click += toolStripButton_Other_Click;
+                    // Mono stacks child windows in the order they were made, which can leave the grey
+                    // header bars over these links; raise the links above them. Their text is
+                    // top-aligned in the .resx, as Mono cuts off the top of a vertically centred link.
+                    ctrlist.ForEach(x => x.BringToFront());
 
                     List<ToolStripButton> toolbuttons = new List<ToolStripButton>
                     {
@@ -305,6 +309,7 @@ namespace BelriRo.Gui
                     ((LinkLabel)ctrlistproxy[1]).Click += toolStripButton_ProxySetting_Click;
                     ((LinkLabel)ctrlistproxy[2]).Click += toolStripButton_SnmpSetting_Click;
                     ((LinkLabel)ctrlistproxy[3]).Click += toolStripButton_Other_Click;
+                    ctrlistproxy.ForEach(x => x.BringToFront()); // above the grey header bars, as in normal mode
 
                     List<ToolStripButton> toolbuttonsproxy = new List<ToolStripButton>
                     {
