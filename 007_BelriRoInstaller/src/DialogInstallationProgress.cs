@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -66,9 +67,12 @@ namespace BelriRo.Installer
 
             if (noGui)
             {
-                // ShowDialog still runs the steps; the window is just never seen.
+                // ShowDialog still runs the steps; the window is just never seen: Opacity does not
+                // hide it everywhere (not under Mono/X11), so it also lies off-screen.
                 Opacity = 0;
                 ShowInTaskbar = false;
+                StartPosition = FormStartPosition.Manual;
+                Location = new Point(-32000, -32000);
             }
         }
 
