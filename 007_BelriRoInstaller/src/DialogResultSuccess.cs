@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using BelriRo.Installer.Strings;
 using BelriRo.Utils.APPLib.ApplicationLog;
@@ -81,7 +82,7 @@ namespace BelriRo.Installer
             {
                 // Any failure to start the launcher is swallowed, so the dialog stays open with no
                 // message.
-                Process.Start(_iPath.Path + "\\BelriRo.Gui.Launcher.exe", "-show");
+                Process.Start(Path.Combine(_iPath.Path, InstallerInfo.BelriRoGuiLauncherExeName), "-show");
             }
             catch (Exception)
             {
