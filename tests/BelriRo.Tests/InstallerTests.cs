@@ -117,5 +117,21 @@ namespace BelriRo.Tests
             Assert.Equal(InstallerResult.Success, all.Item1);
             Assert.True(a.MonitorSelected && b.MonitorSelected);
         }
+
+        [Fact]
+        public void TargetFilter_MacListInDashForm_KeepsItsDevices()
+        {
+            var file = Path.Combine(_folder, "macaddress.txt");
+            File.WriteAllText(file, "02-a0-00-00-00-01\r\n02-A0-00-00-00-09\r\n");
+            var a = new MachineData { MacAddress = "02-A0-00-00-00-01", Ip = "127.0.0.1", CommunicationType = CommunicationType.Network };
+
+            var listed = CommonUtil.GetAddTypeFileData(file, AddDeviceType.MacAddress).Item2;
+            var held = DialogInstallationProgress.ApplyTargetFilter(TargetFilter.MacAddress, listed, new List<MachineData> { a });
+
+            Assert.Equal(InstallerResult.WarningNotEnoughDevicesMac, held.Item1);
+            Assert.True(a.MonitorSelected);
+            // The unanswered one waits as an added device, in the ':' form later discoveries match.
+            Assert.Equal(new[] { "02:A0:00:00:00:09" }, held.Item2);
+        }
     }
 }

@@ -44,7 +44,8 @@ namespace BelriRo.Gui.Forms
 
         /// <summary>
         /// Normalised value: IP text is trimmed and passed through IPAddress_InvalidDataDelete, Mac
-        /// and Serial are trimmed and upper-cased, Model is only trimmed. Recomputed on every read.
+        /// and Serial are trimmed and upper-cased (a Mac's dashes become colons), Model is only trimmed.
+        /// Recomputed on every read.
         /// </summary>
         public string InputData
         {
@@ -56,7 +57,8 @@ namespace BelriRo.Gui.Forms
                 }
                 else if (_inputType == AddDeviceType.MacAddress || _inputType == AddDeviceType.SerialNumber)
                 {
-                    return this.textBox_InputData.Text.Trim().ToUpper();
+                    var text = this.textBox_InputData.Text.Trim().ToUpper();
+                    return _inputType == AddDeviceType.MacAddress ? text.Replace("-", ":") : text;
                 }
                 else
                 {

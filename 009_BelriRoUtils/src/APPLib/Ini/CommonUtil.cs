@@ -339,7 +339,7 @@ namespace BelriRo.Utils.APPLib.Ini
         /// <summary>
         /// Reads one value per line for the given add type and returns a flag that is true when any
         /// non-blank line was rejected, the distinct accepted values, and the read status. Serial
-        /// and MAC values are upper-cased; IPs are normalized.
+        /// and MAC values are upper-cased, MACs in the ':' form; IPs are normalized.
         /// </summary>
         public static Tuple<bool, List<string>, FileUtil.FileState> GetAddTypeFileData(string fileName, AddDeviceType addType)
         {
@@ -390,7 +390,7 @@ namespace BelriRo.Utils.APPLib.Ini
                                 continue;
                             }
 
-                            getValue.Add(data.ToUpper());
+                            getValue.Add(data.ToUpper().Replace("-", ":"));
                             break;
                     }
                 }

@@ -32,7 +32,7 @@ namespace BelriRo.Utils.CommonLib.Utility
         /// </summary>
         public const string Ipv4OrNodeNamePattern = @"(" + Ipv4Pattern + @")|(" + NodeNamePattern + @")";
 
-        private const string MacPattern = @"^[0-9A-Fa-f]{2}(:[0-9A-Fa-f]{2}){5}$";
+        private const string MacPattern = @"^[0-9A-Fa-f]{2}((:[0-9A-Fa-f]{2}){5}|(-[0-9A-Fa-f]{2}){5})$";
 
         private const string SerialAndModelPattern = @"^[\x20-\x7E]+$";
 
@@ -77,7 +77,7 @@ namespace BelriRo.Utils.CommonLib.Utility
 
         /// <summary>
         /// Six hex pairs joined by ':' ("00:1B:A9:12:34:56"), the form hand-added devices are
-        /// matched in; either letter case.
+        /// matched in, or by '-' as discovery shows them; either letter case.
         /// </summary>
         public static bool MacAddress_ValidCheck(string macAddress)
         {
