@@ -358,6 +358,10 @@ namespace Library.Network.Smtp
             {
                 return Err.SmtpErrorSmtpSocket;
             }
+            if (!encoding.GetString(buff).StartsWith("2"))
+            {
+                return Err.SmtpErrorFailure;
+            }
 
             return Err.SmtpErrorSuccess;
         }
