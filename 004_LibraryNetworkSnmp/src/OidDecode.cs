@@ -170,7 +170,7 @@ namespace Library.Network.Snmp
         {
             var ptarray = pt.ToArray();
 
-            if (len > 5)
+            if (len > 9)
             {
                 return DecodeTypes.ErrDecode;
             }
@@ -214,6 +214,11 @@ namespace Library.Network.Snmp
                     integer |= (long)ptarray[pt.Position + 2] << 16;
                     integer |= (long)ptarray[pt.Position + 3] << 8;
                     integer |= ptarray[pt.Position + 4];
+                    break;
+                default:
+                    integer = 0;
+                    for (var i = 0; i < len; i++)
+                        integer = (integer << 8) | ptarray[pt.Position + i];
                     break;
                 case 0:
                     break;
