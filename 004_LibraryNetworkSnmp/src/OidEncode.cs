@@ -150,11 +150,10 @@ namespace Library.Network.Snmp
             else
             {
                 // When the length is 128 or more, the long-form length takes 2 or 3 bytes. The
-                // returned tmpLen + 2 still assumes a one-byte length, so it comes out one or two
-                // short here.
-                BerEncLen(pt, tmpLen);
+                // returned size counts the tag, the actual length bytes and the content.
+                int lenLen = BerEncLen(pt, tmpLen);
                 pt.Write(tt.ToArray(), 0, (int)tt.Length);
-                return tmpLen + 2;
+                return tmpLen + 1 + lenLen;
             }
         }
 
