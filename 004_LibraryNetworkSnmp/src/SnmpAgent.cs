@@ -80,6 +80,8 @@ namespace Library.Network.Snmp
         [SuppressMessage("Microsoft.Design", "CA1063:ImplementIDisposableCorrectly")]
         public void Dispose()
         {
+            if (_snmpAgentUdp == null)
+                return;
             lock (_snmpAgentUdp)
             {
                 try
@@ -123,8 +125,15 @@ namespace Library.Network.Snmp
             {
                 if (!IPAddress.TryParse(_srcIpAddress, out IPAddress address))
                 {
-                    address = Dns.GetHostEntry(_srcIpAddress).AddressList
-                        .FirstOrDefault(x => x.AddressFamily == AddressFamily.InterNetwork);
+                    try
+                    {
+                        address = Dns.GetHostEntry(_srcIpAddress).AddressList
+                            .FirstOrDefault(x => x.AddressFamily == AddressFamily.InterNetwork);
+                    }
+                    catch (SocketException)
+                    {
+                        return SnmpAgentStartError.InvalidIpAddress;
+                    }
                     if (address == null)
                         return SnmpAgentStartError.InvalidIpAddress;
                     _srcIpAddress = address.ToString();
@@ -158,6 +167,7 @@ namespace Library.Network.Snmp
                     _snmp.V3PrivacyPassword = _config.PrivacyPassword;
                     if (V3Util.GenerateKeyedHash(_snmp) != 0)
                     {
+                        _snmpAgentUdp.Close();
                         return SnmpAgentStartError.InvalidSnmpv3Setting;
                     }
                 }
@@ -174,6 +184,7 @@ namespace Library.Network.Snmp
                     else
                     {
                         _config.Snmpv3Enable = false;
+                        _snmpAgentUdp.Close();
                         return SnmpAgentStartError.InvalidSnmpv3Setting;
                     }
 
@@ -188,11 +199,13 @@ namespace Library.Network.Snmp
                     else
                     {
                         _config.Snmpv3Enable = false;
+                        _snmpAgentUdp.Close();
                         return SnmpAgentStartError.InvalidSnmpv3Setting;
                     }
                 }
                 else
                 {
+                    _snmpAgentUdp.Close();
                     return SnmpAgentStartError.InvalidSnmpv3Setting;
                 }
             }
@@ -251,7 +264,7 @@ namespace Library.Network.Snmp
 
                 _config = config;
 
-                if (config.Snmpv3Enable)
+                if (config.Snmpv3Enable && config.KeyType == SnmpConfig.SnmpV3KeyType.BinaryKey)
                 {
                     Buffer.BlockCopy(config.AuthenticationBinaryKey, 0, _snmp.V3SuutAuthKey, 0,
                         config.AuthenticationBinaryKey.Length);
