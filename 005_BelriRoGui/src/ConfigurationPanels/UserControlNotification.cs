@@ -309,6 +309,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                 // Delete that was Deleted Profile(Profile.Gui.OldProfileName == null)
                 _profilesGui
                     .Where(guiProfile => guiProfile.OldProfileName == null)
+                    .Where(guiProfile => !_profilesGui.Any(p => p.OldProfileName != null && p.OldProfileName != p.ConfigProfile.Name && p.OldProfileSaveName == guiProfile.ProfileSaveName))
                     .Select(guiProfile => AppInfo.UserFolder + @"\profile." + guiProfile.ProfileSaveName + ".data")
                     .Where(File.Exists)
                     .ToList()
