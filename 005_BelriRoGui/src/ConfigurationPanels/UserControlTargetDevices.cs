@@ -156,17 +156,16 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 		private void SetMonitoringStatus(bool btntype)
 		{
-			List<int> listCheckedIndex = new List<int>();
+			List<string> listCheckedKey = new List<string>();
 
 			// Change selected item status
 			foreach (ListViewItem item in listView_Device.SelectedItems)
 			{
-				// A row whose key is no longer in MachineList is skipped but still reselected
-				// afterwards.
+				// A row whose key is no longer in MachineList is skipped.
 				if (Form_Configuration.MachineList.ContainsKey(item.Tag.ToString()))
 					Form_Configuration.MachineList[item.Tag.ToString()].MonitorSelected = btntype;
 
-				listCheckedIndex.Add(item.Index);
+				listCheckedKey.Add(item.Tag.ToString());
 			}
 
 			// Refresh main list in case will do again
@@ -176,10 +175,11 @@ namespace BelriRo.Gui.ConfigurationPanels
 			listView_Device.Focus();
 
 			// Set selected item to power-on target device.
-			listCheckedIndex.ForEach(index =>
+			foreach (ListViewItem item in listView_Device.Items)
 			{
-				listView_Device.Items[index].Selected = true;
-			});
+				if (listCheckedKey.Contains(item.Tag.ToString()))
+					item.Selected = true;
+			}
 		}
 
 		private void listView_Device_SelectedIndexChanged(object sender, EventArgs e)
