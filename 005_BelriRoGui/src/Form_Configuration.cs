@@ -1083,7 +1083,7 @@ namespace BelriRo.Gui
                            perDevice.Value.Ip + ", " +
                            perDevice.Value.Serial + ", " +
                            perDevice.Value.MacAddress + ".";
-                if (originalList.ContainsKey(perDevice.Key))
+                if (originalList != null && originalList.ContainsKey(perDevice.Key))
                 {
                     if (perDevice.Value.MonitorSelected != originalList[perDevice.Key].MonitorSelected)
                     {
