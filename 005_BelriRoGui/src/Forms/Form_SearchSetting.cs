@@ -433,7 +433,7 @@ namespace BelriRo.Gui.Forms
                         // address is read from the dictionary it produced. The length test above
                         // rules out the empty list, for which the check returns at once.
                         CheckBrAgentsStatus(tmpAgent, (Int32)numericUpDown_AgentPortNo.Value);
-                        if (_brAgentStatusDict[tmpAddress])
+                        if (_brAgentStatusDict.ContainsKey(tmpAddress) && _brAgentStatusDict[tmpAddress])
                         {
                             var tmpString = new[] { tmpAddress, StringTable_Main.AgentStatus_OK };
                             listView_AgentBroadcast.BeginUpdate();
@@ -492,7 +492,7 @@ namespace BelriRo.Gui.Forms
                         {
                             List<string> tmpAgent = new List<string> { tmpAddressNew };
                             CheckBrAgentsStatus(tmpAgent, (Int32)numericUpDown_AgentPortNo.Value);
-                            if (_brAgentStatusDict[tmpAddressNew])
+                            if (_brAgentStatusDict.ContainsKey(tmpAddressNew) && _brAgentStatusDict[tmpAddressNew])
                             {
                                 listView_AgentBroadcast.BeginUpdate();
                                 // Column 0 holds the agent address, which is also the key into
