@@ -57,8 +57,15 @@ namespace BelriRo.Gui
                 // Only a copy started from the same executable path counts, so a same-named
                 // program elsewhere is ignored. Reading MainModule can throw for a process this
                 // one cannot access.
-                if (string.Compare(process.MainModule.FileName, current.MainModule.FileName, StringComparison.OrdinalIgnoreCase) != 0)
+                try
+                {
+                    if (string.Compare(process.MainModule.FileName, current.MainModule.FileName, StringComparison.OrdinalIgnoreCase) != 0)
+                        continue;
+                }
+                catch (Exception)
+                {
                     continue;
+                }
                 return process;
             }
             return null;
