@@ -368,8 +368,9 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 if (ip != null)
                 {
                     WriteBasicInfoLine("#{0}: DnsSuffix:{1}", i, ip.DnsSuffix);
-                    System.Net.NetworkInformation.IPv4InterfaceProperties p4 = ip.GetIPv4Properties();
-                    WriteBasicInfoLine("#{0}: DHCP enabled:{1}", i, p4.IsDhcpEnabled);
+                    System.Net.NetworkInformation.IPv4InterfaceProperties p4 =
+                        ni.Supports(System.Net.NetworkInformation.NetworkInterfaceComponent.IPv4) ? ip.GetIPv4Properties() : null;
+                    WriteBasicInfoLine("#{0}: DHCP enabled:{1}", i, p4?.IsDhcpEnabled);
 
                     foreach (System.Net.NetworkInformation.UnicastIPAddressInformation uni in ip.UnicastAddresses)
                     {
@@ -568,7 +569,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
             if (IsAvailable(LogFolderPath1St) == IsAvailableResult.Success)
             {
                 // 指定フォルダにログ出力可能な場合
-                if (File.Exists(MakeLogPath(LogFolderPath2Nd)))
+                if (File.Exists(MakeLogPath(LogFolderPath2Nd)) && LogFolderPath1St != LogFolderPath2Nd)
                 {
                     // Whenever the first folder is usable, a log left in the second folder is
                     // merged into it, so entries written during a fallback reach the main file.
