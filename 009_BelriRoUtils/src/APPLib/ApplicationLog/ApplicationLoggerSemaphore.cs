@@ -12,6 +12,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
     public class ApplicationLoggerSemaphore : IDisposable
     {
         private readonly Semaphore _sem;
+        private bool _held;
 
         public ApplicationLoggerSemaphore()
         {
@@ -33,11 +34,13 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
         public void Lock()
         {
             _sem.WaitOne();
+            _held = true;
         }
 
         public void Unlock()
         {
             _sem.Release();
+            _held = false;
         }
 
 
@@ -46,9 +49,16 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
             // true blocks indefinitely; false gives up after 100 ms.
             if (trywait)
             {
-                return _sem.WaitOne();
+                _sem.WaitOne();
+                _held = true;
+                return true;
             }
-            return _sem.WaitOne(new TimeSpan(0, 0, 0, 0, 100), false);
+            if (!_sem.WaitOne(new TimeSpan(0, 0, 0, 0, 100), false))
+            {
+                return false;
+            }
+            _held = true;
+            return true;
         }
 
 
@@ -62,7 +72,12 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
         {
             if (disposing)
             {
-                _sem.Release();
+                if (_held)
+                {
+                    _sem.Release();
+                    _held = false;
+                }
+                _sem.Close();
             }
         }
 
