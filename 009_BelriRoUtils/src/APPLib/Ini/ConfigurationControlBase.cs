@@ -692,6 +692,12 @@ namespace BelriRo.Utils.APPLib.Ini
                             }
                         }
                     }
+                    else if (IsSectionList(currentSectionName))
+                    {
+                        // A list section was already written whole at its first header, so a later
+                        // header and its keys are not copied.
+                        currentSectionObj = null;
+                    }
 
                     // Headers of unknown sections also give null, so they and their keys are left
                     // out of the output.
