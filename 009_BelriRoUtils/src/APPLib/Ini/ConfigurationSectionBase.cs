@@ -913,6 +913,7 @@ namespace BelriRo.Utils.APPLib.Ini
             // Under the plain key the clear text is first validated against the property's rules.
             // It is then replaced by its hash, so only the hash is ever stored. Under the ".ext"
             // alias the value is taken as an existing hash and stored unchanged.
+            var previousValue = KeyPropertyTable[key].GetValue(this);
             if (!key.EndsWith(ext))
             {
                 if ((error = CheckAndSetTempValue(KeyPropertyTable[key], value)) != ConfigurationControlBase.ParseIniFileError.Normal)
@@ -927,6 +928,10 @@ namespace BelriRo.Utils.APPLib.Ini
             // The hash string passes the same length and regex checks as the clear text, so those
             // rules must also accept the portable hash form.
             error = CheckAndSetTempValue(KeyPropertyTable[key], value);
+            if (error != ConfigurationControlBase.ParseIniFileError.Normal)
+            {
+                KeyPropertyTable[key].SetValue(this, previousValue);
+            }
             return error;
         }
     }
@@ -946,7 +951,13 @@ namespace BelriRo.Utils.APPLib.Ini
             switch (Type.GetTypeCode(property.PropertyType))
             {
                 case TypeCode.Int32:
-                    iniError = classObject.CheckAndSetTempValue(property, value.ToString());
+                    var intText = value.ToString();
+                    if (property.PropertyType.IsEnum)
+                    {
+                        var keyValInfo = (EnumKeyValInfoAttribute)property.PropertyType.GetField(intText)?.GetCustomAttribute(typeof(EnumKeyValInfoAttribute), false);
+                        intText = keyValInfo?.Keyval ?? intText;
+                    }
+                    iniError = classObject.CheckAndSetTempValue(property, intText);
                     break;
                 case TypeCode.String:
                     var cipherKeyAttribute = (CipherKeyAttribute)Attribute.GetCustomAttribute(property, typeof(CipherKeyAttribute));
