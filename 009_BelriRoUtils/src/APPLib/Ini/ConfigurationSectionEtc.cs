@@ -176,15 +176,23 @@ namespace BelriRo.Utils.APPLib.Ini
         errorItem = "snmpv3.pri_key=" + Snmpv3PriKey;
         return ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition;
       }
-      // Decodes the hex pairs into bytes. For example, "0A" becomes 10. A character that is not
-      // hex makes Convert.ToInt32 throw a FormatException.
+      // Decodes the hex pairs into bytes. For example, "0A" becomes 10. A pair that is not hex
+      // is reported as an invalid key definition.
       if (Snmpv3PriProtocol == Snmpv3PriProtocolType.Des && Snmpv3PriKey.Length == 32)
       {
         var bytes = new byte[16];
         for (var i = 0; i < Snmpv3PriKey.Length / 2; i++)
         {
           var key = Snmpv3PriKey.Substring(i * 2, 2);
-          bytes[i] = (byte)Convert.ToInt32(key, 16);
+          try
+          {
+            bytes[i] = (byte)Convert.ToInt32(key, 16);
+          }
+          catch (Exception e) when (e is FormatException || e is ArgumentException)
+          {
+            errorItem = "snmpv3.pri_key=" + Snmpv3PriKey;
+            return ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition;
+          }
         }
         var inputKey = new byte[8];
         // Only the first 8 bytes are tested as the DES key. DES.IsWeakKey needs exactly 8 bytes.
