@@ -158,12 +158,20 @@ namespace BelriRo.Utils.APPLib.Ini
       if (Snmpv3PriProtocol == Snmpv3PriProtocolType.Des && Snmpv3PriKey.Length == 32)
       {
         var bytes = new byte[16];
-        // Hex pairs become bytes, and only the first 8 are tested. Non-hex text throws a
-        // FormatException instead of returning an error code.
+        // Hex pairs become bytes, and only the first 8 are tested. Non-hex text is reported as
+        // an invalid key definition.
         for (var i = 0; i < Snmpv3PriKey.Length / 2; i++)
         {
           var key = Snmpv3PriKey.Substring(i * 2, 2);
-          bytes[i] = (byte)Convert.ToInt32(key, 16);
+          try
+          {
+            bytes[i] = (byte)Convert.ToInt32(key, 16);
+          }
+          catch (Exception e) when (e is FormatException || e is ArgumentException)
+          {
+            errorItem = "snmpv3.pri_key=" + Snmpv3PriKey;
+            return ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition;
+          }
         }
         var inputKey = new byte[8];
         Buffer.BlockCopy(bytes, 0, inputKey, 0, 8);
