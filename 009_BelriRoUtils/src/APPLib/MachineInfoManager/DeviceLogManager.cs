@@ -92,7 +92,14 @@ namespace BelriRo.Utils.APPLib.MachineInfoManager
             {
                 var loadData = (Dictionary<string, Dictionary<string, string>>)ManagerUtils.Load(filename);
                 // A null load result keeps the logs already in memory.
-                _deviceLogs = loadData ?? _deviceLogs;
+                if (loadData != null)
+                {
+                    _deviceLogs.Clear();
+                    foreach (var kv in loadData)
+                    {
+                        _deviceLogs[kv.Key] = kv.Value;
+                    }
+                }
             }
         }
 
@@ -210,9 +217,8 @@ namespace BelriRo.Utils.APPLib.MachineInfoManager
                                     if (hdr.Id.IndexOf("status", StringComparison.Ordinal) == 0)
                                     {
                                         var ret = Err2Str.GetStatusString(dev.deviceid.Value[hdr.Id], Err2Str.LanguageId.English, devInfoDic[dev.deviceid.Key].ModelType, null);
-                                        // With connectionErrorWithoutLog set, status cells are
-                                        // always empty, even for devices without an error.
-                                        sw.Write(connectionErrorWithoutLog ? "\"\"" : ManagerUtils.AddDoubleQuotes(ret.Item2));
+                                        // Status cells are written whenever this branch is reached.
+                                        sw.Write(ManagerUtils.AddDoubleQuotes(ret.Item2));
                                     }
                                     else
                                     {
