@@ -71,7 +71,8 @@ namespace BelriRo.Utils.APPLib.MachineInfoManager
                 var loadData = (Dictionary<string, Dictionary<string, string>>)ManagerUtils.Load(filename);
                 // Unlike DeviceLogManager.Load, a null result clears all statuses instead of
                 // keeping them.
-                _deviceStatuses = loadData ?? new Dictionary<string, Dictionary<string, string>>();
+                _deviceStatuses.Clear();
+                if (loadData != null) foreach (var kv in loadData) _deviceStatuses[kv.Key] = kv.Value;
             }
         }
 
@@ -79,7 +80,7 @@ namespace BelriRo.Utils.APPLib.MachineInfoManager
         {
             lock (_deviceStatuses)
             {
-                _deviceStatuses = new Dictionary<string, Dictionary<string, string>>();
+                _deviceStatuses.Clear();
             }
         }
     }
