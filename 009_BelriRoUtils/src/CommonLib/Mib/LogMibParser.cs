@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace BelriRo.Utils.CommonLib.Mib
@@ -70,7 +71,7 @@ namespace BelriRo.Utils.CommonLib.Mib
                 .Select(g => g.Last())
                 .ToDictionary(
                     x => x.Id,
-                    x => decimal.Parse(x.Data[0].ToString() + "." + x.Data[1].ToString("D2")).ToString("G0")
+                    x => decimal.Parse(x.Data[0].ToString() + "." + x.Data[1].ToString("D2"), CultureInfo.InvariantCulture).ToString("G0", CultureInfo.InvariantCulture)
                 );
         }
 
