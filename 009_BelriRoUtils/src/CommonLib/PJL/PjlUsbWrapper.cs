@@ -36,8 +36,8 @@ namespace BelriRo.Utils.CommonLib.PJL
 
         public bool IsOpenPrinterHandler()
         {
-            // Both must be set: PrinterHandler can hold a closed, non-zero handle after a failed
-            // search, so DriverName is the real sign of a match.
+            // Both must be set: PrinterHandler can hold -1 after a failed search, so DriverName
+            // is the real sign of a match.
             if (DriverName == string.Empty || PrinterHandler == IntPtr.Zero)
             {
                 return false;
@@ -206,6 +206,7 @@ namespace BelriRo.Utils.CommonLib.PJL
                             // A printer whose IEEE 1284 id lacks MFG or MDL cannot form a matching
                             // id, so its handle is released before moving on.
                             Brlm03aCaller.BrCloseLmPrinter(PrinterHandler);
+                            PrinterHandler = IntPtr.Zero;
                             continue;
                         }
 
@@ -218,6 +219,7 @@ namespace BelriRo.Utils.CommonLib.PJL
                             return;
                         }
                         Brlm03aCaller.BrCloseLmPrinter(PrinterHandler);
+                        PrinterHandler = IntPtr.Zero;
                     }
                 }
             }
