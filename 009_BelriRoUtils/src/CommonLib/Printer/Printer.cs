@@ -94,8 +94,8 @@ public class NetworkPortGetter
             string name;
             // Registry.GetValue returns null when the key does not exist, so an unknown port gives
             // null instead of throwing.
-            return (name = Microsoft.Win32.Registry.GetValue(RegistryBaseKey + portName, entryName, null) as string) !=
-                   null
+            return !string.IsNullOrEmpty(
+                       name = Microsoft.Win32.Registry.GetValue(RegistryBaseKey + portName, entryName, null) as string)
                 ? new NetworkPort(
                     portName,
                     name,
