@@ -42,7 +42,7 @@ namespace BelriRo.Utils.Controller
 
         public void Wait()
         {
-            _sem.WaitOne(1);
+            _sem.WaitOne();
         }
 
         public bool TryWait(bool trywait)
