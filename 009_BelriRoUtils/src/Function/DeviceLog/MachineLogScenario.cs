@@ -423,9 +423,11 @@ namespace BelriRo.Utils.Function.DeviceLog
                         break;
 
                     case MibUtil.MibId.InfoCounter:
-                        // The parser result is not checked for null here, unlike the other binary
+                        // The parser result is checked for null here, as for the other binary
                         // MIBs.
-                        ret = DicAdd(ret, InfoCounter2Log(LogMibParser.ConvLikeInfoCounter(mib.HexString), false));
+                        var counterDic = LogMibParser.ConvLikeInfoCounter(mib.HexString);
+                        if (counterDic != null) ret = DicAdd(ret, InfoCounter2Log(counterDic, false));
+                        else ApplicationLogger.Error(LogCategory.DeviceLog, "MIB Parse Error with ip:" + ip + ", oid:" + mib.Oid + ", hexval:" + mib.HexString + ".");
                         break;
 
                     case MibUtil.MibId.PrintPagesFuncType1:
@@ -852,7 +854,7 @@ namespace BelriRo.Utils.Function.DeviceLog
                     // to the empty-string key, so several unknown types share that key and the
                     // last one written wins.
                     if (!mibDic.TryGetValue((int)MibUtil.Oid2Id(kv.Key) - 25, out code)) continue;
-                    if (code == 0) break;
+                    if (code == 0) continue;
                     var key = FuncTypeInt2String.ContainsKey(code) ? FuncTypeInt2String[code] : string.Empty;
                     ret[key] = kv.Value;
                 }
