@@ -405,8 +405,9 @@ namespace BelriRo.Utils.Function.DeviceLog
             // The suffix keeps the leading dot, e.g. ".3" from "1.2.3", so matching on ".3" does
             // not also match an OID ending in "13".
             var eachindex = eachresult.Oid.Substring(index, eachresult.Oid.Length - index);
-            // First throws if no value OID ends with that suffix, unlike the null returns above.
-            return valueData.First(x => x.Oid.LastIndexOf(eachindex, StringComparison.Ordinal) == x.Oid.Length - eachindex.Length).Value;
+            // Returns null if no value OID ends with that suffix, like the null returns above.
+            var valueresult = valueData.FirstOrDefault(x => x.Oid.LastIndexOf(eachindex, StringComparison.Ordinal) == x.Oid.Length - eachindex.Length);
+            return null == valueresult ? null : valueresult.Value;
         }
     }
 }
