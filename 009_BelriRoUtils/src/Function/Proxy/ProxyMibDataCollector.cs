@@ -114,13 +114,13 @@ namespace BelriRo.Utils.Function.Proxy
 
             List<ProxyOidData> mrPjlRequestOids = proxyOidDataList.FindAll(x => x.Source == ProxyOidData.EnumSourceKind.Mrpjl);
             ProxyMibDataCollectorResult resMrPjl = await ProxyMibDataCollector.CollectBelriRoPjl(pjlHandler, mrPjlRequestOids, modelType);
-            // When PJL succeeds fully or partly, its rows become the base output and the PJL
-            // request list is emptied, so PML does not ask again for OIDs PJL already covered.
+            // When PJL succeeds fully or partly, its rows become the base output and the OIDs
+            // PJL already covered are taken off the PJL request list, so PML does not ask again.
             if (resMrPjl.Status == ProxyMibDataCollectorStatus.Success
                 || resMrPjl.Status == ProxyMibDataCollectorStatus.PartialSuccess)
             {
                 outputOidList = resMrPjl.Response;
-                mrPjlRequestOids.Clear();
+                mrPjlRequestOids.RemoveAll(x => outputOidList.Any(o => o.Oid == x.Oid || x.HasIndex && o.Oid.StartsWith(x.Oid + ".")));
             }
 
             ApplicationLogger.Inform(LogCategory.ProxyDataCollector, string.Format("{0}, {1}, MRPjl:{2}", modelName, serial, resMrPjl.Status));
@@ -392,8 +392,12 @@ namespace BelriRo.Utils.Function.Proxy
             foreach (OidData x in outputOidList)
             {
                 // The first configured entry whose OID is a prefix of this row's OID supplies the
-                // limits. With no match, data is null and the range checks below would throw.
+                // limits. With no match, the OID is not served and the row is dropped.
                 ProxyOidData data = proxyOidDataList.Find(y => x.Oid.StartsWith(y.Oid));
+                if (data == null)
+                {
+                    continue;
+                }
                 switch (x.MessType)
                 {
                     case 2:
