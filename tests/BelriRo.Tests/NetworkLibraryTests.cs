@@ -95,6 +95,18 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public void Smtp_AMailTheServerRefusesIsNotReportedSent()
+        {
+            using (var sink = new SmtpSink { DataReply = "554 refused" })
+            using (var smtp = new Smtp("127.0.0.1", sink.Port, 5000, "printer@example.com"))
+            {
+                Assert.Equal(Err.SmtpErrorSuccess, smtp.OpenConnection());
+                Assert.Equal(Err.SmtpErrorFailure, smtp.SendMail("Toner low", "Device status", "admin@example.com", Util.Charset.UsAscii));
+                smtp.CloseConnection();
+            }
+        }
+
+        [Fact]
         public void Smtp_AttachmentGoesInShortLines()
         {
             var attachment = string.Concat(Enumerable.Repeat("2024-01-01,E00000001A,00001\r\n", 140));

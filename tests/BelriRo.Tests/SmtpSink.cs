@@ -22,6 +22,8 @@ namespace BelriRo.Tests
         private readonly Thread _thread;
         public readonly List<Mail> Mails = new List<Mail>();
         public int Port { get; }
+        // The reply to the end of a mail's data; a refusing server answers 5xx.
+        public string DataReply = "250 queued";
 
         public SmtpSink(int port = 0)
         {
@@ -81,7 +83,7 @@ namespace BelriRo.Tests
                         mail.Data = data.ToString();
                         lock (Mails) Mails.Add(mail);
                         mail = new Mail();
-                        writer.WriteLine("250 queued");
+                        writer.WriteLine(DataReply);
                     }
                     else if (verb == "QUIT") { writer.WriteLine("221 bye"); return; }
                     else writer.WriteLine("250 OK");
