@@ -331,7 +331,7 @@ namespace Library.Network.Snmp
                         data.ErrSts = (int)integer;
                     else
                         snmp.ErrSts = (int)integer;
-                    if (1 == snmp.ErrSts)
+                    if (1 == (int)integer)
                         return DecodeTypes.ErrDecode;
                 }
 
