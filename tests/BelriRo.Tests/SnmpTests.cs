@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Library.Network.Snmp;
 using Xunit;
 
@@ -11,6 +12,8 @@ namespace BelriRo.Tests
     {
         private const string SysName = "1.3.6.1.2.1.1.5.0";
         private const string MarkerLifeCount = "1.3.6.1.2.1.43.10.2.1.4.1.1";
+        /// <summary>An OID whose encoded content is 147 bytes, so its length takes the long form.</summary>
+        private static readonly string LongIndexOid = "1.3.6.1.4.1.2435." + string.Join(".", Enumerable.Repeat("200", 70));
 
         /// <summary>The project's own agent on a free port of 127.0.0.1, answering two objects.</summary>
         private static SnmpAgent StartAgent(int authProto, int privProto, out int port)
@@ -37,6 +40,20 @@ namespace BelriRo.Tests
             };
             Assert.Equal(SnmpAgent.SnmpAgentStartError.NoError, agent.AsyncStart());
             return agent;
+        }
+
+        /// <summary>The service disposes an agent whose start failed, here on an address this host lacks.</summary>
+        [Fact]
+        public void AgentThatCouldNotBindIsDisposed()
+        {
+            var agent = new SnmpAgent("192.0.2.1", new SnmpConfig { Snmpv1Enable = true, ReadCommunity = "public" })
+            {
+                GetFunc = (id, oid, ip, mac) => null,
+                GetNextFunc = (id, oid, ip, mac) => null,
+                SetFunc = (id, data, write) => SnmpBase.SnmpErrNoError,
+            };
+            Assert.Equal(SnmpAgent.SnmpAgentStartError.InvalidIpAddress, agent.AsyncStart());
+            agent.Dispose();
         }
 
         private static SnmpManager V3Manager(int port, int authProto, int privProto, string authPassword)
@@ -85,6 +102,38 @@ namespace BelriRo.Tests
             }
         }
 
+        /// <summary>
+        /// A printer whose ifHCInOctets.1 (Counter64) is 2^40 + 12345: the response is decoded and
+        /// the int value keeps the counter's low 32 bits.
+        /// </summary>
+        [Fact]
+        public void V2cGetOfACounter64AboveTwoTo32()
+        {
+            using (var printer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            using (var manager = new SnmpManager { IpAddress = "127.0.0.1", Port = ((IPEndPoint)printer.Client.LocalEndPoint).Port, Timeout = 2000, Retry = 0 })
+            {
+                var answer = Task.Run(() =>
+                {
+                    IPEndPoint from = null;
+                    // The request with its GetRequest tag made GetResponse and its NULL value a Counter64.
+                    var message = printer.Receive(ref from).ToList();
+                    var list = 17 + message[16] + 6;
+                    message[13] = 0xA2;
+                    foreach (var at in new[] { 1, 14, list + 1, list + 3 })
+                        message[at] += 6;
+                    message.RemoveRange(message.Count - 2, 2);
+                    message.AddRange(new byte[] { 0x46, 6, 0x01, 0, 0, 0, 0x30, 0x39 });
+                    printer.Send(message.ToArray(), message.Count, from);
+                });
+                manager.SetVer(SnmpBase.Ver2);
+                manager.SetReadCommunity("public");
+                manager.set_want2get_oidmess("1.3.6.1.2.1.31.1.1.1.6.1");
+                Assert.Equal(SnmpManager.ErrNone, manager.Load());
+                answer.Wait();
+                Assert.Equal(12345, manager.get_oidmess(0).Integer);
+            }
+        }
+
         [Theory]
         [InlineData(SnmpConfig.ProtoAuthsha1, SnmpConfig.ProtoAes)]
         [InlineData(SnmpConfig.ProtoAuthmd5, SnmpConfig.ProtoDES)]
@@ -126,6 +175,21 @@ namespace BelriRo.Tests
                 var system = new List<OidData>();
                 Assert.Equal(SnmpManager.ErrNone, manager.Walk("1.3.6.1.2.1.1", system));
                 Assert.Equal("Test lab", system.Single(d => d.Oid == "1.3.6.1.2.1.1.6.0").Ostring);
+            }
+        }
+
+        /// <summary>snmpd reads a request for an OID whose content needs the long length form.</summary>
+        [Fact]
+        public void V2cGetOfAnOidOfMoreThan127BytesFromSnmpd()
+        {
+            using (var manager = new SnmpManager { IpAddress = "127.0.0.1", Port = 1161, Timeout = 2000, Retry = 0 })
+            {
+                manager.SetVer(SnmpBase.Ver2);
+                manager.SetReadCommunity("public");
+                manager.set_want2get_oidmess(LongIndexOid);
+                Assert.Equal(SnmpManager.ErrNone, manager.Load());
+                Assert.Equal(LongIndexOid, manager.get_oidmess(0).Oid);
+                Assert.Equal(NetworkTypeCode.SnmpNoSuchObject, manager.get_oidmess(0).MessType);
             }
         }
 
