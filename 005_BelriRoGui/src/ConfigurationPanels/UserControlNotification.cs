@@ -361,14 +361,15 @@ namespace BelriRo.Gui.ConfigurationPanels
                 // Delete that was created on previous versions
                 List<String> newDeviceStatusFiles =
                     _profilesGui
-                        .Select(profile => AppInfo.UserFolder + @"\profile." + profile.ProfileSaveName + ".data")
+                        .Select(profile => "profile." + profile.ProfileSaveName + ".data")
                         .ToList();
 
-                // Any profile.*.data file whose full path is not one of the current profiles'
-                // paths is removed. The comparison is exact string equality.
+                // Any profile.*.data file whose name is not one of the current profiles' file
+                // names is removed. Names are compared, as Mono joins the folder and the name with
+                // '/'. The comparison is exact string equality.
                 Directory
                     .GetFiles(AppInfo.UserFolder, "profile.*.data")
-                    .Where(fileName => !newDeviceStatusFiles.Contains(fileName))
+                    .Where(fileName => !newDeviceStatusFiles.Contains(Path.GetFileName(fileName)))
                     .ToList()
                     .ForEach(File.Delete);
 
