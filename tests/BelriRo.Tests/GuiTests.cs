@@ -124,6 +124,66 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public void MonitoredOnlyList_SwitchingTheLastRowOff_DropsThatRow()
+        {
+            Controller.UpdateSaveDeviceInfosScenario(new[] { "1", "2", "3" }.Select(n => new MachineData
+            {
+                Serial = "E0000000" + n, NodeName = "printer-" + n, Ip = "127.0.0." + n,
+                CommunicationType = CommunicationType.Network, Discovered = true, Connected = true, MonitorSelected = true,
+            }).ToList());
+            OnUiThread(() =>
+            {
+                var form = OpenSettings();
+                var page = Field<UserControlTargetDevices>(form, "userControlTargetDevices1");
+                Find<ComboBox>(page, "comboBox_Filtering").SelectedIndex = 1;
+                var list = Find<ListView>(page, "listView_Device");
+                var last = list.Items[2];
+                last.Selected = true;
+                // The monitoring buttons follow the selection on a timer.
+                var off = Find<Button>(page, "MonitoringOff_Button");
+                for (var i = 0; i < 100 && !off.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+
+                off.PerformClick();
+
+                Assert.Equal(2, list.Items.Count);
+                Assert.False(Form_Configuration.MachineList[last.Tag.ToString()].MonitorSelected);
+                Close(form);
+            });
+        }
+
+        [Fact]
+        public void Notification_RenamedProfileKeepsItsDataBesideANewProfileOfItsOldName()
+        {
+            var profile = new ConfigurationDeviceStatusEmailProfile();
+            profile.CheckAndSet(x => x.Name, "Office");
+            Form_Configuration.Config = SettingsFile();
+            Form_Configuration.Config.SectionDeviceStatusEmailProfile.Add(profile);
+            OnUiThread(() =>
+            {
+                using (var page = new UserControlNotification())
+                {
+                    // As Edit and Add leave them: Office renamed to Floor 2, a new profile named Office.
+                    var profiles = Field<List<DeviceStatusEmailProfileGui>>(page, "_profilesGui");
+                    var renamed = profiles[0];
+                    File.WriteAllText(AppInfo.UserFolder + @"\profile." + renamed.ProfileSaveName + ".data", "sent");
+                    renamed.ConfigProfile.CheckAndSet(x => x.Name, "Floor 2");
+                    var added = new DeviceStatusEmailProfileGui();
+                    added.ConfigProfile.CheckAndSet(x => x.Name, "Office");
+                    profiles.Add(added);
+
+                    page.RenameProfileFiles();
+
+                    Assert.Equal("sent", File.ReadAllText(AppInfo.UserFolder + @"\profile." + renamed.ProfileSaveName + ".data"));
+                    Assert.False(File.Exists(AppInfo.UserFolder + @"\profile." + added.ProfileSaveName + ".data"));
+                }
+            });
+        }
+
+        [Fact]
         public void LockedSettings_RefuseAWrongPassword_OpenWithTheRightOne()
         {
             var config = SettingsFile();
