@@ -61,17 +61,41 @@ namespace BelriRo.Tests
             Assert.Equal("127.0.0.10-127.0.0.20", string.Join(",", read.SectionDeviceTargetIpRanges.Select(x => x.Start + "-" + x.End)));
         }
 
+        [Fact]
+        public void SettingsFile_SaveKeepsListElementsSplitByAnotherSection()
+        {
+            var file = Path.Combine(_folder, "BelriRo.ini");
+            File.WriteAllText(file, "[DeviceTarget.IPRange]\nrange.start=127.0.0.1\nrange.end=127.0.0.2\n[DeviceTarget]\nsnmp_timeout=3\n[DeviceTarget.IPRange]\nrange.start=127.0.0.5\nrange.end=127.0.0.6\n");
+            var config = new ConfigurationControl();
+            Assert.Equal(ConfigurationControlBase.ParseIniFileError.Normal, config.GetFileWithErrorCode(file).Item1);
+            Assert.Equal(0, config.SetFile(file));
+
+            var read = new ConfigurationControl();
+            Assert.Equal(ConfigurationControlBase.ParseIniFileError.Normal, read.GetFileWithErrorCode(file).Item1);
+            Assert.Equal("127.0.0.1-127.0.0.2,127.0.0.5-127.0.0.6", string.Join(",", read.SectionDeviceTargetIpRanges.Select(x => x.Start + "-" + x.End)));
+        }
+
         [Theory]
         [InlineData("[Unknown]\n", ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidSectionDefinition)]
         [InlineData("[DeviceTarget]\nsnmp_timeout=3\nsnmp_timeout=4\n", ConfigurationControlBase.ParseIniFileError.SyntaxErrorDuplicatedKeyDefinition)]
         [InlineData("[DeviceTarget.IPRange]\nrange.start=127.0.0.9\nrange.end=127.0.0.1\n", ConfigurationControlBase.ParseIniFileError.RangeStartLargerValueThanRangeEnd)]
         [InlineData("[SMTPSettings]\nsmtp.auth.password.ciphertext=bm90IGVuY3J5cHRlZA==\n", ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition)]
+        [InlineData("[Etc]\nsnmpv3.enable=yes\nsnmpv3.keytype=binary_key\nsnmpv3.pri_protocol=des\nsnmpv3.pri_key=0123456789abcdefghijklmnopqrstuv\n", ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition)]
         public void SettingsFile_FaultIsReported(string content, ConfigurationControlBase.ParseIniFileError expected)
         {
             var file = Path.Combine(_folder, "bad.ini");
             File.WriteAllText(file, content);
 
             Assert.Equal(expected, new ConfigurationControl().GetFileWithErrorCode(file).Item1);
+        }
+
+        [Fact]
+        public void ProxySettingsFile_NonHexDesKeyIsReported()
+        {
+            var file = Path.Combine(_folder, "bad.ini");
+            File.WriteAllText(file, "[Etc]\nsnmpv3.enable=yes\nsnmpv3.keytype=binary_key\nsnmpv3.pri_protocol=des\nsnmpv3.pri_key=-123456789abcdef0123456789abcdef\n");
+
+            Assert.Equal(ConfigurationControlBase.ParseIniFileError.SyntaxErrorInvalidKeyDefinition, new ConfigurationControlProxy().GetFileWithErrorCode(file).Item1);
         }
 
         [Fact]
@@ -83,6 +107,15 @@ namespace BelriRo.Tests
             Assert.NotEqual("open sesame", etc.LockPasswordHash);
             Assert.True(PasswordHash.Verify("open sesame", etc.LockPasswordHash));
             Assert.False(PasswordHash.Verify("open sesamE", etc.LockPasswordHash));
+        }
+
+        [Fact]
+        public void EnumSetting_IsSetByMemberWhoseFileTextDiffers()
+        {
+            var etc = new ConfigurationSectionEtc();
+
+            Assert.Equal(0, etc.CheckAndSet(x => x.Snmpv3Keytype, ConfigurationSectionEtc.Snmpv3KeyType.BinaryKey));
+            Assert.Equal(ConfigurationSectionEtc.Snmpv3KeyType.BinaryKey, etc.Snmpv3Keytype);
         }
 
         [Fact]
