@@ -171,6 +171,24 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public async Task DeviceLog_WithoutLogItemsForConnectionErrors_KeepsTheStatusOfTheOthers()
+        {
+            using (var sink = new SmtpSink())
+            {
+                var config = Settings(sink.Port);
+                config.SectionDeviceLog.ConnectionErrorDeviceWithoutLogitem = true;
+                await DiscoverAndMonitor(config);
+
+                Assert.Equal(ControllerError.Type.Success, (await Controller.DoDeviceLogScenario(true, config)).Item1.ErrorType);
+
+                // Only rows marked as connection errors lose their log items; the jammed printer
+                // answered, so its status cells stay.
+                var jammed = File.ReadAllLines(Path.Combine(AppInfo.UserFolder, "machinelog.csv")).Single(x => x.Contains(ErrorSerial));
+                Assert.Contains("\"Paper Jam\",\"Toner Low\"", jammed);
+            }
+        }
+
+        [Fact]
         public async Task DeviceStatus_MailsTheProfileOnceForThePrinterInError()
         {
             using (var sink = new SmtpSink())

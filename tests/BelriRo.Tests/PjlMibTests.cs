@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using BelriRo.Utils;
 using BelriRo.Utils.CommonLib.Mib;
 using BelriRo.Utils.CommonLib.PJL;
@@ -47,6 +49,22 @@ namespace BelriRo.Tests
 
                 Assert.Equal(24 + n, (int)MibUtil.Oid2Id(MibUtil.ConvertMibId2Oid(type)));
                 Assert.Equal(49 + n, (int)MibUtil.Oid2Id(MibUtil.ConvertMibId2Oid(counter)));
+            }
+        }
+
+        [Fact]
+        public void Coverage_UnderACommaDecimalCulture_KeepsItsDotDecimal()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // Item 10 with 5 and 25 hundredths; the proxy splits the value at its dot.
+                Assert.Equal("5.25", LogMibParser.ConvLikeCoverage("0A020519FF")[10]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
