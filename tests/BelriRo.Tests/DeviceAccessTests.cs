@@ -1,12 +1,16 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using BelriRo.Data.OtherDeviceDefinitionData;
 using BelriRo.Utils;
 using BelriRo.Utils.APPLib.Ini;
 using BelriRo.Utils.CommonLib.SNMP;
 using BelriRo.Utils.CommonLib.Smtp;
+using BelriRo.Utils.Function.DeviceLog;
 using BelriRo.Utils.Function.Discovery;
 using Library.Network.Snmp;
 using Xunit;
@@ -16,12 +20,14 @@ namespace BelriRo.Tests
     /// <summary>
     /// Device access of BelriRo.Utils against the network printer stand-ins that
     /// stubs/start-services.sh starts (stubs/printers: printer1 on 127.0.0.1, printer2 on
-    /// 127.0.0.2, port 161) and an in-process mail server. Nothing answers SNMP on 127.0.0.99.
+    /// 127.0.0.2, printer3 on 127.0.0.3, port 161), in-process devices and an in-process mail
+    /// server. Nothing answers SNMP on 127.0.0.99.
     /// </summary>
     public class DeviceAccessTests
     {
         private const string Printer = "127.0.0.1";
         private const string Printer2 = "127.0.0.2";
+        private const string Printer3 = "127.0.0.3";
         private const string Silent = "127.0.0.99";
 
         private static SnmpConfig Config() => new SnmpConfig { Snmpv1Enable = true, SnmpPort = 161 };
@@ -94,6 +100,73 @@ namespace BelriRo.Tests
 
             Assert.Empty(others.Item2);
             Assert.Equal(new[] { "E00000001A", "E00000002B" }, brother.Item2.Select(x => x.Serial).OrderBy(x => x));
+        }
+
+        /// <summary>
+        /// An in-process device that answers SNMP v1 gets from the given objects, on a free port.
+        /// </summary>
+        private static SnmpAgent Device(IEnumerable<OidData> objects, out SnmpConfig config)
+        {
+            int port;
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            }
+
+            config = new SnmpConfig { Snmpv1Enable = true, SnmpPort = port };
+            var served = objects.ToDictionary(x => x.Oid);
+            var agent = new SnmpAgent(Printer, config)
+            {
+                GetFunc = (id, oid, ip, mac) => served.TryGetValue(oid, out var x) ? x : null,
+                GetNextFunc = (id, oid, ip, mac) => null,
+                SetFunc = (id, data, write) => 0,
+            };
+            agent.SetStatus(SnmpAgent.SnmpAgentStatus.Online);
+            Assert.Equal(SnmpAgent.SnmpAgentStartError.NoError, agent.AsyncStart());
+            return agent;
+        }
+
+        [Fact]
+        public async Task MachineLog_KeepsTheCountersPastAnUnreadableCounterLogAndAnUnusedFunctionSlot()
+        {
+            const string funcType = "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.2.";
+            const string funcCounter = "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.52.21.1.3.";
+            SnmpConfig config;
+            using (Device(new[]
+            {
+                // The counter log (brInfoCounter) ends after the first record's id and flag.
+                new OidData { Oid = "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.10.0", MessType = 0x04, HexVal = "0000" },
+                // Function slot 1 is unused (type 0); slot 2 counts PC prints (type 1).
+                new OidData { Oid = funcType + 1, MessType = 0x02, Integer = 0 },
+                new OidData { Oid = funcCounter + 1, MessType = 0x02, Integer = 0 },
+                new OidData { Oid = funcType + 2, MessType = 0x02, Integer = 1 },
+                new OidData { Oid = funcCounter + 2, MessType = 0x02, Integer = 500 },
+            }, out config))
+            {
+                var log = await MachineLogScenario.DoScenario(MachineLogScenario.ScenarioId.NetBroGeneral, new HashSet<string>(), config,
+                    "Mono Laser 2100", "E00000001A", Printer, CharsetRfc3808.Unknown, 2);
+
+                Assert.Equal(MachineLogScenarioStatus.Success, log.Status);
+                Assert.Equal("500", log.Response["total_pages_printed_pc_print"]);
+            }
+        }
+
+        [Fact]
+        public async Task MachineLog_OtherMaker_AnIndexRowWithoutAValueRowLeavesOnlyThatCounterOut()
+        {
+            // Supply row 1.5 ("Yellow Toner") has no row in the colorant table.
+            var definition = new OtherDeviceDefinitionData();
+            definition.TotalPageCounterOidList.Add("1.3.6.1.2.1.43.10.2.1.4.1.1");
+            definition.TotalColorPageCounterIndexOidList.Add("1.3.6.1.2.1.43.11.1.1.6.1");
+            definition.TotalColorPageCounterValueOidList.Add("1.3.6.1.2.1.43.12.1.1.5.1");
+            definition.TotalColorPageCounterIndexKeyList.Add("Yellow Toner");
+
+            var log = await MachineLogScenario.DoScenario(MachineLogScenario.ScenarioId.NetOtherGeneral, new HashSet<string>(), Config(),
+                "Office Colour 710", "OC710-000003", Printer3, CharsetRfc3808.Unknown, 2, definition);
+
+            Assert.Equal(MachineLogScenarioStatus.Success, log.Status);
+            Assert.Equal("30500", log.Response["page_count"]);
+            Assert.False(log.Response.ContainsKey("color_page_count"));
         }
 
         [Fact]

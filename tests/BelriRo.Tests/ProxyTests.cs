@@ -11,6 +11,7 @@ using BelriRo.Utils.APPLib.MachineInfoManager;
 using BelriRo.Utils.Controller;
 using BelriRo.Utils.Data.DeviceProxyMibData;
 using BelriRo.Utils.Function.Discovery;
+using BelriRo.Utils.Function.Proxy;
 using Library.Network.Snmp;
 using Xunit;
 
@@ -28,6 +29,7 @@ namespace BelriRo.Tests
         private const string HrDeviceStatus = "1.3.6.1.2.1.25.3.2.1.5.1";
         private const string PageCount = "1.3.6.1.2.1.43.10.2.1.4.1.1";
         private const string BrInfoMaintenance = "1.3.6.1.4.1.2435.2.3.9.4.2.1.5.5.8.0";
+        private const string PrtAlertIndex = "1.3.6.1.2.1.43.18.1.1.1.1";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "belriro-proxy-" + Guid.NewGuid().ToString("N"));
         private readonly string _savedUserFolder = AppInfo.UserFolder;
@@ -102,6 +104,21 @@ namespace BelriRo.Tests
             // The maintenance log of INFO BELRIRO, black toner (6F) at 8.00 %.
             Assert.Contains("6F010400000320", _store.Get(usb.MachineId, BrInfoMaintenance)?.HexVal);
             Assert.Contains(usb.Serial + ", MRPjl:Success", File.ReadAllText(ApplicationLogger.GetFilePath()));
+        }
+
+        [Fact]
+        public async Task Collection_WithoutTheAlertIndexItem_ReturnsOnlyListedOids()
+        {
+            // The printer reports an alert location, from which the collector makes alert index
+            // rows; the store serves only listed OIDs and refuses a response with any other.
+            var usb = Assert.Single((await DiscoverUsb.Discover()).Item2);
+            var list = ProxyOidDataUtil.ReadProxyCollectOidList(AppDomain.CurrentDomain.BaseDirectory);
+            list.RemoveAll(x => x.Oid == PrtAlertIndex);
+
+            var result = await ProxyMibDataCollector.Collect(list, usb.ModelName, usb.Serial, usb.ModelType, usb.BrInfoMaintenanceHexString, "%MODELNAME%");
+
+            Assert.Contains(result.Response, x => x.Oid == BrInfoMaintenance);
+            Assert.All(result.Response, x => Assert.Contains(list, y => x.Oid.StartsWith(y.Oid)));
         }
 
         [Fact]
