@@ -178,7 +178,7 @@ namespace Library.Network.Snmp
                         (_config.V3AuthProto == SnmpConfig.ProtoAuthsha1 &&
                          _config.AuthenticationBinaryKey.Length == 20))
                     {
-                        Buffer.BlockCopy(_config.AuthenticationBinaryKey, 0, _snmp.V3SuutAuthKey, 0,
+                        Buffer.BlockCopy(_config.AuthenticationBinaryKey, 0, _snmp.V3LocalizedAuthKey, 0,
                             _config.AuthenticationBinaryKey.Length);
                     }
                     else
@@ -193,7 +193,7 @@ namespace Library.Network.Snmp
                         (_config.V3PrivacyProto == SnmpConfig.ProtoAes &&
                          _config.PrivacyBinaryKey.Length == 20))
                     {
-                        Buffer.BlockCopy(_config.PrivacyBinaryKey, 0, _snmp.V3SuutPrivacyKey, 0,
+                        Buffer.BlockCopy(_config.PrivacyBinaryKey, 0, _snmp.V3LocalizedPrivacyKey, 0,
                             _config.PrivacyBinaryKey.Length);
                     }
                     else
@@ -266,9 +266,9 @@ namespace Library.Network.Snmp
 
                 if (config.Snmpv3Enable && config.KeyType == SnmpConfig.SnmpV3KeyType.BinaryKey)
                 {
-                    Buffer.BlockCopy(config.AuthenticationBinaryKey, 0, _snmp.V3SuutAuthKey, 0,
+                    Buffer.BlockCopy(config.AuthenticationBinaryKey, 0, _snmp.V3LocalizedAuthKey, 0,
                         config.AuthenticationBinaryKey.Length);
-                    Buffer.BlockCopy(config.PrivacyBinaryKey, 0, _snmp.V3SuutPrivacyKey, 0,
+                    Buffer.BlockCopy(config.PrivacyBinaryKey, 0, _snmp.V3LocalizedPrivacyKey, 0,
                         config.PrivacyBinaryKey.Length);
                 }
 

@@ -90,8 +90,8 @@ namespace Library.Network.Snmp
         public string V3AuthPassword = string.Empty;
         public string V3PrivacyPassword = string.Empty;
         /// <summary>Localized keys given as binary keys; used while the matching password is empty.</summary>
-        public byte[] V3SuutAuthKey = new byte[20];
-        public byte[] V3SuutPrivacyKey = new byte[20];
+        public byte[] V3LocalizedAuthKey = new byte[20];
+        public byte[] V3LocalizedPrivacyKey = new byte[20];
         /// <summary>Keys V3Util.GenerateKeyedHash localizes from the passwords.</summary>
         internal byte[] V3AuthPasswordKey = new byte[0];
         internal byte[] V3PrivacyPasswordKey = new byte[0];

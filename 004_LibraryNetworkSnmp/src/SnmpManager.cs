@@ -109,28 +109,28 @@ namespace Library.Network.Snmp
             _snmp.V3PrivacyProto = proto;
         }
 
-        /// <summary>An empty password selects the binary key of SetV3SuutAuthKey.</summary>
+        /// <summary>An empty password selects the binary key of SetV3LocalizedAuthKey.</summary>
         public void SetV3AuthPassword(string password)
         {
             _snmp.V3AuthPassword = password ?? string.Empty;
         }
 
-        /// <summary>An empty password selects the binary key of SetV3SuutPrivacyKey.</summary>
+        /// <summary>An empty password selects the binary key of SetV3LocalizedPrivacyKey.</summary>
         public void SetV3PrivacyPassword(string password)
         {
             _snmp.V3PrivacyPassword = password ?? string.Empty;
         }
 
         /// <summary>Authentication key already localized to the agent's engine.</summary>
-        public void SetV3SuutAuthKey(byte[] key)
+        public void SetV3LocalizedAuthKey(byte[] key)
         {
-            _snmp.V3SuutAuthKey = key == null ? new byte[20] : (byte[])key.Clone();
+            _snmp.V3LocalizedAuthKey = key == null ? new byte[20] : (byte[])key.Clone();
         }
 
         /// <summary>Privacy key already localized to the agent's engine.</summary>
-        public void SetV3SuutPrivacyKey(byte[] key)
+        public void SetV3LocalizedPrivacyKey(byte[] key)
         {
-            _snmp.V3SuutPrivacyKey = key == null ? new byte[20] : (byte[])key.Clone();
+            _snmp.V3LocalizedPrivacyKey = key == null ? new byte[20] : (byte[])key.Clone();
         }
 
         public void SetV3UserName(string name)

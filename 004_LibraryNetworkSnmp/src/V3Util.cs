@@ -74,7 +74,7 @@ namespace Library.Network.Snmp
         /// <summary>
         /// Localizes the authentication and privacy passwords to snmp.V3AuthEngineId with the
         /// hash of snmp.V3AuthProto. The privacy key is made with the authentication hash too. An
-        /// empty privacy password leaves the privacy key to V3SuutPrivacyKey. Returns 0, or -1
+        /// empty privacy password leaves the privacy key to V3LocalizedPrivacyKey. Returns 0, or -1
         /// without an authentication password or with an unknown protocol.
         /// </summary>
         public static int GenerateKeyedHash(SnmpBase snmp)
@@ -94,15 +94,15 @@ namespace Library.Network.Snmp
         /// <summary>
         /// Copies the localized key into key: selector 1 the authentication key, 2 the privacy
         /// key. A key made from a password is used while that password is set, the binary key
-        /// (V3Suut*) otherwise. Returns the length of the key.
+        /// (V3Localized*Key) otherwise. Returns the length of the key.
         /// </summary>
         public static int UsmGetKey(ref byte[] key, int selector, SnmpBase snmp)
         {
             byte[] src;
             if (selector == KeySelectorAuth)
-                src = string.IsNullOrEmpty(snmp.V3AuthPassword) ? snmp.V3SuutAuthKey : snmp.V3AuthPasswordKey;
+                src = string.IsNullOrEmpty(snmp.V3AuthPassword) ? snmp.V3LocalizedAuthKey : snmp.V3AuthPasswordKey;
             else if (selector == KeySelectorPrivacy)
-                src = string.IsNullOrEmpty(snmp.V3PrivacyPassword) ? snmp.V3SuutPrivacyKey : snmp.V3PrivacyPasswordKey;
+                src = string.IsNullOrEmpty(snmp.V3PrivacyPassword) ? snmp.V3LocalizedPrivacyKey : snmp.V3PrivacyPasswordKey;
             else
                 return 0;
 

@@ -142,8 +142,8 @@ namespace BelriRo.Utils.CommonLib.SNMP
                 manager.SetV3PrivacyProto(_config.V3PrivacyProto);
                 if (_config.KeyType == SnmpConfig.SnmpV3KeyType.BinaryKey)
                 {
-                    manager.SetV3SuutAuthKey(_config.AuthenticationBinaryKey);
-                    manager.SetV3SuutPrivacyKey(_config.PrivacyBinaryKey);
+                    manager.SetV3LocalizedAuthKey(_config.AuthenticationBinaryKey);
+                    manager.SetV3LocalizedPrivacyKey(_config.PrivacyBinaryKey);
                     manager.SetV3AuthPassword(string.Empty);
                     manager.SetV3PrivacyPassword(string.Empty);
                 }

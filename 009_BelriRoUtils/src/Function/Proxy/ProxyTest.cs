@@ -98,8 +98,8 @@ namespace BelriRo.Utils.Function.Proxy
                         }
                         else
                         {
-                            snmpManager.SetV3SuutAuthKey(snmpConfig.AuthenticationBinaryKey);
-                            snmpManager.SetV3SuutPrivacyKey(snmpConfig.PrivacyBinaryKey);
+                            snmpManager.SetV3LocalizedAuthKey(snmpConfig.AuthenticationBinaryKey);
+                            snmpManager.SetV3LocalizedPrivacyKey(snmpConfig.PrivacyBinaryKey);
                             // In binary key mode the passwords are cleared so that only the keys
                             // are used.
                             snmpManager.SetV3AuthPassword(string.Empty);
