@@ -227,9 +227,9 @@ namespace Library.Network.Snmp
             return DecodeTypes.OK;
         }
 
-        public static int BerDecode(SnmpBase snmp, AsyncOidData data, byte[] pt)
+        public static int BerDecode(SnmpBase snmp, AsyncOidData data, byte[] packet)
         {
-            var ptarray = new MemoryStream(pt);
+            var stream = new MemoryStream(packet);
             ulong integer = 0;
 
             byte tag = 0;
@@ -239,56 +239,56 @@ namespace Library.Network.Snmp
             try
             {
                 // 1) Decode SNMP Head
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 // 2) Decode Version
 
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 snmp.Ver = (int)integer;
 
-                if (snmp.Ver == 3) return OidDecodeV3.BerDecodeV3(snmp, data, pt);
+                if (snmp.Ver == 3) return OidDecodeV3.BerDecodeV3(snmp, data, packet);
 
                 // 3) Decode Community
 
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 var octstr = new OctStr();
 
-                if (BerDecString(ptarray, ref octstr, len) != DecodeTypes.OK)
+                if (BerDecString(stream, ref octstr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 // 4) Decode PDU type
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 snmp.RcvOperation = tag & 0x1F;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (SnmpTypes.SET == snmp.RcvOperation)
@@ -297,30 +297,30 @@ namespace Library.Network.Snmp
                     snmp.RcvReadCommunity.SetString(octstr.GetString());
 
                 // 5) RequestID
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvRequestId = (int)integer;
 
                 // 6)Deocode Error
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (snmp.RcvOperation == SnmpTypes.GETBULKREQUEST)
@@ -336,16 +336,16 @@ namespace Library.Network.Snmp
                 }
 
                 //7) Deocode Error-Index
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (snmp.RcvOperation == SnmpTypes.GETBULKREQUEST)
@@ -357,16 +357,16 @@ namespace Library.Network.Snmp
                         snmp.ErrIdx = (int)integer;
 
                 //8)Decode OidMess
-                if (BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                messNum = GetInstance(snmp, data, ptarray);
+                messNum = GetInstance(snmp, data, stream);
 
                 if (messNum == -1)
                 {

@@ -13,11 +13,11 @@ namespace Library.Network.Snmp
         /// </summary>
         /// <param name="snmp">Snmp object.</param>
         /// <param name="datas">Asynchronous var of type AsyncOidData.</param>
-        /// <param name="pt">SNMP string.</param>
+        /// <param name="packet">SNMP string.</param>
         /// <returns>DecodeTypes (OK, ErrDecode).</returns>
-        public static int BerDecodeV3(SnmpBase snmp, AsyncOidData datas, byte[] pt)
+        public static int BerDecodeV3(SnmpBase snmp, AsyncOidData datas, byte[] packet)
         {
-            var ptarray = new MemoryStream(pt);
+            var stream = new MemoryStream(packet);
             var message = new MemoryStream();
             ulong integer = 0;
             int messNum = 0;
@@ -29,189 +29,189 @@ namespace Library.Network.Snmp
                 byte tag;
                 ushort len;
 
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //Version
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //HeaderData
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //MsgId
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvV3GlobalDataMsgid = (int)integer;
 
                 //Max-Size
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //Flags
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref octStr, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref octStr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 var flg = octStr.ToArray()[0];
                 snmp.RcvV3GlobalDataMsgFlag = flg;
 
                 //SecurityModel
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvV3GlobalDataSecurityModel = (int)integer;
 
                 //Security-Param
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //Security-Param Sequenz
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //EngineId
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref octStr, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref octStr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvV3AuthEngineId = octStr.ToArray();
 
                 //EngineBoots
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvV3AuthEngineBoots = (int)integer;
 
                 //EngineTime
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvV3AuthEngineTime = (int)integer;
 
                 //UserName
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref snmp.RcvV3UserName, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref snmp.RcvV3UserName, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 //AuthParam
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref octStr, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref octStr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (len == 12)
                 {
                     Buffer.BlockCopy(octStr.ToArray(), 0, snmp.RcvV3AuthParameters, 0, 12);
-                    var checkBytes = new byte[pt.Length];
+                    var checkBytes = new byte[packet.Length];
                     var tmp = new byte[12];
-                    Buffer.BlockCopy(pt, 0, checkBytes, 0, (int)pt.Length);
-                    Buffer.BlockCopy(tmp, 0, checkBytes, (int)ptarray.Position - 12, tmp.Length);
+                    Buffer.BlockCopy(packet, 0, checkBytes, 0, (int)packet.Length);
+                    Buffer.BlockCopy(tmp, 0, checkBytes, (int)stream.Position - 12, tmp.Length);
                     V3Util.GenerateHmac(snmp.RcvV3GlobalDataMsgFlag, snmp.V3AuthProto, checkBytes, snmp);
                     if (!snmp.V3AuthParameters.SequenceEqual(snmp.RcvV3AuthParameters))
                         return DecodeTypes.ErrDecode;
@@ -222,16 +222,16 @@ namespace Library.Network.Snmp
                 }
 
                 //PrivacyParam
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref octStr, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref octStr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (len == 8)
@@ -242,94 +242,94 @@ namespace Library.Network.Snmp
                 //HeaderData als dec_scopedPdu
                 if ((flg & 0x02) != 0)
                 {
-                    if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                    if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                         return DecodeTypes.ErrDecode;
 
                     if (tag != 4)
                         return DecodeTypes.ErrDecode;
 
-                    if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                    if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                         return DecodeTypes.ErrDecode;
 
-                    decrypt_scoped_pdu(ptarray, message, snmp);
-                    ptarray.Close();
-                    ptarray = new MemoryStream();
-                    ptarray.Write(message.ToArray(), 0, (int)message.Length);
-                    ptarray.Position = 0;
+                    decrypt_scoped_pdu(stream, message, snmp);
+                    stream.Close();
+                    stream = new MemoryStream();
+                    stream.Write(message.ToArray(), 0, (int)message.Length);
+                    stream.Position = 0;
                 }
 
                 // 5) SNMP Head in snmpV3Message
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 // DES leaves up to 7 padding bytes after the scoped PDU; the bindings end with it.
-                ptarray.SetLength(ptarray.Position + len);
+                stream.SetLength(stream.Position + len);
 
                 // Context EngineId
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref octStr, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref octStr, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 Buffer.BlockCopy(octStr.ToArray(), 0, snmp.RcvV3ContextEngineId, 0, len);
 
                 // Context Name
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 4)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecString(ptarray, ref snmp.RcvV3ContextName, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecString(stream, ref snmp.RcvV3ContextName, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 // 4) Decode PDU type
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvOperation = tag & 0x1F;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 // 5) RequestID
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
                 snmp.RcvRequestId = (int)integer;
 
                 // 6)Deocode Error
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (snmp.RcvOperation == SnmpTypes.GETBULKREQUEST)
@@ -345,16 +345,16 @@ namespace Library.Network.Snmp
                 }
 
                 //7) Deocode Error-Index
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 2)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecInteger(ptarray, ref integer, len) != DecodeTypes.OK)
+                if (OidDecode.BerDecInteger(stream, ref integer, len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (snmp.RcvOperation == SnmpTypes.GETBULKREQUEST)
@@ -365,16 +365,16 @@ namespace Library.Network.Snmp
                     snmp.ErrIdx = (int)integer;
 
                 //8)Decode OidMess
-                if (OidDecode.BerDecTag(ptarray, out tag) != DecodeTypes.OK)
+                if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
                 if (tag != 0x30)
                     return DecodeTypes.ErrDecode;
 
-                if (OidDecode.BerDecLen(ptarray, out len) != DecodeTypes.OK)
+                if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (snmp.RcvOperation != SnmpTypes.REPORT) messNum = OidDecode.GetInstance(snmp, datas, ptarray);
+                if (snmp.RcvOperation != SnmpTypes.REPORT) messNum = OidDecode.GetInstance(snmp, datas, stream);
                 if (messNum == -1)
                 {
                     return DecodeTypes.ErrDecode;
