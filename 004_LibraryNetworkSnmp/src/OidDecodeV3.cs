@@ -460,9 +460,9 @@ namespace Library.Network.Snmp
                     aes.Padding = PaddingMode.None;
                 }
 
-                using (var encryptor = aes.CreateDecryptor())
+                using (var decryptor = aes.CreateDecryptor())
                 {
-                    var arDeEncData = encryptor.TransformFinalBlock(arEncData, 0, arEncData.Length);
+                    var arDeEncData = decryptor.TransformFinalBlock(arEncData, 0, arEncData.Length);
                     unencPdu.Write(arDeEncData, 0, (int)length);
                 }
             }
