@@ -25,8 +25,8 @@ namespace Library.Network.Snmp
             byte[] gmf = new byte[1];
             byte[] msg_data = new byte[12];
             MemoryStream encOidPt = new MemoryStream();
-            MemoryStream encSecurityParamSeqPt = new MemoryStream();
-            MemoryStream encSecurityParamSeqOctetPt = new MemoryStream();
+            MemoryStream scopedPduPt = new MemoryStream();
+            MemoryStream pduHeaderPt = new MemoryStream();
             MemoryStream encPduPt = new MemoryStream();
             MemoryStream encPduOctetsPt = new MemoryStream();
             MemoryStream encGlobalDataPt = new MemoryStream();
@@ -194,17 +194,17 @@ namespace Library.Network.Snmp
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
 
-            // The PDU header goes into encSecurityParamSeqOctetPt despite the name. Its length
+            // The PDU header goes into pduHeaderPt. Its length
             // covers the integers in tmpPt plus the bindings list in encPduPt.
-            mess2_len += BerEncTag(encSecurityParamSeqOctetPt, (byte)(SnmpConstant.SNMP_CONTEXT | snmp.Operation));
+            mess2_len += BerEncTag(pduHeaderPt, (byte)(SnmpConstant.SNMP_CONTEXT | snmp.Operation));
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            mess2_len += BerEncLen(encSecurityParamSeqOctetPt, (int)tmpPt.Length + (int)encPduPt.Length);
+            mess2_len += BerEncLen(pduHeaderPt, (int)tmpPt.Length + (int)encPduPt.Length);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            encSecurityParamSeqOctetPt.Write(tmpPt.ToArray(), 0, (int)tmpPt.Length);
+            pduHeaderPt.Write(tmpPt.ToArray(), 0, (int)tmpPt.Length);
 
             // Clear temp memory stream
             tmpPt.Close();
@@ -220,16 +220,16 @@ namespace Library.Network.Snmp
 
             // Scoped PDU = sequence of context engine id, context name, and the PDU header,
             // integers and bindings, written in that order.
-            mess3_len = BerEncTag(encSecurityParamSeqPt, (byte)0x30);
+            mess3_len = BerEncTag(scopedPduPt, (byte)0x30);
             if (mess3_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess3_len += BerEncLen(encSecurityParamSeqPt, (int)tmpPt.Length + (int)encSecurityParamSeqOctetPt.Length + (int)encPduPt.Length);
+            mess3_len += BerEncLen(scopedPduPt, (int)tmpPt.Length + (int)pduHeaderPt.Length + (int)encPduPt.Length);
             if (mess3_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             
-            encSecurityParamSeqPt.Write(tmpPt.ToArray(), 0, (int)tmpPt.Length);
-            encSecurityParamSeqPt.Write(encSecurityParamSeqOctetPt.ToArray(), 0, (int)encSecurityParamSeqOctetPt.Length);
-            encSecurityParamSeqPt.Write(encPduPt.ToArray(), 0, (int)encPduPt.Length);
+            scopedPduPt.Write(tmpPt.ToArray(), 0, (int)tmpPt.Length);
+            scopedPduPt.Write(pduHeaderPt.ToArray(), 0, (int)pduHeaderPt.Length);
+            scopedPduPt.Write(encPduPt.ToArray(), 0, (int)encPduPt.Length);
 
             // Clear temp memory stream
             tmpPt.Close();
@@ -238,7 +238,7 @@ namespace Library.Network.Snmp
             // Encrypt the scoped pdu when privacy is requested
             if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
-                encrypt_scoped_pdu(encSecurityParamSeqPt, tmpPt2, snmp);
+                encrypt_scoped_pdu(scopedPduPt, tmpPt2, snmp);
                 mess3_len = BerEncTag(encPduOctetsPt, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (mess3_len == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
@@ -342,7 +342,7 @@ namespace Library.Network.Snmp
             else
             {
                 j = (int)(tmpPt.Length + encGlobalDataPt.Length + 
-                    tmpPt3.Length + encSecurityParamSeqPt.Length);
+                    tmpPt3.Length + scopedPduPt.Length);
             }
             mess2_len = BerEncTag(encOidPt, (byte)0x30);
             if (mess2_len == -1)
@@ -364,7 +364,7 @@ namespace Library.Network.Snmp
             }
             else
             {
-                encOidPt.Write(encSecurityParamSeqPt.ToArray(), 0, (int)encSecurityParamSeqPt.Length);
+                encOidPt.Write(scopedPduPt.ToArray(), 0, (int)scopedPduPt.Length);
             }
             V3Util.GenerateHmac(snmp.V3GlobalDataMsgFlag,snmp.V3AuthProto, encOidPt.ToArray(),snmp);
 
@@ -383,7 +383,7 @@ namespace Library.Network.Snmp
             }
             else
             {
-                j = (int)(tmpPt.Length + encGlobalDataPt.Length + tmpPt3.Length + encSecurityParamSeqPt.Length);
+                j = (int)(tmpPt.Length + encGlobalDataPt.Length + tmpPt3.Length + scopedPduPt.Length);
             }
             mess1_len = BerEncTag(encpt, (byte)0x30);
             if (mess1_len == -1)
@@ -450,7 +450,7 @@ namespace Library.Network.Snmp
             }
             else
             {
-                encpt.Write(encSecurityParamSeqPt.ToArray(), 0, (int)encSecurityParamSeqPt.Length);
+                encpt.Write(scopedPduPt.ToArray(), 0, (int)scopedPduPt.Length);
             }
 
             return 0;
@@ -464,7 +464,7 @@ namespace Library.Network.Snmp
         {
             byte[] Iv;
             byte[] tmp;
-            byte[] tmpPt = unencPdu.ToArray();
+            byte[] plainPdu = unencPdu.ToArray();
             int encPduLen = 0;
 
             if (snmp.V3PrivacyProto == SnmpConstant.SNMP_PRIV_NONE || snmp.V3PrivacyProto == SnmpConstant.SNMP_PRIV_ERR)
@@ -489,7 +489,7 @@ namespace Library.Network.Snmp
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 des.Key = des_key;
                 des.IV = Iv;
-                byte[] resultMem = tmpPt;
+                byte[] resultMem = plainPdu;
 
                 using (ICryptoTransform ze = des.CreateEncryptor())
                 {
@@ -513,7 +513,7 @@ namespace Library.Network.Snmp
                 aes.IV = Iv;
                 aes.Key = aesPrivKey;
                 aes.Mode = CipherMode.CFB;
-                byte[] resultMem = tmpPt;
+                byte[] resultMem = plainPdu;
 
                 using (ICryptoTransform ce = aes.CreateEncryptor())
                 {
