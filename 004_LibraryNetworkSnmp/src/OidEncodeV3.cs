@@ -489,11 +489,10 @@ namespace Library.Network.Snmp
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 des.Key = des_key;
                 des.IV = Iv;
-                byte[] resultMem = plainPdu;
 
                 using (ICryptoTransform ze = des.CreateEncryptor())
                 {
-                    byte[] tteemm = ze.TransformFinalBlock(resultMem, 0, resultMem.Length);
+                    byte[] tteemm = ze.TransformFinalBlock(plainPdu, 0, plainPdu.Length);
                     encPdu.Write(tteemm, 0, tteemm.Length);
                     encPduLen = tteemm.Length;
                 }
@@ -513,13 +512,12 @@ namespace Library.Network.Snmp
                 aes.IV = Iv;
                 aes.Key = aesPrivKey;
                 aes.Mode = CipherMode.CFB;
-                byte[] resultMem = plainPdu;
 
                 using (ICryptoTransform ce = aes.CreateEncryptor())
                 {
-                    byte[] ceTransform = ce.TransformFinalBlock(resultMem, 0, resultMem.Length);
-                    encPdu.Write(ceTransform, 0, resultMem.Length);
-                    encPduLen = resultMem.Length;
+                    byte[] ceTransform = ce.TransformFinalBlock(plainPdu, 0, plainPdu.Length);
+                    encPdu.Write(ceTransform, 0, plainPdu.Length);
+                    encPduLen = plainPdu.Length;
                 }
             }
             return encPduLen;
