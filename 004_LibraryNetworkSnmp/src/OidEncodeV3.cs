@@ -22,8 +22,8 @@ namespace Library.Network.Snmp
         {
             int i, j;
             int mess1_len = 0, mess2_len = 0, mess3_len = 0, mess4_len = 0;
-            byte[] gmf = new byte[1];
-            byte[] msg_data = new byte[12];
+            byte[] msgFlags = new byte[1];
+            byte[] authPlaceholder = new byte[12];
             MemoryStream encOidPt = new MemoryStream();
             MemoryStream scopedPduPt = new MemoryStream();
             MemoryStream pduHeaderPt = new MemoryStream();
@@ -40,13 +40,13 @@ namespace Library.Network.Snmp
             // Encode each oid to find its length, then insert it into a sequence
             for (i = 0; i < snmp.GetOidMessCount(); i++)
             {
-                OidMess ss = snmp.GetOidMess(i);
+                OidMess mess = snmp.GetOidMess(i);
                 int encOidLen = 0;
 
-                encOidLen += BerEncOid(encOidPt, ss.StrOid);
+                encOidLen += BerEncOid(encOidPt, mess.StrOid);
                 if (encOidLen == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
-                byte messType = (byte)ss.MessType;
+                byte messType = (byte)mess.MessType;
                 switch (messType)
                 {
                     case SnmpConstant.SMI_INT32:
@@ -55,7 +55,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_GAUGE32:
                     case SnmpConstant.SMI_UNSIGNED32:
                     case SnmpConstant.SMI_TIMETICKS:
-                        encOidLen += BerEncInteger(encOidPt, ss.Integer, messType);
+                        encOidLen += BerEncInteger(encOidPt, mess.Integer, messType);
                         if (encOidLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
@@ -63,13 +63,13 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
                     case SnmpConstant.SMI_IPADDR:
-                        encOidLen += BerEncString(encOidPt, ss.Str, messType);
+                        encOidLen += BerEncString(encOidPt, mess.Str, messType);
                         if (encOidLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
 
                         break;
                     case SnmpConstant.SMI_OBJID:
-                        j = BerEncOid(encOidPt, ss.StrDoid);
+                        j = BerEncOid(encOidPt, mess.StrDoid);
                         if (j == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         encOidLen += j;
@@ -103,11 +103,11 @@ namespace Library.Network.Snmp
                 if (mess4_len == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
                 // add oit
-                mess4_len += BerEncOid(tmpPt, ss.StrOid);
+                mess4_len += BerEncOid(tmpPt, mess.StrOid);
                 if (mess4_len == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
 
-                messType = (byte)ss.MessType;
+                messType = (byte)mess.MessType;
                 switch (messType)
                 {
                     case SnmpConstant.SMI_SEQUENCE:
@@ -118,7 +118,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_GAUGE32:
                     case SnmpConstant.SMI_UNSIGNED32:
                     case SnmpConstant.SMI_TIMETICKS:
-                        mess4_len += BerEncInteger(tmpPt, ss.Integer, messType);
+                        mess4_len += BerEncInteger(tmpPt, mess.Integer, messType);
                         if (mess4_len == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
@@ -126,12 +126,12 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
                     case SnmpConstant.SMI_IPADDR:
-                        mess4_len += BerEncString(tmpPt, ss.Str, messType);
+                        mess4_len += BerEncString(tmpPt, mess.Str, messType);
                         if (mess4_len == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
                     case SnmpConstant.SMI_OBJID:
-                        mess4_len += BerEncOid(tmpPt, ss.StrDoid);
+                        mess4_len += BerEncOid(tmpPt, mess.StrDoid);
                         if (mess4_len == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
@@ -249,7 +249,7 @@ namespace Library.Network.Snmp
                 tmpPt2.Close();
             }
             // First security parameters block, used only for the MAC. Its auth field is the
-            // 12-byte zero placeholder msg_data when authentication is requested, or an empty
+            // 12-byte zero authPlaceholder when authentication is requested, or an empty
             // string otherwise.
             mess1_len += BerEncString(tmpPt, snmp.V3AuthEngineId, 4);
             if (mess1_len == -1)
@@ -265,7 +265,7 @@ namespace Library.Network.Snmp
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_AUTH) != 0)
             {
-                mess1_len += BerEncString(tmpPt, msg_data, 4);
+                mess1_len += BerEncString(tmpPt, authPlaceholder, 4);
                 if (mess1_len == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
@@ -309,8 +309,8 @@ namespace Library.Network.Snmp
             mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataMaxSize, 2);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            gmf[0] = snmp.V3GlobalDataMsgFlag;
-            mess1_len += BerEncString(tmpPt, gmf, 4);
+            msgFlags[0] = snmp.V3GlobalDataMsgFlag;
+            mess1_len += BerEncString(tmpPt, msgFlags, 4);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -490,11 +490,11 @@ namespace Library.Network.Snmp
                 des.Key = des_key;
                 des.IV = Iv;
 
-                using (ICryptoTransform ze = des.CreateEncryptor())
+                using (ICryptoTransform encryptor = des.CreateEncryptor())
                 {
-                    byte[] tteemm = ze.TransformFinalBlock(plainPdu, 0, plainPdu.Length);
-                    encPdu.Write(tteemm, 0, tteemm.Length);
-                    encPduLen = tteemm.Length;
+                    byte[] cipherText = encryptor.TransformFinalBlock(plainPdu, 0, plainPdu.Length);
+                    encPdu.Write(cipherText, 0, cipherText.Length);
+                    encPduLen = cipherText.Length;
                 }
 
             } 
@@ -513,10 +513,10 @@ namespace Library.Network.Snmp
                 aes.Key = aesPrivKey;
                 aes.Mode = CipherMode.CFB;
 
-                using (ICryptoTransform ce = aes.CreateEncryptor())
+                using (ICryptoTransform encryptor = aes.CreateEncryptor())
                 {
-                    byte[] ceTransform = ce.TransformFinalBlock(plainPdu, 0, plainPdu.Length);
-                    encPdu.Write(ceTransform, 0, plainPdu.Length);
+                    byte[] cipherText = encryptor.TransformFinalBlock(plainPdu, 0, plainPdu.Length);
+                    encPdu.Write(cipherText, 0, plainPdu.Length);
                     encPduLen = plainPdu.Length;
                 }
             }
@@ -529,8 +529,8 @@ namespace Library.Network.Snmp
         /// </summary>
         public static int BerEncodev3_report(SnmpBase snmp,MemoryStream encpt)
         {
-            byte[] t = new byte[1];
-            byte[] tem2 = new byte[0];
+            byte[] msgFlags = new byte[1];
+            byte[] empty = new byte[0];
             MemoryStream encGlobalDataPt = new MemoryStream();
             MemoryStream encSecurityParamSeqOctetPt = new MemoryStream();
             MemoryStream encSecurityParamSeqPt = new MemoryStream();
@@ -566,7 +566,7 @@ namespace Library.Network.Snmp
             tmpPt3 = new MemoryStream();
 
             // The context engine id is left empty.
-            if (BerEncString(tmpPt3, tem2, 4) == -1)
+            if (BerEncString(tmpPt3, empty, 4) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncString(tmpPt3, snmp.V3ContextName, 4) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
@@ -582,7 +582,7 @@ namespace Library.Network.Snmp
             tmpPt3 = new MemoryStream();
 
             // Security parameters
-            if (BerEncString(tmpPt3, tem2, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, empty, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncInteger(tmpPt3, 0, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
@@ -590,9 +590,9 @@ namespace Library.Network.Snmp
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncString(tmpPt3, snmp.V3UserName, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncString(tmpPt3, tem2, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, empty, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncString(tmpPt3, tem2, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, empty, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             if (BerEncTag(encSecurityParamSeqPt, (byte)0x30) == -1)
@@ -615,8 +615,8 @@ namespace Library.Network.Snmp
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncInteger(tmpPt3, snmp.V3GlobalDataMaxSize, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            t[0] = (byte)SnmpConstant.SNMP_MSG_FLAGS_REPORTABLE_WITHOUT_PRIVACY;
-            if (BerEncString(tmpPt3, t, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            msgFlags[0] = (byte)SnmpConstant.SNMP_MSG_FLAGS_REPORTABLE_WITHOUT_PRIVACY;
+            if (BerEncString(tmpPt3, msgFlags, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncInteger(tmpPt3, snmp.V3GlobalDataSecurityModel, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
