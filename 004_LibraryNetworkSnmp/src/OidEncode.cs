@@ -77,7 +77,7 @@ namespace Library.Network.Snmp
         {
 
             int i;
-            MemoryStream tt = new MemoryStream();
+            MemoryStream content = new MemoryStream();
 
             String[] splitter;
             splitter = oid.Split('.');
@@ -90,7 +90,7 @@ namespace Library.Network.Snmp
             pt.WriteByte(0x06);
             // first lenth byte is set later, 
             // but we need the rest of the oid first
-            tt.WriteByte((byte)(uint.Parse(splitter[0]) * 40 + uint.Parse(splitter[1])));
+            content.WriteByte((byte)(uint.Parse(splitter[0]) * 40 + uint.Parse(splitter[1])));
             uint tmp;
             int tmpLen = 1;
             // Each later arc is written base-128, high group first, with bit 7 set on every byte
@@ -100,42 +100,42 @@ namespace Library.Network.Snmp
                 tmp = uint.Parse(splitter[i]);
                 if ((tmp & 0xffffff80) == 0)
                 {
-                    tt.WriteByte((byte)tmp);
+                    content.WriteByte((byte)tmp);
                     tmpLen += 1;
                     continue;
                 }
 
                 if ((tmp & 0xffffc000) == 0)
                 {
-                    tt.WriteByte((byte)(0x80 | (tmp >> 7)));
-                    tt.WriteByte((byte)(0x7f & tmp));
+                    content.WriteByte((byte)(0x80 | (tmp >> 7)));
+                    content.WriteByte((byte)(0x7f & tmp));
                     tmpLen += 2;
                     continue;
                 }
                 if ((tmp & 0xffe00000) == 0)
                 {
-                    tt.WriteByte((byte)(0x80 | (tmp >> (7 + 7))));
-                    tt.WriteByte((byte)(0x80 | (tmp >> 7)));
-                    tt.WriteByte((byte)(0x7f & tmp));
+                    content.WriteByte((byte)(0x80 | (tmp >> (7 + 7))));
+                    content.WriteByte((byte)(0x80 | (tmp >> 7)));
+                    content.WriteByte((byte)(0x7f & tmp));
                     tmpLen += 3;
                     continue;
                 }
                 if ((tmp & 0xf0000000) == 0)
                 {
-                    tt.WriteByte((byte)(0x80 | (tmp >> (7 + 7 + 7))));
-                    tt.WriteByte((byte)(0x80 | (tmp >> (7 + 7))));
-                    tt.WriteByte((byte)(0x80 | (tmp >> 7)));
-                    tt.WriteByte((byte)(0x7f & tmp));
+                    content.WriteByte((byte)(0x80 | (tmp >> (7 + 7 + 7))));
+                    content.WriteByte((byte)(0x80 | (tmp >> (7 + 7))));
+                    content.WriteByte((byte)(0x80 | (tmp >> 7)));
+                    content.WriteByte((byte)(0x7f & tmp));
                     tmpLen += 4;
                     continue;
                 }
                 // Arcs that need all 32 bits take five 7-bit groups. The top group holds only the
                 // highest four bits.
-                tt.WriteByte((byte)(0x80 | (tmp >> (7 + 7 + 7 + 7))));
-                tt.WriteByte((byte)(0x80 | (tmp >> (7 + 7 + 7))));
-                tt.WriteByte((byte)(0x80 | (tmp >> (7 + 7))));
-                tt.WriteByte((byte)(0x80 | (tmp >> 7)));
-                tt.WriteByte((byte)(0x7f & tmp));
+                content.WriteByte((byte)(0x80 | (tmp >> (7 + 7 + 7 + 7))));
+                content.WriteByte((byte)(0x80 | (tmp >> (7 + 7 + 7))));
+                content.WriteByte((byte)(0x80 | (tmp >> (7 + 7))));
+                content.WriteByte((byte)(0x80 | (tmp >> 7)));
+                content.WriteByte((byte)(0x7f & tmp));
                 tmpLen += 5;
 
             }
@@ -144,7 +144,7 @@ namespace Library.Network.Snmp
             if (tmpLen < 128)
             {
                 pt.WriteByte((byte)tmpLen);
-                pt.Write(tt.ToArray(), 0, (int)tt.Length);
+                pt.Write(content.ToArray(), 0, (int)content.Length);
                 return tmpLen + 2;
             }
             else
@@ -152,7 +152,7 @@ namespace Library.Network.Snmp
                 // When the length is 128 or more, the long-form length takes 2 or 3 bytes. The
                 // returned size counts the tag, the actual length bytes and the content.
                 int lenLen = BerEncLen(pt, tmpLen);
-                pt.Write(tt.ToArray(), 0, (int)tt.Length);
+                pt.Write(content.ToArray(), 0, (int)content.Length);
                 return tmpLen + 1 + lenLen;
             }
         }
@@ -167,7 +167,7 @@ namespace Library.Network.Snmp
             int datalen = octstr.GetSize();
             byte[] ptr = octstr.ToArray(); ;
             pt.WriteByte(tag);
-            int ani = 1 + BerEncLen(pt, datalen);
+            int written = 1 + BerEncLen(pt, datalen);
             if (datalen == octstr.GetStringLength())
             {
                 pt.Write(System.Text.Encoding.ASCII.GetBytes(octstr.GetString()), 0, octstr.GetStringLength());
@@ -176,7 +176,7 @@ namespace Library.Network.Snmp
             {
                 pt.Write(ptr, 0, datalen);
             }
-            return ani + datalen;
+            return written + datalen;
         }
         /// <summary>
         /// Byte-array overload. The else branch never runs because datalen is always octstr.Length.
@@ -186,7 +186,7 @@ namespace Library.Network.Snmp
             int datalen = octstr.Length;
             byte[] ptr = octstr.ToArray();
             pt.WriteByte(tag);
-            int ani = 1 + BerEncLen(pt, datalen);
+            int written = 1 + BerEncLen(pt, datalen);
             if (datalen == octstr.Length)
             {
                 pt.Write(octstr, 0, octstr.Length);
@@ -195,7 +195,7 @@ namespace Library.Network.Snmp
             {
                 pt.Write(ptr, 0, datalen);
             }
-            return ani + datalen;
+            return written + datalen;
         }
 
 
@@ -207,7 +207,7 @@ namespace Library.Network.Snmp
         protected static int BerEncInteger(MemoryStream pt, int integer, byte tag)
         {
             pt.WriteByte(tag);
-            int ani = 1;
+            int written = 1;
             // Since the integers are negative when the first bit is set,
             // we have to use less bytes to stay positive.
             if ((integer & 0x80000000) != 0)
@@ -216,36 +216,36 @@ namespace Library.Network.Snmp
                 {
                     // Makes a 1 byte integer
                     integer &= 0xff;
-                    ani += BerEncLen(pt, 1);
+                    written += BerEncLen(pt, 1);
                     pt.WriteByte((byte)integer);
-                    ani += 1;
+                    written += 1;
                 }
                 else if ((integer & 0xffff8000) == 0xffff8000) // Makes a 2 byte integer
                 {
                     integer &= 0xffff;
-                    ani += BerEncLen(pt, 2);
+                    written += BerEncLen(pt, 2);
                     pt.WriteByte((byte)(integer >> 8));
                     pt.WriteByte((byte)integer);
-                    ani += 2;
+                    written += 2;
                 }
                 else if ((integer & 0xff800000) == 0xff800000) // Makes a 3 byte integer
                 {
                     integer &= 0xffffff;
-                    ani += BerEncLen(pt, 3);
+                    written += BerEncLen(pt, 3);
                     pt.WriteByte((byte)(integer >> 16));
                     pt.WriteByte((byte)(integer >> 8));
                     pt.WriteByte((byte)integer);
-                    ani += 3;
+                    written += 3;
                 }
                 else // Makes a 4 byte integer
                 {
                     integer = (int)(integer & 0xffffffff);
-                    ani += BerEncLen(pt, 4);
+                    written += BerEncLen(pt, 4);
                     pt.WriteByte((byte)(integer >> 24));
                     pt.WriteByte((byte)(integer >> 16));
                     pt.WriteByte((byte)(integer >> 8));
                     pt.WriteByte((byte)integer);
-                    ani += 4;
+                    written += 4;
                 }
             }
             else
@@ -253,38 +253,38 @@ namespace Library.Network.Snmp
                 if ((integer & 0xffffff80) == 0x0)
                 {
                     // Makes a 1 byte integer
-                    ani += BerEncLen(pt, 1);
+                    written += BerEncLen(pt, 1);
                     pt.WriteByte((byte)integer);
-                    ani += 1;
+                    written += 1;
                 }
                 else if ((integer & 0xffff8000) == 0x0)
                 {
                     // Makes a 2 byte integer
-                    ani += BerEncLen(pt, 2);
+                    written += BerEncLen(pt, 2);
                     pt.WriteByte((byte)(integer >> 8));
                     pt.WriteByte((byte)integer);
-                    ani += 2;
+                    written += 2;
                 }
                 else if ((integer & 0xff800000) == 0x0)
                 {
                     // Makes a 3 byte integer
-                    ani += BerEncLen(pt, 3);
+                    written += BerEncLen(pt, 3);
                     pt.WriteByte((byte)(integer >> 16));
                     pt.WriteByte((byte)(integer >> 8));
                     pt.WriteByte((byte)integer);
-                    ani += 3;
+                    written += 3;
                 }
                 else // Makes a 4 byte integer
                 {
-                    ani += BerEncLen(pt, 4);
+                    written += BerEncLen(pt, 4);
                     pt.WriteByte((byte)(integer >> 24));
                     pt.WriteByte((byte)(integer >> 16));
                     pt.WriteByte((byte)(integer >> 8));
                     pt.WriteByte((byte)integer);
-                    ani += 4;
+                    written += 4;
                 }
             }
-            return ani;
+            return written;
         }
         /// <summary>
         /// Encodes a version 1 or 2c message. A first pass writes into a scratch stream only to
@@ -309,16 +309,16 @@ namespace Library.Network.Snmp
             // written.
             for (i = 0; i < snmp.GetOidMessCount(); i++)
             {
-                OidMess ss = snmp.GetOidMess(i);
+                OidMess mess = snmp.GetOidMess(i);
                 int oidMessLen = 0;
                 // Encode the oid
-                oidMessLen += BerEncOid(tmp, ss.StrOid);
+                oidMessLen += BerEncOid(tmp, mess.StrOid);
 
                 if (oidMessLen == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
 
                 // encode value part
-                msgType = (byte)ss.MessType;
+                msgType = (byte)mess.MessType;
                 switch (msgType)
                 {
                     case SnmpConstant.SMI_INT32:
@@ -327,7 +327,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_GAUGE32:
                     case SnmpConstant.SMI_UNSIGNED32:
                     case SnmpConstant.SMI_TIMETICKS:
-                        oidMessLen += BerEncInteger(tmp, ss.Integer, msgType);
+                        oidMessLen += BerEncInteger(tmp, mess.Integer, msgType);
                         if (oidMessLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
@@ -335,13 +335,13 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
                     case SnmpConstant.SMI_IPADDR:
-                        oidMessLen += BerEncString(tmp, ss.Str, msgType);
+                        oidMessLen += BerEncString(tmp, mess.Str, msgType);
                         if (oidMessLen == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
 
                         break;
                     case SnmpConstant.SMI_OBJID:
-                        j = BerEncOid(tmp, ss.StrDoid);
+                        j = BerEncOid(tmp, mess.StrDoid);
                         if (j == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         oidMessLen += j;
@@ -367,7 +367,7 @@ namespace Library.Network.Snmp
                 mess_len += oidMessLen;
                 // The second pass reads this to write each binding's sequence length without
                 // measuring it again.
-                ss.MessLen = oidMessLen; // Store length for 2'nd encoding pass
+                mess.MessLen = oidMessLen; // Store length for 2'nd encoding pass
 
                 // We add the length of our object encoding to mess_len,
                 // plus the length bytes and one byte for the sequence tag.
@@ -485,21 +485,21 @@ namespace Library.Network.Snmp
                 return SnmpConstant.SNMP_CLASS_ERROR;
             for (i = 0; i < snmp.GetOidMessCount(); i++)
             {
-                OidMess ss = snmp.GetOidMess(i);
+                OidMess mess = snmp.GetOidMess(i);
                 j += BerEncTag(encpt, (byte)(SnmpConstant.SNMP_SYNTAX_SEQUENCE));
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
-                j += BerEncLen(encpt, ss.MessLen);
+                j += BerEncLen(encpt, mess.MessLen);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
 
                 // Encode the oid
-                j += BerEncOid(encpt, ss.StrOid);
+                j += BerEncOid(encpt, mess.StrOid);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
 
                 // encode value part
-                msgType = (byte)ss.MessType;
+                msgType = (byte)mess.MessType;
                 switch (msgType)
                 {
                     case SnmpConstant.SMI_SEQUENCE:
@@ -510,7 +510,7 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_GAUGE32:
                     case SnmpConstant.SMI_UNSIGNED32:
                     case SnmpConstant.SMI_TIMETICKS:
-                        j += BerEncInteger(encpt, ss.Integer, msgType);
+                        j += BerEncInteger(encpt, mess.Integer, msgType);
                         if (j == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
@@ -518,12 +518,12 @@ namespace Library.Network.Snmp
                     case SnmpConstant.SMI_OPAQUE:
                     case SnmpConstant.SMI_BITSSTR:
                     case SnmpConstant.SMI_IPADDR:
-                        j += BerEncString(encpt, ss.Str, msgType);
+                        j += BerEncString(encpt, mess.Str, msgType);
                         if (j == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
                     case SnmpConstant.SMI_OBJID:
-                        j += BerEncOid(encpt, ss.StrDoid);
+                        j += BerEncOid(encpt, mess.StrDoid);
                         if (j == -1)
                             return SnmpConstant.SNMP_CLASS_ERROR;
                         break;
