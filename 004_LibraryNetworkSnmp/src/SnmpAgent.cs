@@ -40,7 +40,7 @@ namespace Library.Network.Snmp
         private readonly Stopwatch _sw = new Stopwatch();
 
         private SnmpConfig _config;
-        private const string AllInteface = "ALL";
+        private const string AllInterfaces = "ALL";
         private string _mibDbId;
         private string _srcIpAddress;
         private string _srcMacAddress = string.Empty;
@@ -117,7 +117,7 @@ namespace Library.Network.Snmp
             if (!_config.Snmpv1Enable && !_config.Snmpv3Enable)
                 return SnmpAgentStartError.InvalidSnmpSetting;
 
-            if (_srcIpAddress == AllInteface)
+            if (_srcIpAddress == AllInterfaces)
             {
                 _snmpAgentUdp = new UdpClient(_config.SnmpPort);
             }
@@ -410,7 +410,7 @@ namespace Library.Network.Snmp
                         catch (Exception)
                         {
                             _snmpAgentUdp.Close();
-                            if (_srcIpAddress == AllInteface)
+                            if (_srcIpAddress == AllInterfaces)
                             {
                                 _snmpAgentUdp = new UdpClient(_config.SnmpPort);
                             }
@@ -510,14 +510,14 @@ namespace Library.Network.Snmp
         }
 
 
-        private void GetAction(int ope)
+        private void GetAction(int operation)
         {
             var i = 1;
             foreach (var mess in _snmp.GetOidMessAll())
             {
                 OidData oid = null;
 
-                switch (ope)
+                switch (operation)
                 {
                     case 0:
                         oid = GetFunc(_mibDbId, mess.StrRetOid, _srcIpAddress, _srcMacAddress);
@@ -554,7 +554,7 @@ namespace Library.Network.Snmp
                 {
                     if (oid == null)
                     {
-                        if (ope == SnmpBase.GetNextRequest)
+                        if (operation == SnmpBase.GetNextRequest)
                         {
                             // Handle the case where the next OID is not present. Returns endOfMibView as a Snmp v2c / 3 Get-Next negative response.
                             mess.StrOid = mess.StrRetOid;
@@ -566,31 +566,31 @@ namespace Library.Network.Snmp
                         {
                             mess.StrOid = mess.StrRetOid;
 
-                            var tmpstr = mess.StrOid;
-                            var lp = tmpstr.LastIndexOf(".", StringComparison.Ordinal);
-                            if (lp == -1)
+                            var requestedOid = mess.StrOid;
+                            var lastDot = requestedOid.LastIndexOf(".", StringComparison.Ordinal);
+                            if (lastDot == -1)
                             {
                                 mess.MessType = SnmpBase.NoSuchObject;
                                 i++;
                                 continue;
                             }
 
-                            if (!int.TryParse(tmpstr.Substring(lp + 1, tmpstr.Length - lp - 1), out var ret))
+                            if (!int.TryParse(requestedOid.Substring(lastDot + 1, requestedOid.Length - lastDot - 1), out var lastArc))
                             {
                                 mess.MessType = SnmpBase.NoSuchObject;
                                 i++;
                                 continue;
                             }
 
-                            if (ret == 1 || ret == 0)
+                            if (lastArc == 1 || lastArc == 0)
                             {
                                 mess.MessType = SnmpBase.NoSuchObject;
                                 i++;
                                 continue;
                             }
 
-                            var tmpstr2 = tmpstr.Substring(0, lp + 1) + "1";
-                            oid = GetFunc(_mibDbId, tmpstr2, _srcIpAddress, _srcMacAddress);
+                            var firstInstanceOid = requestedOid.Substring(0, lastDot + 1) + "1";
+                            oid = GetFunc(_mibDbId, firstInstanceOid, _srcIpAddress, _srcMacAddress);
                             mess.MessType = oid == null ? SnmpBase.NoSuchObject : SnmpBase.NoSuchInstance;
 
                             i++;
