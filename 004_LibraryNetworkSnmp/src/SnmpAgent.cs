@@ -456,7 +456,7 @@ namespace Library.Network.Snmp
                         oid.OstringByte = mess.Retstr.ToArray();
                         mess.Str.SetHex(mess.Retstr.GetHexString());
                         break;
-                    case SnmpBase.ObjectIndentifer:
+                    case SnmpBase.ObjectIdentifier:
                         oid.Ostring = mess.StrRetDoid;
                         mess.StrDoid = mess.StrRetDoid;
                         break;
@@ -619,7 +619,7 @@ namespace Library.Network.Snmp
                         }
                         break;
                     case SnmpBase.Ipaddress:
-                    case SnmpBase.ObjectIndentifer:
+                    case SnmpBase.ObjectIdentifier:
                         mess.Set(oid);
                         break;
                     default:

@@ -25,7 +25,7 @@ namespace Library.Network.Snmp
         // Value tags of a variable binding
         public const int OctetString = 0x04;
         public const int Null = 0x05;
-        public const int ObjectIndentifer = 0x06;
+        public const int ObjectIdentifier = 0x06;
         public const int Ipaddress = 0x40;
         public const int Counter32 = 0x41;
         public const int Opaque = 0x44;
