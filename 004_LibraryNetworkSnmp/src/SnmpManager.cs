@@ -10,7 +10,7 @@ using System.Threading;
 namespace Library.Network.Snmp
 {
     /// <summary>
-    /// SNMP client. Builds a Get or GetNext request for the OIDs given with set_want2get_oidmess,
+    /// SNMP client. Builds a Get or GetNext request for the OIDs given with AddRequestOid,
     /// sends it over UDP to IpAddress:Port and decodes the answer, in SNMPv1, v2c (Load) or v3
     /// (Loadv3, with engine discovery and USM authentication and privacy).
     /// </summary>
@@ -75,7 +75,7 @@ namespace Library.Network.Snmp
         }
 
         /// <summary>Adds an OID to the next request.</summary>
-        public void set_want2get_oidmess(string oid)
+        public void AddRequestOid(string oid)
         {
             _snmp.SetOidMess(new OidData { Oid = oid, MessType = NetworkTypeCode.Null });
         }
@@ -171,7 +171,7 @@ namespace Library.Network.Snmp
         /// Binding index of the last answer: its OID, MessType (the value's tag, or NoSuchObject,
         /// NoSuchInstance, EndOfMibView) and value; null past the end.
         /// </summary>
-        public OidData get_oidmess(int index)
+        public OidData GetResponseOid(int index)
         {
             if (AsyncCallback)
                 return _asyncData?.GetValue(index);
@@ -251,7 +251,7 @@ namespace Library.Network.Snmp
                 while (true)
                 {
                     OidMessClear();
-                    set_want2get_oidmess(oid);
+                    AddRequestOid(oid);
                     _snmp.Operation = SnmpBase.GetNextRequest;
                     var ret = Load();
                     if (ret != ErrNone)
@@ -261,7 +261,7 @@ namespace Library.Network.Snmp
                         _snmp.ErrSts = SnmpBase.SnmpErrNoError;
                         return ErrNone;
                     }
-                    var data = get_oidmess(0);
+                    var data = GetResponseOid(0);
                     if (GetErrorStatus() != SnmpBase.SnmpErrNoError || data == null || data.MessType >= SnmpBase.NoSuchObject ||
                         !data.Oid.StartsWith(rootOid + ".", StringComparison.Ordinal) || data.Oid == oid)
                         return ErrNone;

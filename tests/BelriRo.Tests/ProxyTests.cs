@@ -151,7 +151,7 @@ namespace BelriRo.Tests
                 manager.Retry = 0;
                 manager.Timeout = 500;
                 manager.OidMessClear();
-                manager.set_want2get_oidmess(SysLocation);
+                manager.AddRequestOid(SysLocation);
                 Assert.Equal(SnmpManager.ErrTimeout, manager.Load());
             }
         }

@@ -73,15 +73,15 @@ namespace BelriRo.Tests
         private static string[] GetAndGetNext(SnmpManager manager)
         {
             manager.OidMessClear();
-            manager.set_want2get_oidmess(SysName);
+            manager.AddRequestOid(SysName);
             Assert.Equal(SnmpManager.ErrNone, manager.Load());
             Assert.Equal(0, manager.GetErrorStatus());
-            var get = manager.get_oidmess(0);
+            var get = manager.GetResponseOid(0);
             Assert.Equal(SnmpBase.OctetString, get.MessType);
 
             manager.SetOperation(SnmpBase.GetNextRequest);
             Assert.Equal(SnmpManager.ErrNone, manager.Load());
-            var next = manager.get_oidmess(0);
+            var next = manager.GetResponseOid(0);
             Assert.Equal(MarkerLifeCount, next.Oid);
             return new[] { get.Ostring, next.Integer.ToString() };
         }
@@ -127,10 +127,10 @@ namespace BelriRo.Tests
                 });
                 manager.SetVer(SnmpBase.Ver2);
                 manager.SetReadCommunity("public");
-                manager.set_want2get_oidmess("1.3.6.1.2.1.31.1.1.1.6.1");
+                manager.AddRequestOid("1.3.6.1.2.1.31.1.1.1.6.1");
                 Assert.Equal(SnmpManager.ErrNone, manager.Load());
                 answer.Wait();
-                Assert.Equal(12345, manager.get_oidmess(0).Integer);
+                Assert.Equal(12345, manager.GetResponseOid(0).Integer);
             }
         }
 
@@ -145,7 +145,7 @@ namespace BelriRo.Tests
                     Assert.Equal(new[] { "printer-1", "12345" }, GetAndGetNext(manager));
                 using (var manager = V3Manager(port, authProto, privProto, "printer-wrong"))
                 {
-                    manager.set_want2get_oidmess(SysName);
+                    manager.AddRequestOid(SysName);
                     Assert.Equal(SnmpManager.ErrReport, manager.Loadv3());
                 }
             }
@@ -160,9 +160,9 @@ namespace BelriRo.Tests
         {
             using (var manager = V3Manager(1161, SnmpConfig.ProtoAuthsha1, SnmpConfig.ProtoAes, "printer-auth"))
             {
-                manager.set_want2get_oidmess(SysName);
+                manager.AddRequestOid(SysName);
                 Assert.Equal(SnmpManager.ErrNone, manager.Loadv3());
-                Assert.Equal("printer-1", manager.get_oidmess(0).Ostring);
+                Assert.Equal("printer-1", manager.GetResponseOid(0).Ostring);
 
                 manager.SetV3AuthPassword("printer-wrong");
                 Assert.Equal(SnmpManager.ErrReport, manager.Loadv3());
@@ -186,10 +186,10 @@ namespace BelriRo.Tests
             {
                 manager.SetVer(SnmpBase.Ver2);
                 manager.SetReadCommunity("public");
-                manager.set_want2get_oidmess(LongIndexOid);
+                manager.AddRequestOid(LongIndexOid);
                 Assert.Equal(SnmpManager.ErrNone, manager.Load());
-                Assert.Equal(LongIndexOid, manager.get_oidmess(0).Oid);
-                Assert.Equal(NetworkTypeCode.SnmpNoSuchObject, manager.get_oidmess(0).MessType);
+                Assert.Equal(LongIndexOid, manager.GetResponseOid(0).Oid);
+                Assert.Equal(NetworkTypeCode.SnmpNoSuchObject, manager.GetResponseOid(0).MessType);
             }
         }
 

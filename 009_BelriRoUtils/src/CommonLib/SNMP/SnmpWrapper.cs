@@ -57,7 +57,7 @@ namespace BelriRo.Utils.CommonLib.SNMP
                     using (var manager = CreateManager(ip))
                     {
                         manager.OidMessClear();
-                        manager.set_want2get_oidmess(oid);
+                        manager.AddRequestOid(oid);
                         var ret = manager.Load();
                         message = Describe(ret, ip);
                         if (ret == SnmpManager.ErrTimeout)
@@ -72,7 +72,7 @@ namespace BelriRo.Utils.CommonLib.SNMP
                             continue;
                         }
 
-                        SetAnswer(value, manager.GetErrorStatus(), manager.get_oidmess(0));
+                        SetAnswer(value, manager.GetErrorStatus(), manager.GetResponseOid(0));
                         message = value.Error == MibConnectResult.Success ? string.Empty : $"{ip}: {oid}: {value.Error}";
                         break;
                     }

@@ -52,7 +52,7 @@ namespace BelriRo.Utils.Function.Proxy
                     snmpManager.IpAddress = ip;
                     snmpManager.Port = snmpConfig.SnmpPort;
                     // A single OID is requested, which is enough to prove the agent responds.
-                    snmpManager.set_want2get_oidmess("1.3.6.1.2.1.2.2.1.6.1");
+                    snmpManager.AddRequestOid("1.3.6.1.2.1.2.2.1.6.1");
 
 
                     // SNMPv1
