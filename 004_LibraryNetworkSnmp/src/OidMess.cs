@@ -79,20 +79,20 @@ namespace Library.Network.Snmp
                         if (data.Integer != 4)
                         {
                             int i = data.Ostring.IndexOf('.');
-                            int start = 0; int ctr = 0;
-                            byte[] abuf = Str.ToArray();
+                            int start = 0; int octetIndex = 0;
+                            byte[] octets = Str.ToArray();
 
                             while (i != -1)
                             {
-                                var nstr = data.Ostring.Substring(start, i - start);
-                                abuf[ctr] = byte.Parse(nstr);
-                                start = i + 1; ctr++;
+                                var part = data.Ostring.Substring(start, i - start);
+                                octets[octetIndex] = byte.Parse(part);
+                                start = i + 1; octetIndex++;
                                 i = data.Ostring.IndexOf('.', start);
                             }
                             // The text after the last dot is the final octet; with no dot at all,
                             // the whole string fills the first byte.
-                            var nstr2 = data.Ostring.Substring(start);
-                            abuf[ctr] = byte.Parse(nstr2);
+                            var lastPart = data.Ostring.Substring(start);
+                            octets[octetIndex] = byte.Parse(lastPart);
                         }
                         break;
                     }
@@ -168,13 +168,13 @@ namespace Library.Network.Snmp
                         }
                         else
                         {
-                            byte[] abuf = Retstr.ToArray();
+                            byte[] octets = Retstr.ToArray();
                             int i = 0;
                             for (i = 0; i < (this.Retstr.GetSize() - 1); i++)
                             {
-                                data.Ostring += abuf[i].ToString(); data.Ostring += ".";
+                                data.Ostring += octets[i].ToString(); data.Ostring += ".";
                             }
-                            data.Ostring += abuf[i].ToString();
+                            data.Ostring += octets[i].ToString();
                             data.Integer = data.Ostring.Length;
                             data.OstringByte = Retstr.ToArray();
                         }
