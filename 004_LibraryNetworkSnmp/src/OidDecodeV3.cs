@@ -210,7 +210,7 @@ namespace Library.Network.Snmp
                     Buffer.BlockCopy(octStr.ToArray(), 0, snmp.RcvV3AuthParameters, 0, 12);
                     var checkBytes = new byte[packet.Length];
                     var tmp = new byte[12];
-                    Buffer.BlockCopy(packet, 0, checkBytes, 0, (int)packet.Length);
+                    Buffer.BlockCopy(packet, 0, checkBytes, 0, packet.Length);
                     Buffer.BlockCopy(tmp, 0, checkBytes, (int)stream.Position - 12, tmp.Length);
                     V3Util.GenerateHmac(snmp.RcvV3GlobalDataMsgFlag, snmp.V3AuthProto, checkBytes, snmp);
                     if (!snmp.V3AuthParameters.SequenceEqual(snmp.RcvV3AuthParameters))
@@ -419,14 +419,14 @@ namespace Library.Network.Snmp
                 try
                 {
                     var buffer = cs.TransformFinalBlock(arDeEncData, 0, arDeEncData.Length);
-                    unencPdu.Write(buffer, 0, (int)buffer.Length);
+                    unencPdu.Write(buffer, 0, buffer.Length);
                 }
                 catch
                 {
                     des.Padding = PaddingMode.Zeros;
                     var cs2 = des.CreateDecryptor();
                     var buffer = cs2.TransformFinalBlock(arDeEncData, 0, arDeEncData.Length);
-                    unencPdu.Write(buffer, 0, (int)buffer.Length);
+                    unencPdu.Write(buffer, 0, buffer.Length);
                     cs2.Dispose();
                 }
                 cs.Dispose();

@@ -27,7 +27,7 @@ namespace Library.Network.Snmp
         protected static int BerEncNull(MemoryStream pt)
         {
             pt.WriteByte((byte)(0x05));
-            pt.WriteByte((byte)(0));
+            pt.WriteByte(0);
             return 2;
         }
         
@@ -38,7 +38,7 @@ namespace Library.Network.Snmp
         protected static int BerEncException(MemoryStream pt, byte id)
         {
             pt.WriteByte(id);
-            pt.WriteByte((byte)(0));
+            pt.WriteByte(0);
             return 2;
         }
 
@@ -58,13 +58,13 @@ namespace Library.Network.Snmp
             }
             else if (len < 256)
             {
-                pt.WriteByte((byte)(0x81));
+                pt.WriteByte(0x81);
                 pt.WriteByte((byte)len);
                 retval = 2;
             }
             else
             {
-                pt.WriteByte((byte)(0x82));
+                pt.WriteByte(0x82);
                 pt.WriteByte((byte)(len >> 8));
                 pt.WriteByte((byte)len);
                 retval = 3;
@@ -95,7 +95,7 @@ namespace Library.Network.Snmp
             int tmpLen = 1;
             // Each later arc is written base-128, high group first, with bit 7 set on every byte
             // except the last. For example, 840 becomes 0x86 0x48.
-            for (i = 2; i < (int)splitter.Length; i++)
+            for (i = 2; i < splitter.Length; i++)
             {
                 tmp = uint.Parse(splitter[i]);
                 if ((tmp & 0xffffff80) == 0)
@@ -398,7 +398,7 @@ namespace Library.Network.Snmp
             }
 
             // add pdu type Community string
-            if ((int)(SnmpConstant.SNMP_PDU_SET) == snmp.Operation || SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)
+            if (SnmpConstant.SNMP_PDU_SET == snmp.Operation || SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)
             {
                 j = BerEncString(tmp, snmp.WriteCommunity, 0x04);
                 if (j == -1)
@@ -420,7 +420,7 @@ namespace Library.Network.Snmp
             // 1 byte for the pdu tag + 3 bytes for the version
             msg_size += 4;
 
-            j = BerEncTag(encpt, (byte)(SnmpConstant.SNMP_SYNTAX_SEQUENCE));
+            j = BerEncTag(encpt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             j += BerEncLen(encpt, msg_size);
@@ -430,7 +430,7 @@ namespace Library.Network.Snmp
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if ((((int)(SnmpConstant.SNMP_PDU_SET) == snmp.Operation) || ((int)SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)))
+            if (((SnmpConstant.SNMP_PDU_SET == snmp.Operation) || (SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)))
             {
                 j += BerEncString(encpt, snmp.WriteCommunity, 0x04);
                 if (j == -1)
@@ -477,7 +477,7 @@ namespace Library.Network.Snmp
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
-            j += BerEncTag(encpt, (byte)(SnmpConstant.SNMP_SYNTAX_SEQUENCE));
+            j += BerEncTag(encpt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             j += BerEncLen(encpt, mess_len);
@@ -486,7 +486,7 @@ namespace Library.Network.Snmp
             for (i = 0; i < snmp.GetOidMessCount(); i++)
             {
                 OidMess mess = snmp.GetOidMess(i);
-                j += BerEncTag(encpt, (byte)(SnmpConstant.SNMP_SYNTAX_SEQUENCE));
+                j += BerEncTag(encpt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
                 j += BerEncLen(encpt, mess.MessLen);

@@ -236,7 +236,7 @@ namespace Library.Network.Snmp
             tmpPt = new MemoryStream();
 
             // Encrypt the scoped pdu when privacy is requested
-            if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
+            if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
                 encrypt_scoped_pdu(scopedPduPt, tmpPt2, snmp);
                 mess3_len = BerEncTag(encPduOctetsPt, SnmpConstant.SNMP_SYNTAX_OCTETS);
@@ -263,7 +263,7 @@ namespace Library.Network.Snmp
             mess1_len += BerEncString(tmpPt, snmp.V3UserName, 4);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_AUTH) != 0)
+            if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_AUTH) != 0)
             {
                 mess1_len += BerEncString(tmpPt, authPlaceholder, 4);
                 if (mess1_len == -1)
@@ -335,7 +335,7 @@ namespace Library.Network.Snmp
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
+            if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
                 j = (int)(tmpPt.Length + encGlobalDataPt.Length + tmpPt3.Length + encPduOctetsPt.Length);
             }
@@ -358,7 +358,7 @@ namespace Library.Network.Snmp
 
             encOidPt.Write(encGlobalDataPt.ToArray(), 0, (int)encGlobalDataPt.Length);
             encOidPt.Write(tmpPt3.ToArray(), 0, (int)tmpPt3.Length);
-            if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
+            if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
                 encOidPt.Write(encPduOctetsPt.ToArray(), 0, (int)encPduOctetsPt.Length);
             }
@@ -377,7 +377,7 @@ namespace Library.Network.Snmp
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
+            if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
                 j = (int)(tmpPt.Length + encGlobalDataPt.Length + tmpPt3.Length + encPduOctetsPt.Length);
             }
@@ -444,7 +444,7 @@ namespace Library.Network.Snmp
 
             encpt.Write(tmpPt3.ToArray(), 0, (int)tmpPt3.Length);
 
-            if (((int)snmp.V3GlobalDataMsgFlag & (int)SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
+            if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
                 encpt.Write(encPduOctetsPt.ToArray(), 0, (int)encPduOctetsPt.Length);
             }
@@ -582,17 +582,17 @@ namespace Library.Network.Snmp
             tmpPt3 = new MemoryStream();
 
             // Security parameters
-            if (BerEncString(tmpPt3, empty, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, empty, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncInteger(tmpPt3, 0, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
+            if (BerEncInteger(tmpPt3, 0, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncInteger(tmpPt3, 0, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
+            if (BerEncInteger(tmpPt3, 0, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncString(tmpPt3, snmp.V3UserName, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, snmp.V3UserName, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncString(tmpPt3, empty, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, empty, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncString(tmpPt3, empty, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            if (BerEncString(tmpPt3, empty, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             if (BerEncTag(encSecurityParamSeqPt, (byte)0x30) == -1)
@@ -611,14 +611,14 @@ namespace Library.Network.Snmp
             encSecurityParamSeqPt.Close();
 
             // Control Information
-            if (BerEncInteger(tmpPt3, snmp.V3GlobalDataMsgid++, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
+            if (BerEncInteger(tmpPt3, snmp.V3GlobalDataMsgid++, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncInteger(tmpPt3, snmp.V3GlobalDataMaxSize, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
+            if (BerEncInteger(tmpPt3, snmp.V3GlobalDataMaxSize, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            msgFlags[0] = (byte)SnmpConstant.SNMP_MSG_FLAGS_REPORTABLE_WITHOUT_PRIVACY;
-            if (BerEncString(tmpPt3, msgFlags, (byte)SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
+            msgFlags[0] = SnmpConstant.SNMP_MSG_FLAGS_REPORTABLE_WITHOUT_PRIVACY;
+            if (BerEncString(tmpPt3, msgFlags, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncInteger(tmpPt3, snmp.V3GlobalDataSecurityModel, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
+            if (BerEncInteger(tmpPt3, snmp.V3GlobalDataSecurityModel, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncTag(encGlobalDataPt, (byte)0x30) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
@@ -628,7 +628,7 @@ namespace Library.Network.Snmp
             encGlobalDataPt.Write(tmpPt3.ToArray(), 0, (int)tmpPt3.Length);
             tmpPt3.Close();
             tmpPt3 = new MemoryStream();
-            if (BerEncInteger(tmpPt3, snmp.Ver, (byte)SnmpConstant.SNMP_SYNTAX_INT) == -1)
+            if (BerEncInteger(tmpPt3, snmp.Ver, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             int tempLength = (int)(tmpPt3.Length + encGlobalDataPt.Length + encSecurityParamSeqOctetPt.Length + tmpPt5.Length);
             if (BerEncTag(encpt, (byte)0x30) == -1)

@@ -59,8 +59,8 @@ namespace Library.Network.Snmp
 
         public SnmpManager()
         {
-            _snmp.V3GlobalDataMsgFlag = (byte)(SnmpConstant.SNMP_MSG_FLAGS_AUTH | SnmpConstant.SNMP_MSG_FLAGS_PRIVACY |
-                                               SnmpConstant.SNMP_MSG_FLAGS_REPORTABLE_WITHOUT_PRIVACY);
+            _snmp.V3GlobalDataMsgFlag = SnmpConstant.SNMP_MSG_FLAGS_AUTH | SnmpConstant.SNMP_MSG_FLAGS_PRIVACY |
+                                        SnmpConstant.SNMP_MSG_FLAGS_REPORTABLE_WITHOUT_PRIVACY;
         }
 
         public void Dispose()
