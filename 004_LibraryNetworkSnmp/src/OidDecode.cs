@@ -242,7 +242,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -253,7 +253,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -264,14 +264,14 @@ namespace Library.Network.Snmp
 
                 snmp.Ver = (int)integer;
 
-                if (snmp.Ver == 3) return OidDecodeV3.BerDecodeV3(snmp, data, packet);
+                if (snmp.Ver == SnmpBase.Ver3) return OidDecodeV3.BerDecodeV3(snmp, data, packet);
 
                 // 3) Decode Community
 
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -300,7 +300,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -314,7 +314,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -339,7 +339,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -360,7 +360,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -403,7 +403,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(st, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (BerDecLen(st, out len2) != DecodeTypes.OK)
@@ -412,7 +412,7 @@ namespace Library.Network.Snmp
                 if (BerDecTag(st, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x06)
+                if (tag != NetworkTypeCode.ObjectIdentifier)
                     return DecodeTypes.ErrDecode;
 
 
@@ -442,11 +442,11 @@ namespace Library.Network.Snmp
                 switch (tag)
                 {
                     case 1:
-                    case 2:
+                    case SnmpConstant.SMI_INT:
                     case NetworkTypeCode.Counter32:
                     case NetworkTypeCode.Gauge32:
                     case NetworkTypeCode.TimeTicks:
-                    case 70:
+                    case (int)DataTypes.COUNTER64:
                         if (BerDecInteger2(st, ref sint, len2) != DecodeTypes.OK)
                             return DecodeTypes.ErrDecode;
                         if (isAsync)
@@ -461,7 +461,7 @@ namespace Library.Network.Snmp
                         }
                         break;
                     case NetworkTypeCode.OctetString:
-                    case 64:
+                    case SnmpConstant.SMI_IPADDR:
                     case NetworkTypeCode.Opaque:
                         if (BerDecString(st, ref oidMess.Retstr, len2) != DecodeTypes.OK)
                             return DecodeTypes.ErrDecode;

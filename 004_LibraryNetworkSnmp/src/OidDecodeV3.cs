@@ -32,7 +32,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -42,7 +42,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -55,7 +55,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -65,7 +65,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -79,7 +79,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -92,7 +92,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -107,7 +107,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -121,7 +121,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -131,7 +131,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -141,7 +141,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -155,7 +155,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -169,7 +169,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -183,7 +183,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -196,7 +196,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -216,7 +216,7 @@ namespace Library.Network.Snmp
                     if (!snmp.V3AuthParameters.SequenceEqual(snmp.RcvV3AuthParameters))
                         return DecodeTypes.ErrDecode;
                 }
-                else if ((flg & 0x01) != 0)
+                else if ((flg & SnmpConstant.SNMP_MSG_FLAGS_AUTH) != 0)
                 {
                     return DecodeTypes.ErrDecode;
                 }
@@ -225,7 +225,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -240,12 +240,12 @@ namespace Library.Network.Snmp
                 }
 
                 //HeaderData als dec_scopedPdu
-                if ((flg & 0x02) != 0)
+                if ((flg & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
                 {
                     if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                         return DecodeTypes.ErrDecode;
 
-                    if (tag != 4)
+                    if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                         return DecodeTypes.ErrDecode;
 
                     if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -262,7 +262,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -274,7 +274,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -288,7 +288,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 4)
+                if (tag != SnmpConstant.SNMP_SYNTAX_OCTETS)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -309,7 +309,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -323,7 +323,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -348,7 +348,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 2)
+                if (tag != SnmpConstant.SNMP_SYNTAX_INT)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -368,7 +368,7 @@ namespace Library.Network.Snmp
                 if (OidDecode.BerDecTag(stream, out tag) != DecodeTypes.OK)
                     return DecodeTypes.ErrDecode;
 
-                if (tag != 0x30)
+                if (tag != SnmpConstant.SNMP_SYNTAX_SEQUENCE)
                     return DecodeTypes.ErrDecode;
 
                 if (OidDecode.BerDecLen(stream, out len) != DecodeTypes.OK)
@@ -399,13 +399,13 @@ namespace Library.Network.Snmp
         /// <param name="snmp">Snmp object.</param>
         private static void decrypt_scoped_pdu(MemoryStream encPdu, MemoryStream unencPdu, SnmpBase snmp)
         {
-            if (snmp.V3PrivacyProto == 3)
+            if (snmp.V3PrivacyProto == SnmpConfig.ProtoDES)
             {
                 int j;
                 var iv = new byte[8];
                 var desKey = new byte[8];
                 var keys = new byte[32];
-                V3Util.UsmGetKey(ref keys, 2, snmp);
+                V3Util.UsmGetKey(ref keys, V3Util.KeySelectorPrivacy, snmp);
                 Buffer.BlockCopy(keys, 0, desKey, 0, 8);
                 for (j = 0; j < 8; j++)
                 {
@@ -431,7 +431,7 @@ namespace Library.Network.Snmp
                 }
                 cs.Dispose();
             }
-            else if (snmp.V3PrivacyProto == 4)
+            else if (snmp.V3PrivacyProto == SnmpConfig.ProtoAes)
             {
                 var iv = new byte[16];
                 var length = encPdu.Length - encPdu.Position;
@@ -441,7 +441,7 @@ namespace Library.Network.Snmp
                 Buffer.BlockCopy(snmp.RcvV3PrivacyParameters, 0, iv, 8, 8);
 
                 var keys = new byte[32];
-                V3Util.UsmGetKey(ref keys, 2, snmp);
+                V3Util.UsmGetKey(ref keys, V3Util.KeySelectorPrivacy, snmp);
 
                 var aesKey = new byte[16];
                 Buffer.BlockCopy(keys, 0, aesKey, 0, 16);

@@ -13,7 +13,7 @@ namespace Library.Network.Snmp
     internal static class V3Util
     {
         private const int KeySelectorAuth = 1;
-        private const int KeySelectorPrivacy = 2;
+        internal const int KeySelectorPrivacy = 2;
         private const int PasswordExpansion = 1048576;
         private const int MacLength = 12;
 
