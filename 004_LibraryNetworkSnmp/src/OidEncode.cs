@@ -26,7 +26,7 @@ namespace Library.Network.Snmp
         /// </summary>
         protected static int BerEncNull(MemoryStream pt)
         {
-            pt.WriteByte((byte)(0x05));
+            pt.WriteByte(SnmpConstant.SMI_NULLOBJ);
             pt.WriteByte(0);
             return 2;
         }
@@ -87,7 +87,7 @@ namespace Library.Network.Snmp
 
             // The first two arcs share one byte as first*40+second. For "1.3" that is 1*40+3 = 43
             // (0x2B). The cast to byte truncates any result above 255.
-            pt.WriteByte(0x06);
+            pt.WriteByte(SnmpConstant.SMI_OBJID);
             // first lenth byte is set later, 
             // but we need the rest of the oid first
             content.WriteByte((byte)(uint.Parse(splitter[0]) * 40 + uint.Parse(splitter[1])));
@@ -383,30 +383,30 @@ namespace Library.Network.Snmp
 
             snmp_size += (j = BerEncLen(tmp, mess_len));
 
-            snmp_size += (j = BerEncInteger(tmp, snmp.RequestId, 2));
+            snmp_size += (j = BerEncInteger(tmp, snmp.RequestId, SnmpConstant.SNMP_SYNTAX_INT));
 
             //this is bulk
             if (snmp.Operation == SnmpConstant.SNMP_PDU_BULK)
             {
-                snmp_size += (j = BerEncInteger(tmp, snmp.NonRepeaters, 2));
-                snmp_size += (j = BerEncInteger(tmp, snmp.MaxRepetitions, 2));
+                snmp_size += (j = BerEncInteger(tmp, snmp.NonRepeaters, SnmpConstant.SNMP_SYNTAX_INT));
+                snmp_size += (j = BerEncInteger(tmp, snmp.MaxRepetitions, SnmpConstant.SNMP_SYNTAX_INT));
             }
             else
             {
-                snmp_size += (j = BerEncInteger(tmp, snmp.ErrSts, 2));
-                snmp_size += (j = BerEncInteger(tmp, snmp.ErrIdx, 2));
+                snmp_size += (j = BerEncInteger(tmp, snmp.ErrSts, SnmpConstant.SNMP_SYNTAX_INT));
+                snmp_size += (j = BerEncInteger(tmp, snmp.ErrIdx, SnmpConstant.SNMP_SYNTAX_INT));
             }
 
             // add pdu type Community string
             if (SnmpConstant.SNMP_PDU_SET == snmp.Operation || SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)
             {
-                j = BerEncString(tmp, snmp.WriteCommunity, 0x04);
+                j = BerEncString(tmp, snmp.WriteCommunity, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
             else
             {
-                j = BerEncString(tmp, snmp.ReadCommunity, 0x04);
+                j = BerEncString(tmp, snmp.ReadCommunity, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
@@ -426,23 +426,23 @@ namespace Library.Network.Snmp
             j += BerEncLen(encpt, msg_size);
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            j += BerEncInteger(encpt, snmp.Ver, 2);
+            j += BerEncInteger(encpt, snmp.Ver, SnmpConstant.SNMP_SYNTAX_INT);
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             if (((SnmpConstant.SNMP_PDU_SET == snmp.Operation) || (SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)))
             {
-                j += BerEncString(encpt, snmp.WriteCommunity, 0x04);
+                j += BerEncString(encpt, snmp.WriteCommunity, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
                 // Quick fix to get agents and NMS's willing to processed the v1Trap message:
                 // the trap is sent with PDU type 2.
                 if (SnmpConstant.SNMP_PDU_V1TRAP == snmp.Operation)
-                    snmp.Operation = 2;
+                    snmp.Operation = SnmpBase.GetResponse;
             }
             else
             {
-                j += BerEncString(encpt, snmp.ReadCommunity, 0x04);
+                j += BerEncString(encpt, snmp.ReadCommunity, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
@@ -454,26 +454,26 @@ namespace Library.Network.Snmp
             j += BerEncLen(encpt, snmp_size);
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            j += BerEncInteger(encpt, snmp.RequestId, 2);
+            j += BerEncInteger(encpt, snmp.RequestId, SnmpConstant.SNMP_SYNTAX_INT);
             if (j == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             // The bulk test comes after the trap rewrite above, so it sees the operation value
             // that was actually encoded.
             if (snmp.Operation == SnmpConstant.SNMP_PDU_BULK)
             {
-                j += BerEncInteger(encpt, snmp.NonRepeaters, 2);
+                j += BerEncInteger(encpt, snmp.NonRepeaters, SnmpConstant.SNMP_SYNTAX_INT);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
-                j += BerEncInteger(encpt, snmp.MaxRepetitions, 2);
+                j += BerEncInteger(encpt, snmp.MaxRepetitions, SnmpConstant.SNMP_SYNTAX_INT);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
             else
             {
-                j += BerEncInteger(encpt, snmp.ErrSts, 2);
+                j += BerEncInteger(encpt, snmp.ErrSts, SnmpConstant.SNMP_SYNTAX_INT);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
-                j += BerEncInteger(encpt, snmp.ErrIdx, 2);
+                j += BerEncInteger(encpt, snmp.ErrIdx, SnmpConstant.SNMP_SYNTAX_INT);
                 if (j == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }

@@ -155,7 +155,7 @@ namespace Library.Network.Snmp
             //
             // Create pdu from RequestId to End of Message
             //
-            PduLen += BerEncTag(encPduPt, (byte)0x30);
+            PduLen += BerEncTag(encPduPt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (PduLen == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -170,26 +170,26 @@ namespace Library.Network.Snmp
             // 
             // Create the rest of the PDU
             //
-            PduLen += BerEncInteger(tmpPt, snmp.RequestId, 2);
+            PduLen += BerEncInteger(tmpPt, snmp.RequestId, SnmpConstant.SNMP_SYNTAX_INT);
             if (PduLen == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             
             // If this is bulk
             if (snmp.Operation == SnmpConstant.SNMP_PDU_BULK)
             {
-                PduLen += BerEncInteger(tmpPt, snmp.NonRepeaters, 2);
+                PduLen += BerEncInteger(tmpPt, snmp.NonRepeaters, SnmpConstant.SNMP_SYNTAX_INT);
                 if (PduLen == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
-                PduLen += BerEncInteger(tmpPt, snmp.MaxRepetitions, 2);
+                PduLen += BerEncInteger(tmpPt, snmp.MaxRepetitions, SnmpConstant.SNMP_SYNTAX_INT);
                 if (PduLen == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
             else
             {
-                PduLen += BerEncInteger(tmpPt, snmp.ErrSts, 2);
+                PduLen += BerEncInteger(tmpPt, snmp.ErrSts, SnmpConstant.SNMP_SYNTAX_INT);
                 if (PduLen == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
-                PduLen += BerEncInteger(tmpPt, snmp.ErrIdx, 2);
+                PduLen += BerEncInteger(tmpPt, snmp.ErrIdx, SnmpConstant.SNMP_SYNTAX_INT);
                 if (PduLen == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
@@ -211,16 +211,16 @@ namespace Library.Network.Snmp
             tmpPt = new MemoryStream();
 
             // Context engine id and context name start the scoped PDU.
-            mess2_len += BerEncString(tmpPt, snmp.V3ContextEngineId, 4);
+            mess2_len += BerEncString(tmpPt, snmp.V3ContextEngineId, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess2_len += BerEncString(tmpPt, snmp.V3ContextName, 4);
+            mess2_len += BerEncString(tmpPt, snmp.V3ContextName, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             // Scoped PDU = sequence of context engine id, context name, and the PDU header,
             // integers and bindings, written in that order.
-            mess3_len = BerEncTag(scopedPduPt, (byte)0x30);
+            mess3_len = BerEncTag(scopedPduPt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (mess3_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             mess3_len += BerEncLen(scopedPduPt, (int)tmpPt.Length + (int)pduHeaderPt.Length + (int)encPduPt.Length);
@@ -251,38 +251,38 @@ namespace Library.Network.Snmp
             // First security parameters block, used only for the MAC. Its auth field is the
             // 12-byte zero authPlaceholder when authentication is requested, or an empty
             // string otherwise.
-            mess1_len += BerEncString(tmpPt, snmp.V3AuthEngineId, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3AuthEngineId, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineBoots, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineBoots, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineTime, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineTime, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncString(tmpPt, snmp.V3UserName, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3UserName, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if ((snmp.V3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_AUTH) != 0)
             {
-                mess1_len += BerEncString(tmpPt, authPlaceholder, 4);
+                mess1_len += BerEncString(tmpPt, authPlaceholder, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (mess1_len == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
             else
             {
                 byte[] emptyVals = new byte[0];
-                mess1_len += BerEncString(tmpPt, emptyVals, 4);
+                mess1_len += BerEncString(tmpPt, emptyVals, SnmpConstant.SNMP_SYNTAX_OCTETS);
                 if (mess1_len == -1)
                     return SnmpConstant.SNMP_CLASS_ERROR;
             }
             
-            mess1_len += BerEncString(tmpPt, snmp.V3PrivacyParameters, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3PrivacyParameters, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             // The security parameters sequence is itself wrapped in an octet string in tmpPt3.
-            mess2_len = BerEncTag(tmpPt4, (byte)0x30);
+            mess2_len = BerEncTag(tmpPt4, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             mess2_len += BerEncLen(tmpPt4, (int)tmpPt.Length);
@@ -303,22 +303,22 @@ namespace Library.Network.Snmp
 
             // Global data: message id, max size, the one-byte flags as an octet string, and the
             // security model.
-            mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataMsgid, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataMsgid, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataMaxSize, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataMaxSize, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             msgFlags[0] = snmp.V3GlobalDataMsgFlag;
-            mess1_len += BerEncString(tmpPt, msgFlags, 4);
+            mess1_len += BerEncString(tmpPt, msgFlags, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataSecurityModel, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3GlobalDataSecurityModel, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            mess2_len += BerEncTag(encGlobalDataPt, (byte)0x30);
+            mess2_len += BerEncTag(encGlobalDataPt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             mess2_len += BerEncLen(encGlobalDataPt, (int)tmpPt.Length);
@@ -331,7 +331,7 @@ namespace Library.Network.Snmp
             // Builds the whole message once in encOidPt (version, global data, security
             // parameters, scoped or encrypted PDU) and passes it to GenerateHmac. The MAC is taken
             // over the bytes holding the zero placeholder.
-            mess1_len += BerEncInteger(tmpPt, snmp.Ver, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.Ver, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -344,7 +344,7 @@ namespace Library.Network.Snmp
                 j = (int)(tmpPt.Length + encGlobalDataPt.Length + 
                     tmpPt3.Length + scopedPduPt.Length);
             }
-            mess2_len = BerEncTag(encOidPt, (byte)0x30);
+            mess2_len = BerEncTag(encOidPt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -373,7 +373,7 @@ namespace Library.Network.Snmp
             // Second, final build into encpt: the same fields in the same order. The security
             // parameters are rebuilt with V3AuthParameters in the auth field, so they must have
             // the same length as the 12-byte placeholder or the MAC will not match.
-            mess2_len += BerEncInteger(tmpPt, snmp.Ver, 2);
+            mess2_len += BerEncInteger(tmpPt, snmp.Ver, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -385,7 +385,7 @@ namespace Library.Network.Snmp
             {
                 j = (int)(tmpPt.Length + encGlobalDataPt.Length + tmpPt3.Length + scopedPduPt.Length);
             }
-            mess1_len = BerEncTag(encpt, (byte)0x30);
+            mess1_len = BerEncTag(encpt, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -403,26 +403,26 @@ namespace Library.Network.Snmp
             tmpPt3.Close();
             tmpPt3 = new MemoryStream();
 
-            mess1_len += BerEncString(tmpPt, snmp.V3AuthEngineId, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3AuthEngineId, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineBoots, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineBoots, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineTime, 2);
+            mess1_len += BerEncInteger(tmpPt, snmp.V3AuthEngineTime, SnmpConstant.SNMP_SYNTAX_INT);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncString(tmpPt, snmp.V3UserName, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3UserName, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncString(tmpPt, snmp.V3AuthParameters, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3AuthParameters, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            mess1_len += BerEncString(tmpPt, snmp.V3PrivacyParameters, 4);
+            mess1_len += BerEncString(tmpPt, snmp.V3PrivacyParameters, SnmpConstant.SNMP_SYNTAX_OCTETS);
             if (mess1_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            mess2_len = BerEncTag(tmpPt4, (byte)0x30);
+            mess2_len = BerEncTag(tmpPt4, SnmpConstant.SNMP_SYNTAX_SEQUENCE);
             if (mess2_len == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
@@ -483,7 +483,7 @@ namespace Library.Network.Snmp
                 V3Util.GenerateIv(ref Iv,snmp);
                 byte[] des_key = new byte[8];
                 tmp = new byte[32];
-                V3Util.UsmGetKey(ref tmp, 2, snmp);
+                V3Util.UsmGetKey(ref tmp, V3Util.KeySelectorPrivacy, snmp);
                 Buffer.BlockCopy(tmp, 0, des_key, 0, 8);
 
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
@@ -504,7 +504,7 @@ namespace Library.Network.Snmp
                 Iv = new byte[16];
                 V3Util.GenerateIv(ref Iv, snmp); // Generate CBC Iv
                 tmp = new byte[32];
-                V3Util.UsmGetKey(ref tmp, 2, snmp);
+                V3Util.UsmGetKey(ref tmp, V3Util.KeySelectorPrivacy, snmp);
                 byte[] aesPrivKey = new byte[16];
                 Buffer.BlockCopy(tmp, 0, aesPrivKey, 0, 16);
 
@@ -540,19 +540,19 @@ namespace Library.Network.Snmp
             MemoryStream tmpPt5 = new MemoryStream();
 
             // Create the PDU
-            if (BerEncTag(tmpPt2, (byte)0x30) == -1)
+            if (BerEncTag(tmpPt2, SnmpConstant.SNMP_SYNTAX_SEQUENCE) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             if (BerEncLen(tmpPt2, 0) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (BerEncInteger(tmpPt3, snmp.RequestId, 2) == -1)
+            if (BerEncInteger(tmpPt3, snmp.RequestId, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (BerEncInteger(tmpPt3, snmp.ErrSts, 2) == -1)
+            if (BerEncInteger(tmpPt3, snmp.ErrSts, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (BerEncInteger(tmpPt3, snmp.ErrIdx, 2) == -1)
+            if (BerEncInteger(tmpPt3, snmp.ErrIdx, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
             if (BerEncTag(tmpPt, (byte)(SnmpConstant.SNMP_CONTEXT | snmp.Operation)) == -1)
@@ -566,12 +566,12 @@ namespace Library.Network.Snmp
             tmpPt3 = new MemoryStream();
 
             // The context engine id is left empty.
-            if (BerEncString(tmpPt3, empty, 4) == -1)
+            if (BerEncString(tmpPt3, empty, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncString(tmpPt3, snmp.V3ContextName, 4) == -1)
+            if (BerEncString(tmpPt3, snmp.V3ContextName, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (BerEncTag(tmpPt5, (byte)0x30) == -1)
+            if (BerEncTag(tmpPt5, SnmpConstant.SNMP_SYNTAX_SEQUENCE) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncLen(tmpPt5, (int)tmpPt3.Length + (int)tmpPt.Length+(int)tmpPt2.Length) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
@@ -595,7 +595,7 @@ namespace Library.Network.Snmp
             if (BerEncString(tmpPt3, empty, SnmpConstant.SNMP_SYNTAX_OCTETS) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
 
-            if (BerEncTag(encSecurityParamSeqPt, (byte)0x30) == -1)
+            if (BerEncTag(encSecurityParamSeqPt, SnmpConstant.SNMP_SYNTAX_SEQUENCE) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncLen(encSecurityParamSeqPt, (int)tmpPt3.Length) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
@@ -620,7 +620,7 @@ namespace Library.Network.Snmp
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncInteger(tmpPt3, snmp.V3GlobalDataSecurityModel, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
-            if (BerEncTag(encGlobalDataPt, (byte)0x30) == -1)
+            if (BerEncTag(encGlobalDataPt, SnmpConstant.SNMP_SYNTAX_SEQUENCE) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncLen(encGlobalDataPt, (int)tmpPt3.Length) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
@@ -631,7 +631,7 @@ namespace Library.Network.Snmp
             if (BerEncInteger(tmpPt3, snmp.Ver, SnmpConstant.SNMP_SYNTAX_INT) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             int tempLength = (int)(tmpPt3.Length + encGlobalDataPt.Length + encSecurityParamSeqOctetPt.Length + tmpPt5.Length);
-            if (BerEncTag(encpt, (byte)0x30) == -1)
+            if (BerEncTag(encpt, SnmpConstant.SNMP_SYNTAX_SEQUENCE) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
             if (BerEncLen(encpt, tempLength) == -1)
                 return SnmpConstant.SNMP_CLASS_ERROR;
