@@ -355,7 +355,7 @@ namespace Library.Network.Snmp
                         switch (_snmp.RcvOperation)
                         {
                             case SnmpBase.GetRequest:
-                                GetAction(0);
+                                GetAction(SnmpBase.GetRequest);
                                 SnmpSendInit();
                                 Send(remoteEp.Address.ToString(), remoteEp.Port);
 
@@ -367,7 +367,7 @@ namespace Library.Network.Snmp
 
                                 break;
                             case SnmpBase.GetNextRequest:
-                                GetAction(1);
+                                GetAction(SnmpBase.GetNextRequest);
                                 SnmpSendInit();
                                 Send(remoteEp.Address.ToString(), remoteEp.Port);
 
@@ -519,10 +519,10 @@ namespace Library.Network.Snmp
 
                 switch (operation)
                 {
-                    case 0:
+                    case SnmpBase.GetRequest:
                         oid = GetFunc(_mibDbId, mess.StrRetOid, _srcIpAddress, _srcMacAddress);
                         break;
-                    case 1:
+                    case SnmpBase.GetNextRequest:
                         try
                         {
                             oid = GetNextFunc(_mibDbId, mess.StrRetOid, _srcIpAddress, _srcMacAddress);
@@ -861,16 +861,16 @@ namespace Library.Network.Snmp
             _snmp.V3ContextName.SetString(string.Empty);
             _snmp.V3UserName.SetString(string.Empty);
 
-            if ((_snmp.RcvV3GlobalDataMsgFlag & 1) != 0)
+            if ((_snmp.RcvV3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_AUTH) != 0)
             {
-                _snmp.V3GlobalDataMsgFlag |= 1;
+                _snmp.V3GlobalDataMsgFlag |= SnmpConstant.SNMP_MSG_FLAGS_AUTH;
                 _snmp.V3ContextName.SetString(_config.ContextName);
                 _snmp.V3UserName.SetString(_config.UserName);
             }
 
-            if ((_snmp.RcvV3GlobalDataMsgFlag & 2) != 0)
+            if ((_snmp.RcvV3GlobalDataMsgFlag & SnmpConstant.SNMP_MSG_FLAGS_PRIVACY) != 0)
             {
-                _snmp.V3GlobalDataMsgFlag |= 2;
+                _snmp.V3GlobalDataMsgFlag |= SnmpConstant.SNMP_MSG_FLAGS_PRIVACY;
             }
 
             Buffer.BlockCopy(_config.EngineId, 0, _snmp.V3AuthEngineId, 0, _config.EngineId.Length);
