@@ -37,23 +37,23 @@ namespace Library.Network.Snmp
             }
         }
 
-        private int _v3AuthProto = 1;
+        private int _v3AuthProto = ProtoAuthmd5;
         public int V3AuthProto
         {
             get { return _v3AuthProto; }
             set
             {
-                _v3AuthProto = _keyType == SnmpV3KeyType.Default ? 1 : value;
+                _v3AuthProto = _keyType == SnmpV3KeyType.Default ? ProtoAuthmd5 : value;
             }
         }
 
-        private int _v3PrivacyProto = 3;
+        private int _v3PrivacyProto = ProtoDES;
         public int V3PrivacyProto
         {
             get { return _v3PrivacyProto; }
             set
             {
-                _v3PrivacyProto = _keyType == SnmpV3KeyType.Default ? 3 : value;
+                _v3PrivacyProto = _keyType == SnmpV3KeyType.Default ? ProtoDES : value;
             }
         }
 
@@ -74,8 +74,8 @@ namespace Library.Network.Snmp
                 // the fixed credentials and empty context are written back instead.
                 if (_keyType == SnmpV3KeyType.Default)
                 {
-                    V3AuthProto = 1;
-                    V3PrivacyProto = 3;
+                    V3AuthProto = ProtoAuthmd5;
+                    V3PrivacyProto = ProtoDES;
                     AuthenticationPassword = "access";
                     PrivacyPassword = "access";
                     UserName = "admin";
