@@ -21,9 +21,9 @@ namespace Library.Network.P9100
         }
 
         /// <summary>
-        /// The reply is copied to the start of revBuf, and its length is not reported.
+        /// The reply is copied to the start of replyBuffer, and its length is not reported.
         /// </summary>
-        public int Send(string file, ref byte[] revBuf, string ip)
+        public int Send(string file, ref byte[] replyBuffer, string ip)
         {
             var IP = ip;
             TcpClient c = null;
@@ -58,7 +58,7 @@ namespace Library.Network.P9100
                     //发送数据
                     stream.Write(data, 0, data.Length);
                     //接收打印机发送的数据
-                    stream.Read(revBuf, 0, revBuf.Length);
+                    stream.Read(replyBuffer, 0, replyBuffer.Length);
                     stream.Close();
                     c.Close();
 
@@ -79,9 +79,9 @@ namespace Library.Network.P9100
             }
         }
         /// <summary>
-        /// Null data or a null revBuf is caught and returns -1.
+        /// Null data or a null replyBuffer is caught and returns -1.
         /// </summary>
-        public int Send(byte[] data, ref byte[] revBuf, string ip)
+        public int Send(byte[] data, ref byte[] replyBuffer, string ip)
         {
             var IP =ip;
             TcpClient c = null;
@@ -97,7 +97,7 @@ namespace Library.Network.P9100
                     //发送数据
                     stream.Write(data, 0, data.Length);
                     //接收打印机发送的数据
-                    stream.Read(revBuf, 0, revBuf.Length);
+                    stream.Read(replyBuffer, 0, replyBuffer.Length);
                     stream.Close();
                     c.Close();
 
