@@ -25,12 +25,11 @@ namespace Library.Network.P9100
         /// </summary>
         public int Send(string file, ref byte[] replyBuffer, string ip)
         {
-            var IP = ip;
             TcpClient c = null;
             try
             {
                 {
-                    c = new TcpClient(IP, 9100);
+                    c = new TcpClient(ip, 9100);
                     //建立网络流对象
                     var stream = c.GetStream();
                     stream.WriteTimeout = WriteTimeout;
@@ -83,12 +82,11 @@ namespace Library.Network.P9100
         /// </summary>
         public int Send(byte[] data, ref byte[] replyBuffer, string ip)
         {
-            var IP =ip;
             TcpClient c = null;
             try
             {
                 {
-                    c = new TcpClient(IP, 9100);
+                    c = new TcpClient(ip, 9100);
                     //建立网络流对象
                     var stream = c.GetStream();
                     stream.WriteTimeout = WriteTimeout;
