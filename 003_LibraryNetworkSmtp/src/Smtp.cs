@@ -83,7 +83,7 @@ namespace Library.Network.Smtp
         private readonly int _nPort;
         private TcpClient _client;
         private readonly int _nTimeout;
-        private readonly string _printerAddress;
+        private readonly string _fromMailAddress;
         private readonly Util.AuthMethodType _mAuthType;
         private readonly string _username;
         private readonly string _password;
@@ -104,7 +104,7 @@ namespace Library.Network.Smtp
             _strServer = server;
             _nPort = port;
             _nTimeout = timeout;
-            _printerAddress = fromMailAddress;
+            _fromMailAddress = fromMailAddress;
             _mAuthType = authType;
             _username = userName;
             _password = password;
@@ -259,7 +259,7 @@ namespace Library.Network.Smtp
             {
                 return Err.SmtpErrorBody;
             }
-            var strCmd = string.Format(FmtCmdMailFrom, _printerAddress);
+            var strCmd = string.Format(FmtCmdMailFrom, _fromMailAddress);
             var byteCmd = encoding.GetBytes(strCmd);
 
             if (Send(byteCmd, byteCmd.Length) != Err.SmtpErrorSuccess)
@@ -737,7 +737,7 @@ namespace Library.Network.Smtp
 
             try
             {
-                strMailHead += string.Format(FmtHeadFrom, _printerAddress);
+                strMailHead += string.Format(FmtHeadFrom, _fromMailAddress);
                 strMailHead += string.Format(FmtHeadTo, strDestMailAddress);
                 strMailHead += string.Format(FmtHeadSubj, strSubject);
                 strMailHead += string.Format(FmtHeadMimever);
@@ -778,7 +778,7 @@ namespace Library.Network.Smtp
 
                 strVal[11] = '-';
                 _strBoundaryKeyword = strVal.ToString();
-                strMailHead += string.Format(FmtHeadFrom, _printerAddress);
+                strMailHead += string.Format(FmtHeadFrom, _fromMailAddress);
                 strMailHead += string.Format(FmtHeadTo, strDestMailAddress);
                 strMailHead += string.Format(FmtHeadSubj, strSubject);
                 strMailHead += string.Format(FmtHeadMimever);
