@@ -251,10 +251,10 @@ namespace Library.Network.Smtp
 
         public int SendMail(string message, string subject, string destMailAddress, Util.Charset lang, string attachFilePath = null, ulong mailSize = 0)
         {
-            var bAttach = string.IsNullOrEmpty(attachFilePath);
+            var noAttachment = string.IsNullOrEmpty(attachFilePath);
             var buff = new byte[Util.MailBuffsize];
             var encoding = GetEncoding(lang);
-            var header = bAttach ? MakeSimpleSmtpHeader(destMailAddress, ConvertSubject(lang, subject), lang) : MakeAttachedSmtpHeader(destMailAddress, ConvertSubject(lang, subject));
+            var header = noAttachment ? MakeSimpleSmtpHeader(destMailAddress, ConvertSubject(lang, subject), lang) : MakeAttachedSmtpHeader(destMailAddress, ConvertSubject(lang, subject));
             if (header == null || header.Length > Util.HeadLen)
             {
                 return Err.SmtpErrorBody;
@@ -327,7 +327,7 @@ namespace Library.Network.Smtp
                 return Err.SmtpErrorSmtpSocket;
             }
 
-            if (!bAttach)
+            if (!noAttachment)
             {
                 var strAppHead = string.Empty;
                 strAppHead += string.Format(FmtHeadMultipartSep, _strBoundaryKeyword);
