@@ -28,13 +28,13 @@ namespace Library.Network.Smtp
 
         private const string TlscmdStarttls = "STARTTLS\r\n";
 
-        private const string EhloResponceAuth = "AUTH ";
-        private const string EhloResponceNtlm = "NTLM";
-        private const string EhloResponceCrammd5 = "CRAM-MD5";
-        private const string EhloResponceLogin = "LOGIN";
-        private const string EhloResponcePlain = "PLAIN";
-        private const string EhloResponceSize = "SIZE";
-        private const string EhloResponceStarttls = "STARTTLS";
+        private const string EhloResponseAuth = "AUTH ";
+        private const string EhloResponseNtlm = "NTLM";
+        private const string EhloResponseCrammd5 = "CRAM-MD5";
+        private const string EhloResponseLogin = "LOGIN";
+        private const string EhloResponsePlain = "PLAIN";
+        private const string EhloResponseSize = "SIZE";
+        private const string EhloResponseStarttls = "STARTTLS";
         private const string EhloSuccesscodePrefix = "2";
 
         private const string StarttlsSuccesscodePrefix = "2";
@@ -58,7 +58,7 @@ namespace Library.Network.Smtp
         private const string FmtHeadMimever = "MIME-Version: 1.0\r\n";
         private const string FmtHeadContenttypeText = "Content-Type: text/plain; charset=\"{0}\"\r\n";
         private const string FmtHeadContenttypeMultipart = "Content-Type: multipart/mixed; boundary=\"-----------MIME_PART_{0}\"\r\n";
-        private const string FmtHeadCotentTransferEncodingB64 = "Content-Transfer-Encoding: base64\r\n";
+        private const string FmtHeadContentTransferEncodingB64 = "Content-Transfer-Encoding: base64\r\n";
         private const string FmtHeadMultipartSep = "-------------MIME_PART_{0}\r\n";
         private const string FmtHeadAttach1 = "Content-Type: application/octet-stream;\r\n name=\"{0}\"\r\n";
         private const string FmtHeadAttach2 = "Content-Disposition: attachment;filename=\"{0}\"\r\n";
@@ -99,7 +99,7 @@ namespace Library.Network.Smtp
         #region Interface Smtp
 
         public Smtp(string server, int port, int timeout, string fromMailAddress, Util.AuthMethodType authType = Util.AuthMethodType.SmtpAuthmethodNone, string userName = null,
-            string password = null, Util.EncryptionType smtpEncryptionType = Util.EncryptionType.EncryptNone, bool useSmtpCetificate = false)
+            string password = null, Util.EncryptionType smtpEncryptionType = Util.EncryptionType.EncryptNone, bool useSmtpCertificate = false)
         {
             _strServer = server;
             _nPort = port;
@@ -109,7 +109,7 @@ namespace Library.Network.Smtp
             _username = userName;
             _password = password;
             _nSmtpEncryptionMode = smtpEncryptionType;
-            _bUseSmtpCertificate = useSmtpCetificate;
+            _bUseSmtpCertificate = useSmtpCertificate;
             _ssl = null;
             _bUseSslStream = false;
             _tcpClientStream = null;
@@ -332,7 +332,7 @@ namespace Library.Network.Smtp
                 var strAppHead = string.Empty;
                 strAppHead += string.Format(FmtHeadMultipartSep, _strBoundaryKeyword);
                 strAppHead += string.Format(FmtHeadAttach1, attachFilePath);
-                strAppHead += string.Format(FmtHeadCotentTransferEncodingB64);
+                strAppHead += string.Format(FmtHeadContentTransferEncodingB64);
                 strAppHead += string.Format(FmtHeadAttach2, attachFilePath);
                 strAppHead += StrCrlf;
                 byteCmd = encoding.GetBytes(strAppHead);
@@ -430,7 +430,7 @@ namespace Library.Network.Smtp
                 {
                     return Err.SmtpErrorSmtpAccess;
                 }
-                if (Encoding.ASCII.GetString(buff).IndexOf(EhloResponceStarttls, System.StringComparison.Ordinal) < 0)
+                if (Encoding.ASCII.GetString(buff).IndexOf(EhloResponseStarttls, System.StringComparison.Ordinal) < 0)
                 {
                     return Err.SmtpErrorCryptNotsupported;
                 }
@@ -513,10 +513,10 @@ namespace Library.Network.Smtp
             var str = Encoding.ASCII.GetString(buff);
             str = str.ToUpper();
 
-            var bAuth = str.IndexOf(EhloResponceAuth, System.StringComparison.Ordinal) >= 0;
-            var bCrammd5 = str.IndexOf(EhloResponceCrammd5, System.StringComparison.Ordinal) >= 0;
-            var bLogin = str.IndexOf(EhloResponceLogin, System.StringComparison.Ordinal) >= 0;
-            var bPlain = str.IndexOf(EhloResponcePlain, System.StringComparison.Ordinal) >= 0;
+            var bAuth = str.IndexOf(EhloResponseAuth, System.StringComparison.Ordinal) >= 0;
+            var bCrammd5 = str.IndexOf(EhloResponseCrammd5, System.StringComparison.Ordinal) >= 0;
+            var bLogin = str.IndexOf(EhloResponseLogin, System.StringComparison.Ordinal) >= 0;
+            var bPlain = str.IndexOf(EhloResponsePlain, System.StringComparison.Ordinal) >= 0;
             if (bAuth && !(bCrammd5 | bLogin | bPlain))
             {
                 return Err.SmtpErrorAuthNotsupported1;
@@ -742,7 +742,7 @@ namespace Library.Network.Smtp
                 strMailHead += string.Format(FmtHeadSubj, strSubject);
                 strMailHead += string.Format(FmtHeadMimever);
                 strMailHead += string.Format(FmtHeadContenttypeText, GetEncoding(charset).BodyName);
-                strMailHead += string.Format(FmtHeadCotentTransferEncodingB64);
+                strMailHead += string.Format(FmtHeadContentTransferEncodingB64);
                 strMailHead += StrCrlf;
             }
             catch (Exception e)
