@@ -198,9 +198,7 @@ namespace Library.Network.Smtp
                 return ret;
             }
 
-            ret = DoSmtpAuth();
-
-            return ret;
+            return DoSmtpAuth();
         }
 
         public int CloseConnection()
@@ -572,8 +570,7 @@ namespace Library.Network.Smtp
             if (ret != Err.SmtpErrorSuccess)
                 return ret;
 
-            ret = Receive(ref buff, Util.MailBuffsize);
-            return ret;
+            return Receive(ref buff, Util.MailBuffsize);
         }
 
         private int DoSmtpAuth_CRAM_MD5()
