@@ -208,7 +208,7 @@ namespace Library.Network.Smtp
 
             try
             {
-                var strCmd = string.Format(FmtCmdQuit);
+                var strCmd = FmtCmdQuit;
                 var byteCmd = Encoding.ASCII.GetBytes(strCmd);
 
                 ret = Send(byteCmd, byteCmd.Length);
@@ -295,7 +295,7 @@ namespace Library.Network.Smtp
             Array.Clear(byteCmd, 0, byteCmd.Length);
             Array.Clear(buff, 0, buff.Length);
 
-            strCmd = string.Format(FmtCmdData);
+            strCmd = FmtCmdData;
             byteCmd = encoding.GetBytes(strCmd);
 
             if (Send(byteCmd, byteCmd.Length) != Err.SmtpErrorSuccess)
@@ -330,7 +330,7 @@ namespace Library.Network.Smtp
                 var strAppHead = string.Empty;
                 strAppHead += string.Format(FmtHeadMultipartSep, _strBoundaryKeyword);
                 strAppHead += string.Format(FmtHeadAttach1, attachFilePath);
-                strAppHead += string.Format(FmtHeadContentTransferEncodingB64);
+                strAppHead += FmtHeadContentTransferEncodingB64;
                 strAppHead += string.Format(FmtHeadAttach2, attachFilePath);
                 strAppHead += StrCrlf;
                 byteCmd = encoding.GetBytes(strAppHead);
@@ -737,9 +737,9 @@ namespace Library.Network.Smtp
                 strMailHead += string.Format(FmtHeadFrom, _fromMailAddress);
                 strMailHead += string.Format(FmtHeadTo, strDestMailAddress);
                 strMailHead += string.Format(FmtHeadSubj, strSubject);
-                strMailHead += string.Format(FmtHeadMimever);
+                strMailHead += FmtHeadMimever;
                 strMailHead += string.Format(FmtHeadContenttypeText, GetEncoding(charset).BodyName);
-                strMailHead += string.Format(FmtHeadContentTransferEncodingB64);
+                strMailHead += FmtHeadContentTransferEncodingB64;
                 strMailHead += StrCrlf;
             }
             catch (Exception e)
@@ -778,7 +778,7 @@ namespace Library.Network.Smtp
                 strMailHead += string.Format(FmtHeadFrom, _fromMailAddress);
                 strMailHead += string.Format(FmtHeadTo, strDestMailAddress);
                 strMailHead += string.Format(FmtHeadSubj, strSubject);
-                strMailHead += string.Format(FmtHeadMimever);
+                strMailHead += FmtHeadMimever;
                 strMailHead += string.Format(FmtHeadContenttypeMultipart, _strBoundaryKeyword);
                 strMailHead += StrCrlf;
             }
