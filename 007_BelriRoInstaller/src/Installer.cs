@@ -81,10 +81,10 @@ namespace BelriRo.Installer
                 // With --proxy-style mode the proxy configuration class parses the file; otherwise
                 // the normal one does. Item1 is the error code and Item2 is passed on to build the
                 // message.
-                var t_ccc1 = argParser.ProxyMode ? ccp.GetFileWithErrorCode(iniArg) : cc.GetFileWithErrorCode(iniArg);
+                var checkResult = argParser.ProxyMode ? ccp.GetFileWithErrorCode(iniArg) : cc.GetFileWithErrorCode(iniArg);
 
 
-                if (t_ccc1.Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
+                if (checkResult.Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
                 {
                     // The result file goes in a fixed folder under the temp path. File.OpenWrite
                     // does not create that folder, so it must already exist, and it opens the file
@@ -100,7 +100,7 @@ namespace BelriRo.Installer
                         w.Write(UTF8Data, 0, UTF8Data.Length);
                     }
 
-                    String msg = IniErrorMessageUtil.MakeMessage(t_ccc1.Item1, t_ccc1.Item2, CommonUtil.GetMode());
+                    String msg = IniErrorMessageUtil.MakeMessage(checkResult.Item1, checkResult.Item2, CommonUtil.GetMode());
                     using (Form_Message_Error form = new Form_Message_Error(msg, "Fabrikam BelriRo Tool Installer"))
                     {
                         form.ShowDialog();
