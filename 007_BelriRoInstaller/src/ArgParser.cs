@@ -13,7 +13,7 @@ namespace BelriRo.Installer
 
         public bool SilentInstall = false;
         public string SetLang = string.Empty;
-        public string FirstInstllPath = string.Empty;
+        public string FirstInstallPath = string.Empty;
         public bool ProxyMode = false;
 
         public ArgParser(string[] args)
@@ -59,7 +59,7 @@ namespace BelriRo.Installer
 
                     if (0 != pair[1].Length)
                     {
-                        FirstInstllPath = pair[1];
+                        FirstInstallPath = pair[1];
                     }
                 }
                 else if (argv.StartsWith("productmode="))

@@ -206,9 +206,9 @@ namespace BelriRo.Installer
                 }
 
                 //指定されたインストールパスがあれば、文字列コードを上書きする
-                if (argParser.FirstInstllPath != String.Empty)
+                if (argParser.FirstInstallPath != String.Empty)
                 {
-                    installpath = argParser.FirstInstllPath;
+                    installpath = argParser.FirstInstallPath;
                     extract_app_folder = installpath;
                 }
                 
