@@ -596,7 +596,7 @@ namespace BelriRo.Service
                 _nowDoDeviceLog = true;
 
                 var dtNow = DateTime.Now;
-                var schedled = Schedule.MatchedType.NotMatched;
+                var matched = Schedule.MatchedType.NotMatched;
 
                 // _nowUpdateDeviceLog is only set while loading the settings, so this forced run
                 // happens at most once per load.
@@ -610,12 +610,12 @@ namespace BelriRo.Service
                         var matchResult = schedule.is_matched(dtNow);
                         if (matchResult == Schedule.MatchedType.Matched)
                         {
-                            schedled = Schedule.MatchedType.Matched;
+                            matched = Schedule.MatchedType.Matched;
                             break;
                         }
                         if (matchResult == Schedule.MatchedType.DailyCollection)
                         {
-                            schedled = Schedule.MatchedType.DailyCollection;
+                            matched = Schedule.MatchedType.DailyCollection;
                         }
                     }
                 }
@@ -625,10 +625,10 @@ namespace BelriRo.Service
                     // レポートセットを取得したスケジュールを作るため起動時のみ実行され次動作時間は更新時時間で決定される
                     // 判定される可能性としてGUIで定期取得の更新した後次の稼働までにサービスが再起動される必要がある
                     _nowUpdateDeviceLog = false;
-                    schedled = Schedule.MatchedType.Matched;
+                    matched = Schedule.MatchedType.Matched;
                 }
 
-                if (schedled == Schedule.MatchedType.Matched)
+                if (matched == Schedule.MatchedType.Matched)
 				{
 					Directory.SetCurrentDirectory(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
 					MachineBasicInfoManager.Instance.Load("MachineBasicInfoManager.data");
@@ -636,7 +636,7 @@ namespace BelriRo.Service
 					await
 						Controller.DoDeviceLogScenario(true, _config, false, true);
 				}
-                else if (schedled == Schedule.MatchedType.DailyCollection)
+                else if (matched == Schedule.MatchedType.DailyCollection)
                 {
                     // Iniファイル有効時の毎日収集処理
                     Directory.SetCurrentDirectory(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
@@ -686,7 +686,7 @@ namespace BelriRo.Service
                 _nowDoDiscover = true;
 
                 var dtNow = DateTime.Now;
-                var schedled = Schedule.MatchedType.NotMatched;
+                var matched = Schedule.MatchedType.NotMatched;
 
                 if (!_nowDoSearch)
                 {
@@ -694,17 +694,17 @@ namespace BelriRo.Service
                     if (DiscoverSchedules.Select(schedule => schedule.is_matched(dtNow))
                         .Any(match => match == Schedule.MatchedType.Matched))
                     {
-                        schedled = Schedule.MatchedType.Matched;
+                        matched = Schedule.MatchedType.Matched;
                     }
                 }
                 else
                 {
                     // 端末検出（定期のみ）スケジュール設定が有効になった場合のみ作動する
                     _nowDoSearch = false;
-                    schedled = Schedule.MatchedType.Matched;
+                    matched = Schedule.MatchedType.Matched;
                 }
 
-                if (schedled != Schedule.MatchedType.Matched)
+                if (matched != Schedule.MatchedType.Matched)
                     return;
 
                 if (IsBelriRoGuiActive())
