@@ -428,12 +428,12 @@ namespace BelriRo.Service
             if (selCnt == 1)
             {
                 // 対象が一つ選択されている状態 -> DiscoveryProxyタブのListViewで選択されたデバイスが対象
-                MachineData sData = machData.First(x => x.MonitorSelected);
-                _nowDeviceId = sData.MachineId;
+                MachineData selected = machData.First(x => x.MonitorSelected);
+                _nowDeviceId = selected.MachineId;
                 StartSnmpAgent(_nowDeviceId);
                 // Overrides the Online status that StartSnmpAgent set from the device ID, using
                 // the stored connection state.
-                if (sData.Connected)
+                if (selected.Connected)
                 {
                     _agentList.ForEach(x => { x.SetStatus(SnmpAgent.SnmpAgentStatus.Online); });
                     ApplicationLogger.Inform(LogCategory.Service, "Proxy Online: " + _nowDeviceId);
