@@ -419,9 +419,9 @@ namespace BelriRo.Service
 
         private void ProxyStart()
         {
-            var bmInfo = MachineBasicInfoManager.Instance;
-            bmInfo.Load("ProxyMachineBasicInfoManager.data");
-            var machData = bmInfo.GetAll();
+            var infos = MachineBasicInfoManager.Instance;
+            infos.Load("ProxyMachineBasicInfoManager.data");
+            var machData = infos.GetAll();
             // Exactly one selected device is proxied. With none or more than one, agents still
             // start with no device and show Offline, and _nowDeviceId keeps its previous value.
             int selCnt = machData.FindAll(x => x.MonitorSelected).Count;
@@ -840,10 +840,10 @@ namespace BelriRo.Service
 
                 if (result.Item1.ErrorType == ControllerError.Type.Success)
                 {
-                    var bmInfo = MachineBasicInfoManager.Instance;
-                    bmInfo.Load("ProxyMachineBasicInfoManager.data");
+                    var infos = MachineBasicInfoManager.Instance;
+                    infos.Load("ProxyMachineBasicInfoManager.data");
 
-                    var machData = bmInfo.GetAll();
+                    var machData = infos.GetAll();
 
                     // Online only while the selected device is still the one these agents were
                     // started for and is connected. A change of selection shows Offline until the
