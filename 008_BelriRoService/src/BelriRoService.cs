@@ -420,7 +420,7 @@ namespace BelriRo.Service
         private void ProxyStart()
         {
             var infos = MachineBasicInfoManager.Instance;
-            infos.Load("ProxyMachineBasicInfoManager.data");
+            infos.Load(Controller.ProxyMachineInfoFile);
             var machData = infos.GetAll();
             // Exactly one selected device is proxied. With none or more than one, agents still
             // start with no device and show Offline, and _nowDeviceId keeps its previous value.
@@ -541,7 +541,7 @@ namespace BelriRo.Service
 
                 // サービスからは呼び出し用の相対パスが設定されていないため自アプリディレクトリを指定する
                 Directory.SetCurrentDirectory(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
-                MachineBasicInfoManager.Instance.Load("MachineBasicInfoManager.data");
+                MachineBasicInfoManager.Instance.Load(Controller.MachineInfoFile);
                 if(_config == null)
                 {
                     ApplicationLogger.Error(LogCategory.Service,
@@ -631,7 +631,7 @@ namespace BelriRo.Service
                 if (matched == Schedule.MatchedType.Matched)
 				{
 					Directory.SetCurrentDirectory(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
-					MachineBasicInfoManager.Instance.Load("MachineBasicInfoManager.data");
+					MachineBasicInfoManager.Instance.Load(Controller.MachineInfoFile);
 					// Iniファイル有効時の定期取得処理 通常のスケジュール
 					await
 						Controller.DoDeviceLogScenario(true, _config, false, true);
@@ -640,7 +640,7 @@ namespace BelriRo.Service
                 {
                     // Iniファイル有効時の毎日収集処理
                     Directory.SetCurrentDirectory(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
-                    MachineBasicInfoManager.Instance.Load("MachineBasicInfoManager.data");
+                    MachineBasicInfoManager.Instance.Load(Controller.MachineInfoFile);
                     await Controller.DoDeviceLogScenario(true, _config, false, false);
                 }
                 else
@@ -798,7 +798,7 @@ namespace BelriRo.Service
 
                 // サービスからは呼び出し用の相対パスが設定されていないため自アプリディレクトリを指定する
                 Directory.SetCurrentDirectory(AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
-                MachineBasicInfoManager.Instance.Load("MachineBasicInfoManager.data");
+                MachineBasicInfoManager.Instance.Load(Controller.MachineInfoFile);
 
                 if (_config == null)
                 {
@@ -841,7 +841,7 @@ namespace BelriRo.Service
                 if (result.Item1.ErrorType == ControllerError.Type.Success)
                 {
                     var infos = MachineBasicInfoManager.Instance;
-                    infos.Load("ProxyMachineBasicInfoManager.data");
+                    infos.Load(Controller.ProxyMachineInfoFile);
 
                     var machData = infos.GetAll();
 
