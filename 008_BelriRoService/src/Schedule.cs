@@ -185,30 +185,30 @@ namespace BelriRo.Service
                     break;
                 
                 case ScheduleType.Monthly:
-                    string ss = String.Format("{0}/{1}/{2} {3}:{4}:00", lastUpdateTime.Year, lastUpdateTime.Month, Day, StartTime.Hour, StartTime.Minute);
-                    DateTime tt = new DateTime();
+                    string dueText = String.Format("{0}/{1}/{2} {3}:{4}:00", lastUpdateTime.Year, lastUpdateTime.Month, Day, StartTime.Hour, StartTime.Minute);
+                    DateTime dueTime = new DateTime();
                     // The last update came at or after this month's run, so the next due run is Day
                     // of the following month.
                     if (lastUpdateTime.Day > Day || (lastUpdateTime.Day == Day && lastUpdateTime.TimeOfDay >= StartTime.TimeOfDay))
                     {
-                        tt = lastUpdateTime.AddMonths(1);
-                        ss = String.Format("{0}/{1}/{2} {3}:{4}:00", tt.Year, tt.Month, Day, StartTime.Hour, StartTime.Minute);
+                        dueTime = lastUpdateTime.AddMonths(1);
+                        dueText = String.Format("{0}/{1}/{2} {3}:{4}:00", dueTime.Year, dueTime.Month, Day, StartTime.Hour, StartTime.Minute);
                         limit =1;
                     }
                     
                     // An invalid date such as the 31st of a 30-day month fails to parse; the check
                     // then falls back to the 1st of the month after, plus one more month if
                     // already rolled over.
-                    if (!DateTime.TryParse(ss, out tmpTime))
+                    if (!DateTime.TryParse(dueText, out tmpTime))
                     {
                         tmpTime = new DateTime(lastUpdateTime.Year, lastUpdateTime.Month, 1, StartTime.Hour, StartTime.Minute, 0);
-                        tt = tmpTime.AddMonths(1 + limit);
+                        dueTime = tmpTime.AddMonths(1 + limit);
                     }
                     else
                     {
-                        tt = tmpTime;
+                        dueTime = tmpTime;
                     }
-                    if (nowTime > tt && tt > lastUpdateTime)
+                    if (nowTime > dueTime && dueTime > lastUpdateTime)
                     {
                         return true;
                     }
