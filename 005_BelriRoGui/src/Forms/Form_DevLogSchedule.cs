@@ -250,11 +250,10 @@ namespace BelriRo.Gui.Forms
 
         private void numericUpDown_MonthlyDay_Leave(object sender, EventArgs e)
         {
-            var text = numericUpDown_MonthlyDay;
-            if (text.Text == string.Empty)
+            if (numericUpDown_MonthlyDay.Text == string.Empty)
             {
                 // An emptied box falls back to 1, the lowest allowed day.
-                text.Text = "1";
+                numericUpDown_MonthlyDay.Text = "1";
             }
         }
 
