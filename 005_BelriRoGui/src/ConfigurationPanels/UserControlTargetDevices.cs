@@ -154,7 +154,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			this.Cursor = Cursors.Default;
 		}
 
-		private void SetMonitoringStatus(bool btntype)
+		private void SetMonitoringStatus(bool monitored)
 		{
 			List<string> listCheckedKey = new List<string>();
 
@@ -163,7 +163,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			{
 				// A row whose key is no longer in MachineList is skipped.
 				if (Form_Configuration.MachineList.ContainsKey(item.Tag.ToString()))
-					Form_Configuration.MachineList[item.Tag.ToString()].MonitorSelected = btntype;
+					Form_Configuration.MachineList[item.Tag.ToString()].MonitorSelected = monitored;
 
 				listCheckedKey.Add(item.Tag.ToString());
 			}

@@ -199,14 +199,14 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// Sets MonitorSelected on every selected device, then saves all devices and notifies the
         /// service.
         /// </summary>
-        private void SetMonitoringStatus(bool btntype)
+        private void SetMonitoringStatus(bool monitored)
         {
             var selectedIndex = new List<int>();
             foreach (ListViewItem item in this.listView_Device.SelectedItems)
             {
                 if (Form_Configuration.MachineList.ContainsKey(item.Tag.ToString()))
                 {
-                    Form_Configuration.MachineList[item.Tag.ToString()].MonitorSelected = btntype;
+                    Form_Configuration.MachineList[item.Tag.ToString()].MonitorSelected = monitored;
                 }
                 // Indices are kept instead of items because UpdateListItem replaces every
                 // ListViewItem.
