@@ -18,7 +18,7 @@ namespace BelriRo.Gui.Forms
     {
         private int _searchCount;
         private int _searchedCount;
-        private readonly OperateMode _operModel;
+        private readonly OperateMode _operateMode;
         public bool SearchCanceled;
         readonly DiscoverParam<int> _param;
         private IContainer components;
@@ -28,17 +28,17 @@ namespace BelriRo.Gui.Forms
         private Button button_Cancel;
         private System.Windows.Forms.Timer timer_Searching;
         private CancellationTokenSource _cancelSrc = new CancellationTokenSource();
-        public Form_SearchDevice(DiscoverParam<int> disParam, OperateMode oper = OperateMode.Discover)
+        public Form_SearchDevice(DiscoverParam<int> param, OperateMode mode = OperateMode.Discover)
         {
             InitializeComponent();
             Cursor = Cursors.WaitCursor;
             timer_Searching.Start();
-            _param = disParam;
+            _param = param;
             // The token is linked to the request before work starts, so Cancel and closing the
             // form both stop the running scenario.
             _param.Cancel = _cancelSrc.Token;
-            _operModel = oper;
-            if (oper == OperateMode.Refresh)
+            _operateMode = mode;
+            if (mode == OperateMode.Refresh)
             {
                 label1.Visible = false;
                 // In refresh mode the total is the count of known unicast devices, and the counter
@@ -208,7 +208,7 @@ namespace BelriRo.Gui.Forms
         private void SetProgress(int dummy)
         {
             ++_searchedCount;
-            label_SearchNumber.Text = _operModel == OperateMode.Discover
+            label_SearchNumber.Text = _operateMode == OperateMode.Discover
                 ? string.Format("{0}  {1}/{2}", StringTable_Main.TipInfo_UnicastType, _searchedCount, _searchCount)
                 : string.Format("{0}/{1}", _searchedCount, _searchCount);
         }
@@ -230,7 +230,7 @@ namespace BelriRo.Gui.Forms
         /// </summary>
         private async void Form_SearchDevice_Load(object sender, EventArgs e)
         {
-            switch (_operModel)
+            switch (_operateMode)
             {
                 case OperateMode.Discover:
                     await Searching();
