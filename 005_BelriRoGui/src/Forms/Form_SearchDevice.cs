@@ -80,9 +80,9 @@ namespace BelriRo.Gui.Forms
                         // Service mode drops every device the service cannot handle before
                         // anything is merged or saved. First throws if an id is not in the list,
                         // and that exception ends the whole search through the empty catch.
-                        foreach (var machinId in await ProxyUtil.GetProxyUnsupportedDevicesForDiscover(res.Item2))
+                        foreach (var machineId in await ProxyUtil.GetProxyUnsupportedDevicesForDiscover(res.Item2))
                         {
-                            res.Item2.Remove(res.Item2.First(x => x.MachineId == machinId));
+                            res.Item2.Remove(res.Item2.First(x => x.MachineId == machineId));
                         }
                     }
 
