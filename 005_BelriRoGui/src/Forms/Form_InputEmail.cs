@@ -69,24 +69,24 @@ namespace BelriRo.Gui.Forms
                 case InputMode.Add:
                     if (textBox_Address.Text.Contains(";"))
                     {
-                        var invalididlist = new List<string>();
+                        var invalidAddresses = new List<string>();
                         InputAddress = textBox_Address.Text.Replace(" ", string.Empty);
-                        foreach (var uid in InputAddress.Split((';')))
+                        foreach (var address in InputAddress.Split((';')))
                         {
-                            var inputuid = uid;
+                            var trimmed = address;
                             // A trailing or doubled ";" yields empty entries, and these are
                             // skipped.
-                            if (string.IsNullOrEmpty(uid)) continue;
+                            if (string.IsNullOrEmpty(address)) continue;
 
-                            if (uid.IndexOf(" ", StringComparison.Ordinal) == 0)
+                            if (address.IndexOf(" ", StringComparison.Ordinal) == 0)
                             {
-                                inputuid = uid.Remove(0, 1);
+                                trimmed = address.Remove(0, 1);
                             }
-                            if (uid.LastIndexOf(" ", StringComparison.Ordinal) == uid.Length - 1)// Check 
+                            if (address.LastIndexOf(" ", StringComparison.Ordinal) == address.Length - 1)// Check 
                             {
-                                inputuid = uid.Remove(uid.Length - 1, 1); //eliminate blank 
+                                trimmed = address.Remove(address.Length - 1, 1); //eliminate blank 
                             }
-                            if (inputuid.IndexOf(" ", StringComparison.Ordinal) >= 0)
+                            if (trimmed.IndexOf(" ", StringComparison.Ordinal) >= 0)
                             {
                                 // there is blank 
                                 using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_InvalidEmail, "Contoso BelriRo Tool"))
@@ -97,9 +97,9 @@ namespace BelriRo.Gui.Forms
                                 textBox_Address.Focus();
                                 break;
                             }
-                            if (inputuid.Length == 0) continue;
+                            if (trimmed.Length == 0) continue;
 
-                            if (!EmailAddress_Check(inputuid))
+                            if (!EmailAddress_Check(trimmed))
                             {//format error
                                 using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_IncludeInvalidEmail, "Contoso BelriRo Tool"))
                                 {
@@ -110,26 +110,26 @@ namespace BelriRo.Gui.Forms
                                 break;
                             }
                             // The same address entered twice is added to AddListEmail only once.
-                            if (!AddListEmail.Contains(uid))
+                            if (!AddListEmail.Contains(address))
                             {
-                                AddListEmail.Add(uid);
+                                AddListEmail.Add(address);
                             }
                             // Each address is checked against the existing list. Duplicates are
                             // collected so they can be reported together in one message.
-                            result = IsDuplicationData(uid);
+                            result = IsDuplicationData(address);
                             if (result == DialogResult.Retry)
                             {
-                                invalididlist.Add(uid);
+                                invalidAddresses.Add(address);
                             }
                         }
-                        if(invalididlist.Count > 0)
+                        if(invalidAddresses.Count > 0)
                         {
                             string errmsg = Strings.StringTable_Main.Error_InvalidEmail;
-                            foreach (var erruid in invalididlist)
+                            foreach (var invalidAddress in invalidAddresses)
                             {
                                 // Each rejected address is added on its own line under the error
                                 // text.
-                                errmsg = errmsg + "\r\n" +erruid;
+                                errmsg = errmsg + "\r\n" +invalidAddress;
                             }
                             using (var m = new Form_Message_Error(errmsg, "Contoso BelriRo Tool"))
                             {
@@ -142,8 +142,8 @@ namespace BelriRo.Gui.Forms
                     }
                     else
                     {
-                        var inputuid = textBox_Address.Text;
-                        if (!EmailAddress_Check(inputuid))
+                        var address = textBox_Address.Text;
+                        if (!EmailAddress_Check(address))
                         {//format error
                             using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_InvalidEmail, "Contoso BelriRo Tool"))
                             {
@@ -154,7 +154,7 @@ namespace BelriRo.Gui.Forms
                             return;
                         }
 
-                        result = IsDuplicationData(inputuid);
+                        result = IsDuplicationData(address);
                         if (result == DialogResult.Retry)
                         {
                             using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_DuplicateEmail, "Contoso BelriRo Tool"))
@@ -168,7 +168,7 @@ namespace BelriRo.Gui.Forms
                         // new, non-duplicate address.
                         if (result == DialogResult.OK)
                         {
-                            AddListEmail.Add(inputuid);
+                            AddListEmail.Add(address);
                         }
                     }
                     break;
