@@ -116,7 +116,7 @@ namespace BelriRo.Gui.Forms
                             }
                             // Each address is checked against the existing list. Duplicates are
                             // collected so they can be reported together in one message.
-                            result = IsDuplicationData(address);
+                            result = CheckDuplicate(address);
                             if (result == DialogResult.Retry)
                             {
                                 invalidAddresses.Add(address);
@@ -154,7 +154,7 @@ namespace BelriRo.Gui.Forms
                             return;
                         }
 
-                        result = IsDuplicationData(address);
+                        result = CheckDuplicate(address);
                         if (result == DialogResult.Retry)
                         {
                             using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_DuplicateEmail, "Contoso BelriRo Tool"))
@@ -195,7 +195,7 @@ namespace BelriRo.Gui.Forms
                     {
                         // An unchanged address yields Cancel, so the dialog closes as cancelled
                         // and InputAddress keeps its old value.
-                        result = IsDuplicationData(targettext);
+                        result = CheckDuplicate(targettext);
                         if (result == DialogResult.Retry)
                         {
                             using (var m = new Form_Message_Error(Strings.StringTable_Main.Error_DuplicateEmail, "Contoso BelriRo Tool"))
@@ -226,9 +226,9 @@ namespace BelriRo.Gui.Forms
         /// Otherwise it returns Retry if the address is already in OldListEmail, else OK. The
         /// comparison is ordinal and case-sensitive.
         /// </summary>
-        DialogResult IsDuplicationData(string data)
+        DialogResult CheckDuplicate(string data)
         {
-            DialogResult resultflg = DialogResult.None;
+            DialogResult result = DialogResult.None;
             if (data.Length > 0)
             {
                 if (Mode == InputMode.Edit)
@@ -236,13 +236,13 @@ namespace BelriRo.Gui.Forms
                     if (OldText == data)
                     {
                         // Same value before change
-                        resultflg = DialogResult.Cancel;
-                        return resultflg;
+                        result = DialogResult.Cancel;
+                        return result;
                     }
                 }
-                resultflg = OldListEmail.Contains(data) == true ? DialogResult.Retry : DialogResult.OK;
+                result = OldListEmail.Contains(data) == true ? DialogResult.Retry : DialogResult.OK;
             }
-            return resultflg;
+            return result;
         }
 
         void Form_InputEmail_FormClosing(object sender, FormClosingEventArgs e)
