@@ -844,7 +844,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			{
 				var monitoredDevice = new MachineData();
 
-				List<MachineData> sameSomething = new List<MachineData>();
+				List<MachineData> matches = new List<MachineData>();
 				switch (_addDeviceType)
 				{
 					case AddDeviceType.SerialNumber:
@@ -853,14 +853,14 @@ namespace BelriRo.Gui.ConfigurationPanels
 						var deviceSerialNumber = Form_Configuration.MachineList.Values.FirstOrDefault(m => m.Serial == data);
 
 						if (deviceSerialNumber != null)
-							sameSomething.Add(deviceSerialNumber);
+							matches.Add(deviceSerialNumber);
 						break;
 
 					case AddDeviceType.IpAddress:
 						var deviceIpAddress = Form_Configuration.MachineList.Values.FirstOrDefault(m => m.Ip == data);
 
 						if (deviceIpAddress != null)
-							sameSomething.Add(deviceIpAddress);
+							matches.Add(deviceIpAddress);
 						break;
 
 					case AddDeviceType.MacAddress:
@@ -869,11 +869,11 @@ namespace BelriRo.Gui.ConfigurationPanels
 						var deviceMacAddress = Form_Configuration.MachineList.Values.FirstOrDefault(m => m.MacAddress.Replace("-", ":") == data.ToUpper());
 
 						if (deviceMacAddress != null)
-							sameSomething.Add(deviceMacAddress);
+							matches.Add(deviceMacAddress);
 						break;
 
 					case AddDeviceType.ModelName:
-						sameSomething = Form_Configuration.MachineList.Values
+						matches = Form_Configuration.MachineList.Values
 							.Where(m => CommonUtil.CompareModelName(m.ModelName, data, true)).ToList();
 						break;
 
@@ -881,11 +881,11 @@ namespace BelriRo.Gui.ConfigurationPanels
 						break;
 				}
 
-				if (sameSomething.Count > 0)
+				if (matches.Count > 0)
 				{
 					ApplicationLogger.Inform(LogCategory.AddDevice, _addDeviceType + @"=" + data + @" exist in MainList. Add monitored device.");
 
-					foreach (MachineData device in sameSomething)
+					foreach (MachineData device in matches)
 					{
 						device.MonitorSelected = true;
 						ApplicationLogger.Inform(LogCategory.AddDevice, device.MachineId + @", " + device.ModelName + @", " + device.Serial + @", " + device.Ip + @", " + device.MacAddress);
