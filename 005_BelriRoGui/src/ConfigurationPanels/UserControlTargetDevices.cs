@@ -959,10 +959,10 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 			try
 			{
-				using (var desDlg = new Form_SearchDevice(new DiscoverParam<int>(), OperateMode.Refresh))
+				using (var searchDialog = new Form_SearchDevice(new DiscoverParam<int>(), OperateMode.Refresh))
 				{
-					desDlg.ShowDialog();
-					if (desDlg.SearchCanceled == false)
+					searchDialog.ShowDialog();
+					if (searchDialog.SearchCanceled == false)
 					{
 						UpdateListItem(RefreshType.RefreshAll);
 						textBox_Search.Clear();
