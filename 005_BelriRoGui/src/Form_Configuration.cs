@@ -95,7 +95,7 @@ namespace BelriRo.Gui
 
             try
             {
-                var tp = await Controller.DoDiscoverScenario(new DiscoverParam<int>
+                var discovered = await Controller.DoDiscoverScenario(new DiscoverParam<int>
                 {
                     Broadcast = Config.SectionDeviceTarget.BroadcastAddresses,
                     Unicast = Config.SectionDeviceTarget.UnicastAddresses,
@@ -113,10 +113,10 @@ namespace BelriRo.Gui
                 
                 // The list is merged only when discovery succeeded and returned at least one
                 // device. Otherwise the existing entries are left as they are.
-                if (tp.Item1.ErrorType == ControllerError.Type.Success && tp.Item2.Count > 0)
+                if (discovered.Item1.ErrorType == ControllerError.Type.Success && discovered.Item2.Count > 0)
                 {
-                    Controller.UpdateDevList(MachineList, tp.Item2, Config.SectionInstallation.UsbLocation, Config.SectionInstallation.UsbContact);
-                    await Controller.AddOrUpdateInfosScenario(tp.Item2);
+                    Controller.UpdateDevList(MachineList, discovered.Item2, Config.SectionInstallation.UsbLocation, Config.SectionInstallation.UsbContact);
+                    await Controller.AddOrUpdateInfosScenario(discovered.Item2);
                 }
                 // Runs after the merge so that monitor flags saved in the file override the
                 // freshly discovered entries. It also runs when discovery failed or found nothing.
