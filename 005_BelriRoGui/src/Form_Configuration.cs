@@ -636,9 +636,9 @@ namespace BelriRo.Gui
                 //password check
                 if (string.IsNullOrEmpty(smtppassword) || !smtppassword.Equals(userControlSMTPServerSetting1.StrSmtpAuthPasswordConfirm))
                 {
-                    using (var cst = new Form_Message_Error(sMsg, sTitle))
+                    using (var errorForm = new Form_Message_Error(sMsg, sTitle))
                     {
-                        cst.ShowDialog();
+                        errorForm.ShowDialog();
                     }
                     ret = false;
                 }
