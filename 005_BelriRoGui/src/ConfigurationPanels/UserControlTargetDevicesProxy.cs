@@ -459,12 +459,12 @@ namespace BelriRo.Gui.ConfigurationPanels
             var isSelectedItem = this.listView_Device.SelectedItems;
             // A new ListViewItem belongs to no ListView, so ListView == null below means no row
             // carries the on icon. Only the first such row is considered.
-            var isActiveItem_old = new ListViewItem();
+            var monitoredItem = new ListViewItem();
             foreach (ListViewItem item in this.listView_Device.Items)
             {
                 if (item.ImageIndex == 1)
                 {
-                    isActiveItem_old = item;
+                    monitoredItem = item;
                     break;
                 }
             }
@@ -473,7 +473,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                 MonitoringOff_Button.Enabled = false;
                 MonitoringOn_Button.Enabled = false;
             }
-            else if (isActiveItem_old.ListView == null)
+            else if (monitoredItem.ListView == null)
             {
                 MonitoringOff_Button.Enabled = false;
                 MonitoringOn_Button.Enabled = true;
@@ -482,7 +482,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             {
                 foreach (var item in isSelectedItem)
                 {
-                    if ((ListViewItem)item == isActiveItem_old)
+                    if ((ListViewItem)item == monitoredItem)
                     {
                         MonitoringOff_Button.Enabled = true;
                         MonitoringOn_Button.Enabled = false;
