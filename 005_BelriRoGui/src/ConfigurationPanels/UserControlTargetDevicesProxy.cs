@@ -804,10 +804,10 @@ namespace BelriRo.Gui.ConfigurationPanels
                         this.textBox_Search.Clear();
                         this.listView_Device.Focus();
                         // The refresh pass uses default parameters.
-                        using (var searchingWindow2 = new Form_SearchDevice(new DiscoverParam<int>(), OperateMode.Refresh))
+                        using (var refreshWindow = new Form_SearchDevice(new DiscoverParam<int>(), OperateMode.Refresh))
                         {
-                            searchingWindow2.ShowDialog();
-                            if (!searchingWindow2.SearchCanceled)
+                            refreshWindow.ShowDialog();
+                            if (!refreshWindow.SearchCanceled)
                             {
                                 UpdateListItem();
                                 this.textBox_Search.Clear();
