@@ -717,8 +717,8 @@ namespace BelriRo.Gui.ConfigurationPanels
                 var subItemWidth = this.listView_Device.EditItem.SubItems[listView_Device.EditHeader].Bounds.Width;
                 var textSize = TextRenderer.MeasureText(text, this.textBox_LocationContact.Font);
                 locationContactWidth =
-                    ((int)textSize.Width >= subItemWidth)
-                    ? (int)textSize.Width + 10
+                    (textSize.Width >= subItemWidth)
+                    ? textSize.Width + 10
                     : subItemWidth;
             }
             return locationContactWidth;
