@@ -376,7 +376,7 @@ namespace BelriRo.Gui.Forms
         /// </returns>
         private int GetAllSubItemStatus()
         {
-            int _allFlag;
+            int allState;
             int _checkedBoxCount = 0;     // 被选中的项总数
             int _uncheckedBoxCount = 0;   // 没被选中的项总数
 
@@ -392,18 +392,18 @@ namespace BelriRo.Gui.Forms
 
             if (_checkedBoxCount == _listSubItem.Count)
             {
-                _allFlag = 1;     // 所有项被全选中
+                allState = 1;     // 所有项被全选中
             }
             else if (_uncheckedBoxCount == _listSubItem.Count)
             {
-                _allFlag = -1;     // 所有项都没被选中
+                allState = -1;     // 所有项都没被选中
             }
             else
             {
-                _allFlag = 0;     // 只有部分项被选中
+                allState = 0;     // 只有部分项被选中
             }
 
-            return _allFlag;
+            return allState;
         }
 
         private void checkBox_Specific_CheckedChanged(object sender, EventArgs e)
