@@ -291,9 +291,9 @@ namespace BelriRo.Gui.Forms
             if (listBox_IPList.SelectedItems.Count > 0)
             {
                 // send warning message
-                using (Form_Message_Warning tmpFrmMessageWarning = new Form_Message_Warning(StringTable_Main.Warning_DeleteIPAddress, "Contoso BelriRo Tool", false))
+                using (Form_Message_Warning warning = new Form_Message_Warning(StringTable_Main.Warning_DeleteIPAddress, "Contoso BelriRo Tool", false))
                 {
-                    if (tmpFrmMessageWarning.ShowDialog() != DialogResult.Yes)
+                    if (warning.ShowDialog() != DialogResult.Yes)
                         return;
                 }
 
@@ -401,9 +401,9 @@ namespace BelriRo.Gui.Forms
             if (listBox_IPBroadcast.SelectedItems.Count > 0)
             {
                 // send warning message
-                using (Form_Message_Warning tmpFrmMessageWarning = new Form_Message_Warning(StringTable_Main.Warning_DeleteIPAddress, "Contoso BelriRo Tool", false))
+                using (Form_Message_Warning warning = new Form_Message_Warning(StringTable_Main.Warning_DeleteIPAddress, "Contoso BelriRo Tool", false))
                 {
-                    if (tmpFrmMessageWarning.ShowDialog() != DialogResult.Yes)
+                    if (warning.ShowDialog() != DialogResult.Yes)
                         return;
                 }
 
@@ -435,16 +435,16 @@ namespace BelriRo.Gui.Forms
                         CheckBrAgentsStatus(tmpAgent, (Int32)numericUpDown_AgentPortNo.Value);
                         if (_brAgentStatusDict.ContainsKey(tmpAddress) && _brAgentStatusDict[tmpAddress])
                         {
-                            var tmpString = new[] { tmpAddress, StringTable_Main.AgentStatus_OK };
+                            var row = new[] { tmpAddress, StringTable_Main.AgentStatus_OK };
                             listView_AgentBroadcast.BeginUpdate();
-                            listView_AgentBroadcast.Items.Add(new ListViewItem(tmpString));
+                            listView_AgentBroadcast.Items.Add(new ListViewItem(row));
                             listView_AgentBroadcast.EndUpdate();
                         }
                         else
                         {
-                            var tmpString = new[] { tmpAddress, StringTable_Main.AgentStatus_ConnectionError };
+                            var row = new[] { tmpAddress, StringTable_Main.AgentStatus_ConnectionError };
                             listView_AgentBroadcast.BeginUpdate();
-                            listView_AgentBroadcast.Items.Add(new ListViewItem(tmpString));
+                            listView_AgentBroadcast.Items.Add(new ListViewItem(row));
                             listView_AgentBroadcast.EndUpdate();
                         }
                     }
@@ -458,9 +458,9 @@ namespace BelriRo.Gui.Forms
             if (listView_AgentBroadcast.SelectedItems.Count > 0)
             {
                 // Send warning message
-                using (Form_Message_Warning tmpFrmMessageWarning = new Form_Message_Warning(StringTable_Main.Warning_DeleteAgent, "Contoso BelriRo Tool", false))
+                using (Form_Message_Warning warning = new Form_Message_Warning(StringTable_Main.Warning_DeleteAgent, "Contoso BelriRo Tool", false))
                 {
-                    if (tmpFrmMessageWarning.ShowDialog() != DialogResult.Yes)
+                    if (warning.ShowDialog() != DialogResult.Yes)
                         return;
                 }
 
@@ -554,9 +554,9 @@ namespace BelriRo.Gui.Forms
             if (listBox_Schedule.SelectedItems.Count > 0)
             {
                 // send warning message
-                using (Form_Message_Warning tmpFrmMessageWarning = new Form_Message_Warning(StringTable_Main.Warning_DeleteSchedule, "Contoso BelriRo Tool", false))
+                using (Form_Message_Warning warning = new Form_Message_Warning(StringTable_Main.Warning_DeleteSchedule, "Contoso BelriRo Tool", false))
                 {
-                    if (tmpFrmMessageWarning.ShowDialog() != DialogResult.Yes)
+                    if (warning.ShowDialog() != DialogResult.Yes)
                         return;
                 }
 
@@ -589,9 +589,9 @@ namespace BelriRo.Gui.Forms
 
             if (tmpAddressInvalidList.Count >= 10000)
             {
-                using (Form_Message_Warning tmpFrmMessageWarning = new Form_Message_Warning(StringTable_Main.Warning_TooManyDevice + "\n" + StringTable_Main.TipInfo_ToContinue, "Contoso BelriRo Tool", false))
+                using (Form_Message_Warning warning = new Form_Message_Warning(StringTable_Main.Warning_TooManyDevice + "\n" + StringTable_Main.TipInfo_ToContinue, "Contoso BelriRo Tool", false))
                 {
-                    if (tmpFrmMessageWarning.ShowDialog() == DialogResult.No)
+                    if (warning.ShowDialog() == DialogResult.No)
                     {
                         // Returning before the result is set keeps the dialog open: button_OK sets
                         // none (Mono closes a dialog as soon as a button's result is set). Only an
@@ -632,8 +632,8 @@ namespace BelriRo.Gui.Forms
             // This runs on the worker thread. The timeout and port given to the constructor come
             // from the saved configuration, while the port passed to CheckBrAgentStatus is the
             // unsaved value from the up-down control. Each run replaces the whole dictionary.
-            var tmpdescover = new DiscoverAgent(_config.SectionDeviceTarget.Timeout, default(DiscoverMakerType), _config.SectionDeviceTarget.BragentPort);
-            _brAgentStatusDict = tmpdescover.CheckBrAgentStatus(tmpArgument.Item1, tmpArgument.Item2);
+            var agentDiscovery = new DiscoverAgent(_config.SectionDeviceTarget.Timeout, default(DiscoverMakerType), _config.SectionDeviceTarget.BragentPort);
+            _brAgentStatusDict = agentDiscovery.CheckBrAgentStatus(tmpArgument.Item1, tmpArgument.Item2);
         }
 
         /// <summary>
