@@ -459,8 +459,8 @@ namespace BelriRo.Gui.ConfigurationPanels
             // through ConfigSchedule.
             Form_Configuration.Config.SectionDeviceLogSchedule.ForEach(delegate(ConfigurationSchedule schedule)
                                                                         {
-                                                                            ConfigurationScheduleWrapper sheduleGui = new ConfigurationScheduleWrapper(schedule);
-                                                                            listBox_Schedule.Items.Add(sheduleGui);
+                                                                            ConfigurationScheduleWrapper scheduleGui = new ConfigurationScheduleWrapper(schedule);
+                                                                            listBox_Schedule.Items.Add(scheduleGui);
                                                                         });
 
             listBox_ToAddress.Items.Clear();
