@@ -663,7 +663,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                 textBox_LocationContact.AutoSize = false;
                 textBox_LocationContact.Bounds = info.Item.SubItems[listView_Device.EditHeader].Bounds;
                 textBox_LocationContact.Text = info.Item.SubItems[listView_Device.EditHeader].Text;
-                textBox_LocationContact.Width = GetLocationCaontactTextWidth(textBox_LocationContact.Text);
+                textBox_LocationContact.Width = GetLocationContactTextWidth(textBox_LocationContact.Text);
                 textBox_LocationContact.Visible = true;
                 textBox_LocationContact.Focus();
             }
@@ -681,7 +681,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 
 		private void textBox_LocationContact_TextChanged(object sender, EventArgs e)
 		{
-			textBox_LocationContact.Width = GetLocationCaontactTextWidth(textBox_LocationContact.Text);
+			textBox_LocationContact.Width = GetLocationContactTextWidth(textBox_LocationContact.Text);
 		}
 
 		/// <summary>
@@ -689,7 +689,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 		/// text. For example, a 120 px cell with text measuring 150 px gives 160 px, and text
 		/// measuring 80 px gives 120 px.
 		/// </summary>
-		private int GetLocationCaontactTextWidth(string text)
+		private int GetLocationContactTextWidth(string text)
 		{
 			int textWidth = 0;
             if (listView_Device.EditItem != null)

@@ -681,7 +681,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                 this.textBox_LocationContact.AutoSize = false;
                 this.textBox_LocationContact.Bounds = info.Item.SubItems[this.listView_Device.EditHeader].Bounds;
                 this.textBox_LocationContact.Text = info.Item.SubItems[this.listView_Device.EditHeader].Text;
-                this.textBox_LocationContact.Width = GetLocationCaontactTextWidth(this.textBox_LocationContact.Text);
+                this.textBox_LocationContact.Width = GetLocationContactTextWidth(this.textBox_LocationContact.Text);
                 this.textBox_LocationContact.Visible = true;
                 this.textBox_LocationContact.Focus();
             }
@@ -701,7 +701,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 
         private void textBox_LocationContact_TextChanged(object sender, EventArgs e)
         {
-            this.textBox_LocationContact.Width = GetLocationCaontactTextWidth(this.textBox_LocationContact.Text);
+            this.textBox_LocationContact.Width = GetLocationContactTextWidth(this.textBox_LocationContact.Text);
         }
 
         /// <summary>
@@ -709,7 +709,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// wide. Example: for a 120 px cell, 150 px of text gives 160 and 90 px gives 120. Returns
         /// 0 when nothing is being edited.
         /// </summary>
-        private int GetLocationCaontactTextWidth(string text)
+        private int GetLocationContactTextWidth(string text)
         {
             var locationContactWidth = 0;
             if (listView_Device.EditItem != null)
