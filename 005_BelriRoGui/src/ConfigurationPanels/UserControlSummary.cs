@@ -578,7 +578,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			this.SetAuthentificationGui();
 
 			// SMTP over SSL
-			this.SetSmtPoverSslGui();
+			this.SetSmtpOverSslGui();
 		}
 
 		private void SetSummaryItems_SNMPSettings()
@@ -667,7 +667,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			}
 		}
 
-		private void SetSmtPoverSslGui()
+		private void SetSmtpOverSslGui()
 		{
 			string sslTls;
 			switch (Form_Configuration.Config.SectionSmtpSettings.Ssl)
@@ -724,7 +724,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 			this.label_SnmpAuthMethod.Visible = Form_Configuration.Config.SectionEtc.Snmpv3Enable;
 			this.label_SnmpContextName.Visible = Form_Configuration.Config.SectionEtc.Snmpv3Enable;
 
-			// Depends on SetSmtPoverSslGui having run. When the verify-certificate row is hidden,
+			// Depends on SetSmtpOverSslGui having run. When the verify-certificate row is hidden,
 			// the SNMP link sits SpaceLinkTop (20) below the SSL/TLS row instead.
 			this.linkLabel_SnmpSetting.Top = (this.label_Title_VerifyServerCert.Visible)
 													 ? this.label_Title_VerifyServerCert.Bottom + SpaceLinkTop
