@@ -70,7 +70,7 @@ namespace BelriRo.Gui
         /// <summary>
         /// Returns 0 when the list is null.
         /// </summary>
-        public static int GetMonitorinfDeviceCount()
+        public static int GetMonitoringDeviceCount()
         {
             if (MachineList == null) return 0;
             return MachineList.Count(kv => kv.Value.MonitorSelected);

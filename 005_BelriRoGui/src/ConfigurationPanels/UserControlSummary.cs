@@ -201,7 +201,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 				this.textBox_AgentBroadcast.Text += addr;
 			}
 
-			this.label_MoniterdDevices.Text = Form_Configuration.GetMonitorinfDeviceCount().ToString();
+			this.label_MoniterdDevices.Text = Form_Configuration.GetMonitoringDeviceCount().ToString();
 
 			this.textBox_Schedule.Text = string.Empty;
 			// Counts down so that a newline goes between entries but not after the last one.

@@ -848,7 +848,7 @@ namespace BelriRo.Gui.ConfigurationPanels
                         // When devices exist but none is monitored, the first row is switched on
                         // and all devices are saved.
                         if (this.listView_Device.Items.Count > 0
-                            && Form_Configuration.GetMonitorinfDeviceCount() == 0)
+                            && Form_Configuration.GetMonitoringDeviceCount() == 0)
                         {
                             Form_Configuration.MachineList[this.listView_Device.Items[0].Tag.ToString()].MonitorSelected = true;
                             // The icon is set directly, so no list rebuild is needed.
