@@ -411,7 +411,7 @@ namespace BelriRo.Gui.ConfigurationPanels
             // Profile setting update
             MakeProfilesGui();
             // The rows are built from the same config list as _profilesGui, so indices match.
-            ListViewUpdata();
+            ListViewUpdate();
 
             // Always returns 0.
             return 0;
@@ -420,7 +420,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// <summary>
         /// Profile listView リスト更新
         /// </summary>
-        public void ListViewUpdata()
+        public void ListViewUpdate()
         {
             listView_ProfileSetting.Items.Clear();
             foreach (ConfigurationDeviceStatusEmailProfile profile in Form_Configuration.Config.SectionDeviceStatusEmailProfile)
