@@ -496,7 +496,7 @@ namespace BelriRo.Gui
                     }
                 }
             }
-            if (!userControlNotification1.textBox_NotificationFromAddresss_Length())
+            if (!userControlNotification1.textBox_NotificationFromAddress_Length())
             {
                 using (var msg = new Form_Message_Warning(StringTable_Main.Warning_DevStatusEmailFromNotSet, @"Sample BelriRo Tool", false))
                 {
@@ -759,7 +759,7 @@ namespace BelriRo.Gui
                     }
                 }
             }
-            if (!userControlNotification1.textBox_NotificationFromAddresss_Length())
+            if (!userControlNotification1.textBox_NotificationFromAddress_Length())
             {
                 using (var msg = new Form_Message_Warning(StringTable_Main.Warning_DevStatusEmailFromNotSet, @"Sample BelriRo Tool", false))
                 {
@@ -890,7 +890,7 @@ namespace BelriRo.Gui
             {
                 if (doFromCheck)
                 {
-                    if (!userControlNotification1.textBox_NotificationFromAddresss_Length())
+                    if (!userControlNotification1.textBox_NotificationFromAddress_Length())
                     {
                         using (var msg = new Form_Message_Error(StringTable_Main.Error_DevStatusEmailFromNotSet, @"Sample BelriRo Tool"))
                         {
@@ -1012,7 +1012,7 @@ namespace BelriRo.Gui
                 }
                 return;
             }
-            if (!userControlNotification1.textBox_NotificationFromAddresss_Length())
+            if (!userControlNotification1.textBox_NotificationFromAddress_Length())
             {
                 using (var msg = new Form_Message_Error(StringTable_Main.Error_DevStatusEmailFromNotSet, @"Sample BelriRo Tool"))
                 {

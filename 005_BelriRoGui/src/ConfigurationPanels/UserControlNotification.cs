@@ -441,7 +441,7 @@ namespace BelriRo.Gui.ConfigurationPanels
         /// <summary>
         /// An empty sender address fails only while sending is enabled.
         /// </summary>
-        internal bool textBox_NotificationFromAddresss_Length()
+        internal bool textBox_NotificationFromAddress_Length()
         {
             bool flag = true;
             // Check notification from address (only if enabled)
