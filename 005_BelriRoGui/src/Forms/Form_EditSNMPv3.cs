@@ -75,7 +75,7 @@ namespace BelriRo.Gui.Forms
             comboBox_AuthMethod.Items.AddRange(new object[] { StringTable_Main.AuthenticationMethod_MD5, StringTable_Main.AuthenticationMethod_SHA1 });
 
             _etc = CommonUtil.GetMode() == CommonUtil.Mode.Proxy
-                ? (ConfigurationSectionBase)Form_Configuration.ConfigProxy.SectionEtc
+                ? Form_Configuration.ConfigProxy.SectionEtc
                 : Form_Configuration.Config.SectionEtc;
 
             var keyType = Convert.ToInt32(GetValue(KeyKeyType));
