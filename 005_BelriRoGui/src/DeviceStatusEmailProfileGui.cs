@@ -26,9 +26,7 @@ namespace BelriRo.Gui
             get
             {
                 // Lowercased so the name is the same whatever case the hex helper returns.
-                string md5 = SecurityUtils.GetMd5Hexa(OldProfileName).ToLower();
-
-                return md5;
+                return SecurityUtils.GetMd5Hexa(OldProfileName).ToLower();
             }
         }
 
@@ -36,9 +34,7 @@ namespace BelriRo.Gui
         {
             get
             {
-                string md5 = SecurityUtils.GetMd5Hexa(ConfigProfile.Name).ToLower();
-
-                return md5;
+                return SecurityUtils.GetMd5Hexa(ConfigProfile.Name).ToLower();
             }
         }
 
