@@ -257,8 +257,8 @@ namespace BelriRo.Gui.ConfigurationPanels
                             {
 
                                 // The ASCII check runs before the 255-character cap.
-                                if (aft.Length > 255)
-                                    aft = aft.Substring(0, 255);
+                                if (aft.Length > CommonUtil.SnmpStringLength255)
+                                    aft = aft.Substring(0, CommonUtil.SnmpStringLength255);
 
                                 // Only an accepted paste returns true; copy and select-all return
                                 // false.
