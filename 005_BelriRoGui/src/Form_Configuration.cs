@@ -24,7 +24,7 @@ namespace BelriRo.Gui
         /// to agree.
         /// </summary>
         private static readonly CommonUtil.Mode ToolMode = CommonUtil.GetMode();
-        public static string MachineInfoFile = "MachineBasicInfoManager.data";
+        public static string MachineInfoFile = Controller.MachineInfoFile;
         public static Dictionary<string, MachineData> MachineList = new Dictionary<string, MachineData>();
         private static Dictionary<string, MachineData> _machineListBackup;
         public static ConfigurationControl Config;
@@ -47,7 +47,7 @@ namespace BelriRo.Gui
             {
                 // Static field: once Proxy mode switches the file name, it stays switched for the
                 // whole process.
-                MachineInfoFile = "ProxyMachineBasicInfoManager.data";
+                MachineInfoFile = Controller.ProxyMachineInfoFile;
                 ConfigProxy = (ConfigurationControlProxy)cfg;
                 StringTable_Main.Culture = CommonUtil.SetUiLanguage(ConfigProxy.SectionEtc.Lang);
                 // The UI culture must be set before InitializeComponent runs, because
