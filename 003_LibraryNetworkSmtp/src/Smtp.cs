@@ -208,8 +208,7 @@ namespace Library.Network.Smtp
 
             try
             {
-                var strCmd = FmtCmdQuit;
-                var byteCmd = Encoding.ASCII.GetBytes(strCmd);
+                var byteCmd = Encoding.ASCII.GetBytes(FmtCmdQuit);
 
                 ret = Send(byteCmd, byteCmd.Length);
                 ret = Receive(ref buff, Util.MailBuffsize);
