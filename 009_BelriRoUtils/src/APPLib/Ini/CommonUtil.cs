@@ -158,40 +158,40 @@ namespace BelriRo.Utils.APPLib.Ini
         /// add type, copies the user's monitor choice onto the discovered device and logs the
         /// match.
         /// </summary>
-        public static void ChangeAddDeviceData(MachineData disDevice, Dictionary<string, MachineData> devlist)
+        public static void ChangeAddDeviceData(MachineData discovered, Dictionary<string, MachineData> devlist)
         {
             // ToList takes a snapshot, because entries are removed from devlist inside the loop.
             foreach (var v in devlist.Values.Where(d => !d.Discovered).ToList())
             {
-                bool addFleg;
+                bool matches;
                 switch (v.AddDeviceType)
                 {
                     case AddDeviceType.SerialNumber:
-                        addFleg = disDevice.Serial == v.Serial;
+                        matches = discovered.Serial == v.Serial;
                         break;
                     case AddDeviceType.IpAddress:
-                        addFleg = disDevice.Ip == v.Ip;
+                        matches = discovered.Ip == v.Ip;
                         break;
                     case AddDeviceType.MacAddress:
                         // The discovered MAC is converted from '-' to ':' form before comparing,
                         // so stored MACs must use ':' and match exactly in case.
-                        addFleg = disDevice.MacAddress.Replace("-", ":") == v.MacAddress;
+                        matches = discovered.MacAddress.Replace("-", ":") == v.MacAddress;
                         break;
                     case AddDeviceType.ModelName:
-                        addFleg = CompareModelName(disDevice.ModelName, v.AddModelName);
+                        matches = CompareModelName(discovered.ModelName, v.AddModelName);
                         break;
                     case AddDeviceType.None:
                     default:
-                        addFleg = false;
+                        matches = false;
                         break;
                 }
 
-                if (!addFleg)
+                if (!matches)
                 {
                     continue;
                 }
 
-                disDevice.MonitorSelected = v.MonitorSelected;
+                discovered.MonitorSelected = v.MonitorSelected;
 
                 // Model-name entries stay in the list because one pattern can match many devices.
                 // Every other kind is consumed by its first match.
@@ -204,13 +204,13 @@ namespace BelriRo.Utils.APPLib.Ini
                         LogCategory.AddDevice,
                         Enum.GetName(typeof(AddDeviceType), v.AddDeviceType)
                         + ": "
-                        + disDevice.ModelName
+                        + discovered.ModelName
                         + ", "
-                        + disDevice.Ip
+                        + discovered.Ip
                         + ", "
-                        + disDevice.Serial
+                        + discovered.Serial
                         + ", "
-                        + disDevice.MacAddress
+                        + discovered.MacAddress
                         + ". Add monitored device");
             }
         }
@@ -293,7 +293,7 @@ namespace BelriRo.Utils.APPLib.Ini
 
             // Read before the merge loop, so IP entries consumed during the loop still count for
             // later results in the same pass.
-            var addIpDevNames = mainListDevice.Values.Where(x => !x.Discovered && x.AddDeviceType == AddDeviceType.IpAddress).Select(x => x.Ip).ToList();
+            var addedIps = mainListDevice.Values.Where(x => !x.Discovered && x.AddDeviceType == AddDeviceType.IpAddress).Select(x => x.Ip).ToList();
 
             foreach (var value in listDiscovered)
             {
@@ -305,12 +305,12 @@ namespace BelriRo.Utils.APPLib.Ini
                     value.InitialDiscoveryDate = mainListDevice[value.MachineId].InitialDiscoveryDate;
                     if (value.CommunicationType == CommunicationType.Usb)
                     {
-                        var disDevice = mainListDevice[value.MachineId];
+                        var stored = mainListDevice[value.MachineId];
                         // Location and contact are carried over only for USB devices.
-                        value.Location = disDevice.Location;
-                        value.LocationHex = disDevice.LocationHex;
-                        value.Contact = disDevice.Contact;
-                        value.ContactHex = disDevice.ContactHex;
+                        value.Location = stored.Location;
+                        value.LocationHex = stored.LocationHex;
+                        value.Contact = stored.Contact;
+                        value.ContactHex = stored.ContactHex;
 
                         mainListDevice[value.MachineId] = value;
                     }
@@ -323,7 +323,7 @@ namespace BelriRo.Utils.APPLib.Ini
                 {
                     // A new device is kept only if its IP was added by hand; other matches, such
                     // as by serial, MAC or model, are not added here.
-                    if (!addIpDevNames.Contains(value.Ip))
+                    if (!addedIps.Contains(value.Ip))
                     {
                         continue;
                     }
@@ -344,7 +344,7 @@ namespace BelriRo.Utils.APPLib.Ini
         public static Tuple<bool, List<string>, FileUtil.FileState> GetAddTypeFileData(string fileName, AddDeviceType addType)
         {
             var remove = false;
-            var getValue = new List<string>();
+            var values = new List<string>();
             var ret = FileUtil.FileRead(fileName);
             if (ret.Item1 == FileUtil.FileState.NoError)
             {
@@ -366,7 +366,7 @@ namespace BelriRo.Utils.APPLib.Ini
                                 continue;
                             }
 
-                            getValue.Add(data.ToUpper());
+                            values.Add(data.ToUpper());
                             break;
                         case AddDeviceType.ModelName:
                             if (!IpUtil.SerialAndModel_ValidCheck(data))
@@ -374,7 +374,7 @@ namespace BelriRo.Utils.APPLib.Ini
                                 continue;
                             }
 
-                            getValue.Add(data);
+                            values.Add(data);
                             break;
                         case AddDeviceType.IpAddress:
                             if (!IpUtil.IPv4Address_ValidCheck(data))
@@ -382,7 +382,7 @@ namespace BelriRo.Utils.APPLib.Ini
                                 continue;
                             }
 
-                            getValue.Add(IpUtil.IPAddress_InvalidDataDelete(data));
+                            values.Add(IpUtil.IPAddress_InvalidDataDelete(data));
                             break;
                         case AddDeviceType.MacAddress:
                             if (!IpUtil.MacAddress_ValidCheck(data))
@@ -390,29 +390,29 @@ namespace BelriRo.Utils.APPLib.Ini
                                 continue;
                             }
 
-                            getValue.Add(data.ToUpper().Replace("-", ":"));
+                            values.Add(data.ToUpper().Replace("-", ":"));
                             break;
                     }
                 }
 
                 // The flag compares accepted values against non-blank lines before Distinct, so
                 // duplicates alone do not set it.
-                if (getValue.Count != ret.Item2.Count(x => !string.IsNullOrEmpty(x.Trim())))
+                if (values.Count != ret.Item2.Count(x => !string.IsNullOrEmpty(x.Trim())))
                 {
                     remove = true;
                 }
             }
 
-            return new Tuple<bool, List<string>, FileUtil.FileState>(remove, getValue.Distinct().ToList(), ret.Item1);
+            return new Tuple<bool, List<string>, FileUtil.FileState>(remove, values.Distinct().ToList(), ret.Item1);
         }
 
         /// <summary>
         /// Unlisted languages, including English, map to en-US.
         /// </summary>
-        public static CultureInfo SetUiLanguage(UiLanguage lan)
+        public static CultureInfo SetUiLanguage(UiLanguage language)
         {
             CultureInfo ci;
-            switch (lan)
+            switch (language)
             {
                 case UiLanguage.Danish:
                     ci = CultureInfo.GetCultureInfo("da");
