@@ -8,7 +8,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
     public class StatusThreshold
     {
         private readonly Dictionary<string, StatusThresholdData> _models = new Dictionary<string, StatusThresholdData>();
-        private StatusThresholdData Master { get; }
+        private StatusThresholdData DefaultThreshold { get; }
 
         public bool Enable { get; }
 
@@ -28,7 +28,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                 // section without model is the default threshold
                 if (!configStatusThreshold.Model.Any())
                 {
-                    Master = new StatusThresholdData(configStatusThreshold);
+                    DefaultThreshold = new StatusThresholdData(configStatusThreshold);
                 }
 
                 foreach (var model in configStatusThreshold.Model)
@@ -53,7 +53,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
             {
                 // May be null when no default section exists; the caller then leaves the status
                 // untouched.
-                return Master;
+                return DefaultThreshold;
             }
         }
 
