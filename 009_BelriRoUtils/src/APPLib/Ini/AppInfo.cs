@@ -9,8 +9,8 @@ namespace BelriRo.Utils.APPLib.Ini
     // These data are written by MSI installation process.
     public static class AppInfo
     {
-        private const string Path = @"HKEY_LOCAL_MACHINE\SOFTWARE\Brother\BelriRoTool";
-        private const string Path2 = @"SOFTWARE\Brother\BelriRoTool";
+        private const string RegistryKeyName = @"HKEY_LOCAL_MACHINE\SOFTWARE\Brother\BelriRoTool";
+        private const string RegistrySubKeyName = @"SOFTWARE\Brother\BelriRoTool";
 
         // User folder
         public static string UserFolderName { get; set; } = @"\user";
@@ -33,7 +33,7 @@ namespace BelriRo.Utils.APPLib.Ini
             {
                 // Reads through the 32-bit-view path, unlike CommonUtil.GetMode, which picks the
                 // Wow6432Node path on 64-bit.
-                ret = (string)Registry.GetValue(Path, "Product Name", string.Empty);
+                ret = (string)Registry.GetValue(RegistryKeyName, "Product Name", string.Empty);
             }
             catch (Exception)
             {
@@ -53,7 +53,7 @@ namespace BelriRo.Utils.APPLib.Ini
 
             try
             {
-                ret = (string)Registry.GetValue(Path, "Product Version", string.Empty);
+                ret = (string)Registry.GetValue(RegistryKeyName, "Product Version", string.Empty);
             }
             catch (Exception)
             {
@@ -73,7 +73,7 @@ namespace BelriRo.Utils.APPLib.Ini
 
             try
             {
-                ret = (string)Registry.GetValue(Path, "Display Version", string.Empty);
+                ret = (string)Registry.GetValue(RegistryKeyName, "Display Version", string.Empty);
             }
             catch (Exception)
             {
@@ -92,7 +92,7 @@ namespace BelriRo.Utils.APPLib.Ini
             try
             {
                 // Returns null when the key or value is absent, or when the read fails.
-                return (string)Registry.GetValue(Path, "Installation Folder", null);
+                return (string)Registry.GetValue(RegistryKeyName, "Installation Folder", null);
             }
             catch (Exception)
             {
@@ -113,7 +113,7 @@ namespace BelriRo.Utils.APPLib.Ini
         public static void Delete()
         {
             // Throws if the key does not exist; exceptions are not caught here.
-            Registry.LocalMachine.DeleteSubKeyTree(Path2);
+            Registry.LocalMachine.DeleteSubKeyTree(RegistrySubKeyName);
         }
 
         public static bool IsAppUserModelIdAvailable()
