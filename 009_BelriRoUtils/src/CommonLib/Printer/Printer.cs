@@ -464,14 +464,14 @@ public class Win32PrinterInfoGetter
         IntPtr intPtr = IntPtr.Zero;
         try
         {
-            WinspoolCaller.GetPrinterW(hPrinter, 2, IntPtr.Zero, 0, out var hr);
-            if (hr <= 0)
+            WinspoolCaller.GetPrinterW(hPrinter, 2, IntPtr.Zero, 0, out var needed);
+            if (needed <= 0)
             {
                 throw new System.Exception("失敗しました。");
             }
 
-            intPtr = Marshal.AllocHGlobal(hr);
-            if (!WinspoolCaller.GetPrinterW(hPrinter, 2, intPtr, hr, out var hr2))
+            intPtr = Marshal.AllocHGlobal(needed);
+            if (!WinspoolCaller.GetPrinterW(hPrinter, 2, intPtr, needed, out _))
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }
@@ -501,15 +501,15 @@ public class Win32PrinterInfoGetter
         {
             // An empty environment string is passed in place of null. Level 6 selects
             // DRIVER_INFO_6, whose Provider field gives the vendor name.
-            WinspoolCaller.GetPrinterDriverW(hPrinter, string.Empty, 6u, IntPtr.Zero, 0, out var hr);
-            if (hr <= 0)
+            WinspoolCaller.GetPrinterDriverW(hPrinter, string.Empty, 6u, IntPtr.Zero, 0, out var needed);
+            if (needed <= 0)
             {
                 throw new System.Exception("失敗しました。");
             }
 
-            intPtr = Marshal.AllocHGlobal(hr);
+            intPtr = Marshal.AllocHGlobal(needed);
             // This native call reports failure as 0 rather than as a bool.
-            if (WinspoolCaller.GetPrinterDriverW(hPrinter, string.Empty, 6u, intPtr, hr, out var num) == 0)
+            if (WinspoolCaller.GetPrinterDriverW(hPrinter, string.Empty, 6u, intPtr, needed, out _) == 0)
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }
