@@ -30,7 +30,7 @@ namespace BelriRo.Utils.Function.Proxy
         /// Collects MIB data for each target machine one at a time and returns one result per
         /// machine, or a single result with an empty MachineId when there is nothing to collect.
         /// </summary>
-        public static async System.Threading.Tasks.Task<List<ProxyMibDataCollectorMainResult>> UpdateProxyMibDb(bool monitoredOnly = true, string tempProxyModelname = "%MODELNAME%")
+        public static async System.Threading.Tasks.Task<List<ProxyMibDataCollectorMainResult>> UpdateProxyMibDb(bool monitoredOnly = true, string proxyModelName = "%MODELNAME%")
         {
             var mibDbMgr = DeviceProxyMibDataManager.Instance;
             // The MIB store is loaded before any machine is processed, so the data collected here
@@ -40,18 +40,18 @@ namespace BelriRo.Utils.Function.Proxy
 
             var infos = MachineBasicInfoManager.Instance;
             infos.Load("ProxyMachineBasicInfoManager.data");
-            var Info = infos.GetAll();
-            var targets = Info;
+            var machines = infos.GetAll();
+            var targets = machines;
             if (monitoredOnly)
             {
                 // With monitoredOnly set and no machine selected, the caller gets
                 // NoMonitoredDevice instead of an empty list.
-                if (!Info.Any(x => x.MonitorSelected))
+                if (!machines.Any(x => x.MonitorSelected))
                 {
                     return new List<ProxyMibDataCollectorMainResult>() { new ProxyMibDataCollectorMainResult() { CollectorResult = { Status = ProxyMibDataCollectorStatus.NoMonitoredDevice } } };
                 }
 
-                targets = Info.Where(x => x.MonitorSelected).ToList();
+                targets = machines.Where(x => x.MonitorSelected).ToList();
             }
 
             // Reached only when monitoredOnly is false and the info file holds no machines; the
@@ -61,19 +61,19 @@ namespace BelriRo.Utils.Function.Proxy
                 return new List<ProxyMibDataCollectorMainResult>() { new ProxyMibDataCollectorMainResult() };
             }
 
-            foreach (var Info_ in targets)
+            foreach (var machine in targets)
             {
                 // Awaited inside the loop, so machines are queried one after another, never in
                 // parallel.
-                var taskResultConnection = await ProxyMibDataCollector.Collect(mibDbMgr.GetSupportedOidList(), Info_.ModelName, Info_.Serial, Info_.ModelType, Info_.BrInfoMaintenanceHexString, tempProxyModelname);
+                var taskResultConnection = await ProxyMibDataCollector.Collect(mibDbMgr.GetSupportedOidList(), machine.ModelName, machine.Serial, machine.ModelType, machine.BrInfoMaintenanceHexString, proxyModelName);
 
                 // An unreachable machine is marked disconnected and both files are rewritten right
                 // away, so the flag is kept even if a later machine throws.
                 if (taskResultConnection.Status == ProxyMibDataCollectorStatus.ConnectionError)
                 {
-                    Info_.Connected = false;
+                    machine.Connected = false;
 
-                    infos.AddOrUpdate(Info_);
+                    infos.AddOrUpdate(machine);
                     infos.SaveCsv("ProxyMachineBasicInfoManager.data.csv");
                     infos.Save("ProxyMachineBasicInfoManager.data");
                 }
@@ -81,14 +81,14 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     // SysLocation and SysContact are read before the new response is stored, so
                     // the stored values are the ones from before this collection.
-                    var locationContactOid = StoreLocationContact(Info_.MachineId);
+                    var locationContactOid = StoreLocationContact(machine.MachineId);
 
-                    mibDbMgr.SetFromProxyMibDataCollecter(taskResultConnection.Response, Info_.MachineId);
-                    mibDbMgr.SetAfterMibDbLoad(Info_.MachineId, locationContactOid);
+                    mibDbMgr.SetFromProxyMibDataCollecter(taskResultConnection.Response, machine.MachineId);
+                    mibDbMgr.SetAfterMibDbLoad(machine.MachineId, locationContactOid);
                 }
 
                 // Every target adds an entry, whatever its status, including Unsupported.
-                var mainResult = new ProxyMibDataCollectorMainResult() { MachineId = Info_.MachineId, CollectorResult = { Status = taskResultConnection.Status } };
+                var mainResult = new ProxyMibDataCollectorMainResult() { MachineId = machine.MachineId, CollectorResult = { Status = taskResultConnection.Status } };
                 result.Add(mainResult);
             }
             return result;

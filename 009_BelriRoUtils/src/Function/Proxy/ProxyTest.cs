@@ -137,9 +137,9 @@ namespace BelriRo.Utils.Function.Proxy
             return resultDic.ContainsValue(true);
         }
 
-        public static async System.Threading.Tasks.Task<List<ProxyMibDataCollectorMainResult>> UsbPjlTest(string tempProxyModelname)
+        public static async System.Threading.Tasks.Task<List<ProxyMibDataCollectorMainResult>> UsbPjlTest(string proxyModelName)
         {
-            var result = await ProxyMibDataCollectorMain.UpdateProxyMibDb(true, tempProxyModelname);
+            var result = await ProxyMibDataCollectorMain.UpdateProxyMibDb(true, proxyModelName);
             return result;
         }
 
