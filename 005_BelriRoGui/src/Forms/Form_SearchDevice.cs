@@ -148,12 +148,12 @@ namespace BelriRo.Gui.Forms
                 if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
                 {
                     res = await Controller.DoRefreshScenario(Form_Configuration.MachineList, _param,
-                        new ConfigurationControl(), Utils.Function.Refresh.RefreshTarget.Both, updatePrinterNickname: false, updateCachedRd: true);
+                        new ConfigurationControl(), Utils.Function.Refresh.RefreshTarget.Both, updatePrinterNickname: false, saveDeviceList: true);
                 }
                 else
                 {
                     res = await Controller.DoRefreshScenario(Form_Configuration.MachineList, _param,
-                      Form_Configuration.Config, Utils.Function.Refresh.RefreshTarget.Both, updatePrinterNickname: false, updateCachedRd: true);
+                      Form_Configuration.Config, Utils.Function.Refresh.RefreshTarget.Both, updatePrinterNickname: false, saveDeviceList: true);
                 }
 
              

@@ -158,10 +158,10 @@ namespace BelriRo.Utils.Controller
 
         /// <summary>
         /// Reads the connection state of the listed devices of target again and updates devList
-        /// in place. updatePrinterNickname false keeps the node names the list had; updateCachedRd
+        /// in place. updatePrinterNickname false keeps the node names the list had; saveDeviceList
         /// also writes the refreshed list to the saved device list.
         /// </summary>
-        public static async Task<ControllerError> DoRefreshScenario(Dictionary<string, MachineData> devList, DiscoverParam<int> param, ConfigurationControl config, RefreshTarget target = RefreshTarget.Both, bool updatePrinterNickname = true, bool updateCachedRd = false)
+        public static async Task<ControllerError> DoRefreshScenario(Dictionary<string, MachineData> devList, DiscoverParam<int> param, ConfigurationControl config, RefreshTarget target = RefreshTarget.Both, bool updatePrinterNickname = true, bool saveDeviceList = false)
         {
             var result = await RunLocked(false, "Refresh", 0, async () =>
             {
@@ -177,7 +177,7 @@ namespace BelriRo.Utils.Controller
                     }
                 }
 
-                if (updateCachedRd)
+                if (saveDeviceList)
                 {
                     devList.Values.ToList().ForEach(x => MachineBasicInfoManager.Instance.AddOrUpdate(x));
                     SaveDeviceList();
