@@ -210,10 +210,10 @@ namespace BelriRo.Utils.CommonLib.PJL
                             continue;
                         }
 
-                        string work1 = GetSerialNumber(printerName, PrinterHandler);
+                        string serial = GetSerialNumber(printerName, PrinterHandler);
                         // The id is the "MFG MDL" string followed directly by the serial with no
                         // separator, e.g. model "X Y" and serial "123" must be passed as "X Y123".
-                        if (specifiedId == tuple.Item2 + work1)
+                        if (specifiedId == tuple.Item2 + serial)
                         {
                             DriverName = printerName;
                             return;
@@ -225,13 +225,13 @@ namespace BelriRo.Utils.CommonLib.PJL
             }
         }
 
-        public static bool IsUsbSupportedDevice(Win32PrinterInfoGetter.PRINTER_INFO_2 mo)
+        public static bool IsUsbSupportedDevice(Win32PrinterInfoGetter.PRINTER_INFO_2 printerInfo)
         {
             // Matching is by driver name text and a port name starting with "USB". A port name
             // shorter than three characters would make Substring throw.
-            if (mo.pDriverName.ToLower().IndexOf("brother", StringComparison.Ordinal) >= 0 &&
-                    (mo.pDriverName.ToLower().Contains("hl") || mo.pDriverName.ToLower().Contains("mfc") || mo.pDriverName.ToLower().Contains("dcp")) &&
-                    mo.pPortName.Substring(0, 3) == "USB")
+            if (printerInfo.pDriverName.ToLower().IndexOf("brother", StringComparison.Ordinal) >= 0 &&
+                    (printerInfo.pDriverName.ToLower().Contains("hl") || printerInfo.pDriverName.ToLower().Contains("mfc") || printerInfo.pDriverName.ToLower().Contains("dcp")) &&
+                    printerInfo.pPortName.Substring(0, 3) == "USB")
             {
                 return true;
             }
@@ -279,8 +279,8 @@ namespace BelriRo.Utils.CommonLib.PJL
             {
                 return modelType;
             }
-            string value2 = Encoding.UTF8.GetString(readBackData);
-            string[] workArray = value2.Split(PjlUtil.DelimiterChars);
+            string reply = Encoding.UTF8.GetString(readBackData);
+            string[] workArray = reply.Split(PjlUtil.DelimiterChars);
             // The value keeps its quotes, so the cases compare against quoted strings such as
             // "\"INK\"".
             string engineTypeString = workArray.FirstOrDefault(x => x.IndexOf("ENGINETYPE=", StringComparison.Ordinal) >= 0)?.Split('=')[1];
