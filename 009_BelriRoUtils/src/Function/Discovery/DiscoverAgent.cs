@@ -110,12 +110,12 @@ namespace BelriRo.Utils.Function.Discovery
 
             await ConvertLocalCharsetStrings(devs, cfg);
 
-            var ret2 = MakerType == DiscoverMakerType.Brother
+            var devices = MakerType == DiscoverMakerType.Brother
                 ? devs.Values.ToList().Where(x => x.DeviceMaker == DeviceMaker.Brother).ToList()
                 : devs.Values.ToList();
 
-            ApplicationLogger.Inform(LogCategory.Discover, $@"BRAgent found {ret2.Count} devices.");
-            return new Tuple<int, List<MachineData>>(ret, ret2);
+            ApplicationLogger.Inform(LogCategory.Discover, $@"BRAgent found {devices.Count} devices.");
+            return new Tuple<int, List<MachineData>>(ret, devices);
         }
 
         public Dictionary<string, bool> CheckBrAgentStatus(IEnumerable<string> agentList, int port)
@@ -314,34 +314,34 @@ namespace BelriRo.Utils.Function.Discovery
                 return null;
             }
 
-            var buffer = new MachineData();
+            var device = new MachineData();
             var IpStr = buf[5] + "." + buf[6] + "." + buf[7] + "." + buf[8];
-            buffer.Ip = IpStr;
+            device.Ip = IpStr;
 
-            uint strLEN = (uint)buf[12] << 24;
-            strLEN += (uint)buf[13] << 16;
-            strLEN += (uint)buf[14] << 8;
-            strLEN += buf[15];
+            uint oidLength = (uint)buf[12] << 24;
+            oidLength += (uint)buf[13] << 16;
+            oidLength += (uint)buf[14] << 8;
+            oidLength += buf[15];
 
-            if (strLEN > (uint)(buf.Length - 22))
+            if (oidLength > (uint)(buf.Length - 22))
             {
                 return null;
             }
 
-            var DataByte = new byte[strLEN];
-            Buffer.BlockCopy(buf, 16, DataByte, 0, (int)strLEN);
+            var oidBytes = new byte[oidLength];
+            Buffer.BlockCopy(buf, 16, oidBytes, 0, (int)oidLength);
 
-            var DataStr = Encoding.ASCII.GetString(DataByte);
-            if (BrotherSubOid == DataStr)
+            var oidText = Encoding.ASCII.GetString(oidBytes);
+            if (BrotherSubOid == oidText)
             {
-                buffer.DeviceMaker = DeviceMaker.Brother;
+                device.DeviceMaker = DeviceMaker.Brother;
             }
 
-            var strLenSed = (int)strLEN;
-            uint macLen = (uint)buf[18 + strLenSed] << 24;
-            macLen += (uint)buf[19 + strLenSed] << 16;
-            macLen += (uint)buf[20 + strLenSed] << 8;
-            macLen += buf[21 + strLenSed];
+            var oidLengthInt = (int)oidLength;
+            uint macLen = (uint)buf[18 + oidLengthInt] << 24;
+            macLen += (uint)buf[19 + oidLengthInt] << 16;
+            macLen += (uint)buf[20 + oidLengthInt] << 8;
+            macLen += buf[21 + oidLengthInt];
 
             // mac is 6 byte
             if (6 != macLen)
@@ -349,16 +349,16 @@ namespace BelriRo.Utils.Function.Discovery
                 return null;
             }
 
-            if (22 + strLenSed + (int)macLen > buf.Length)
+            if (22 + oidLengthInt + (int)macLen > buf.Length)
             {
                 return null;
             }
 
-            var macStr = BitConverter.ToString(buf, 22 + strLenSed, (int)macLen);
+            var macStr = BitConverter.ToString(buf, 22 + oidLengthInt, (int)macLen);
 
-            buffer.MacAddress = macStr;
+            device.MacAddress = macStr;
 
-            return buffer;
+            return device;
         }
 
         private void AddDeviceAddress(NetworkStream ns, int nListMaxSize, ref List<MachineData> list)
@@ -370,9 +370,9 @@ namespace BelriRo.Utils.Function.Discovery
             {
                 var buf = DataRevOnce(ns);
 
-                var d = DeviceDataAnalize(buf);
+                var device = DeviceDataAnalize(buf);
 
-                list.Add(d);
+                list.Add(device);
 
                 DataSend(ns, ack);
             }
