@@ -275,7 +275,7 @@ namespace BelriRo.Utils.Function.Discovery
                 return false;
             }
             AgentPort = port;
-            //Step2: check if br agent capable
+            // check if br agent capable
             var retbyte = DataSendRev(ip, AgentPort, cmd, 100);
             if (retbyte == null)
             {
