@@ -186,8 +186,8 @@ namespace BelriRo.Utils.Function.ConnectionErrorDevice
                 }
 
                 // day = connectionErrorDurationDay,foundId = Connected=False
-                var hoge = Math.Floor((DateTime.Now - eachDevice.LastUpdateDate.DateTime).TotalDays);
-                if (eachDevice.Connected == false && hoge >= durationDay)
+                var daysSinceUpdate = Math.Floor((DateTime.Now - eachDevice.LastUpdateDate.DateTime).TotalDays);
+                if (eachDevice.Connected == false && daysSinceUpdate >= durationDay)
                 {
                     errorDeviceList.Add(eachDevice);
                 }
@@ -298,11 +298,11 @@ namespace BelriRo.Utils.Function.ConnectionErrorDevice
                 string name = Enum.GetName(type, value);
                 if (name != null)
                 {
-                    FieldInfo filed = type.GetField(name);
-                    if (filed != null)
+                    FieldInfo field = type.GetField(name);
+                    if (field != null)
                     {
                         attribute =
-                            Attribute.GetCustomAttribute(filed, typeof(DescriptionAttribute), false) as
+                            Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute), false) as
                             DescriptionAttribute;
                     }
                 }
