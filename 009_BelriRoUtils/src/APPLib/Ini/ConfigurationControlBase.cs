@@ -239,7 +239,7 @@ namespace BelriRo.Utils.APPLib.Ini
         /// <summary>
         /// 値取得用プロパティを初期化
         /// </summary>
-        private void RenewSecitons()
+        private void RenewSections()
         {
             // Every section is replaced with a fresh instance, so values from an earlier load do
             // not carry into this one.
@@ -410,7 +410,7 @@ namespace BelriRo.Utils.APPLib.Ini
             {
                 // Sections are reset before reading, so after a failure they hold only what was
                 // parsed before the failing line.
-                RenewSecitons();
+                RenewSections();
                 // Any exception inside this block, including one thrown while setting a section
                 // value, is reported as FileIoError.
                 try
@@ -512,10 +512,10 @@ namespace BelriRo.Utils.APPLib.Ini
                                 else
                                 {
                                     // キーの取得
-                                    var tomKey = iniLine.Split("=".ToCharArray(), 2);
+                                    var keyValue = iniLine.Split("=".ToCharArray(), 2);
 
                                     // 項目が無い場合、エラー
-                                    if (tomKey.Length == 1)
+                                    if (keyValue.Length == 1)
                                     {
                                         // 項目エラー
                                         parseError = ParseIniFileError.SyntaxErrorInvalidKeyDefinition;
@@ -527,7 +527,7 @@ namespace BelriRo.Utils.APPLib.Ini
                                     }
 
                                     // キーの指定に前後スペースが挟まっても問題がないように、前後半角空白を削除
-                                    tomKey[0] = tomKey[0].Trim().ToLowerInvariant();
+                                    keyValue[0] = keyValue[0].Trim().ToLowerInvariant();
 
                                     // セクションの順番がおかしくないかチェック
                                     if (currentSectionName == string.Empty)
@@ -542,7 +542,7 @@ namespace BelriRo.Utils.APPLib.Ini
 
                                     // Keys were lowercased above, so key names in the file are
                                     // case-insensitive.
-                                    if (!currentSectionObj.IsKeyValid(tomKey[0]))
+                                    if (!currentSectionObj.IsKeyValid(keyValue[0]))
                                     {
                                         parseError = ParseIniFileError.SyntaxErrorInvalidKeyDefinition;
                                         FileLastErrorItem = iniLine;
@@ -550,7 +550,7 @@ namespace BelriRo.Utils.APPLib.Ini
                                     }
 
                                     // The value is passed untrimmed: "key = 5" passes " 5".
-                                    parseError = currentSectionObj.SetKeyValue(tomKey[0], tomKey[1]);
+                                    parseError = currentSectionObj.SetKeyValue(keyValue[0], keyValue[1]);
                                     if (parseError != ParseIniFileError.Normal)
                                     {
                                         FileLastErrorItem = iniLine;
@@ -715,16 +715,16 @@ namespace BelriRo.Utils.APPLib.Ini
                 }
 
                 // セクションの中身であれば、指定のキーが無いか、セクションに存在しないキーがあるかをチェック
-                var tomKeyString = iniLine.Split('=');
+                var keyValue = iniLine.Split('=');
                 // Keys are lowercased to match the lowercasing in GetFile. A line without '=' uses
                 // the whole trimmed line as its key.
-                tomKeyString[0] = tomKeyString[0].Trim().ToLowerInvariant();
+                keyValue[0] = keyValue[0].Trim().ToLowerInvariant();
 
                 // Only the first occurrence of a key is written, using its current value instead
                 // of the original line text.
-                if (hashFoundKey.Add(tomKeyString[0]) && currentSectionObj != null)
+                if (hashFoundKey.Add(keyValue[0]) && currentSectionObj != null)
                 {
-                    var outputArray = currentSectionObj.OutputSectionKeys(tomKeyString[0]);
+                    var outputArray = currentSectionObj.OutputSectionKeys(keyValue[0]);
                     newIniFile.AddRange(outputArray);
                 }
             }
