@@ -200,31 +200,31 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     case MibUtil.MibId.MaintenanceInfo:
                         // The same MaintenanceInfo hex is parsed twice, once for status words and
                         // once for counters. If either parse returns null, the reading fails.
-                        var logtmp = LogMibParser.ConvLikeMaintenanceInfo(oid.HexString);
-                        if (logtmp != null)
+                        var maintenanceInfo = LogMibParser.ConvLikeMaintenanceInfo(oid.HexString);
+                        if (maintenanceInfo != null)
                         {
                             // The numeric keys are item ids in the parsed maintenance log. This
                             // table must match InfoMentenance2Status, which the USB path uses.
                             // wastebox_alert_devicestatus has no source and stays null.
-                            deviceStatus["inktoner_bk_devicestatus"] = logtmp.ContainsKey(49) ? logtmp[49] : null;
-                            deviceStatus["inktoner_c_devicestatus"] = logtmp.ContainsKey(50) ? logtmp[50] : null;
-                            deviceStatus["inktoner_m_devicestatus"] = logtmp.ContainsKey(51) ? logtmp[51] : null;
-                            deviceStatus["inktoner_y_devicestatus"] = logtmp.ContainsKey(52) ? logtmp[52] : null;
-                            deviceStatus["drum_devicestatus"] = logtmp.ContainsKey(99) ? logtmp[99] : null;
-                            deviceStatus["drum_bk_devicestatus"] = logtmp.ContainsKey(127) ? logtmp[127] : null;
-                            deviceStatus["drum_c_devicestatus"] = logtmp.ContainsKey(118) ? logtmp[118] : null;
-                            deviceStatus["drum_m_devicestatus"] = logtmp.ContainsKey(119) ? logtmp[119] : null;
-                            deviceStatus["drum_y_devicestatus"] = logtmp.ContainsKey(120) ? logtmp[120] : null;
-                            deviceStatus["belt_devicestatus"] = logtmp.ContainsKey(104) ? logtmp[104] : null;
-                            deviceStatus["wastebox_devicestatus"] = logtmp.ContainsKey(85) ? logtmp[85] : null;
-                            deviceStatus["fuser_devicestatus"] = logtmp.ContainsKey(84) ? logtmp[84] : null;
-                            deviceStatus["laser_devicestatus"] = logtmp.ContainsKey(103) ? logtmp[103] : null;
-                            deviceStatus["pfkit1_devicestatus"] = logtmp.ContainsKey(53) ? logtmp[53] : null;
-                            deviceStatus["pfkit2_devicestatus"] = logtmp.ContainsKey(54) ? logtmp[54] : null;
-                            deviceStatus["pfkit3_devicestatus"] = logtmp.ContainsKey(55) ? logtmp[55] : null;
-                            deviceStatus["pfkit4_devicestatus"] = logtmp.ContainsKey(100) ? logtmp[100] : null;
-                            deviceStatus["pfkit5_devicestatus"] = logtmp.ContainsKey(145) ? logtmp[145] : null;
-                            deviceStatus["pfkitmp_devicestatus"] = logtmp.ContainsKey(102) ? logtmp[102] : null;
+                            deviceStatus["inktoner_bk_devicestatus"] = maintenanceInfo.ContainsKey(49) ? maintenanceInfo[49] : null;
+                            deviceStatus["inktoner_c_devicestatus"] = maintenanceInfo.ContainsKey(50) ? maintenanceInfo[50] : null;
+                            deviceStatus["inktoner_m_devicestatus"] = maintenanceInfo.ContainsKey(51) ? maintenanceInfo[51] : null;
+                            deviceStatus["inktoner_y_devicestatus"] = maintenanceInfo.ContainsKey(52) ? maintenanceInfo[52] : null;
+                            deviceStatus["drum_devicestatus"] = maintenanceInfo.ContainsKey(99) ? maintenanceInfo[99] : null;
+                            deviceStatus["drum_bk_devicestatus"] = maintenanceInfo.ContainsKey(127) ? maintenanceInfo[127] : null;
+                            deviceStatus["drum_c_devicestatus"] = maintenanceInfo.ContainsKey(118) ? maintenanceInfo[118] : null;
+                            deviceStatus["drum_m_devicestatus"] = maintenanceInfo.ContainsKey(119) ? maintenanceInfo[119] : null;
+                            deviceStatus["drum_y_devicestatus"] = maintenanceInfo.ContainsKey(120) ? maintenanceInfo[120] : null;
+                            deviceStatus["belt_devicestatus"] = maintenanceInfo.ContainsKey(104) ? maintenanceInfo[104] : null;
+                            deviceStatus["wastebox_devicestatus"] = maintenanceInfo.ContainsKey(85) ? maintenanceInfo[85] : null;
+                            deviceStatus["fuser_devicestatus"] = maintenanceInfo.ContainsKey(84) ? maintenanceInfo[84] : null;
+                            deviceStatus["laser_devicestatus"] = maintenanceInfo.ContainsKey(103) ? maintenanceInfo[103] : null;
+                            deviceStatus["pfkit1_devicestatus"] = maintenanceInfo.ContainsKey(53) ? maintenanceInfo[53] : null;
+                            deviceStatus["pfkit2_devicestatus"] = maintenanceInfo.ContainsKey(54) ? maintenanceInfo[54] : null;
+                            deviceStatus["pfkit3_devicestatus"] = maintenanceInfo.ContainsKey(55) ? maintenanceInfo[55] : null;
+                            deviceStatus["pfkit4_devicestatus"] = maintenanceInfo.ContainsKey(100) ? maintenanceInfo[100] : null;
+                            deviceStatus["pfkit5_devicestatus"] = maintenanceInfo.ContainsKey(145) ? maintenanceInfo[145] : null;
+                            deviceStatus["pfkitmp_devicestatus"] = maintenanceInfo.ContainsKey(102) ? maintenanceInfo[102] : null;
                         }
                         else
                         {
@@ -232,32 +232,32 @@ namespace BelriRo.Utils.Function.DeviceStatus
                             return new DeviceStatusScenarioResult(DeviceStatusScenarioStatus.InternalErrorUnknonw);
                         }
                         // 部品パーセンテージ
-                        logtmp = LogMibParser.ConvLikeInfoCounter(oid.HexString);
-                        if (logtmp != null)
+                        maintenanceInfo = LogMibParser.ConvLikeInfoCounter(oid.HexString);
+                        if (maintenanceInfo != null)
                         {
                             // The counter is in hundredths of a percent. 8500 gives 85, and 12345
                             // gives "123.45" because G0 keeps the digits decimal needs. A missing
                             // or non-numeric value gives an empty string, not null.
-                            decimal deci;
-                            deviceStatus["inktoner_bk_remain"] = logtmp.ContainsKey(111) ? (decimal.TryParse(logtmp[111], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["inktoner_c_remain"] = logtmp.ContainsKey(112) ? (decimal.TryParse(logtmp[112], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["inktoner_m_remain"] = logtmp.ContainsKey(113) ? (decimal.TryParse(logtmp[113], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["inktoner_y_remain"] = logtmp.ContainsKey(114) ? (decimal.TryParse(logtmp[114], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["drum_remain"] = logtmp.ContainsKey(65) ? (decimal.TryParse(logtmp[65], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["drum_bk_remain"] = logtmp.ContainsKey(128) ? (decimal.TryParse(logtmp[128], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["drum_c_remain"] = logtmp.ContainsKey(121) ? (decimal.TryParse(logtmp[121], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["drum_m_remain"] = logtmp.ContainsKey(122) ? (decimal.TryParse(logtmp[122], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["drum_y_remain"] = logtmp.ContainsKey(123) ? (decimal.TryParse(logtmp[123], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["belt_remain"] = logtmp.ContainsKey(105) ? (decimal.TryParse(logtmp[105], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["wastebox_remain"] = logtmp.ContainsKey(133) ? (decimal.TryParse(logtmp[133], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["fuser_remain"] = logtmp.ContainsKey(106) ? (decimal.TryParse(logtmp[106], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["laser_remain"] = logtmp.ContainsKey(107) ? (decimal.TryParse(logtmp[107], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["pfkit1_remain"] = logtmp.ContainsKey(109) ? (decimal.TryParse(logtmp[109], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["pfkit2_remain"] = logtmp.ContainsKey(110) ? (decimal.TryParse(logtmp[110], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["pfkit3_remain"] = logtmp.ContainsKey(124) ? (decimal.TryParse(logtmp[124], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["pfkit4_remain"] = logtmp.ContainsKey(125) ? (decimal.TryParse(logtmp[125], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["pfkit5_remain"] = logtmp.ContainsKey(144) ? (decimal.TryParse(logtmp[144], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
-                            deviceStatus["pfkitmp_remain"] = logtmp.ContainsKey(108) ? (decimal.TryParse(logtmp[108], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            decimal hundredths;
+                            deviceStatus["inktoner_bk_remain"] = maintenanceInfo.ContainsKey(111) ? (decimal.TryParse(maintenanceInfo[111], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["inktoner_c_remain"] = maintenanceInfo.ContainsKey(112) ? (decimal.TryParse(maintenanceInfo[112], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["inktoner_m_remain"] = maintenanceInfo.ContainsKey(113) ? (decimal.TryParse(maintenanceInfo[113], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["inktoner_y_remain"] = maintenanceInfo.ContainsKey(114) ? (decimal.TryParse(maintenanceInfo[114], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["drum_remain"] = maintenanceInfo.ContainsKey(65) ? (decimal.TryParse(maintenanceInfo[65], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["drum_bk_remain"] = maintenanceInfo.ContainsKey(128) ? (decimal.TryParse(maintenanceInfo[128], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["drum_c_remain"] = maintenanceInfo.ContainsKey(121) ? (decimal.TryParse(maintenanceInfo[121], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["drum_m_remain"] = maintenanceInfo.ContainsKey(122) ? (decimal.TryParse(maintenanceInfo[122], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["drum_y_remain"] = maintenanceInfo.ContainsKey(123) ? (decimal.TryParse(maintenanceInfo[123], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["belt_remain"] = maintenanceInfo.ContainsKey(105) ? (decimal.TryParse(maintenanceInfo[105], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["wastebox_remain"] = maintenanceInfo.ContainsKey(133) ? (decimal.TryParse(maintenanceInfo[133], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["fuser_remain"] = maintenanceInfo.ContainsKey(106) ? (decimal.TryParse(maintenanceInfo[106], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["laser_remain"] = maintenanceInfo.ContainsKey(107) ? (decimal.TryParse(maintenanceInfo[107], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["pfkit1_remain"] = maintenanceInfo.ContainsKey(109) ? (decimal.TryParse(maintenanceInfo[109], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["pfkit2_remain"] = maintenanceInfo.ContainsKey(110) ? (decimal.TryParse(maintenanceInfo[110], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["pfkit3_remain"] = maintenanceInfo.ContainsKey(124) ? (decimal.TryParse(maintenanceInfo[124], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["pfkit4_remain"] = maintenanceInfo.ContainsKey(125) ? (decimal.TryParse(maintenanceInfo[125], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["pfkit5_remain"] = maintenanceInfo.ContainsKey(144) ? (decimal.TryParse(maintenanceInfo[144], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
+                            deviceStatus["pfkitmp_remain"] = maintenanceInfo.ContainsKey(108) ? (decimal.TryParse(maintenanceInfo[108], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty;
                         }
                         else
                         {
@@ -268,14 +268,14 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     case MibUtil.MibId.ReplaceCount:
                         // Replacement counts come from a separate MIB. If the device lacks it,
                         // these keys are never added at all.
-                        var temp = LogMibParser.ConvLikeReplaceCount(oid.HexString);
-                        if (temp != null)
+                        var replaceCounts = LogMibParser.ConvLikeReplaceCount(oid.HexString);
+                        if (replaceCounts != null)
                         {
-                            deviceStatus["inktoner_bk_replacecount"] = temp.ContainsKey(160) ? temp[160] : null;
-                            deviceStatus["inktoner_c_replacecount"] = temp.ContainsKey(161) ? temp[161] : null;
-                            deviceStatus["inktoner_m_replacecount"] = temp.ContainsKey(162) ? temp[162] : null;
-                            deviceStatus["inktoner_y_replacecount"] = temp.ContainsKey(163) ? temp[163] : null;
-                            deviceStatus["wastebox_replacecount"] = temp.ContainsKey(135) ? temp[135] : null;
+                            deviceStatus["inktoner_bk_replacecount"] = replaceCounts.ContainsKey(160) ? replaceCounts[160] : null;
+                            deviceStatus["inktoner_c_replacecount"] = replaceCounts.ContainsKey(161) ? replaceCounts[161] : null;
+                            deviceStatus["inktoner_m_replacecount"] = replaceCounts.ContainsKey(162) ? replaceCounts[162] : null;
+                            deviceStatus["inktoner_y_replacecount"] = replaceCounts.ContainsKey(163) ? replaceCounts[163] : null;
+                            deviceStatus["wastebox_replacecount"] = replaceCounts.ContainsKey(135) ? replaceCounts[135] : null;
                         }
                         else
                         {
@@ -383,32 +383,32 @@ namespace BelriRo.Utils.Function.DeviceStatus
                 // Reads only the first entry, because only one id was requested.
                 if (rets.Item2[0].Result == Brlm03aCaller.Success)
                 {
-                    BelriRoPjl temp = new BelriRoPjl();
-                    var parseRet = temp.AnalysisBrBelriRo(rets.Item2[0].Value, null);
+                    BelriRoPjl pjl = new BelriRoPjl();
+                    var parseRet = pjl.AnalysisBrBelriRo(rets.Item2[0].Value, null);
 
                     if (parseRet == BelriRoPjl.PjlParseResult.Success)
                     {
                         // グループ情報
-                        data.DicSet(NotificationGroupId2StatusDictionary(temp.GroupId.FirstOrDefault()));
+                        data.DicSet(NotificationGroupId2StatusDictionary(pjl.GroupId.FirstOrDefault()));
 
                         // 保守情報
-                        data.DicSet(InfoMentenance2Status(temp.BrInfoMaintenance.Where(x => LogMibParser.StatusSet.Contains(x.Key)).Where(x => uint.TryParse(x.Value, out uint res)).ToDictionary(x => x.Key, x => LogMibParser.StatusInt2String[uint.Parse(x.Value)])));
+                        data.DicSet(InfoMentenance2Status(pjl.BrInfoMaintenance.Where(x => LogMibParser.StatusSet.Contains(x.Key)).Where(x => uint.TryParse(x.Value, out uint res)).ToDictionary(x => x.Key, x => LogMibParser.StatusInt2String[uint.Parse(x.Value)])));
 
                         // 部品パーセンテージ
-                        data.DicSet(InfoMentenanceRemain2Status(temp.BrInfoMaintenance));
+                        data.DicSet(InfoMentenanceRemain2Status(pjl.BrInfoMaintenance));
 
                         // メンテ回数
-                        data.Set("inktoner_bk_replacecount", temp.BrInfoReplaceCount.ContainsKey(160) ? temp.BrInfoReplaceCount[160] : string.Empty);
-                        data.Set("inktoner_c_replacecount", temp.BrInfoReplaceCount.ContainsKey(161) ? temp.BrInfoReplaceCount[161] : string.Empty);
-                        data.Set("inktoner_m_replacecount", temp.BrInfoReplaceCount.ContainsKey(162) ? temp.BrInfoReplaceCount[162] : string.Empty);
-                        data.Set("inktoner_y_replacecount", temp.BrInfoReplaceCount.ContainsKey(163) ? temp.BrInfoReplaceCount[163] : string.Empty);
-                        data.Set("wastebox_replacecount", temp.BrInfoReplaceCount.ContainsKey(135) ? temp.BrInfoReplaceCount[135] : string.Empty);
+                        data.Set("inktoner_bk_replacecount", pjl.BrInfoReplaceCount.ContainsKey(160) ? pjl.BrInfoReplaceCount[160] : string.Empty);
+                        data.Set("inktoner_c_replacecount", pjl.BrInfoReplaceCount.ContainsKey(161) ? pjl.BrInfoReplaceCount[161] : string.Empty);
+                        data.Set("inktoner_m_replacecount", pjl.BrInfoReplaceCount.ContainsKey(162) ? pjl.BrInfoReplaceCount[162] : string.Empty);
+                        data.Set("inktoner_y_replacecount", pjl.BrInfoReplaceCount.ContainsKey(163) ? pjl.BrInfoReplaceCount[163] : string.Empty);
+                        data.Set("wastebox_replacecount", pjl.BrInfoReplaceCount.ContainsKey(135) ? pjl.BrInfoReplaceCount[135] : string.Empty);
 
                         // ページカウンタ
-                        data.Set("page_count", temp.BrInfoCounter.ContainsKey(0) ? temp.BrInfoCounter[0] : string.Empty);
+                        data.Set("page_count", pjl.BrInfoCounter.ContainsKey(0) ? pjl.BrInfoCounter[0] : string.Empty);
 
                         // メインバージョン
-                        data.Set("rom_version", temp.MainVersion);
+                        data.Set("rom_version", pjl.MainVersion);
 
                         // A failed status write is only logged. The data already read is still
                         // returned.
@@ -519,10 +519,10 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     {
                         // 保守情報
                         if (string.IsNullOrEmpty(pjlRet.Value)) continue;
-                        var temp = LogMibParser.ConvLikeMaintenanceInfo(PjlUtil.ConvHexsString(pjlRet.Value));
-                        if (temp != null)
+                        var maintenanceInfo = LogMibParser.ConvLikeMaintenanceInfo(PjlUtil.ConvHexsString(pjlRet.Value));
+                        if (maintenanceInfo != null)
                         {
-                            data.DicSet(InfoMentenance2Status(temp));
+                            data.DicSet(InfoMentenance2Status(maintenanceInfo));
                         }
                         else
                         {
@@ -531,10 +531,10 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         }
 
                         // 部品パーセンテージ
-                        temp = LogMibParser.ConvLikeInfoCounter(PjlUtil.ConvHexsString(pjlRet.Value));
-                        if (temp != null)
+                        maintenanceInfo = LogMibParser.ConvLikeInfoCounter(PjlUtil.ConvHexsString(pjlRet.Value));
+                        if (maintenanceInfo != null)
                         {
-                            data.DicSet(InfoMentenanceRemain2Status(temp));
+                            data.DicSet(InfoMentenanceRemain2Status(maintenanceInfo));
                             isExistPercentage = true;
                         }
                         else
@@ -615,30 +615,30 @@ namespace BelriRo.Utils.Function.DeviceStatus
         /// Turns counters in hundredths of a percent into percent strings, e.g. "8500" gives "85".
         /// An item that is missing or not numeric gives an empty string.
         /// </summary>
-        private static Dictionary<string, string> InfoMentenanceRemain2Status(Dictionary<int, string> temp2)
+        private static Dictionary<string, string> InfoMentenanceRemain2Status(Dictionary<int, string> maintenanceInfo)
         {
-            decimal deci;
+            decimal hundredths;
             return new Dictionary<string, string>()
             {
-                { "inktoner_bk_remain", temp2.ContainsKey(111) ? (decimal.TryParse(temp2[111], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "inktoner_c_remain", temp2.ContainsKey(112) ? (decimal.TryParse(temp2[112], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "inktoner_m_remain", temp2.ContainsKey(113) ? (decimal.TryParse(temp2[113], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "inktoner_y_remain", temp2.ContainsKey(114) ? (decimal.TryParse(temp2[114], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "drum_remain", temp2.ContainsKey(65) ? (decimal.TryParse(temp2[65], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "drum_bk_remain", temp2.ContainsKey(128) ? (decimal.TryParse(temp2[128], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "drum_c_remain", temp2.ContainsKey(121) ? (decimal.TryParse(temp2[121], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "drum_m_remain", temp2.ContainsKey(122) ? (decimal.TryParse(temp2[122], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "drum_y_remain", temp2.ContainsKey(123) ? (decimal.TryParse(temp2[123], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "belt_remain", temp2.ContainsKey(105) ? (decimal.TryParse(temp2[105], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "wastebox_remain", temp2.ContainsKey(133) ? (decimal.TryParse(temp2[133], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "fuser_remain", temp2.ContainsKey(106) ? (decimal.TryParse(temp2[106], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "laser_remain", temp2.ContainsKey(107) ? (decimal.TryParse(temp2[107], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "pfkit1_remain", temp2.ContainsKey(109) ? (decimal.TryParse(temp2[109], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "pfkit2_remain", temp2.ContainsKey(110) ? (decimal.TryParse(temp2[110], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "pfkit3_remain", temp2.ContainsKey(124) ? (decimal.TryParse(temp2[124], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "pfkit4_remain", temp2.ContainsKey(125) ? (decimal.TryParse(temp2[125], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "pfkit5_remain", temp2.ContainsKey(144) ? (decimal.TryParse(temp2[144], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
-                { "pfkitmp_remain", temp2.ContainsKey(108) ? (decimal.TryParse(temp2[108], out deci) ? (deci * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "inktoner_bk_remain", maintenanceInfo.ContainsKey(111) ? (decimal.TryParse(maintenanceInfo[111], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "inktoner_c_remain", maintenanceInfo.ContainsKey(112) ? (decimal.TryParse(maintenanceInfo[112], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "inktoner_m_remain", maintenanceInfo.ContainsKey(113) ? (decimal.TryParse(maintenanceInfo[113], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "inktoner_y_remain", maintenanceInfo.ContainsKey(114) ? (decimal.TryParse(maintenanceInfo[114], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "drum_remain", maintenanceInfo.ContainsKey(65) ? (decimal.TryParse(maintenanceInfo[65], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "drum_bk_remain", maintenanceInfo.ContainsKey(128) ? (decimal.TryParse(maintenanceInfo[128], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "drum_c_remain", maintenanceInfo.ContainsKey(121) ? (decimal.TryParse(maintenanceInfo[121], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "drum_m_remain", maintenanceInfo.ContainsKey(122) ? (decimal.TryParse(maintenanceInfo[122], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "drum_y_remain", maintenanceInfo.ContainsKey(123) ? (decimal.TryParse(maintenanceInfo[123], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "belt_remain", maintenanceInfo.ContainsKey(105) ? (decimal.TryParse(maintenanceInfo[105], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "wastebox_remain", maintenanceInfo.ContainsKey(133) ? (decimal.TryParse(maintenanceInfo[133], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "fuser_remain", maintenanceInfo.ContainsKey(106) ? (decimal.TryParse(maintenanceInfo[106], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "laser_remain", maintenanceInfo.ContainsKey(107) ? (decimal.TryParse(maintenanceInfo[107], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "pfkit1_remain", maintenanceInfo.ContainsKey(109) ? (decimal.TryParse(maintenanceInfo[109], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "pfkit2_remain", maintenanceInfo.ContainsKey(110) ? (decimal.TryParse(maintenanceInfo[110], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "pfkit3_remain", maintenanceInfo.ContainsKey(124) ? (decimal.TryParse(maintenanceInfo[124], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "pfkit4_remain", maintenanceInfo.ContainsKey(125) ? (decimal.TryParse(maintenanceInfo[125], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "pfkit5_remain", maintenanceInfo.ContainsKey(144) ? (decimal.TryParse(maintenanceInfo[144], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
+                { "pfkitmp_remain", maintenanceInfo.ContainsKey(108) ? (decimal.TryParse(maintenanceInfo[108], out hundredths) ? (hundredths * 0.01m).ToString("G0") : string.Empty) : string.Empty },
             };
         }
 
@@ -646,29 +646,29 @@ namespace BelriRo.Utils.Function.DeviceStatus
         /// Maps maintenance item ids to part status keys. A missing item gives null. The ids must
         /// match the SNMP MaintenanceInfo table.
         /// </summary>
-        private static Dictionary<string, string> InfoMentenance2Status(Dictionary<int, string> temp2)
+        private static Dictionary<string, string> InfoMentenance2Status(Dictionary<int, string> maintenanceInfo)
         {
             return new Dictionary<string, string>()
             {
-                { "inktoner_bk_devicestatus", temp2.ContainsKey(49) ? temp2[49] : null },
-                { "inktoner_c_devicestatus", temp2.ContainsKey(50) ? temp2[50] : null },
-                { "inktoner_m_devicestatus", temp2.ContainsKey(51) ? temp2[51] : null },
-                { "inktoner_y_devicestatus", temp2.ContainsKey(52) ? temp2[52] : null },
-                { "drum_devicestatus", temp2.ContainsKey(99) ? temp2[99] : null },
-                { "drum_bk_devicestatus", temp2.ContainsKey(127) ? temp2[127] : null },
-                { "drum_c_devicestatus", temp2.ContainsKey(118) ? temp2[118] : null },
-                { "drum_m_devicestatus", temp2.ContainsKey(119) ? temp2[119] : null },
-                { "drum_y_devicestatus", temp2.ContainsKey(120) ? temp2[120] : null },
-                { "belt_devicestatus", temp2.ContainsKey(104) ? temp2[104] : null },
-                { "wastebox_devicestatus", temp2.ContainsKey(85) ? temp2[85] : null },
-                { "fuser_devicestatus", temp2.ContainsKey(84) ? temp2[84] : null },
-                { "laser_devicestatus", temp2.ContainsKey(103) ? temp2[103] : null },
-                { "pfkit1_devicestatus", temp2.ContainsKey(53) ? temp2[53] : null },
-                { "pfkit2_devicestatus", temp2.ContainsKey(54) ? temp2[54] : null },
-                { "pfkit3_devicestatus", temp2.ContainsKey(55) ? temp2[55] : null },
-                { "pfkit4_devicestatus", temp2.ContainsKey(100) ? temp2[100] : null },
-                { "pfkit5_devicestatus", temp2.ContainsKey(145) ? temp2[145] : null },
-                { "pfkitmp_devicestatus", temp2.ContainsKey(102) ? temp2[102] : null },
+                { "inktoner_bk_devicestatus", maintenanceInfo.ContainsKey(49) ? maintenanceInfo[49] : null },
+                { "inktoner_c_devicestatus", maintenanceInfo.ContainsKey(50) ? maintenanceInfo[50] : null },
+                { "inktoner_m_devicestatus", maintenanceInfo.ContainsKey(51) ? maintenanceInfo[51] : null },
+                { "inktoner_y_devicestatus", maintenanceInfo.ContainsKey(52) ? maintenanceInfo[52] : null },
+                { "drum_devicestatus", maintenanceInfo.ContainsKey(99) ? maintenanceInfo[99] : null },
+                { "drum_bk_devicestatus", maintenanceInfo.ContainsKey(127) ? maintenanceInfo[127] : null },
+                { "drum_c_devicestatus", maintenanceInfo.ContainsKey(118) ? maintenanceInfo[118] : null },
+                { "drum_m_devicestatus", maintenanceInfo.ContainsKey(119) ? maintenanceInfo[119] : null },
+                { "drum_y_devicestatus", maintenanceInfo.ContainsKey(120) ? maintenanceInfo[120] : null },
+                { "belt_devicestatus", maintenanceInfo.ContainsKey(104) ? maintenanceInfo[104] : null },
+                { "wastebox_devicestatus", maintenanceInfo.ContainsKey(85) ? maintenanceInfo[85] : null },
+                { "fuser_devicestatus", maintenanceInfo.ContainsKey(84) ? maintenanceInfo[84] : null },
+                { "laser_devicestatus", maintenanceInfo.ContainsKey(103) ? maintenanceInfo[103] : null },
+                { "pfkit1_devicestatus", maintenanceInfo.ContainsKey(53) ? maintenanceInfo[53] : null },
+                { "pfkit2_devicestatus", maintenanceInfo.ContainsKey(54) ? maintenanceInfo[54] : null },
+                { "pfkit3_devicestatus", maintenanceInfo.ContainsKey(55) ? maintenanceInfo[55] : null },
+                { "pfkit4_devicestatus", maintenanceInfo.ContainsKey(100) ? maintenanceInfo[100] : null },
+                { "pfkit5_devicestatus", maintenanceInfo.ContainsKey(145) ? maintenanceInfo[145] : null },
+                { "pfkitmp_devicestatus", maintenanceInfo.ContainsKey(102) ? maintenanceInfo[102] : null },
             };
         }
 
