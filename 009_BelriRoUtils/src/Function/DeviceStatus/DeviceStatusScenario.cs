@@ -206,20 +206,20 @@ namespace BelriRo.Utils.Function.DeviceStatus
                             // The numeric keys are item ids in the parsed maintenance log. This
                             // table must match InfoMentenance2Status, which the USB path uses.
                             // wastebox_alert_devicestatus has no source and stays null.
-                            deviceStatus["inktoner_bk_devicestatus"] = maintenanceInfo.ContainsKey(49) ? maintenanceInfo[49] : null;
+                            deviceStatus["inktoner_bk_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.TonerInkBlackId) ? maintenanceInfo[BrInfoMaintenanceConst.TonerInkBlackId] : null;
                             deviceStatus["inktoner_c_devicestatus"] = maintenanceInfo.ContainsKey(50) ? maintenanceInfo[50] : null;
                             deviceStatus["inktoner_m_devicestatus"] = maintenanceInfo.ContainsKey(51) ? maintenanceInfo[51] : null;
                             deviceStatus["inktoner_y_devicestatus"] = maintenanceInfo.ContainsKey(52) ? maintenanceInfo[52] : null;
-                            deviceStatus["drum_devicestatus"] = maintenanceInfo.ContainsKey(99) ? maintenanceInfo[99] : null;
+                            deviceStatus["drum_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.DrumId) ? maintenanceInfo[BrInfoMaintenanceConst.DrumId] : null;
                             deviceStatus["drum_bk_devicestatus"] = maintenanceInfo.ContainsKey(127) ? maintenanceInfo[127] : null;
                             deviceStatus["drum_c_devicestatus"] = maintenanceInfo.ContainsKey(118) ? maintenanceInfo[118] : null;
                             deviceStatus["drum_m_devicestatus"] = maintenanceInfo.ContainsKey(119) ? maintenanceInfo[119] : null;
                             deviceStatus["drum_y_devicestatus"] = maintenanceInfo.ContainsKey(120) ? maintenanceInfo[120] : null;
-                            deviceStatus["belt_devicestatus"] = maintenanceInfo.ContainsKey(104) ? maintenanceInfo[104] : null;
-                            deviceStatus["wastebox_devicestatus"] = maintenanceInfo.ContainsKey(85) ? maintenanceInfo[85] : null;
-                            deviceStatus["fuser_devicestatus"] = maintenanceInfo.ContainsKey(84) ? maintenanceInfo[84] : null;
-                            deviceStatus["laser_devicestatus"] = maintenanceInfo.ContainsKey(103) ? maintenanceInfo[103] : null;
-                            deviceStatus["pfkit1_devicestatus"] = maintenanceInfo.ContainsKey(53) ? maintenanceInfo[53] : null;
+                            deviceStatus["belt_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.BeltId) ? maintenanceInfo[BrInfoMaintenanceConst.BeltId] : null;
+                            deviceStatus["wastebox_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.WasteBoxId) ? maintenanceInfo[BrInfoMaintenanceConst.WasteBoxId] : null;
+                            deviceStatus["fuser_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.FuserId) ? maintenanceInfo[BrInfoMaintenanceConst.FuserId] : null;
+                            deviceStatus["laser_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.LaserId) ? maintenanceInfo[BrInfoMaintenanceConst.LaserId] : null;
+                            deviceStatus["pfkit1_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.PfKit1Id) ? maintenanceInfo[BrInfoMaintenanceConst.PfKit1Id] : null;
                             deviceStatus["pfkit2_devicestatus"] = maintenanceInfo.ContainsKey(54) ? maintenanceInfo[54] : null;
                             deviceStatus["pfkit3_devicestatus"] = maintenanceInfo.ContainsKey(55) ? maintenanceInfo[55] : null;
                             deviceStatus["pfkit4_devicestatus"] = maintenanceInfo.ContainsKey(100) ? maintenanceInfo[100] : null;
@@ -271,11 +271,11 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         var replaceCounts = LogMibParser.ConvLikeReplaceCount(oid.HexString);
                         if (replaceCounts != null)
                         {
-                            deviceStatus["inktoner_bk_replacecount"] = replaceCounts.ContainsKey(160) ? replaceCounts[160] : null;
+                            deviceStatus["inktoner_bk_replacecount"] = replaceCounts.ContainsKey(BrInfoReplaceCountConst.TonerInkBlackId) ? replaceCounts[BrInfoReplaceCountConst.TonerInkBlackId] : null;
                             deviceStatus["inktoner_c_replacecount"] = replaceCounts.ContainsKey(161) ? replaceCounts[161] : null;
                             deviceStatus["inktoner_m_replacecount"] = replaceCounts.ContainsKey(162) ? replaceCounts[162] : null;
                             deviceStatus["inktoner_y_replacecount"] = replaceCounts.ContainsKey(163) ? replaceCounts[163] : null;
-                            deviceStatus["wastebox_replacecount"] = replaceCounts.ContainsKey(135) ? replaceCounts[135] : null;
+                            deviceStatus["wastebox_replacecount"] = replaceCounts.ContainsKey(BrInfoReplaceCountConst.WasteBoxId) ? replaceCounts[BrInfoReplaceCountConst.WasteBoxId] : null;
                         }
                         else
                         {
@@ -398,11 +398,11 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         data.DicSet(InfoMentenanceRemain2Status(pjl.BrInfoMaintenance));
 
                         // メンテ回数
-                        data.Set("inktoner_bk_replacecount", pjl.BrInfoReplaceCount.ContainsKey(160) ? pjl.BrInfoReplaceCount[160] : string.Empty);
+                        data.Set("inktoner_bk_replacecount", pjl.BrInfoReplaceCount.ContainsKey(BrInfoReplaceCountConst.TonerInkBlackId) ? pjl.BrInfoReplaceCount[BrInfoReplaceCountConst.TonerInkBlackId] : string.Empty);
                         data.Set("inktoner_c_replacecount", pjl.BrInfoReplaceCount.ContainsKey(161) ? pjl.BrInfoReplaceCount[161] : string.Empty);
                         data.Set("inktoner_m_replacecount", pjl.BrInfoReplaceCount.ContainsKey(162) ? pjl.BrInfoReplaceCount[162] : string.Empty);
                         data.Set("inktoner_y_replacecount", pjl.BrInfoReplaceCount.ContainsKey(163) ? pjl.BrInfoReplaceCount[163] : string.Empty);
-                        data.Set("wastebox_replacecount", pjl.BrInfoReplaceCount.ContainsKey(135) ? pjl.BrInfoReplaceCount[135] : string.Empty);
+                        data.Set("wastebox_replacecount", pjl.BrInfoReplaceCount.ContainsKey(BrInfoReplaceCountConst.WasteBoxId) ? pjl.BrInfoReplaceCount[BrInfoReplaceCountConst.WasteBoxId] : string.Empty);
 
                         // ページカウンタ
                         data.Set("page_count", pjl.BrInfoCounter.ContainsKey(0) ? pjl.BrInfoCounter[0] : string.Empty);
@@ -650,20 +650,20 @@ namespace BelriRo.Utils.Function.DeviceStatus
         {
             return new Dictionary<string, string>()
             {
-                { "inktoner_bk_devicestatus", maintenanceInfo.ContainsKey(49) ? maintenanceInfo[49] : null },
+                { "inktoner_bk_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.TonerInkBlackId) ? maintenanceInfo[BrInfoMaintenanceConst.TonerInkBlackId] : null },
                 { "inktoner_c_devicestatus", maintenanceInfo.ContainsKey(50) ? maintenanceInfo[50] : null },
                 { "inktoner_m_devicestatus", maintenanceInfo.ContainsKey(51) ? maintenanceInfo[51] : null },
                 { "inktoner_y_devicestatus", maintenanceInfo.ContainsKey(52) ? maintenanceInfo[52] : null },
-                { "drum_devicestatus", maintenanceInfo.ContainsKey(99) ? maintenanceInfo[99] : null },
+                { "drum_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.DrumId) ? maintenanceInfo[BrInfoMaintenanceConst.DrumId] : null },
                 { "drum_bk_devicestatus", maintenanceInfo.ContainsKey(127) ? maintenanceInfo[127] : null },
                 { "drum_c_devicestatus", maintenanceInfo.ContainsKey(118) ? maintenanceInfo[118] : null },
                 { "drum_m_devicestatus", maintenanceInfo.ContainsKey(119) ? maintenanceInfo[119] : null },
                 { "drum_y_devicestatus", maintenanceInfo.ContainsKey(120) ? maintenanceInfo[120] : null },
-                { "belt_devicestatus", maintenanceInfo.ContainsKey(104) ? maintenanceInfo[104] : null },
-                { "wastebox_devicestatus", maintenanceInfo.ContainsKey(85) ? maintenanceInfo[85] : null },
-                { "fuser_devicestatus", maintenanceInfo.ContainsKey(84) ? maintenanceInfo[84] : null },
-                { "laser_devicestatus", maintenanceInfo.ContainsKey(103) ? maintenanceInfo[103] : null },
-                { "pfkit1_devicestatus", maintenanceInfo.ContainsKey(53) ? maintenanceInfo[53] : null },
+                { "belt_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.BeltId) ? maintenanceInfo[BrInfoMaintenanceConst.BeltId] : null },
+                { "wastebox_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.WasteBoxId) ? maintenanceInfo[BrInfoMaintenanceConst.WasteBoxId] : null },
+                { "fuser_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.FuserId) ? maintenanceInfo[BrInfoMaintenanceConst.FuserId] : null },
+                { "laser_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.LaserId) ? maintenanceInfo[BrInfoMaintenanceConst.LaserId] : null },
+                { "pfkit1_devicestatus", maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.PfKit1Id) ? maintenanceInfo[BrInfoMaintenanceConst.PfKit1Id] : null },
                 { "pfkit2_devicestatus", maintenanceInfo.ContainsKey(54) ? maintenanceInfo[54] : null },
                 { "pfkit3_devicestatus", maintenanceInfo.ContainsKey(55) ? maintenanceInfo[55] : null },
                 { "pfkit4_devicestatus", maintenanceInfo.ContainsKey(100) ? maintenanceInfo[100] : null },
