@@ -280,8 +280,8 @@ namespace BelriRo.Utils.Function.DeviceLog
                 {"ipaddress", ip},
                 {"macaddress", string.Empty}
             };
-            var badata = new Dictionary<string, string>();
-            var bdata = new Dictionary<string, string>();
+            var scanCounts = new Dictionary<string, string>();
+            var funcTypeCounts = new Dictionary<string, string>();
             var papersize = new Dictionary<string, uint>();
             var pagedata = new Dictionary<string, string>();
 
@@ -482,7 +482,7 @@ namespace BelriRo.Utils.Function.DeviceLog
                     case MibUtil.MibId.PrintPagesFuncCounter25:
                         // The raw readings are collected first and decoded after the loop, because
                         // a type and its counter come from separate OIDs.
-                        bdata.Add(mib.Oid, mib.Value);
+                        funcTypeCounts.Add(mib.Oid, mib.Value);
                         break;
 
                     case MibUtil.MibId.ScanCountType1:
@@ -493,7 +493,7 @@ namespace BelriRo.Utils.Function.DeviceLog
                     case MibUtil.MibId.ScanCountCounter3:
                     case MibUtil.MibId.ScanCountType4:
                     case MibUtil.MibId.ScanCountCounter4:
-                        badata.Add(mib.Oid, mib.Value);
+                        scanCounts.Add(mib.Oid, mib.Value);
                         break;
 
                     case MibUtil.MibId.PrintPagesPaperSize1:
@@ -617,8 +617,8 @@ namespace BelriRo.Utils.Function.DeviceLog
             }
             // The derived tables are merged last, so they overwrite any key with the same name set
             // earlier.
-            ret = DicAdd(ret, ScanMib2LogValue(badata));
-            ret = DicAdd(ret, FuncTypeMib2LogValue(bdata));
+            ret = DicAdd(ret, ScanMib2LogValue(scanCounts));
+            ret = DicAdd(ret, FuncTypeMib2LogValue(funcTypeCounts));
             ret = DicAdd(ret, PaperSizeMib2Logvalue(papersize, pagedata));
             return new MachineLogScenarioResult(ret);
         }
@@ -910,17 +910,17 @@ namespace BelriRo.Utils.Function.DeviceLog
                     var parseret = belriRoPjl.AnalysisBrBelriRo(ret.Item2[0].Value, ret.Item2[0].HexString);
                     if (parseret == BelriRoPjl.PjlParseResult.Success) 
                     {
-                        var parretData = BelriRoPjlValue2Log(belriRoPjl);
+                        var logData = BelriRoPjlValue2Log(belriRoPjl);
                         // The date is added after the parsed values, so it replaces any "date" the
                         // parse may have produced.
-                        parretData["date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", new CultureInfo("en-US"));
+                        logData["date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", new CultureInfo("en-US"));
                         // If writing the status back fails, only a warning is logged. The data
                         // already read is still returned.
                         if (!util.WriteStatus(pjlHandler))
                         {
                             ApplicationLogger.Warning(LogCategory.DeviceLog, "WriteStatus error:" + specifiedId);
                         }
-                        return new MachineLogScenarioResult(parretData);
+                        return new MachineLogScenarioResult(logData);
                     }
                     else if (parseret == BelriRoPjl.PjlParseResult.ParseError)
                     {
@@ -1102,7 +1102,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             // A toner value read as 8500 becomes 85.00. The decimal keeps the scale from the 0.01
             // multiplier, and "G0" adds no rounding. The number is parsed and formatted in the
             // current culture. A value that is missing or not a number gives an empty string.
-            decimal tmpvar;
+            decimal hundredths;
             return new Dictionary<string, string>
             {
                 {"drum_count", tmp.ContainsKey(17) ? tmp[17] : string.Empty},
@@ -1110,10 +1110,10 @@ namespace BelriRo.Utils.Function.DeviceLog
                 {"drum_count_c", tmp.ContainsKey(115) ? tmp[115] : string.Empty},
                 {"drum_count_m", tmp.ContainsKey(116) ? tmp[116] : string.Empty},
                 {"drum_count_y", tmp.ContainsKey(117) ? tmp[117] : string.Empty},
-                {"remain_toner_black", tmp.ContainsKey(111) ? decimal.TryParse(tmp[111], out tmpvar) ? (tmpvar*0.01M).ToString("G0") : string.Empty : string.Empty},
-                {"remain_toner_cyan", tmp.ContainsKey(112) ? decimal.TryParse(tmp[112], out tmpvar) ? (tmpvar*0.01M).ToString("G0") : string.Empty : string.Empty},
-                {"remain_toner_magenta", tmp.ContainsKey(113) ? decimal.TryParse(tmp[113], out tmpvar) ? (tmpvar*0.01M).ToString("G0") : string.Empty : string.Empty},
-                {"remain_toner_Yellow", tmp.ContainsKey(114) ? decimal.TryParse(tmp[114], out tmpvar) ? (tmpvar*0.01M).ToString("G0") : string.Empty : string.Empty}
+                {"remain_toner_black", tmp.ContainsKey(111) ? decimal.TryParse(tmp[111], out hundredths) ? (hundredths*0.01M).ToString("G0") : string.Empty : string.Empty},
+                {"remain_toner_cyan", tmp.ContainsKey(112) ? decimal.TryParse(tmp[112], out hundredths) ? (hundredths*0.01M).ToString("G0") : string.Empty : string.Empty},
+                {"remain_toner_magenta", tmp.ContainsKey(113) ? decimal.TryParse(tmp[113], out hundredths) ? (hundredths*0.01M).ToString("G0") : string.Empty : string.Empty},
+                {"remain_toner_Yellow", tmp.ContainsKey(114) ? decimal.TryParse(tmp[114], out hundredths) ? (hundredths*0.01M).ToString("G0") : string.Empty : string.Empty}
             };
         }
 
