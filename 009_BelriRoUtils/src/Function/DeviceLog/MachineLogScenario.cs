@@ -1,4 +1,5 @@
 using BelriRo.Utils.APPLib.ApplicationLog;
+using BelriRo.Utils.APPLib.Ini;
 using BelriRo.Utils.CommonLib.Mib;
 using BelriRo.Utils.CommonLib.PJL;
 using BelriRo.Utils.CommonLib.SNMP;
@@ -275,7 +276,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             // whatever the host culture is.
             var ret = new Dictionary<string, string>
             {
-                {"date", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", new CultureInfo("en-US"))},
+                {"date", DateTime.Now.ToString(CommonUtil.CommonDateFormat, new CultureInfo("en-US"))},
                 {"rom_version", string.Empty},
                 {"ipaddress", ip},
                 {"macaddress", string.Empty}
@@ -913,7 +914,7 @@ namespace BelriRo.Utils.Function.DeviceLog
                         var logData = BelriRoPjlValue2Log(belriRoPjl);
                         // The date is added after the parsed values, so it replaces any "date" the
                         // parse may have produced.
-                        logData["date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", new CultureInfo("en-US"));
+                        logData["date"] = DateTime.Now.ToString(CommonUtil.CommonDateFormat, new CultureInfo("en-US"));
                         // If writing the status back fails, only a warning is logged. The data
                         // already read is still returned.
                         if (!util.WriteStatus(pjlHandler))
@@ -976,7 +977,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             }
 
             var logdata = new MachineLogData();
-            logdata.Set("date", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", new CultureInfo("en-US")));
+            logdata.Set("date", DateTime.Now.ToString(CommonUtil.CommonDateFormat, new CultureInfo("en-US")));
             logdata.Data = DicAdd(logdata.Data, anaRet.Item3);
             // A failed status write only gives a warning here too, so the collected data is still
             // returned.

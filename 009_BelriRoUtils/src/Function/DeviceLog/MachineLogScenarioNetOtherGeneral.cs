@@ -10,6 +10,7 @@ namespace BelriRo.Utils.Function.DeviceLog
 
     using BelriRo.Data.OtherDeviceDefinitionData;
     using BelriRo.Utils.APPLib.ApplicationLog;
+    using BelriRo.Utils.APPLib.Ini;
     using BelriRo.Utils.CommonLib.Mib;
     using BelriRo.Utils.CommonLib.SNMP;
 
@@ -74,7 +75,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             // for empty.
             var machinelog = new Dictionary<string, string>
                                  {
-                                    { "date", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", new CultureInfo("en-US")) },
+                                    { "date", DateTime.Now.ToString(CommonUtil.CommonDateFormat, new CultureInfo("en-US")) },
                                     { "rom_version", string.Empty },
                                     { "ipaddress", ip },
                                     { "macaddress", string.Empty }
