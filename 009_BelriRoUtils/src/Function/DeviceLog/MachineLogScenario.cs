@@ -1046,17 +1046,17 @@ namespace BelriRo.Utils.Function.DeviceLog
         {
             return new Dictionary<string, string>
             {
-                {"replace_toner_black", tmp.ContainsKey(160) ? tmp[160] : string.Empty},
+                {"replace_toner_black", tmp.ContainsKey(BrInfoReplaceCountConst.TonerInkBlackId) ? tmp[BrInfoReplaceCountConst.TonerInkBlackId] : string.Empty},
                 {"replace_toner_cyan", tmp.ContainsKey(161) ? tmp[161] : string.Empty},
                 {"replace_toner_magenta", tmp.ContainsKey(162) ? tmp[162] : string.Empty},
                 {"replace_toner_yellow", tmp.ContainsKey(163) ? tmp[163] : string.Empty},
                 {"replace_drum", tmp.ContainsKey(65) ? tmp[65] : string.Empty},
-                {"replace_drumunit", tmp.ContainsKey(130) ? tmp[130] : string.Empty},
+                {"replace_drumunit", tmp.ContainsKey(BrInfoReplaceCountConst.DrumId) ? tmp[BrInfoReplaceCountConst.DrumId] : string.Empty},
                 {"replace_drumunit_cyan", tmp.ContainsKey(164) ? tmp[164] : string.Empty},
                 {"replace_drumunit_magenta", tmp.ContainsKey(165) ? tmp[165] : string.Empty},
                 {"replace_drumunit_yellow", tmp.ContainsKey(166) ? tmp[166] : string.Empty},
                 {"replace_drumunit_black", tmp.ContainsKey(167) ? tmp[167] : string.Empty},
-                {"replace_wastetonerbox", tmp.ContainsKey(135) ? tmp[135] : string.Empty},
+                {"replace_wastetonerbox", tmp.ContainsKey(BrInfoReplaceCountConst.WasteBoxId) ? tmp[BrInfoReplaceCountConst.WasteBoxId] : string.Empty},
                 {"replace_beltunit", tmp.ContainsKey(136) ? tmp[136] : string.Empty},
                 {"replace_laserunit", tmp.ContainsKey(137) ? tmp[137] : string.Empty},
                 {"replace_pickup_roller", tmp.ContainsKey(193) ? tmp[193] : string.Empty},
