@@ -166,9 +166,9 @@ namespace BelriRo.Utils.CommonLib.PJL
         /// <summary>
         /// Pjlタグパース
         /// </summary>
-        /// <param name="org">Pjl文字列</param>
+        /// <param name="pjlText">Pjl文字列</param>
         /// <param name="hexString">拡張PJL情報文字列(文字コードが日本語以外の場合に通信で受信した生の文字列を渡してください)</param>
-        private static Dictionary<MrTag, string> ConvertPjltags(string org, string hexString)
+        private static Dictionary<MrTag, string> ConvertPjltags(string pjlText, string hexString)
         {
             // Keys are the MrTag names spelled exactly as the device sends them; a later line with
             // the same key overwrites the earlier value.
@@ -176,7 +176,7 @@ namespace BelriRo.Utils.CommonLib.PJL
 
             // Empty fragments are dropped, so blank lines and repeated delimiters never reach the
             // key/value split.
-            var resData = org.Split(PjlUtil.DelimiterChars, StringSplitOptions.RemoveEmptyEntries);
+            var resData = pjlText.Split(PjlUtil.DelimiterChars, StringSplitOptions.RemoveEmptyEntries);
             foreach (var row in resData)
             {
                 if (row.Contains("="))
@@ -189,16 +189,16 @@ namespace BelriRo.Utils.CommonLib.PJL
                     // NotSupport.
                     if (Enum.IsDefined(typeof(MrTag), keyVal[0]))
                     {
-                        var befVal = keyVal[1];
+                        var value = keyVal[1];
                         // Quotes are removed only when the value both starts and ends with one;
                         // one pair is stripped and inner quotes are kept.
                         if (keyVal[1].IndexOf("\"", StringComparison.Ordinal) == 0
                             && keyVal[1].LastIndexOf("\"", StringComparison.Ordinal) == keyVal[1].Length - 1)
                         {
-                            befVal = keyVal[1].Remove(0, 1);
-                            befVal = befVal.Remove(befVal.Length - 1, 1);
+                            value = keyVal[1].Remove(0, 1);
+                            value = value.Remove(value.Length - 1, 1);
                         }
-                        pjltags[(MrTag)Enum.Parse(typeof(MrTag), keyVal[0])] = befVal;
+                        pjltags[(MrTag)Enum.Parse(typeof(MrTag), keyVal[0])] = value;
                     }
                 }
             }
@@ -216,11 +216,11 @@ namespace BelriRo.Utils.CommonLib.PJL
                     if (row.Contains("="))
                     {
                         var keyVal = row.Split(new[] { '=' }, 2);
-                        // Every other tag keeps the value read from org, so the two inputs can
+                        // Every other tag keeps the value read from pjlText, so the two inputs can
                         // disagree on anything except the error history.
                         if (Enum.IsDefined(typeof(MrTag), keyVal[0]) && Enum.Parse(typeof(MrTag), keyVal[0]).Equals(MrTag.ERRORHISTORYUSER))
                         {
-                            // This value replaces the one read from org. Trim removes every
+                            // This value replaces the one read from pjlText. Trim removes every
                             // leading and trailing quote, not just one pair.
                             pjltags[(MrTag)Enum.Parse(typeof(MrTag), keyVal[0])] = keyVal[1].Trim('"');
                         }
@@ -234,13 +234,13 @@ namespace BelriRo.Utils.CommonLib.PJL
         /// <summary>
         /// Pjlのパース
         /// </summary>
-        /// <param name="org">Pjl文字列</param>
+        /// <param name="pjlText">Pjl文字列</param>
         /// <param name="hexString">拡張PJL情報文字列(文字コードが日本語以外の場合に通信で受信した生の文字列を渡してください)</param>
-        public PjlParseResult AnalysisBrBelriRo(string org, string hexString = null)
+        public PjlParseResult AnalysisBrBelriRo(string pjlText, string hexString = null)
         {
             try
             {
-                var pjltags = ConvertPjltags(org, hexString);
+                var pjltags = ConvertPjltags(pjlText, hexString);
 
                 // If no known tag is found the reply is treated as a different format, not as a
                 // parse failure.
@@ -342,15 +342,15 @@ namespace BelriRo.Utils.CommonLib.PJL
                             MainVersion = tag.Value;
                             break;
                         case MrTag.ERRORHISTORYUSER:
-                            var befVal = tag.Value;
+                            var value = tag.Value;
                             // A history of exactly ten "0" fields counts as empty. Nothing is
                             // stored and ErrorHistoryCount stays int.MinValue.
-                            if (befVal.Split(',').Count(x => x == "0") != 10)
+                            if (value.Split(',').Count(x => x == "0") != 10)
                             {
                                 // The paired layout is used only when every complete pair has an
                                 // integer second field; otherwise the whole value is treated as a
                                 // plain list.
-                                if (befVal.Split(',').Select((v, i) => new { v, i })
+                                if (value.Split(',').Select((v, i) => new { v, i })
                                     .GroupBy(v => v.i / 2)
                                     .Select(g => g.Select(v => v.v).ToList()).ToList()
                                     .Where(x => x.Count == 2)
@@ -358,7 +358,7 @@ namespace BelriRo.Utils.CommonLib.PJL
                                 {
                                     // Each item's index is its pair position, so keys follow the
                                     // device's slot order rather than a running count.
-                                    var res = befVal.Split(',').Select((v, i) => new { v, i })
+                                    var res = value.Split(',').Select((v, i) => new { v, i })
                                         .GroupBy(v => v.i / 2)
                                         .Select(g => g.Select(v => v.v).ToList())
                                         .Where(x => x.Count == 2).ToList()
@@ -398,7 +398,7 @@ namespace BelriRo.Utils.CommonLib.PJL
                                 {
                                     // Non-empty fields are numbered 0, 1, 2… in order. The page
                                     // count dictionary and ErrorHistoryCount are left unchanged.
-                                    ErrorHistoryDescription = befVal.Split(',').Where(x => !string.IsNullOrEmpty(x)).Select((v, i) => new { v, i })
+                                    ErrorHistoryDescription = value.Split(',').Where(x => !string.IsNullOrEmpty(x)).Select((v, i) => new { v, i })
                                         .ToDictionary(x => x.i, x => x.v);
                                 }
                             }
@@ -474,16 +474,16 @@ namespace BelriRo.Utils.CommonLib.PJL
         public static string ConvertHexStringFromDevice(string hexString)
         {
             // A null input returns null rather than an empty string.
-            string exconverted = null;
+            string converted = null;
             if (hexString != null)
             {
                 // Each byte goes through the MIB character conversion before decoding, and the
                 // result is decoded with the system's default code page, so the output depends on
                 // the machine running this.
-                var bb = LogMibParser.ConvBytes(hexString).ToList().Select(x => MibUtil.ConvertCharacter(x, false, CharsetRfc3808.Unknown)).ToArray();
-                exconverted = Encoding.Default.GetString(bb);
+                var bytes = LogMibParser.ConvBytes(hexString).ToList().Select(x => MibUtil.ConvertCharacter(x, false, CharsetRfc3808.Unknown)).ToArray();
+                converted = Encoding.Default.GetString(bytes);
             }
-            return exconverted;
+            return converted;
         }
     }
 }
