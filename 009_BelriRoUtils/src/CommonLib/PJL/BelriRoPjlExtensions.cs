@@ -34,14 +34,14 @@ namespace BelriRo.Utils.CommonLib.PJL {
         /// here comes from the decimal string lengths, and the format takes vlen digits, not
         /// vlen*2.
         /// </summary>
-        private static string ToMibDecimalDataLikeCoverageFormat(int id, string value, string decival, int mindigits = 0) {
+        private static string ToMibDecimalDataLikeCoverageFormat(int id, string value, string fraction, int mindigits = 0) {
             // id, len, data
-            var vlen = (value.Length + decival.Length + 1) / 2;
+            var vlen = (value.Length + fraction.Length + 1) / 2;
             if(mindigits != 0) {
                 vlen = vlen > mindigits ? vlen : mindigits;
             }            
             string format = string.Format("X{0}", vlen);  
-            return string.Format("{0:X2}{1:X2}{2}", id, vlen, Convert.ToInt32(value).ToString(format) + Convert.ToInt32(decival).ToString(format));
+            return string.Format("{0:X2}{1:X2}{2}", id, vlen, Convert.ToInt32(value).ToString(format) + Convert.ToInt32(fraction).ToString(format));
         }
         /// <summary>
         /// Builds the OID-to-value table from the parsed report. Each section is added only when it
@@ -123,16 +123,16 @@ namespace BelriRo.Utils.CommonLib.PJL {
                 foreach(var kv in m.BrInfoCoverage) {
 
                     // A reading with no fractional part is sent with a fraction of "00".
-                    var lstr = "00";
+                    var fraction = "00";
                     // Only a value with exactly one dot keeps its fraction. Leading zeros are lost
                     // in the conversion, so ".05" and ".5" both give 5.
-                    var vstr = kv.Value.Split('.');
-                    var v1 =Convert.ToInt32(vstr[0]).ToString();
-                    if(vstr.Length == 2) {
-                        lstr = Convert.ToInt32(vstr[1]).ToString();
+                    var parts = kv.Value.Split('.');
+                    var whole =Convert.ToInt32(parts[0]).ToString();
+                    if(parts.Length == 2) {
+                        fraction = Convert.ToInt32(parts[1]).ToString();
                     }
                     // Coverage items use at least 2 digits per field.
-                    str += ToMibDecimalDataLikeCoverageFormat(kv.Key, v1,lstr, 2);
+                    str += ToMibDecimalDataLikeCoverageFormat(kv.Key, whole,fraction, 2);
                     
                 }
                 snmpData.Add(Id2Oid[MrMibId.BrInfoCoverage], str + "FF");
