@@ -167,24 +167,24 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
             //if get exist data then set
             if (_deviceProxyMibs.ContainsKey(id))
             {
-                foreach (var settmp in oidDataList)
+                foreach (var newData in oidDataList)
                 {
-                    OidData data = _deviceProxyMibs[id].FirstOrDefault(x => x.Oid == settmp.Oid);
+                    OidData data = _deviceProxyMibs[id].FirstOrDefault(x => x.Oid == newData.Oid);
 
                     if (data != null)
                     {
                         //set data
-                        data.Integer = settmp.Integer;
-                        data.Ostring = settmp.Ostring;
-                        data.HexVal = settmp.HexVal;
+                        data.Integer = newData.Integer;
+                        data.Ostring = newData.Ostring;
+                        data.HexVal = newData.HexVal;
 
                         //if bytearray data eixts then overwrite
-                        if (settmp.OstringByte != null)
-                            data.OstringByte = (byte[])DeepCopyUtils.DeepCopy(settmp.OstringByte);
+                        if (newData.OstringByte != null)
+                            data.OstringByte = (byte[])DeepCopyUtils.DeepCopy(newData.OstringByte);
                         continue;
                     }
 
-                    _deviceProxyMibs[id].Add(settmp);
+                    _deviceProxyMibs[id].Add(newData);
                 }
             }
             else
@@ -319,16 +319,16 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
         {
             int index = 0, lenOid1 = oid1.Length, lenOid2 = oid2.Length;
 
-            foreach (int o1 in oid1)
+            foreach (int arc in oid1)
             {
                 //2 is short
                 if (lenOid2 < index + 1) return 1;
 
                 //1 is larger
-                if (o1 > oid2[index]) return 1;
+                if (arc > oid2[index]) return 1;
 
                 //2 is larger
-                if (o1 < oid2[index]) return -1;
+                if (arc < oid2[index]) return -1;
 
                 index++;
             }
