@@ -79,40 +79,40 @@ namespace BelriRo.Utils.Function.Proxy
             {
                 if (!isFound)
                 {
-                    var iTestList = str.Select((val, idx) => new { val, idx });
-                    foreach (var test in iTestList)
+                    var columns = str.Select((val, idx) => new { val, idx });
+                    foreach (var column in columns)
                     {
-                        if (test.val.ToLower() == "oid".ToLower())
+                        if (column.val.ToLower() == "oid".ToLower())
                         {
-                            cOid = test.idx;
+                            cOid = column.idx;
                         }
-                        else if (test.val.ToLower() == "type".ToLower())
+                        else if (column.val.ToLower() == "type".ToLower())
                         {
-                            cType = test.idx;
+                            cType = column.idx;
                         }
-                        else if (test.val.ToLower() == "readwriteProperty".ToLower())
+                        else if (column.val.ToLower() == "readwriteProperty".ToLower())
                         {
-                            cRw = test.idx;
+                            cRw = column.idx;
                         }
-                        else if (test.val.ToLower() == "minimumsize".ToLower())
+                        else if (column.val.ToLower() == "minimumsize".ToLower())
                         {
-                            cMin = test.idx;
+                            cMin = column.idx;
                         }
-                        else if (test.val.ToLower() == "maxsize".ToLower())
+                        else if (column.val.ToLower() == "maxsize".ToLower())
                         {
-                            cMax = test.idx;
+                            cMax = column.idx;
                         }
-                        else if (test.val.ToLower() == "hasIndex".ToLower())
+                        else if (column.val.ToLower() == "hasIndex".ToLower())
                         {
-                            cHasIndex = test.idx;
+                            cHasIndex = column.idx;
                         }
-                        else if (test.val.ToLower() == "value".ToLower())
+                        else if (column.val.ToLower() == "value".ToLower())
                         {
-                            cValue = test.idx;
+                            cValue = column.idx;
                         }
-                        else if (test.val.ToLower() == "source".ToLower())
+                        else if (column.val.ToLower() == "source".ToLower())
                         {
-                            cSource = test.idx;
+                            cSource = column.idx;
                         }
                     }
 
