@@ -383,9 +383,9 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                         WriteBasicInfoLine("#{0}: DNS:{1}", i, dns);
                     }
 
-                    foreach (System.Net.IPAddress dhch in ip.DhcpServerAddresses)
+                    foreach (System.Net.IPAddress dhcp in ip.DhcpServerAddresses)
                     {
-                        WriteBasicInfoLine("#{0}: DHCP:{1}", i, dhch);
+                        WriteBasicInfoLine("#{0}: DHCP:{1}", i, dhcp);
                     }
 
                     foreach (System.Net.NetworkInformation.GatewayIPAddressInformation gate in
