@@ -61,14 +61,14 @@ namespace BelriRo.Utils.APPLib.Ini
                 return null;
             }
 
-            foreach (string vJob in listFilePath)
+            foreach (string filePath in listFilePath)
             {
-                if (string.IsNullOrEmpty(vJob) || string.IsNullOrEmpty(Path.GetFileName(vJob)))
+                if (string.IsNullOrEmpty(filePath) || string.IsNullOrEmpty(Path.GetFileName(filePath)))
                 {
                     continue;
                 }
 
-                string checksum = GetFileChecksum(vJob, hash);
+                string checksum = GetFileChecksum(filePath, hash);
                 if (string.IsNullOrEmpty(checksum))
                 {
                     continue;
@@ -76,7 +76,7 @@ namespace BelriRo.Utils.APPLib.Ini
 
                 // Each line is "HEX filename" with the directory dropped, so equal names from
                 // different folders give duplicate lines.
-                tempListFilePath.Add(checksum + " " + Path.GetFileName(vJob));
+                tempListFilePath.Add(checksum + " " + Path.GetFileName(filePath));
             }
 
             if (!tempListFilePath.Any())
