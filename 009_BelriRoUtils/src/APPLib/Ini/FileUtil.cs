@@ -26,7 +26,7 @@ namespace BelriRo.Utils.APPLib.Ini
         public static Tuple<FileState, List<string>> FileRead(string filePath)
         {
             var ret = FileState.NoError;
-            List<string> getVal = new List<string>();
+            List<string> lines = new List<string>();
 
             if (!File.Exists(filePath))
             {
@@ -43,7 +43,7 @@ namespace BelriRo.Utils.APPLib.Ini
                             var data = sr.ReadLine();
                             if (!string.IsNullOrEmpty(data))
                             {
-                                getVal.Add(data);
+                                lines.Add(data);
                             }
                         }
                     }
@@ -54,19 +54,19 @@ namespace BelriRo.Utils.APPLib.Ini
                 }
             }
 
-            return new Tuple<FileState, List<string>>(ret, getVal);
+            return new Tuple<FileState, List<string>>(ret, lines);
         }
 
         /// <summary>
         /// Overwrites the file, and WriteLine adds a trailing newline.
         /// </summary>
-        public static FileState FileWrite(string filePath, string writeBuffer, System.Text.Encoding enCode)
+        public static FileState FileWrite(string filePath, string writeBuffer, System.Text.Encoding encoding)
         {
             var ret = FileState.NoError;
 
             try
             {
-                using (StreamWriter sw = new StreamWriter(filePath, false, enCode))
+                using (StreamWriter sw = new StreamWriter(filePath, false, encoding))
                 {
                     sw.WriteLine(writeBuffer);
                 }
