@@ -55,8 +55,7 @@ namespace BelriRo.Utils.APPLib.Ini
         public static string GetHashFilePath(List<string> listFilePath, ChecksumType hash = ChecksumType.Md5)
         {
             var tempListFilePath = new List<string>();
-            // hash == 0 tests for ChecksumType.None by its numeric value.
-            if (hash == 0 || listFilePath.Count == 0)
+            if (hash == ChecksumType.None || listFilePath.Count == 0)
             {
                 return null;
             }
