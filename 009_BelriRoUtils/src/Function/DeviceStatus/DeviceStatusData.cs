@@ -39,10 +39,10 @@ namespace BelriRo.Utils.Function.DeviceStatus
             Data.Clear();
         }
 
-        public void DicSet(Dictionary<String, String> _in)
+        public void DicSet(Dictionary<String, String> values)
         {
-            // Merges into the current data; keys not in _in are kept, and the values from _in win.
-            foreach (var tmp in _in)
+            // Merges into the current data; keys not in values are kept, and those in values win.
+            foreach (var tmp in values)
             {
                 this.Set(tmp.Key, tmp.Value);
             }
