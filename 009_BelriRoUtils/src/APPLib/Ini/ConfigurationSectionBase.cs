@@ -187,7 +187,7 @@ namespace BelriRo.Utils.APPLib.Ini
 
         public int CheckAndSetList(PropertyInfo property, List<string> checkList)
         {
-            int indexNg = 0;
+            int failedIndex = 0;
             int index = 0;
             if (property.PropertyType.GetGenericTypeDefinition() == typeof(List<>))
             {
@@ -202,13 +202,13 @@ namespace BelriRo.Utils.APPLib.Ini
                     index += 1;
                     if (!CheckAndAddList(property, item))
                     {
-                        indexNg = index;
+                        failedIndex = index;
                         break;
                     }
                 }
             }
 
-            return indexNg;
+            return failedIndex;
         }
 
         /// <summary>
@@ -811,7 +811,7 @@ namespace BelriRo.Utils.APPLib.Ini
         /// <returns></returns>
         public int CheckAllListString(PropertyInfo property, List<string> checkList)
         {
-            int indexNg = 0;
+            int failedIndex = 0;
             int index = 0;
             if (property.PropertyType.GetGenericTypeDefinition() == typeof(List<>))
             {
@@ -827,7 +827,7 @@ namespace BelriRo.Utils.APPLib.Ini
                         // earlier non-empty items.
                         if (checkDuplicatedList.Contains(item))
                         {
-                            indexNg = index;
+                            failedIndex = index;
                             break;
                         }
                         checkDuplicatedList.Add(item);
@@ -835,19 +835,19 @@ namespace BelriRo.Utils.APPLib.Ini
 
                     if (CheckString(property, item) != ConfigurationControlBase.ParseIniFileError.Normal)
                     {
-                        indexNg = index;
+                        failedIndex = index;
                         break;
                     }
 
                     if (string.IsNullOrEmpty(item))
                     {
-                        indexNg = index;
+                        failedIndex = index;
                         break;
                     }
                 }
             }
 
-            return indexNg;
+            return failedIndex;
         }
 
         public ConfigurationControlBase.ParseIniFileError CheckAndSetCipherKey(string key, string value, string ext, bool doDuplicationCheck = false)
