@@ -875,12 +875,12 @@ namespace BelriRo.Utils.APPLib.Ini
             // value is taken as already plain.
             if (key.EndsWith(ext))
             {
-                var cS = new BelriRo.Utils.CommonLib.Utility.CipherString();
+                var cipher = new BelriRo.Utils.CommonLib.Utility.CipherString();
                 var cipherKeyAttribute = (CipherKeyAttribute)Attribute.GetCustomAttribute(KeyPropertyTable[key], typeof(CipherKeyAttribute));
                 try
                 {
-                    cS.Load(value, cipherKeyAttribute.CryptKey);
-                    value = cS.DecryptString(cS.CryptoString, cipherKeyAttribute.CryptKey);
+                    cipher.Load(value, cipherKeyAttribute.CryptKey);
+                    value = cipher.DecryptString(cipher.CryptoString, cipherKeyAttribute.CryptKey);
                 }
                 catch
                 {
