@@ -40,7 +40,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
         /// CanbeDeleted starts reading yyyyMM right after this prefix. It must agree with
         /// MakePastLogPath and the delete pattern used in RotateIfNeeded.
         /// </summary>
-        private const string RolatedApplicationLogPrefix = @"Application.log.";
+        private const string RotatedApplicationLogPrefix = @"Application.log.";
         private const int RotationDay = 30;
         private const int RotationMonth = 6;
         private static IsFolderAccessResult _folderAccessResult = IsFolderAccessResult.Success;
@@ -99,7 +99,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
 
             // This check may also create the folder and file, and merges a leftover second-folder
             // log into the first.
-            _folderAccessResult = ChechAvailableLogFile();
+            _folderAccessResult = CheckAvailableLogFile();
         });
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 // which skips the merge below.
                 try
                 {
-                    _folderAccessResult = ChechAvailableLogFile();
+                    _folderAccessResult = CheckAvailableLogFile();
                     if (_folderAccessResult == IsFolderAccessResult.Success)
                     {
                         logFolderPast = LogFolderPath1St;
@@ -145,7 +145,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 LogFolderPath2Nd = logFolderPath2Nd;
 
                 string logFolderNew = string.Empty;
-                _folderAccessResult = ChechAvailableLogFile();
+                _folderAccessResult = CheckAvailableLogFile();
                 if (_folderAccessResult == IsFolderAccessResult.Success)
                 {
                     logFolderNew = LogFolderPath1St;
@@ -234,7 +234,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
             LogMsg(LogLevel.Warning, logCategory, format, pp);
         }
 
-        public static string GetFolerPath()
+        public static string GetFolderPath()
         {
             using (ApplicationLoggerSemaphore s = new ApplicationLoggerSemaphore())
             {
@@ -242,7 +242,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 try
                 {
                     // Any result other than Success, including Error, reports the second folder.
-                    return ChechAvailableLogFile() == IsFolderAccessResult.Success ? LogFolderPath1St : LogFolderPath2Nd;
+                    return CheckAvailableLogFile() == IsFolderAccessResult.Success ? LogFolderPath1St : LogFolderPath2Nd;
                 }
                 catch (Exception)
                 {
@@ -258,7 +258,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 s.Lock();
                 try
                 {
-                    return ChechAvailableLogFile() == IsFolderAccessResult.Success
+                    return CheckAvailableLogFile() == IsFolderAccessResult.Success
                         ? LogFolderPath1St + @"\Application.log.html"
                         : LogFolderPath2Nd + @"\Application.log.html";
                 }
@@ -302,7 +302,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 {
                     // ログファイルが書き込み可能なことを確認
                     string logFolderPath =
-                        (ChechAvailableLogFile() == IsFolderAccessResult.Success ? LogFolderPath1St : LogFolderPath2Nd);
+                        (CheckAvailableLogFile() == IsFolderAccessResult.Success ? LogFolderPath1St : LogFolderPath2Nd);
                     // Opened in append mode and published through the static _log that WriteLine
                     // uses.
                     using (_log = new StreamWriter(MakeLogPath(logFolderPath), true))
@@ -542,8 +542,8 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
         {
             // A part that does not parse becomes 0, which counts as older than any month, so the
             // file is deleted.
-            int.TryParse(targetFileName.Substring(RolatedApplicationLogPrefix.Length, 4), out int year);
-            int.TryParse(targetFileName.Substring(RolatedApplicationLogPrefix.Length + 4, 2), out int month);
+            int.TryParse(targetFileName.Substring(RotatedApplicationLogPrefix.Length, 4), out int year);
+            int.TryParse(targetFileName.Substring(RotatedApplicationLogPrefix.Length + 4, 2), out int month);
             // Months are compared as year*12+month. If the current index is N, a file at N-7 is
             // deleted and one at N-6 is kept.
             if (year * 12 + month < now.Year * 12 + now.Month - 6)
@@ -563,7 +563,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
         /// Error 未指定・それ以外のエラー
         /// </returns>
         /// <exception cref="Exception">System.Exception</exception>
-        private static IsFolderAccessResult ChechAvailableLogFile()
+        private static IsFolderAccessResult CheckAvailableLogFile()
         {
             // ログファイルを書き込むフォルダが書き込み可能なことを確認、なければ作成する
             if (IsAvailable(LogFolderPath1St) == IsAvailableResult.Success)
