@@ -487,7 +487,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
 
                 // Entries younger than 30 days (2,592,000 seconds) stay in the live file. Age is
                 // measured from now, not by calendar month.
-                if (now - long.Parse(m.Groups["timestamp"].Value) < 30 * 24 * 3600)
+                if (now - long.Parse(m.Groups["timestamp"].Value) < RotationDay * 24 * 3600)
                 {
                     currentLogList.Add(l);
                 }
@@ -546,7 +546,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
             int.TryParse(targetFileName.Substring(RotatedApplicationLogPrefix.Length + 4, 2), out int month);
             // Months are compared as year*12+month. If the current index is N, a file at N-7 is
             // deleted and one at N-6 is kept.
-            if (year * 12 + month < now.Year * 12 + now.Month - 6)
+            if (year * 12 + month < now.Year * 12 + now.Month - RotationMonth)
             {
                 return true;
             }
