@@ -33,7 +33,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
         }
 
         /// <summary>
-        /// The same file name is also hardcoded in GetFilePath and IsAvailable. Keep them in step.
+        /// GetFilePath, IsAvailable and MakeLogPath build the log file path from it.
         /// </summary>
         public const string LogFilename = @"Application.log.html";
         /// <summary>
@@ -259,8 +259,8 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 try
                 {
                     return CheckAvailableLogFile() == IsFolderAccessResult.Success
-                        ? LogFolderPath1St + @"\Application.log.html"
-                        : LogFolderPath2Nd + @"\Application.log.html";
+                        ? LogFolderPath1St + @"\" + LogFilename
+                        : LogFolderPath2Nd + @"\" + LogFilename;
                 }
                 catch (Exception)
                 {
@@ -652,7 +652,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 // The read-only attribute is the only access test for an existing file. The file
                 // is not opened here, so other permission problems show up later as Error in the
                 // decorators.
-                if ((File.GetAttributes(folderPath + @"\Application.log.html") & FileAttributes.ReadOnly) ==
+                if ((File.GetAttributes(folderPath + @"\" + LogFilename) & FileAttributes.ReadOnly) ==
                     FileAttributes.ReadOnly)
                 {
                     return IsAvailableResult.AccessError;
@@ -851,7 +851,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
 
         public static string MakeLogPath(this string folderPath)
         {
-            return folderPath + @"\Application.log.html";
+            return folderPath + @"\" + LogFilename;
         }
 
         private static string MakePastLogPath(this string folderPath, string monthYear)
