@@ -26,10 +26,7 @@ namespace BelriRo.Utils.APPLib.Ini.ConfigConstans
         public const string StatusConsumableErrorsRequiresServiceEnginner = "status.consumable_errors_requires_service_enginner";
         public const string StatusCoverOpen = "status.cover_open";
         public const string StatusPaperJam = "status.paper_jam";
-        /// <summary>
-        /// Only the member name is misspelled; the key is "status.memory_errors".
-        /// </summary>
-        public const string StatusmMemoryErrors = "status.memory_errors";
+        public const string StatusMemoryErrors = "status.memory_errors";
         public const string StatusPaperInputErrors = "status.paper_input_errors";
         public const string StatusPaperOutputErrors = "status.paper_output_errors";
         /// <summary>

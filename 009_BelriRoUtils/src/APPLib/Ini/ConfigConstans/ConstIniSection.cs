@@ -8,7 +8,7 @@ namespace BelriRo.Utils.APPLib.Ini.ConfigConstans
         /// Sub-section names are built as parent + "." + suffix, for example
         /// "DeviceTarget.IPRange", so renaming a parent also renames its sub-sections.
         /// </summary>
-        public const string DeviceTargetIpRrange = DeviceTarget + ".IPRange";
+        public const string DeviceTargetIpRange = DeviceTarget + ".IPRange";
         public const string DeviceLog = "DeviceLog";
         public const string DeviceLogSchedule = DeviceLog + ".Schedule";
         public const string DeviceStatus = "DeviceStatus";

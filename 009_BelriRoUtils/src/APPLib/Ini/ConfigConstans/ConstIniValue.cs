@@ -37,10 +37,10 @@ namespace BelriRo.Utils.APPLib.Ini.ConfigConstans
 
         // ----- [DeviceStatus.Schedule]
         // 上の"Yes","No"使用
-        public const string ShedulePeriodDaily = "daily";
-        public const string ShedulePeriodWeekly = "weekly";
-        public const string ShedulePeriodMonthly = "monthly";
-        public const string ShedulePeriodCyclic = "cyclic";
+        public const string SchedulePeriodDaily = "daily";
+        public const string SchedulePeriodWeekly = "weekly";
+        public const string SchedulePeriodMonthly = "monthly";
+        public const string SchedulePeriodCyclic = "cyclic";
         /// <summary>
         /// Three-letter weekday forms used for weekly.weekday.
         /// </summary>
