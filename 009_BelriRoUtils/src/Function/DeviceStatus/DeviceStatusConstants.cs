@@ -249,13 +249,13 @@ namespace BelriRo.Utils.Function.DeviceStatus
             /// </summary>
             public const string ConsumableWarningUserRepairableAppstatus = "consumable_warning_user_repairable_appstatus";            
             public const string ConsumableErrorUserRepairableAppstatus = "consumable_error_user_repairable_appstatus";            
-            public const string ConsumableWarningRequriresServiceEngineerAppstatus = "consumable_warning_requrires_service_engineer_appstatus";            
-            public const string ConsumableErrorRequriresServiceEngineerAppstatus = "consumable_error_requrires_service_engineer_appstatus";            
+            public const string ConsumableWarningRequiresServiceEngineerAppstatus = "consumable_warning_requrires_service_engineer_appstatus";            
+            public const string ConsumableErrorRequiresServiceEngineerAppstatus = "consumable_error_requrires_service_engineer_appstatus";            
             public const string CoverOpenAppstatus = "cover_open_appstatus";            
             public const string PaperJamsAppstatus = "paper_jams_appstatus";            
             public const string MemoryErrorsAppstatus = "memory_errors_appstatus";            
-            public const string PaperInputErrosAppstatus = "paper_input_erros_appstatus";            
-            public const string PaperOutputErrosAppstatus = "paper_output_erros_appstatus";            
+            public const string PaperInputErrorsAppstatus = "paper_input_erros_appstatus";            
+            public const string PaperOutputErrorsAppstatus = "paper_output_erros_appstatus";            
             public const string InstallationErrorsAppstatus = "installation_errors_appstatus";
             public const string HardwareMechanicalErrorsAppstatus = "hardware_mechanical_errors_appstatus";
             public const string MiscellaneousErrorsAppstatus = "miscellaneous_errors_appstatus";
