@@ -11,7 +11,7 @@ namespace BelriRo.Utils
         public static DeviceStatusColor GetDeviceStatusColor(DeviceMaker maker, string hrDeviceStatus, string hrPrinterStatus,
             string hrPrinterDetectedErrorState)
         {
-            return maker == DeviceMaker.Brother ? GetErrorStatusBro(hrDeviceStatus) : GetErrorStatusOhter(hrDeviceStatus, hrPrinterStatus, hrPrinterDetectedErrorState);
+            return maker == DeviceMaker.Brother ? GetErrorStatusBro(hrDeviceStatus) : GetErrorStatusOther(hrDeviceStatus, hrPrinterStatus, hrPrinterDetectedErrorState);
         }
 
         public static DeviceStatusColor GetErrorStatusBro(string hrDeviceStatus)
@@ -42,7 +42,7 @@ namespace BelriRo.Utils
             return deviceStatusColor;
         }
 
-        private static DeviceStatusColor GetErrorStatusOhter(string hrDeviceStatus, string hrPrinterStatus,
+        private static DeviceStatusColor GetErrorStatusOther(string hrDeviceStatus, string hrPrinterStatus,
             string hrPrinterDetectedErrorState)
         {
             // Refines a warning or down state with hrPrinterDetectedErrorState read as hex. Only
@@ -123,12 +123,12 @@ namespace BelriRo.Utils
         /// Empty or non-numeric codes count as ready, not unknown. The explicit lists are tested
         /// before the range checks, so they override the band a code falls in.
         /// </summary>
-        public static DeviceStatusColor GetDeviceStatusColorByStatusCode(string ustaus)
+        public static DeviceStatusColor GetDeviceStatusColorByStatusCode(string ustatus)
         {
-            if (string.IsNullOrEmpty(ustaus))
+            if (string.IsNullOrEmpty(ustatus))
                 return DeviceStatusColor.ReadyColor;
 
-            if (!int.TryParse(ustaus, out var statusCode))
+            if (!int.TryParse(ustatus, out var statusCode))
                 return DeviceStatusColor.ReadyColor;
 
             // Some codes are first folded onto a representative code, so they are coloured by that
