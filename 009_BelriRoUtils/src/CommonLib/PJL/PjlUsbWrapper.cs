@@ -114,8 +114,8 @@ namespace BelriRo.Utils.CommonLib.PJL
             {
                 return new Tuple<int, string>(Brlm03aCaller.ErrTimeout, null);
             }
-            string recieved = Encoding.UTF8.GetString(tuple.Item2);
-            return new Tuple<int, string>(tuple.Item1, recieved);
+            string received = Encoding.UTF8.GetString(tuple.Item2);
+            return new Tuple<int, string>(tuple.Item1, received);
 
         }
 
@@ -330,7 +330,7 @@ namespace BelriRo.Utils.CommonLib.PJL
             return ustatus;
         }
 
-        public static DeviceStatusColor GetUstatusColor(string driverName, IntPtr hPrinter, string ustaus)
+        public static DeviceStatusColor GetUstatusColor(string driverName, IntPtr hPrinter, string ustatus)
         {
             int errNum;
             byte[] readBackData;
@@ -338,7 +338,7 @@ namespace BelriRo.Utils.CommonLib.PJL
             if (errNum != Brlm03aCaller.Success || readBackData == null)
             {
                 // Falls back to the USTATUS code; an empty code means ready.
-                return ustaus == string.Empty ? DeviceStatusColor.ReadyColor : MachineData.GetDeviceStatusColorByStatusCode(ustaus);
+                return ustatus == string.Empty ? DeviceStatusColor.ReadyColor : MachineData.GetDeviceStatusColorByStatusCode(ustatus);
             }
 
             var str = Encoding.UTF8.GetString(readBackData);
@@ -350,7 +350,7 @@ namespace BelriRo.Utils.CommonLib.PJL
             {
                 return MachineData.GetErrorStatusBro(errNumString[1]);
             }
-            return ustaus == string.Empty ? DeviceStatusColor.ReadyColor : MachineData.GetDeviceStatusColorByStatusCode(ustaus);
+            return ustatus == string.Empty ? DeviceStatusColor.ReadyColor : MachineData.GetDeviceStatusColorByStatusCode(ustatus);
         }
     }
 }
