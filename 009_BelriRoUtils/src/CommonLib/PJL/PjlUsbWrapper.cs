@@ -190,7 +190,7 @@ namespace BelriRo.Utils.CommonLib.PJL
         {
             PrinterEnumerator printerEnumerator = new PrinterEnumerator();
 
-            foreach (string printerName in printerEnumerator.EnumInstalledePrinterNames())
+            foreach (string printerName in printerEnumerator.EnumInstalledPrinterNames())
             {
                 Win32PrinterInfoGetter.PRINTER_INFO_2 pInfo = Win32PrinterInfoGetter.GetPrinterInfo(printerName);
                 if (IsUsbSupportedDevice(pInfo))

@@ -221,7 +221,7 @@ public class PrinterDeviceBasicInformation
 
 public class PrinterEnumerator : IPrinterEnumerator
 {
-    public IEnumerable<string> EnumInstalledePrinterNames()
+    public IEnumerable<string> EnumInstalledPrinterNames()
     {
         foreach (var printer in PrinterSettings.InstalledPrinters)
         {
@@ -235,7 +235,7 @@ public class PrinterEnumerator : IPrinterEnumerator
     /// </summary>
     public IEnumerable<PrinterDeviceBasicInformation> EnumPrinterBasicInformations()
     {
-        return from printer in EnumInstalledePrinterNames()
+        return from printer in EnumInstalledPrinterNames()
                select new { printer, info = Win32PrinterInfoGetter.GetPrinterInfo(printer) }
                into a
                select new { a, driver = Win32PrinterInfoGetter.GetDriverInfo(a.printer) } into a

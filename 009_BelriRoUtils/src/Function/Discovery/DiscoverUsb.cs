@@ -40,7 +40,7 @@ namespace BelriRo.Utils.Function.Discovery
         {
             var returnListmachines = new List<MachineData>();
             var printerEnumerator = new PrinterEnumerator();
-            var instprinters = printerEnumerator.EnumInstalledePrinterNames();
+            var instprinters = printerEnumerator.EnumInstalledPrinterNames();
             foreach (var eachPrinter in instprinters)
             {
                 // To select that are regard print spooler.
