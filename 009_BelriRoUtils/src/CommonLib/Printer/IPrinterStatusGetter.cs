@@ -5,6 +5,6 @@ namespace BelriRo.Utils.CommonLib.Printer
         /// <summary>
         /// Tells whether the named printer is online.
         /// </summary>
-        bool IsOnline(string prinerName);
+        bool IsOnline(string printerName);
     }
 }

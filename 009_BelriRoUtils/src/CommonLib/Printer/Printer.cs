@@ -122,7 +122,7 @@ public class WsdPortGetter
     {
         try
         {
-            var containerId = GetContaierId(portName);
+            var containerId = GetContainerId(portName);
             if (containerId == null)
             {
                 return null;
@@ -148,7 +148,7 @@ public class WsdPortGetter
         }
     }
 
-    private static string GetContaierId(string portName) =>
+    private static string GetContainerId(string portName) =>
         Microsoft.Win32.Registry.GetValue(RegistryBaseKey + portName, RegistryValueNameContainerId, null) as string;
 }
 
