@@ -45,7 +45,7 @@ namespace BelriRo.Utils.CommonLib.PJL
         /// <summary>
         /// @PJL INFO BRINFOMAINTENANCE; the reply value is the maintenance log in hex.
         /// </summary>
-        public static readonly byte[] PjlBrinfomainenance = Job(PjlUtil.PjlId.MentenaceInfo);
+        public static readonly byte[] PjlBrinfomaintenance = Job(PjlUtil.PjlId.MentenaceInfo);
 
         private static byte[] Job(PjlUtil.PjlId id)
         {

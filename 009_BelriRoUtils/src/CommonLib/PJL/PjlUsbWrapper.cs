@@ -303,7 +303,7 @@ namespace BelriRo.Utils.CommonLib.PJL
         {
             int errNum;
             byte[] readBackData;
-            Brlm03aCaller.GetReadbackFromPrinter(driverName, hPrinter, PjlSendData.PjlBrinfomainenance, out readBackData, out errNum, DefaultTimeOut);
+            Brlm03aCaller.GetReadbackFromPrinter(driverName, hPrinter, PjlSendData.PjlBrinfomaintenance, out readBackData, out errNum, DefaultTimeOut);
             if (errNum != Brlm03aCaller.Success || readBackData == null)
             {
                 // Returns null on failure, unlike the serial and status getters, which return an
