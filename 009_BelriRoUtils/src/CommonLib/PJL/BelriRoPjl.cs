@@ -141,7 +141,7 @@ namespace BelriRo.Utils.CommonLib.PJL
         /// <summary>
         /// 使用ページ数(機能)
         /// </summary>
-        public Dictionary<uint, string> BrPrintPnagesFuncCount { get; set; } = new Dictionary<uint, string>();
+        public Dictionary<uint, string> BrPrintPagesFuncCount { get; set; } = new Dictionary<uint, string>();
 
         /// <summary>
         /// スキャン回数(機能)
@@ -314,7 +314,7 @@ namespace BelriRo.Utils.CommonLib.PJL
                                 .ToDictionary(x => uint.Parse(x[0]), x => x[1]);
                             break;
                         case MrTag.BRPRINTPAGESFUNCCOUNT:
-                            BrPrintPnagesFuncCount = tag.Value.Split(',')
+                            BrPrintPagesFuncCount = tag.Value.Split(',')
                                 .Select((v, i) => new { v, i })
                                 .GroupBy(v => v.i / 2)
                                 .Select(g => g.Select(v => v.v).ToList()).ToList()

@@ -175,7 +175,7 @@ namespace BelriRo.Utils.CommonLib.PJL {
             }
 
             // BR PrintPageFuncCount
-            foreach(var pair in m.BrPrintPnagesFuncCount.Select((v, i) => new { v, i })) {                
+            foreach(var pair in m.BrPrintPagesFuncCount.Select((v, i) => new { v, i })) {                
                 snmpData.Add(string.Format("{0}{1}",Id2Oid[MrMibId.BrPrintPagesFuncIndex], pair.i + 1), (pair.i + 1).ToString());
                 snmpData.Add(string.Format("{0}{1}",Id2Oid[MrMibId.BrPrintPagesFuncType], pair.i + 1), pair.v.Key.ToString());
                 snmpData.Add(string.Format("{0}{1}",Id2Oid[MrMibId.BrPrintPagesFuncCounter], pair.i + 1), pair.v.Value);

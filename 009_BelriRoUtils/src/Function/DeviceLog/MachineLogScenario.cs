@@ -1004,7 +1004,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             // would fall under an empty key instead.
             ret = DicAdd(ret, belriRoValue.BrPrintPages.Where(x => PaperSizeInt2String.ContainsKey(x.Key)).ToDictionary(y => PaperSizeInt2String[y.Key], y => y.Value));
             ret = DicAdd(ret, belriRoValue.BrScanCount.Where(x => ScanInt2String.ContainsKey(x.Key)).ToDictionary(y => ScanInt2String[y.Key], y => y.Value));
-            ret = DicAdd(ret, belriRoValue.BrPrintPnagesFuncCount.Where(x => FuncTypeInt2String.ContainsKey(x.Key)).ToDictionary(y => FuncTypeInt2String[y.Key], y => y.Value));
+            ret = DicAdd(ret, belriRoValue.BrPrintPagesFuncCount.Where(x => FuncTypeInt2String.ContainsKey(x.Key)).ToDictionary(y => FuncTypeInt2String[y.Key], y => y.Value));
             ret = DicAdd(ret, belriRoValue.ErrorHistoryDescription.ToDictionary(y => "errorhistory" + (y.Key + 1).ToString(), y => y.Value));
             // An error page count is logged only when the same slot has a description that is not
             // empty. Empty slots produce no page entry.
