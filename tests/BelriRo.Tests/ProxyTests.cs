@@ -42,7 +42,7 @@ namespace BelriRo.Tests
             Directory.CreateDirectory(_folder);
             AppInfo.UserFolder = _folder;
             // What the collector stores for a device (values as read over PJL/PML).
-            Assert.True(_store.SetFromProxyMibDataCollecter(new List<OidData>
+            Assert.True(_store.SetFromProxyMibDataCollector(new List<OidData>
             {
                 new OidData { Oid = PageCount, MessType = 0x41, Integer = 1234 },
                 new OidData { Oid = SysLocation, MessType = 0x04, Ostring = "Room 1", HexVal = string.Empty },

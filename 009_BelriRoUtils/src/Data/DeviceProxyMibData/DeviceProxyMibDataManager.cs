@@ -108,7 +108,7 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
             return (int)ErrorCode.Success;
         }
 
-        public bool SetFromProxyMibDataCollecter(List<OidData> oidDataList, string id)
+        public bool SetFromProxyMibDataCollector(List<OidData> oidDataList, string id)
         {
             if (string.IsNullOrEmpty(id)) return false;
 

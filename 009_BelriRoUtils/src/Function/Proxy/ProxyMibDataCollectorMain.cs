@@ -83,7 +83,7 @@ namespace BelriRo.Utils.Function.Proxy
                     // the stored values are the ones from before this collection.
                     var locationContactOid = StoreLocationContact(machine.MachineId);
 
-                    mibDbMgr.SetFromProxyMibDataCollecter(taskResultConnection.Response, machine.MachineId);
+                    mibDbMgr.SetFromProxyMibDataCollector(taskResultConnection.Response, machine.MachineId);
                     mibDbMgr.SetAfterMibDbLoad(machine.MachineId, locationContactOid);
                 }
 
