@@ -413,7 +413,7 @@ namespace BelriRo.Utils.Function.DeviceLog
 
                     case MibUtil.MibId.MaintenanceInfo:
                         var drumDic = LogMibParser.ConvLikeInfoCounter(mib.HexString);
-                        if (drumDic != null) ret = DicAdd(ret, InfoMentenance2Log(drumDic));
+                        if (drumDic != null) ret = DicAdd(ret, InfoMaintenance2Log(drumDic));
                         else ApplicationLogger.Error(LogCategory.DeviceLog, "MIB Parse Error with ip:" + ip + ", oid:" + mib.Oid + ", hexval:" + mib.HexString + ".");
                         break;
 
@@ -996,7 +996,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             ret = DicAdd(ret, belriRoValue.Code.Select((v, i) => new { v, i }).ToDictionary(x => "status_string" + (x.i + 1).ToString(), x => x.v));
             ret = DicAdd(ret, ReplaceCount2Log(belriRoValue.BrInfoReplaceCount));
             ret = DicAdd(ret, Remaining2Log(belriRoValue.BrInfoNextCare));
-            ret = DicAdd(ret, InfoMentenance2Log(belriRoValue.BrInfoMaintenance));
+            ret = DicAdd(ret, InfoMaintenance2Log(belriRoValue.BrInfoMaintenance));
             ret = DicAdd(ret, JamCount2Log(belriRoValue.BrInfoJamCount));
             ret = DicAdd(ret, InfoCounter2Log(belriRoValue.BrInfoCounter, true));
             ret = DicAdd(ret, Coverage2Log(belriRoValue.BrInfoCoverage));
@@ -1098,7 +1098,7 @@ namespace BelriRo.Utils.Function.DeviceLog
             };
         }
 
-        private static Dictionary<string, string> InfoMentenance2Log(Dictionary<int, string> tmp)
+        private static Dictionary<string, string> InfoMaintenance2Log(Dictionary<int, string> tmp)
         {
             // A toner value read as 8500 becomes 85.00. The decimal keeps the scale from the 0.01
             // multiplier, and "G0" adds no rounding. The number is parsed and formatted in the

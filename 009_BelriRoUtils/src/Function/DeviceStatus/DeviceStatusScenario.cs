@@ -204,7 +204,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         if (maintenanceInfo != null)
                         {
                             // The numeric keys are item ids in the parsed maintenance log. This
-                            // table must match InfoMentenance2Status, which the USB path uses.
+                            // table must match InfoMaintenance2Status, which the USB path uses.
                             // wastebox_alert_devicestatus has no source and stays null.
                             deviceStatus["inktoner_bk_devicestatus"] = maintenanceInfo.ContainsKey(BrInfoMaintenanceConst.TonerInkBlackId) ? maintenanceInfo[BrInfoMaintenanceConst.TonerInkBlackId] : null;
                             deviceStatus["inktoner_c_devicestatus"] = maintenanceInfo.ContainsKey(50) ? maintenanceInfo[50] : null;
@@ -392,10 +392,10 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         data.DicSet(NotificationGroupId2StatusDictionary(pjl.GroupId.FirstOrDefault()));
 
                         // 保守情報
-                        data.DicSet(InfoMentenance2Status(pjl.BrInfoMaintenance.Where(x => LogMibParser.StatusSet.Contains(x.Key)).Where(x => uint.TryParse(x.Value, out uint res)).ToDictionary(x => x.Key, x => LogMibParser.StatusInt2String[uint.Parse(x.Value)])));
+                        data.DicSet(InfoMaintenance2Status(pjl.BrInfoMaintenance.Where(x => LogMibParser.StatusSet.Contains(x.Key)).Where(x => uint.TryParse(x.Value, out uint res)).ToDictionary(x => x.Key, x => LogMibParser.StatusInt2String[uint.Parse(x.Value)])));
 
                         // 部品パーセンテージ
-                        data.DicSet(InfoMentenanceRemain2Status(pjl.BrInfoMaintenance));
+                        data.DicSet(InfoMaintenanceRemain2Status(pjl.BrInfoMaintenance));
 
                         // メンテ回数
                         data.Set("inktoner_bk_replacecount", pjl.BrInfoReplaceCount.ContainsKey(BrInfoReplaceCountConst.TonerInkBlackId) ? pjl.BrInfoReplaceCount[BrInfoReplaceCountConst.TonerInkBlackId] : string.Empty);
@@ -522,7 +522,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         var maintenanceInfo = LogMibParser.ConvLikeMaintenanceInfo(PjlUtil.ConvHexsString(pjlRet.Value));
                         if (maintenanceInfo != null)
                         {
-                            data.DicSet(InfoMentenance2Status(maintenanceInfo));
+                            data.DicSet(InfoMaintenance2Status(maintenanceInfo));
                         }
                         else
                         {
@@ -534,7 +534,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                         maintenanceInfo = LogMibParser.ConvLikeInfoCounter(PjlUtil.ConvHexsString(pjlRet.Value));
                         if (maintenanceInfo != null)
                         {
-                            data.DicSet(InfoMentenanceRemain2Status(maintenanceInfo));
+                            data.DicSet(InfoMaintenanceRemain2Status(maintenanceInfo));
                             isExistPercentage = true;
                         }
                         else
@@ -615,7 +615,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
         /// Turns counters in hundredths of a percent into percent strings, e.g. "8500" gives "85".
         /// An item that is missing or not numeric gives an empty string.
         /// </summary>
-        private static Dictionary<string, string> InfoMentenanceRemain2Status(Dictionary<int, string> maintenanceInfo)
+        private static Dictionary<string, string> InfoMaintenanceRemain2Status(Dictionary<int, string> maintenanceInfo)
         {
             decimal hundredths;
             return new Dictionary<string, string>()
@@ -646,7 +646,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
         /// Maps maintenance item ids to part status keys. A missing item gives null. The ids must
         /// match the SNMP MaintenanceInfo table.
         /// </summary>
-        private static Dictionary<string, string> InfoMentenance2Status(Dictionary<int, string> maintenanceInfo)
+        private static Dictionary<string, string> InfoMaintenance2Status(Dictionary<int, string> maintenanceInfo)
         {
             return new Dictionary<string, string>()
             {
