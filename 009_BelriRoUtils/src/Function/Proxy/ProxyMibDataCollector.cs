@@ -178,21 +178,21 @@ namespace BelriRo.Utils.Function.Proxy
         /// </summary>
         /// <param name="acquiredOidList">Acquired Oid list</param>
         /// <param name="mrPjlRequestOidDataList">Candidate Oid for Pml getNext request (PJL request failed)</param>
-        /// <param name="pmlReqestOidDataList">Candidate Oid for Pml getNext request (PJL request unsupported)</param>
+        /// <param name="pmlRequestOidDataList">Candidate Oid for Pml getNext request (PJL request unsupported)</param>
         /// <param name="pjlHandler">usb Handler</param>
         /// <returns>Result Oid Collection for pml</returns>
-        private static async Task<ProxyMibDataCollectorResult> MakeRequestForPmlAndDoRequest(List<OidData> acquiredOidList, List<ProxyOidData> mrPjlRequestOidDataList, List<ProxyOidData> pmlReqestOidDataList, PjlUsbWrapper pjlHandler)
+        private static async Task<ProxyMibDataCollectorResult> MakeRequestForPmlAndDoRequest(List<OidData> acquiredOidList, List<ProxyOidData> mrPjlRequestOidDataList, List<ProxyOidData> pmlRequestOidDataList, PjlUsbWrapper pjlHandler)
         {
             // Requested PJL OIDs that are missing from the acquired list are added to the PML
             // request. The caller's PML list is changed in place.
             string[] resMrpjlWithValidData = acquiredOidList.Select(a => a.Oid).ToArray();
             var resMrPjlFails = mrPjlRequestOidDataList.FindAll(x => !(resMrpjlWithValidData).Contains(x.Oid));
-            pmlReqestOidDataList.AddRange(resMrPjlFails);
+            pmlRequestOidDataList.AddRange(resMrPjlFails);
             // Error-history text is converted to UTF-8 only when PJL did not already supply a
             // non-empty error-history row.
             bool isNotErrorOid = (acquiredOidList.FindIndex(x => x.Oid.Contains(ErrorHistoryDescriptionOid) && !string.IsNullOrEmpty(x.HexVal)) == -1);
 
-            ProxyMibDataCollectorResult resPml = await CollectPml(pjlHandler, pmlReqestOidDataList, isNotErrorOid);
+            ProxyMibDataCollectorResult resPml = await CollectPml(pjlHandler, pmlRequestOidDataList, isNotErrorOid);
             return resPml;
         }
 
@@ -537,14 +537,14 @@ namespace BelriRo.Utils.Function.Proxy
             // single values.
             List<string> indexOidBase = proxyOidDataList.FindAll(x => x.HasIndex).Select(y => y.Oid).ToList();
 
-            var pjlUtill = new PjlUtil();
+            var pjlUtil = new PjlUtil();
             Tuple<int, List<PjlValue>> ret = new Tuple<int, List<PjlValue>>(Brlm03aCaller.Success, new List<PjlValue>());
-            await Task.Run(() => { ret = pjlUtill.Get(new List<PjlUtil.PjlId> { PjlUtil.PjlId.BelriRo }, pjlHandler); });
+            await Task.Run(() => { ret = pjlUtil.Get(new List<PjlUtil.PjlId> { PjlUtil.PjlId.BelriRo }, pjlHandler); });
 
             // Only the first result is checked, because exactly one PJL id was requested.
             if(ret.Item2[0].Result != Brlm03aCaller.Success)
             {
-                if (!pjlUtill.WriteStatus(pjlHandler))
+                if (!pjlUtil.WriteStatus(pjlHandler))
                 {
                     ApplicationLogger.Warning(LogCategory.ProxyDataCollector, string.Format("WriteStatus error:{0}", pjlHandler.PrinterHandler));
                 }
@@ -720,7 +720,7 @@ namespace BelriRo.Utils.Function.Proxy
                 return 4;
             }
 
-            int numOfDrums = CountDraums(brMaintenanceInfoDic);
+            int numOfDrums = CountDrums(brMaintenanceInfoDic);
 
             // Exactly four drum entries gives 3. Any other count, including a single drum, gives
             // the default of 4.
@@ -735,21 +735,21 @@ namespace BelriRo.Utils.Function.Proxy
         /// <summary>
         /// Drum count
         /// </summary>
-        /// <param name="brMainteanceInfoDic">Maintenance item dictionary</param>
+        /// <param name="brMaintenanceInfoDic">Maintenance item dictionary</param>
         /// <returns>Drum count</returns>
-        private static int CountDraums(Dictionary<int, string> brMainteanceInfoDic)
+        private static int CountDrums(Dictionary<int, string> brMaintenanceInfoDic)
         {
             int count = 0;
             List<int> ids = new List<int>() { 127, 118, 119, 120 };
 
             // Key 99 makes the count 1 whatever other keys are present, so 3 is then never
             // returned.
-            if (brMainteanceInfoDic.ContainsKey(99))
+            if (brMaintenanceInfoDic.ContainsKey(99))
             {
                 return 1;
             }
 
-            brMainteanceInfoDic.Keys.ToList().ForEach(x => { if (ids.Contains(x)) { count++; } });
+            brMaintenanceInfoDic.Keys.ToList().ForEach(x => { if (ids.Contains(x)) { count++; } });
 
             return count;
         }
@@ -1130,10 +1130,10 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     if (x.Oid.Contains(ErrorHistoryDescriptionOid) && !string.IsNullOrEmpty(x.HexVal))
                     {
-                        string errorDiscription = MibUtil.ConvLocalizationCharsetStringByDeviceEncoding(x.HexVal, x.HexVal, charset);
+                        string errorDescription = MibUtil.ConvLocalizationCharsetStringByDeviceEncoding(x.HexVal, x.HexVal, charset);
                         // The converted text is stored as hex of its UTF-8 bytes, replacing the
                         // device-encoded hex.
-                        x.HexVal = BitConverter.ToString(Encoding.UTF8.GetBytes(errorDiscription)).Replace("-", string.Empty);
+                        x.HexVal = BitConverter.ToString(Encoding.UTF8.GetBytes(errorDescription)).Replace("-", string.Empty);
                     }
                 });
             }
