@@ -117,7 +117,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
                 // before any further lookup.
                 if (!int.TryParse(mib.Value, out typeVal)) continue;
 
-                if (!CheckSuppoertPrtMarkerSuppliesType(typeVal)) continue;
+                if (!CheckSupportPrtMarkerSuppliesType(typeVal)) continue;
 
                 var data = new DeviceStatusPrinterMibAnalysisData { Type = typeVal };
 
@@ -463,7 +463,7 @@ namespace BelriRo.Utils.Function.DeviceStatus
         /// </summary>
         /// <param name="typeVal"></param>
         /// <returns></returns>
-        private static bool CheckSuppoertPrtMarkerSuppliesType(int typeVal)
+        private static bool CheckSupportPrtMarkerSuppliesType(int typeVal)
         {
             // Must stay in step with SetDeviceStatusToDic; a type accepted here but not handled
             // there produces no output.
