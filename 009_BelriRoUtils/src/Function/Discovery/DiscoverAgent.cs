@@ -307,7 +307,7 @@ namespace BelriRo.Utils.Function.Discovery
             return false;
         }
 
-        private MachineData DeviceDataAnalize(byte[] buf)
+        private MachineData DeviceDataAnalyze(byte[] buf)
         {
             if (buf == null || buf.Length < 22 || buf[0] != AgentDataId)
             {
@@ -370,7 +370,7 @@ namespace BelriRo.Utils.Function.Discovery
             {
                 var buf = DataRevOnce(ns);
 
-                var device = DeviceDataAnalize(buf);
+                var device = DeviceDataAnalyze(buf);
 
                 list.Add(device);
 
