@@ -21,7 +21,7 @@ namespace BelriRo.Utils.CommonLib.PML
 			ConvertOptions = options;
 		}
 
-		public static readonly string PmlFormart = "@PJL DMINFO ASCIIHEX=\"{0}\"";
+		public static readonly string PmlFormat = "@PJL DMINFO ASCIIHEX=\"{0}\"";
 		public static readonly string PjlUelStart = "\x1b%-12345X@PJL\r\n";
 		public static readonly string PjlUelEnd = "\x1b%-12345X\r\n";
 
@@ -68,7 +68,7 @@ namespace BelriRo.Utils.CommonLib.PML
 		{
 			var mib = pjlConversionItem.Target;
 			var text = new DmInfoParam {Command = SettingConverter.CommandType.Get, Oid = mib}.ToAsciiHex();
-			return string.Format(PmlFormart, text);
+			return string.Format(PmlFormat, text);
 		}
 	}
 }
