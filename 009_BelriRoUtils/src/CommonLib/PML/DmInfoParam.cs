@@ -28,14 +28,14 @@ namespace BelriRo.Utils.CommonLib.PML
 
 		public static readonly Dictionary<byte, ErrorType> ErrorDic = new Dictionary<byte, ErrorType>()
 		{
-			{(byte) 0x00, ErrorType.None},
-			{(byte) 0x80, ErrorType.UnknownCommand},
-			{(byte) 0x81, ErrorType.BufferOverflow},
-			{(byte) 0x82, ErrorType.ExecutionError},
-			{(byte) 0x83, ErrorType.UnknownOid},
-			{(byte) 0x84, ErrorType.UnsupportedOperation},
-			{(byte) 0x85, ErrorType.InvalidValue},
-			{(byte) 0x88, ErrorType.InvalidSyntax},
+			{0x00, ErrorType.None},
+			{0x80, ErrorType.UnknownCommand},
+			{0x81, ErrorType.BufferOverflow},
+			{0x82, ErrorType.ExecutionError},
+			{0x83, ErrorType.UnknownOid},
+			{0x84, ErrorType.UnsupportedOperation},
+			{0x85, ErrorType.InvalidValue},
+			{0x88, ErrorType.InvalidSyntax},
 		};
 
 		public static readonly byte CommandGet = 0x00;

@@ -32,7 +32,7 @@ public class PmlUtil
         };
         var writeBuffer = pmlWrapper.ConvertOidsForPml(pmlValues);
         var result = Brlm03aCaller.GetReadbackFromPml(pjlHandler.DriverName, pjlHandler.PrinterHandler, writeBuffer,
-            pmlValues.Count, out var readback, out var analyzeSize, (uint)TimeoutPml);
+            pmlValues.Count, out var readback, out var analyzeSize, TimeoutPml);
         if (!result)
         {
             return false;
