@@ -192,8 +192,7 @@ namespace BelriRo.Utils.Function.Proxy
             // non-empty error-history row.
             bool isNotErrorOid = (acquiredOidList.FindIndex(x => x.Oid.Contains(ErrorHistoryDescriptionOid) && !string.IsNullOrEmpty(x.HexVal)) == -1);
 
-            ProxyMibDataCollectorResult resPml = await CollectPml(pjlHandler, pmlRequestOidDataList, isNotErrorOid);
-            return resPml;
+            return await CollectPml(pjlHandler, pmlRequestOidDataList, isNotErrorOid);
         }
 
         /// <summary>

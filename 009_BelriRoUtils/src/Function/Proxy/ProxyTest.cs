@@ -139,8 +139,7 @@ namespace BelriRo.Utils.Function.Proxy
 
         public static async System.Threading.Tasks.Task<List<ProxyMibDataCollectorMainResult>> UsbPjlTest(string proxyModelName)
         {
-            var result = await ProxyMibDataCollectorMain.UpdateProxyMibDb(true, proxyModelName);
-            return result;
+            return await ProxyMibDataCollectorMain.UpdateProxyMibDb(true, proxyModelName);
         }
 
         /// <summary>
