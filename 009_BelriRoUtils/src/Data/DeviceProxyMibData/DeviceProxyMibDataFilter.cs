@@ -21,7 +21,7 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
             {
                 Oid = oid,
                 Ostring = ip,
-                MessType = 0x40
+                MessType = (int)MessNum.IpAdress
             };
         }
 
@@ -31,7 +31,7 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
             {
                 Oid = oid,
                 Ostring = string.Empty,
-                MessType = 0x4,
+                MessType = (int)MessNum.STRING,
                 HexVal = mac
             };
         }
@@ -46,7 +46,7 @@ namespace BelriRo.Utils.Data.DeviceProxyMibData
             {
                 Oid = oid,
                 Ostring = string.Empty,
-                MessType = 0x4,
+                MessType = (int)MessNum.STRING,
                 HexVal =
                     System.BitConverter.ToString(System.Text.Encoding.ASCII.GetBytes(System.Environment.MachineName))
                         .Replace("-",

@@ -5,6 +5,7 @@ using BelriRo.Utils.CommonLib.Mib;
 using BelriRo.Utils.CommonLib.PJL;
 using BelriRo.Utils.CommonLib.PML;
 using BelriRo.Utils.CommonLib.USB;
+using BelriRo.Utils.Data.DeviceProxyMibData;
 using BelriRo.Utils.Function.Proxy;
 using System;
 using System.Collections.Generic;
@@ -276,7 +277,7 @@ namespace BelriRo.Utils.Function.Proxy
                     outputOidListForDynamic.Add(new OidData
                     {
                         Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.PrtAlertIndex) + "." + indexCount,
-                        MessType = 2,
+                        MessType = (int)MessNum.INTEGER,
                         Integer = indexCount++
                     });
                 });
@@ -302,7 +303,7 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.PsTcpIpAddress)
                 ,
-                    MessType = 0x40
+                    MessType = (int)MessNum.IpAdress
                 ,
                     Ostring = string.Empty
                 });
@@ -316,7 +317,7 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.IfPhysAddress1)
                 ,
-                    MessType = 0x04
+                    MessType = (int)MessNum.STRING
                 ,
                     HexVal = string.Empty
                 });
@@ -330,7 +331,7 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysName)
                 ,
-                    MessType = 0x04
+                    MessType = (int)MessNum.STRING
                 ,
                     HexVal = string.Empty
                 });
@@ -344,7 +345,7 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysLocation)
                 ,
-                    MessType = 0x04
+                    MessType = (int)MessNum.STRING
                 ,
                     HexVal = string.Empty
                 });
@@ -358,7 +359,7 @@ namespace BelriRo.Utils.Function.Proxy
                 {
                     Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.SysContact)
                 ,
-                    MessType = 0x04
+                    MessType = (int)MessNum.STRING
                 ,
                     HexVal = string.Empty
                 });
@@ -399,8 +400,8 @@ namespace BelriRo.Utils.Function.Proxy
                 }
                 switch (x.MessType)
                 {
-                    case 2:
-                    case 65:
+                    case (int)MessNum.INTEGER:
+                    case (int)MessNum.Counter:
                         // Integer and counter values must lie within the configured minimum and
                         // maximum, inclusive. A "no value" integer (int.MinValue) fails this
                         // unless the minimum is int.MinValue.
@@ -409,7 +410,7 @@ namespace BelriRo.Utils.Function.Proxy
                             resultOidDataList.Add(x);
                         }
                         continue;
-                    case 4:
+                    case (int)MessNum.STRING:
                         // For octet strings the limits apply to the hex string length, which is
                         // two characters per byte. Empty or null hex values always pass.
                         if (!string.IsNullOrEmpty(x.HexVal) && (x.HexVal.Length > data.MaxSize
@@ -457,16 +458,16 @@ namespace BelriRo.Utils.Function.Proxy
 
                 switch (x.Type)
                 {
-                    case 2:
-                    case 65:
+                    case (int)MessNum.INTEGER:
+                    case (int)MessNum.Counter:
                         // If the value does not parse, TryParse sets Integer to 0, so a bad fixed
                         // number is reported as 0.
                         int.TryParse(x.Value, out outputOidData.Integer);
                         break;
-                    case 4:
+                    case (int)MessNum.STRING:
                         outputOidData.HexVal = x.Value;
                         break;
-                    case 6:
+                    case (int)MessNum.OID:
                         outputOidData.Ostring = BelriRoPjl.ConvertHexStringFromDevice(x.Value);
                         break;
 
@@ -503,15 +504,15 @@ namespace BelriRo.Utils.Function.Proxy
             {
                 switch (x.MessType)
                 {
-                    case 4:
+                    case (int)MessNum.STRING:
                         // An empty hex string counts as valid for octet strings. Only null counts
                         // as missing.
                         return (x.HexVal != null) == isValid;
-                    case 64:
-                    case 6:
+                    case (int)MessNum.IpAdress:
+                    case (int)MessNum.OID:
                         return !string.IsNullOrEmpty(x.Ostring) == isValid;
-                    case 2:
-                    case 65:
+                    case (int)MessNum.INTEGER:
+                    case (int)MessNum.Counter:
                         return (x.Integer != int.MinValue) == isValid;
                     default:
                         // Types that are not handled here count as neither valid nor invalid. They
@@ -678,13 +679,13 @@ namespace BelriRo.Utils.Function.Proxy
         {
             switch (data.MessType)
             {
-                case 2:
-                case 65:
+                case (int)MessNum.INTEGER:
+                case (int)MessNum.Counter:
                     // If the value does not parse, TryParse leaves Integer at 0. Types other than
                     // 2, 65 and 4 are left unchanged.
                     int.TryParse(value, out data.Integer);
                     break;
-                case 4:
+                case (int)MessNum.STRING:
                     data.HexVal = value;
                     break;
             }
@@ -1009,17 +1010,17 @@ namespace BelriRo.Utils.Function.Proxy
                     {
                         switch (x.MessType)
                         {
-                            case 4:
+                            case (int)MessNum.STRING:
                                 x.HexVal = pmlresults[x.Oid].ToString();
                                 break;
-                            case 64:
+                            case (int)MessNum.IpAdress:
                                 x.Ostring = pmlresults[x.Oid].ToString();
                                 break;
-                            case 6:
+                            case (int)MessNum.OID:
                                 x.Ostring = pmlresults[x.Oid].ToString();
                                 break;
-                            case 2:
-                            case 65:
+                            case (int)MessNum.INTEGER:
+                            case (int)MessNum.Counter:
                                 // A string result holds ASCII digits as hex pairs. Each pair is
                                 // decoded to a character before parsing. Example: "3132" becomes
                                 // "12", which parses to 12.
@@ -1153,7 +1154,7 @@ namespace BelriRo.Utils.Function.Proxy
                 new OidData
                 {
                     Oid = MibUtil.ConvertMibId2Oid(MibUtil.MibId.PrtGeneralCurrentLocalization),
-                    MessType = 2
+                    MessType = (int)MessNum.INTEGER
                 }
             };
 
@@ -1161,7 +1162,7 @@ namespace BelriRo.Utils.Function.Proxy
             outputOidData.AddRange(Enumerable.Range(1, 22).Select(x => new OidData
             {
                 Oid = charSet + "." + x,
-                MessType = 2,
+                MessType = (int)MessNum.INTEGER,
             }));
 
             return outputOidData;
