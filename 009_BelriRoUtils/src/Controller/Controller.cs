@@ -757,7 +757,7 @@ namespace BelriRo.Utils.Controller
             return new OidData
             {
                 Oid = MibUtil.ConvertMibId2Oid(id),
-                MessType = 0x04,
+                MessType = (int)MessNum.STRING,
                 Ostring = value,
                 HexVal = BitConverter.ToString(Encoding.UTF8.GetBytes(value)).Replace("-", string.Empty)
             };
