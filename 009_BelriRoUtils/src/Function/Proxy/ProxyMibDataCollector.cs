@@ -744,7 +744,7 @@ namespace BelriRo.Utils.Function.Proxy
 
             // Key 99 makes the count 1 whatever other keys are present, so 3 is then never
             // returned.
-            if (brMaintenanceInfoDic.ContainsKey(99))
+            if (brMaintenanceInfoDic.ContainsKey(BrInfoMaintenanceConst.DrumId))
             {
                 return 1;
             }
