@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using BelriRo.Utils.APPLib.Ini.ConfigConstans;
 
 namespace BelriRo.Utils.APPLib.Ini
 {
@@ -373,10 +374,10 @@ namespace BelriRo.Utils.APPLib.Ini
             var result = 0;
             // The default file name depends on the run mode; an explicit path overrides both
             // names.
-            var iniFile = "BelriRo.ini";
+            var iniFile = ConstIniFile.FileName;
             if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
             {
-                iniFile = "BelriRoProxy.ini";
+                iniFile = ConstIniFile.FileNameProxy;
             }
 
             var targetFile = pathAndFileName ?? AppInfo.UserFolder + @"\" + iniFile;
@@ -606,10 +607,10 @@ namespace BelriRo.Utils.APPLib.Ini
             // The file is rebuilt from the lines kept by the last GetFile, not from the file
             // currently on disk. Key lines are regenerated from the section objects.
             var result = 0;
-            var iniFile = "BelriRo.ini";
+            var iniFile = ConstIniFile.FileName;
             if (CommonUtil.GetMode() == CommonUtil.Mode.Proxy)
             {
-                iniFile = "BelriRoProxy.ini";
+                iniFile = ConstIniFile.FileNameProxy;
             }
 
             var targetFile = pathAndFileName ?? AppInfo.UserFolder + @"\" + iniFile;
