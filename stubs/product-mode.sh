@@ -5,7 +5,7 @@
 #   stubs/product-mode.sh proxy | normal | show
 set -euo pipefail
 root="$(cd "$(dirname "$0")/.." && pwd)"
-key="$(grep -o 'bit64 ? "[^"]*" : "[^"]*"' "$root/009_BelriRoUtils/src/APPLib/Ini/CommonUtil.cs")"
+key="$(grep -o 'bit64 ? "[^"]*" : "[^"]*"' "$root/BelriRo.Utils/APPLib/Ini/CommonUtil.cs")"
 case "${1:-}" in
   proxy) action='k.SetValue("Product Mode", "BelriRo Proxy");' ;;
   normal) action='k.DeleteValue("Product Mode", false);' ;;
