@@ -527,7 +527,7 @@ namespace BelriRo.Gui
                 {
                     using (var msg = new Form_Message_Warning(StringTable_Main.Error_NotAccessLogFolder + "\r\n" +
                         StringTable_Main.TipInfo_MakeSureStorage + "\r\n" +
-                        Config.SectionEtc.LogFolder + "\\" + ApplicationLogger.LogFilename, @"Sample BelriRo Tool", false))
+                        ApplicationLogger.MakeLogPath(Config.SectionEtc.LogFolder), @"Sample BelriRo Tool", false))
                     {
                         msg.ShowDialog();
                     }
@@ -536,7 +536,7 @@ namespace BelriRo.Gui
                 {
                     using (var msg = new Form_Message_Error(StringTable_Main.Error_NotAccessLogFolder + "\r\n" +
                         StringTable_Main.TipInfo_MakeSureStorage + "\r\n" +
-                        Config.SectionEtc.LogFolder + "\\" + ApplicationLogger.LogFilename, @"Sample BelriRo Tool"))
+                        ApplicationLogger.MakeLogPath(Config.SectionEtc.LogFolder), @"Sample BelriRo Tool"))
                     {
                         msg.ShowDialog();
                     }
@@ -595,7 +595,7 @@ namespace BelriRo.Gui
                 {
                     using (var msg = new Form_Message_Warning(StringTable_Main.Error_NotAccessLogFolder + "\r\n" +
                         StringTable_Main.TipInfo_MakeSureStorage + "\r\n" +
-                        ConfigProxy.SectionEtc.LogFolder + "\\" + ApplicationLogger.LogFilename, @"Sample BelriRo Tool", false))
+                        ApplicationLogger.MakeLogPath(ConfigProxy.SectionEtc.LogFolder), @"Sample BelriRo Tool", false))
                     {
                         msg.ShowDialog();
                     }
@@ -604,7 +604,7 @@ namespace BelriRo.Gui
                 {
                     using (var msg = new Form_Message_Error(StringTable_Main.Error_NotAccessLogFolder + "\r\n" +
                         StringTable_Main.TipInfo_MakeSureStorage + "\r\n" +
-                        ConfigProxy.SectionEtc.LogFolder + "\\" + ApplicationLogger.LogFilename, @"Sample BelriRo Tool"))
+                        ApplicationLogger.MakeLogPath(ConfigProxy.SectionEtc.LogFolder), @"Sample BelriRo Tool"))
                     {
                         msg.ShowDialog();
                     }

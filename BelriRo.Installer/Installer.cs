@@ -45,7 +45,7 @@ namespace BelriRo.Installer
                 using (Form_Message_Error form = new Form_Message_Error(
                     StringTable_Installer.Installer_LogFileNotAccess + "\r\n" +
                     StringTable_Installer.TipInfo_MakeSureStorage + "\r\n" +
-                    ApplicationLogger.LogFolderPath1St + "\\" + ApplicationLogger.LogFilename,
+                    ApplicationLogger.MakeLogPath(ApplicationLogger.LogFolderPath1St),
                     "Fabrikam BelriRo Tool Installer"))
                 {
                     form.ShowDialog();
@@ -57,7 +57,7 @@ namespace BelriRo.Installer
                 using (Form_Message_Warning form = new Form_Message_Warning(
                     StringTable_Installer.Installer_LogFileNotAccess + "\r\n" +
                     StringTable_Installer.TipInfo_MakeSureStorage + "\r\n" +
-                    ApplicationLogger.LogFolderPath1St + "\\" + ApplicationLogger.LogFilename,
+                    ApplicationLogger.MakeLogPath(ApplicationLogger.LogFolderPath1St),
                     "Fabrikam BelriRo Tool Installer"))
                 {
                     form.ShowDialog();

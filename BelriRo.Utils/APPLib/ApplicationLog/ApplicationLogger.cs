@@ -259,8 +259,8 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 try
                 {
                     return CheckAvailableLogFile() == IsFolderAccessResult.Success
-                        ? LogFolderPath1St + @"\" + LogFilename
-                        : LogFolderPath2Nd + @"\" + LogFilename;
+                        ? MakeLogPath(LogFolderPath1St)
+                        : MakeLogPath(LogFolderPath2Nd);
                 }
                 catch (Exception)
                 {
@@ -652,7 +652,7 @@ namespace BelriRo.Utils.APPLib.ApplicationLog
                 // The read-only attribute is the only access test for an existing file. The file
                 // is not opened here, so other permission problems show up later as Error in the
                 // decorators.
-                if ((File.GetAttributes(folderPath + @"\" + LogFilename) & FileAttributes.ReadOnly) ==
+                if ((File.GetAttributes(MakeLogPath(folderPath)) & FileAttributes.ReadOnly) ==
                     FileAttributes.ReadOnly)
                 {
                     return IsAvailableResult.AccessError;
