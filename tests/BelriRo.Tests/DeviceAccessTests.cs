@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using BelriRo.Data.OtherDeviceDefinitionData;
@@ -107,11 +105,7 @@ namespace BelriRo.Tests
         /// </summary>
         private static SnmpAgent Device(IEnumerable<OidData> objects, out SnmpConfig config)
         {
-            int port;
-            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-            {
-                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-            }
+            var port = SnmpTests.FreeUdpPort();
 
             config = new SnmpConfig { Snmpv1Enable = true, SnmpPort = port };
             var served = objects.ToDictionary(x => x.Oid);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using BelriRo.Utils.APPLib.ApplicationLog;
 using BelriRo.Utils.APPLib.Ini;
@@ -124,11 +122,7 @@ namespace BelriRo.Tests
         [Fact]
         public void Agent_ServesTheStoreOverSnmpV1_AndTheWalkEndsWithIt()
         {
-            int port;
-            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-            {
-                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-            }
+            var port = SnmpTests.FreeUdpPort();
 
             var config = new SnmpConfig { SnmpPort = port, Snmpv1Enable = true, ReadCommunity = "public", WriteCommunity = "internal" };
             using (var agent = new SnmpAgent("127.0.0.1", config) { GetFunc = _store.Get, GetNextFunc = _store.GetNext, SetFunc = _store.Set })

@@ -15,11 +15,17 @@ namespace BelriRo.Tests
         /// <summary>An OID whose encoded content is 147 bytes, so its length takes the long form.</summary>
         private static readonly string LongIndexOid = "1.3.6.1.4.1.2435." + string.Join(".", Enumerable.Repeat("200", 70));
 
+        /// <summary>A UDP port of 127.0.0.1 that nothing holds at the moment.</summary>
+        internal static int FreeUdpPort()
+        {
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                return ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+        }
+
         /// <summary>The project's own agent on a free port of 127.0.0.1, answering two objects.</summary>
         private static SnmpAgent StartAgent(int authProto, int privProto, out int port)
         {
-            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            port = FreeUdpPort();
             var mib = new List<OidData>
             {
                 new OidData { Oid = SysName, MessType = SnmpBase.OctetString, Ostring = "printer-1" },
