@@ -60,6 +60,7 @@ namespace Library.Network.Smtp
         private const string FmtHeadContenttypeMultipart = "Content-Type: multipart/mixed; boundary=\"-----------MIME_PART_{0}\"\r\n";
         private const string FmtHeadContentTransferEncodingB64 = "Content-Transfer-Encoding: base64\r\n";
         private const string FmtHeadMultipartSep = "-------------MIME_PART_{0}\r\n";
+        private const string FmtHeadMultipartEnd = "\r\n-------------MIME_PART_{0}--";
         private const string FmtHeadAttach1 = "Content-Type: application/octet-stream;\r\n name=\"{0}\"\r\n";
         private const string FmtHeadAttach2 = "Content-Disposition: attachment;filename=\"{0}\"\r\n";
         private const string FmtCmdMailFrom = "MAIL FROM:<{0}>\r\n";
@@ -344,7 +345,7 @@ namespace Library.Network.Smtp
             Array.Clear(buff, 0, buff.Length);
             var msgcode = Convert.ToBase64String(encoding.GetBytes(message), Base64FormattingOptions.InsertLineBreaks);
             byteCmd = Encoding.ASCII.GetBytes(msgcode);
-            var byteFinish = Encoding.ASCII.GetBytes(MsgFinishMark);
+            var byteFinish = Encoding.ASCII.GetBytes(noAttachment ? MsgFinishMark : string.Format(FmtHeadMultipartEnd, _strBoundaryKeyword) + MsgFinishMark);
             byteCmd = byteCmd.Concat(byteFinish).ToArray();
 
             if (Send(byteCmd, byteCmd.Length) != Err.SmtpErrorSuccess)

@@ -118,8 +118,11 @@ namespace BelriRo.Tests
                 smtp.CloseConnection();
                 var lines = sink.WaitFor(1).Single().Data.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
                 Assert.All(lines, l => Assert.True(l.Length <= 998));
-                var body = lines.SkipWhile(l => !l.StartsWith("Content-Disposition")).Skip(2).TakeWhile(l => l != "");
+                var body = lines.SkipWhile(l => !l.StartsWith("Content-Disposition")).Skip(2).TakeWhile(l => !l.StartsWith("--"));
                 Assert.Equal(Encoding.ASCII.GetBytes(attachment), System.Convert.FromBase64String(string.Concat(body)));
+                // The multipart body ends with the closing delimiter of its boundary.
+                var boundary = lines.Single(l => l.StartsWith("Content-Type: multipart")).Split('"')[1];
+                Assert.Equal("--" + boundary + "--", lines.Last(l => l != ""));
             }
         }
     }
