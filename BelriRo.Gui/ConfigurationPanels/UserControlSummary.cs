@@ -317,7 +317,7 @@ namespace BelriRo.Gui.ConfigurationPanels
 					? Strings.StringTable_Main.StatusInfo_HW_MEC_Err + "\r\n"
 					: string.Empty;
 
-				notifyItemString += (Form_Configuration.Config.SectionDeviceStatusEmailProfile[i].StatusHardwareErrors)
+				notifyItemString += (Form_Configuration.Config.SectionDeviceStatusEmailProfile[i].StatusMiscErrors)
 					? Strings.StringTable_Main.StatusInfo_MisErr + "\r\n"
 					: string.Empty;
 

@@ -184,6 +184,25 @@ namespace BelriRo.Tests
         }
 
         [Fact]
+        public void Summary_ListsMiscErrorsByTheirOwnSwitch()
+        {
+            var profile = new ConfigurationDeviceStatusEmailProfile { StatusHardwareErrors = false, StatusMiscErrors = true };
+            Form_Configuration.Config = SettingsFile();
+            Form_Configuration.Config.SectionDeviceStatusEmailProfile.Add(profile);
+            OnUiThread(() =>
+            {
+                using (var page = new UserControlSummary())
+                {
+                    page.SetSummaryItems();
+
+                    var items = Field<TextBox>(page, "textBox_Summary_NotifyItem1").Lines;
+                    Assert.Contains("Miscellaneous errors", items);
+                    Assert.DoesNotContain("Hardware and mechanical errors", items);
+                }
+            });
+        }
+
+        [Fact]
         public void LockedSettings_RefuseAWrongPassword_OpenWithTheRightOne()
         {
             var config = SettingsFile();
