@@ -86,10 +86,10 @@ namespace BelriRo.Installer
 
                 if (checkResult.Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
                 {
-                    // The result file goes in a fixed folder under the temp path. File.OpenWrite
-                    // does not create that folder, so it must already exist, and it opens the file
-                    // without truncating it.
-                    using (FileStream w = File.OpenWrite(Path.GetTempPath() + "folder_temp" + @"\checkresult.txt"))
+                    // The result file goes in a fixed folder under the temp path. File.Create
+                    // does not create that folder, so it must already exist; it empties a result
+                    // file left by an earlier run.
+                    using (FileStream w = File.Create(Path.GetTempPath() + "folder_temp" + @"\checkresult.txt"))
                     {
                         // Writes "check_result=no" as UTF-8 with a BOM, the same format as the
                         // success output in CheckIni. The caller reads this file to learn the
@@ -279,11 +279,12 @@ namespace BelriRo.Installer
                 ccp = new ConfigurationControlProxy();
                 
                 // Only the default settings file for the active mode is parsed; on any parse error
-                // the instance is replaced with a fresh ConfigurationControl, so later steps work
-                // from built-in defaults rather than a half-read file.
+                // both instances are replaced with fresh ones, so later steps work from built-in
+                // defaults rather than a half-read file.
                 if ((argParser.ProxyMode ? ccp.GetFileWithErrorCode(current_ini + @"\BelriRoProxyDefault.ini") : cc.GetFileWithErrorCode(current_ini + @"\BelriRoDefault.ini")).Item1 != ConfigurationControlBase.ParseIniFileError.Normal)
                 {
                     cc = new ConfigurationControl();
+                    ccp = new ConfigurationControlProxy();
                 }
 
                 if (!String.IsNullOrEmpty(argParser.SetLang))
@@ -408,7 +409,7 @@ namespace BelriRo.Installer
                     // INVALID iniファイルが渡された/これはエラー
                     if (_isCheckIni)
                     {
-                        using (FileStream w = File.OpenWrite(tempPath))
+                        using (FileStream w = File.Create(tempPath))
                         {
                             string StringCheckIniFile = "check_result=no\n";
                             
@@ -430,7 +431,7 @@ namespace BelriRo.Installer
             //チェック用iniファイルを用いる場合は、_isCheckIni = trueにて処理を行う。
             if (_isCheckIni)
             {
-                using (FileStream w = File.OpenWrite(tempPath))
+                using (FileStream w = File.Create(tempPath))
                 {
                     // Example output: "folder=C:\Apps\Tool\nshow_eula=True\nnogui=False\nlang=..."
                     // with each bool in .NET "True"/"False" form, UTF-8 with a BOM.
@@ -467,7 +468,7 @@ namespace BelriRo.Installer
             //チェック用iniファイルを用いる場合は、_isCheckIni = trueにて処理を行う。
             if (_isCheckIni)
             {
-                using (FileStream w = File.OpenWrite(tempPath))
+                using (FileStream w = File.Create(tempPath))
                 {
                     string StringCheckIniFile = "folder=" + targetfolder + "\n" + "show_eula=" + show_Eula.ToString() + "\n"
                         + "nogui=" + no_Gui.ToString() + "\n"

@@ -52,19 +52,32 @@ namespace BelriRo.Tests
         }
 
         /// <summary>
-        /// Runs the installer with --checkini on a display of its own (xvfb-run) and returns the
-        /// result file once written. A file with an error also opens the error dialog, which
-        /// nobody closes here: timeout passes the TERM on to the installer and the display.
+        /// Runs the installer with --checkini and returns the result file once it is written
+        /// anew; the result of an earlier run may still lie there.
         /// </summary>
         private static string CheckIni(string iniFile)
         {
+            var earlier = File.Exists(ResultFile) ? File.ReadAllText(ResultFile) : string.Empty;
+            RunInstaller("--checkini \"" + iniFile + "\"", () => File.Exists(ResultFile) && File.ReadAllText(ResultFile) != earlier);
+
+            Assert.True(File.Exists(ResultFile), "no checkresult.txt");
+            return File.ReadAllText(ResultFile, Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// Runs the installer on a display of its own (xvfb-run) until done or it exits. A file
+        /// with an error also opens the error dialog, and an install its windows, which nobody
+        /// closes here: timeout passes the TERM on to the installer and the display.
+        /// </summary>
+        private static void RunInstaller(string arguments, Func<bool> done)
+        {
             // Beside the tests' own output, not in the shadow copy the runner loads from.
             var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BelriRo.Installer.exe");
-            var info = new ProcessStartInfo("timeout", "60 xvfb-run -a mono \"" + exe + "\" --checkini \"" + iniFile + "\"") { UseShellExecute = false };
+            var info = new ProcessStartInfo("timeout", "60 xvfb-run -a mono \"" + exe + "\" " + arguments) { UseShellExecute = false };
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var process = Process.Start(info))
             {
-                for (var i = 0; i < 300 && !process.HasExited && !(File.Exists(ResultFile) && new FileInfo(ResultFile).Length > 0); i++)
+                for (var i = 0; i < 300 && !process.HasExited && !done(); i++)
                 {
                     Thread.Sleep(100);
                 }
@@ -75,14 +88,13 @@ namespace BelriRo.Tests
                     process.WaitForExit(10000);
                 }
             }
-
-            Assert.True(File.Exists(ResultFile), "no checkresult.txt");
-            return File.ReadAllText(ResultFile, Encoding.UTF8);
         }
 
         [Fact]
         public void CheckIni_GoodFile_WritesFolderNoGuiAndLanguage()
         {
+            File.WriteAllText(ResultFile, "folder=/opt/belriro-test-of-an-earlier-run\nshow_eula=True\nnogui=True\nlang=German\n");
+
             var text = CheckIni(WriteSettings());
 
             Assert.Equal("folder=/opt/belriro-test\nshow_eula=True\nnogui=True\nlang=French\n", text);
@@ -91,9 +103,29 @@ namespace BelriRo.Tests
         [Fact]
         public void CheckIni_FileWithAnError_WritesNo()
         {
+            File.WriteAllText(ResultFile, "folder=/opt/belriro-test\nshow_eula=True\nnogui=True\nlang=French\n");
+
             var text = CheckIni(WriteSettings("[Installation]"));
 
             Assert.Equal("check_result=no\n", text);
+        }
+
+        [Fact]
+        public void NotPre_ProxyDefaultsThatDoNotParse_GiveWayToTheBuiltInOnes()
+        {
+            var user = Path.Combine(_folder, "user");
+            Directory.CreateDirectory(user);
+            var defaults = new ConfigurationControlProxy();
+            defaults.SectionProxy.SnmpPortNumber = 16161;
+            Assert.Equal(0, defaults.SetFile(Path.Combine(user, "BelriRoProxyDefault.ini")));
+            File.AppendAllText(Path.Combine(user, "BelriRoProxyDefault.ini"), "no key here\r\n");
+            var installed = Path.Combine(user, "BelriRoProxy.ini");
+
+            RunInstaller("--notpre \"" + _folder + "\" lang=French \"productmode=BelriRo Proxy\"", () => File.Exists(installed));
+
+            var lines = File.ReadAllLines(installed);
+            Assert.Contains("lang=French", lines);
+            Assert.Contains("snmp.port=161", lines);
         }
 
         [Fact]
