@@ -9,6 +9,7 @@ using BelriRo.Utils.APPLib.Ini;
 using BelriRo.Utils.CommonLib.SNMP;
 using BelriRo.Utils.CommonLib.Smtp;
 using BelriRo.Utils.Function.DeviceLog;
+using BelriRo.Utils.Function.DeviceStatus;
 using BelriRo.Utils.Function.Discovery;
 using Library.Network.Snmp;
 using Xunit;
@@ -161,6 +162,21 @@ namespace BelriRo.Tests
             Assert.Equal(MachineLogScenarioStatus.Success, log.Status);
             Assert.Equal("30500", log.Response["page_count"]);
             Assert.False(log.Response.ContainsKey("color_page_count"));
+        }
+
+        [Fact]
+        public async Task OtherMaker_ASerialOfAnotherDevice_FailsLogAndStatusWithoutASerialOidInTheDefinition()
+        {
+            var definition = new OtherDeviceDefinitionData();
+            definition.TotalPageCounterOidList.Add("1.3.6.1.2.1.43.10.2.1.4.1.1");
+
+            var log = await MachineLogScenario.DoScenario(MachineLogScenario.ScenarioId.NetOtherGeneral, new HashSet<string>(), Config(),
+                "Office Colour 710", "OC710-999999", Printer3, CharsetRfc3808.Unknown, 2, definition);
+            var status = await DeviceStatusScenario.DoScenario(DeviceStatusScenario.ScenarioId.NetOtherGeneral, Config(),
+                "Office Colour 710", "OC710-999999", Printer3, CharsetRfc3808.Unknown, 2, data: definition);
+
+            Assert.NotEqual(MachineLogScenarioStatus.Success, log.Status);
+            Assert.NotEqual(DeviceStatusScenarioStatus.Success, status.Status);
         }
 
         [Fact]

@@ -190,12 +190,12 @@ namespace BelriRo.Utils.Function.DeviceLog
                         break;
                     case MibUtil.MibId.PrtGeneralSerialNumber:
                         // A serial mismatch is tolerated only if the device-specific serial OID
-                        // returns the expected serial; with no such OID defined, a mismatch is
-                        // accepted as is.
-                        if (mibval.Value != serial && !string.IsNullOrEmpty(data.SerialNumberOid))
+                        // returns the expected serial; with no such OID defined, a mismatch fails
+                        // the scenario.
+                        if (mibval.Value != serial)
                         {
-                            var snmpresult = await snmpwrapper.GetData(ip, data.SerialNumberOid, 3);
-                            if (snmpresult.Item1 != 0 || snmpresult.Item2.Value != serial)
+                            var snmpresult = string.IsNullOrEmpty(data.SerialNumberOid) ? null : await snmpwrapper.GetData(ip, data.SerialNumberOid, 3);
+                            if (snmpresult == null || snmpresult.Item1 != 0 || snmpresult.Item2.Value != serial)
                             {
                                 ApplicationLogger.Error(LogCategory.DeviceStatus, "Internal error with ip:{0}. SerialNumber does not match,in:{1},get:{2}", ip, serial, mibval.Value);
 

@@ -435,11 +435,12 @@ namespace BelriRo.Utils.Function.DeviceStatus
                     break;
                 case MibUtil.MibId.PrtGeneralSerialNumber:
                     // Definition serial number
-                    if (mibval.Value != serial && !string.IsNullOrEmpty(definitionData.SerialNumberOid))
+                    if (mibval.Value != serial)
                     {
-                        var info = await snmpWrapper.GetData(ip, definitionData.SerialNumberOid, 3);
-                        // Both a failed read and a different value count as a mismatch.
-                        if (info.Item1 != 0 || info.Item2.Value != serial)
+                        var info = string.IsNullOrEmpty(definitionData.SerialNumberOid) ? null : await snmpWrapper.GetData(ip, definitionData.SerialNumberOid, 3);
+                        // No serial OID in the definition, a failed read and a different value all
+                        // count as a mismatch.
+                        if (info == null || info.Item1 != 0 || info.Item2.Value != serial)
                         {
                             //non permission error
                             ApplicationLogger.Error(LogCategory.DeviceStatus, "Internal error with ip:{0}. SerialNumber does not match,in:{1},get:{2}", ip, serial, mibval.Value);
